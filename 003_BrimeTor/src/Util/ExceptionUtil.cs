@@ -1,0 +1,9 @@
+namespace BrimeTor.Util
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class ExceptionUtil
+    {
+    }
+}

@@ -73,8 +73,8 @@ namespace RestartStampService
                 string dirPath = Assembly.GetExecutingAssembly().Location;
                 string dirParentPath = Path.GetDirectoryName(dirPath);
 
-                string fileName = String.Format(@"{0}\StampService\{1}.exe", dirParentPath, taskName);
-                string folderPath = String.Format(@"{0}\StampService\", dirParentPath);
+                string fileName = Path.Combine(dirParentPath, "StampService", taskName + ".exe");
+                string folderPath = Path.Combine(dirParentPath, "StampService");
 
                 ProcessStartInfo startInfo = new ProcessStartInfo()
                 {

@@ -30,7 +30,7 @@ namespace TrayService
             {
                 string iniPath = AssistUtil.GetVersionIniPath();
 
-                m_Version = TrayService.SystemLogger.ReadIniFile(iniPath, "version");
+                m_Version = SystemLogger.ReadIniFile(iniPath, "version");
               
                 this.txtVersion.Text = "当前版本号：V" +m_Version;
 
@@ -43,7 +43,7 @@ namespace TrayService
             }
             catch (Exception e)
             {
-                TrayService.SystemLogger.Log("InitVersion",e);
+                SystemLogger.Log("InitVersion",e);
                 
             }
         }
@@ -56,7 +56,7 @@ namespace TrayService
             // The control uses AutoScaleMode.None, so these three labels are resized here by hand.
             int dpiX = 0;
             int dpiY = 0;
-            ImageUtil.SystemDpi(ref dpiX, ref dpiY);
+            ImageUtil.SystemDpi(out dpiX, out dpiY);
             float scale = ImageUtil.Scaling(dpiX);
 
             SetFontSize(txtVersion, scale);

@@ -602,7 +602,7 @@ namespace TrayService
 
                 var writeJson = BrimeTor.Util.JsonHelper.SerializeObject(newSealNode);
                 //base64
-                var writeBase = StringUtil.StringToBase64String(writeJson, Encoding.UTF8);
+                var writeBase = StringUtil.StringToBase64String(writeJson);
                 /*Write a string to a file.*/
                 File.WriteAllText(StampSortPath, writeBase, Encoding.UTF8);
             }

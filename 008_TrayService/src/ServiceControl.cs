@@ -140,7 +140,7 @@ namespace TrayService
         private void ScaleTextControl()
         {
             int originalDpi = 0, CurrentDpi = 0;
-            ImageUtil.SystemDpi(ref originalDpi, ref CurrentDpi);
+            ImageUtil.SystemDpi(out originalDpi, out CurrentDpi);
             float scale = ImageUtil.Scaling(originalDpi);
 
             foreach (Control c in groupBox1.Controls)

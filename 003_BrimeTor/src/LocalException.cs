@@ -17,6 +17,20 @@ public class LocalException : Exception
 
     public String dialog;
 
+    /// <summary>
+    /// Codes of the failures in opening and signing a PDF.
+    /// </summary>
+    public enum LocalErrorCode
+    {
+        ENCRYPTE_CODE_UNKOWN_ERROR = 8001,
+        ENCRYPTE_CODE_NOT_FIND_FILE = 8002,
+        ENCRYPTE_CODE_NOT_FILE_TYPE = 8003,
+        ENCRYPTE_CODE_PASSWORD_ERROR_I = 8004,
+        ENCRYPTE_CODE_GENERATE_SIGN_RESULT_FAIL = 8005,
+        ENCRYPTE_CODE_PAGENUM_NOT_ENOUGH = 8006,
+        ENCRYPTE_ERROR_DATA = 8007
+    }
+
 
     public LocalException(int code)
     {

@@ -10,6 +10,7 @@ public static class SystemLogger
     public enum LogLevel
     {
         INFO,
+        INFORMATION = INFO,
         DEBUG,
         WARNING,
         ERROR
@@ -147,6 +148,35 @@ public static class SystemLogger
 
         SystemLogger.Log(level, "[" + caller + "] " + message);
 
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void Log(Type caller, string message, Exception e)
+    {
+        SystemLogger.Log(caller, LogLevel.ERROR, message, e);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void Log(Type caller, Exception e)
+    {
+        SystemLogger.Log(caller, LogLevel.ERROR, "", e);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void Log(LogLevel level, string message, Exception e)
+    {
+        if (e != null)
+        {
+            message += "\n" + e.Message + "\n" + e.StackTrace;
+        }
+
+        SystemLogger.Log(level, message);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void Log(Exception e)
+    {
+        SystemLogger.Log("", e);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

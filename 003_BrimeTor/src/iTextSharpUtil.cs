@@ -344,7 +344,7 @@ public class iTextSharpUtil
             int numPages = reader.NumberOfPages;
             List<string> names = new List<string>();
             AcroFields af = reader.AcroFields;
-            names = af.GetSignatureNames();
+            names = af.GetSignatureNames().ToList();
             for (int k = 0; k < names.Count; ++k)
             {
                 DateTime dt1 = DateTime.Now;
@@ -413,7 +413,7 @@ public class iTextSharpUtil
             int numPages = reader.NumberOfPages;
             List<string> names = new List<string>();
             AcroFields af = reader.AcroFields;
-            names = af.GetSignatureNames();
+            names = af.GetSignatureNames().ToList();
             for (int k = 0; k < names.Count; ++k)
             {
                 DateTime dt1 = DateTime.Now;
@@ -1012,7 +1012,7 @@ public class iTextSharpUtil
         PdfReader reader = GetReader(FileName, userPassword);
         int numPages = reader.NumberOfPages;
         IList<Dictionary<String, Object>> arlist = new List<Dictionary<String, Object>>();
-        arlist = SimpleBookmark.GetBookmark(reader);
+        arlist = SimpleBookmark.GetBookmark(reader).ToIts5Bookmarks();
         reader.Close();
         // Returns false when the PDF has no outline; the tree has already been cleared.
         if (arlist == null) return false;
@@ -1037,7 +1037,7 @@ public class iTextSharpUtil
         PdfReader reader = GetReader(data, userPassword);
         int numPages = reader.NumberOfPages;
         IList<Dictionary<String, Object>> arlist = new List<Dictionary<String, Object>>();
-        arlist = SimpleBookmark.GetBookmark(reader);
+        arlist = SimpleBookmark.GetBookmark(reader).ToIts5Bookmarks();
         if (arlist == null) return false;
 
         TreeNode topNode = new TreeNode();
@@ -1564,7 +1564,7 @@ public class iTextSharpUtil
         try
         {
             AcroFields af = reader.AcroFields;
-            System.Collections.Generic.List<string> names = af.GetSignatureNames();
+            System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
             // Documents that already carry signatures are refused, because changing the content
             // would break those signatures.
             if (names.Count > 0)
@@ -1686,7 +1686,7 @@ public class iTextSharpUtil
             reader = PDFSigner.CreatePDFReader(inFile, "");
             AcroFields af = reader.AcroFields;
             int pagecount = reader.NumberOfPages;
-            System.Collections.Generic.List<string> names = af.GetSignatureNames();
+            System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
             if (names.Count > 0)
             {
                 SystemLogger.Log("该文档含有电子签章不可编辑");
@@ -1768,7 +1768,7 @@ public class iTextSharpUtil
         {
             AcroFields af = pdfReader.AcroFields;
             int pagecount = pdfReader.NumberOfPages;
-            System.Collections.Generic.List<string> names = af.GetSignatureNames();
+            System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
             if (names.Count > 0)
             {
                 SystemLogger.Log("该文档含有电子签章不可编辑");
@@ -1896,7 +1896,7 @@ public class iTextSharpUtil
             reader = PDFSigner.CreatePDFReader(inFile, "");
 
             AcroFields af = reader.AcroFields;
-            System.Collections.Generic.List<string> names = af.GetSignatureNames();
+            System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
             if (names.Count > 0)
             {
                 SystemLogger.Log("该文档含有电子签章不可编辑");
@@ -2070,7 +2070,7 @@ public class iTextSharpUtil
             reader = PDFSigner.CreatePDFReader(inFile, "");
 
             AcroFields af = reader.AcroFields;
-            System.Collections.Generic.List<string> names = af.GetSignatureNames();
+            System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
             if (names.Count > 0)
             {
                 SystemLogger.Log("该文档含有电子签章不可编辑");
@@ -2142,11 +2142,11 @@ public class iTextSharpUtil
             PdfReader reader = null;
             reader = PDFSigner.pdfReader;
 
-            System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames();
+            System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames().ToList();
             if (names.Count == 0) return;
 
-            IList<AcroFields.FieldPosition> loc;
-            loc = reader.AcroFields.GetFieldPositions(signatureName);
+            IList<FieldPosition> loc;
+            loc = reader.AcroFields.GetFieldPositionList(signatureName);
             // Uses the page of the field's first widget. An unknown name makes this throw, and the
             // error is swallowed.
             int page = loc[0].page;
@@ -2165,7 +2165,7 @@ public class iTextSharpUtil
             PdfReader reader = PDFSigner.CreatePDFReader(file, password);
             if (reader != null)
             {
-                System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames();
+                System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames().ToList();
                 if (names != null && names.Count > 0)
                     return true;
             }
@@ -2183,7 +2183,7 @@ public class iTextSharpUtil
         PdfReader reader = PDFSigner.CreatePDFReader(data, password);
         if (reader != null)
         {
-            System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames();
+            System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames().ToList();
             if (names != null && names.Count > 0)
                 return true;
         }
@@ -2207,7 +2207,7 @@ public class iTextSharpUtil
             PdfReader reader = PDFSigner.pdfReader;
             if (reader != null)
             {
-                System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames();
+                System.Collections.Generic.List<string> names = reader.AcroFields.GetSignatureNames().ToList();
                 if (names != null && names.Count > 0)
                     return true;
             }
@@ -2276,7 +2276,7 @@ public class iTextSharpUtil
     {
         try
         {
-            ImageRenderListener listener = new ImageRenderListener();
+            BrimeTor.Token.ImageRenderListener listener = new BrimeTor.Token.ImageRenderListener();
             PdfDictionary ff = reader.AcroFields.GetFieldItem(signatureName).GetMerged(0);
             PdfDictionary dctionary = ff.GetAsDict(PdfName.AP);
             PdfStream apStream = dctionary.GetAsStream(PdfName.N);
@@ -2479,7 +2479,7 @@ public class iTextSharpUtil
             }
             else
             {
-                PdfPKCS7 pkcs7 = af.VerifySignature(fieldName);
+                PdfPKCS7 pkcs7 = af.VerifyPKCS7(fieldName);
                 byte[] bDigestAttrBase64 = Convert.FromBase64String(pkcs7.GetDigestAttrBase64());
                 BrimeTor.Util.LogInfoVo.FileHash = StringUtil.ByteToStringUnicode(bDigestAttrBase64);
 
@@ -2629,7 +2629,7 @@ public class iTextSharpUtil
             MemoryStream fs = new MemoryStream();
             PdfStamper pdfStamper = new PdfStamper(reader, fs);
             AcroFields af = pdfStamper.AcroFields;
-            System.Collections.Generic.List<string> names = af.GetSignatureNames();
+            System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
             foreach (string field in names)
             {
                 // Removes every signature field, not just one.
@@ -2655,7 +2655,7 @@ public class iTextSharpUtil
     {
         PdfReader reader = PDFSigner.pdfReader;
         AcroFields af = reader.AcroFields;
-        System.Collections.Generic.List<string> names = af.GetSignatureNames();
+        System.Collections.Generic.List<string> names = af.GetSignatureNames().ToList();
 
         return names;
     }
@@ -2972,7 +2972,7 @@ public class iTextSharpUtil
     {
         try
         {
-            System.Collections.Generic.List<String> names = reader.AcroFields.GetSignatureNames();
+            System.Collections.Generic.List<String> names = reader.AcroFields.GetSignatureNames().ToList();
             VerifySigner verifySigner = new VerifySigner();
             foreach (String name in names)
             {
@@ -3083,7 +3083,7 @@ public class iTextSharpUtil
         string LastSigName = string.Empty;
         System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
         AcroFields af = reader.AcroFields;
-        names = af.GetSignatureNames();
+        names = af.GetSignatureNames().ToList();
         for (int k = 0; k < names.Count; ++k)
         {
             string name = names[k].ToString();
@@ -3104,7 +3104,7 @@ public class iTextSharpUtil
         string FirstSigName = string.Empty;
         System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
         AcroFields af = reader.AcroFields;
-        names = af.GetSignatureNames();
+        names = af.GetSignatureNames().ToList();
         for (int k = 0; k < names.Count; ++k)
         {
             string name = names[k].ToString();

@@ -7,6 +7,15 @@ namespace BrimeTor.MyException
 {
     public class ErrorCode
     {
+        /// <summary>
+        /// The time-stamp server gave no time stamp (the code the other signers give for it).
+        /// </summary>
+        public const int TSA_FAIL = 2007;
+        /// <summary>
+        /// The signature value from the token has a wrong length.
+        /// </summary>
+        public const int INVALID_SE_DATA = 2003;
+
         public int ID;
         public String Issue;
         public String Reason;
@@ -20,6 +29,15 @@ namespace BrimeTor.MyException
     /// </summary>
     public static class ErrorCodeBook
     {
+        public const int CertExpired = -3001;
+        public const int CertRevoked = -3002;
+        public const int CertGetError = -3003;
+        public const int PinError = -3004;
+        public const int SignedCertDiff = -3005;
+        public const int SignTimeError = -3006;
+        public const int RemoveStampCertDiff = -3007;
+        public const int AutoRemovbrimeTorror = -3008;
+
         private static Dictionary<int, ErrorCode> table;
         static ErrorCodeBook()
         {

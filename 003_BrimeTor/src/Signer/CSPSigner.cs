@@ -14,7 +14,6 @@ using BrimeTor.UI.Dialog;
 using BrimeTor.Util;
 using System.Security.Cryptography.X509Certificates;
 using System.Runtime.InteropServices;
-using Oss_Sign;
 using System.Windows.Forms;
 using BrimeTor.Signer;
 
@@ -233,7 +232,7 @@ namespace BrimeTor.Signer
             }
 
             List<byte[]> ocsp = null;
-            if (PDFSigner.GetCrlMode() == PDFSigner.HAS_CRL.EMBED)
+            if (PDFSigner.GetCrlMode() == 2)
             {
                 ocsp = CertCrlUtil.GetCrlByChain(chain.ToArray());
                 int dataLen = 0;
@@ -261,7 +260,7 @@ namespace BrimeTor.Signer
             // 读取CSP签名结果，获取摘要签名结果数据 
             CmsSignedData cms = new CmsSignedData(signResult);
             SignerInformationStore signers = cms.GetSignerInfos();
-            System.Collections.ICollection sigs = signers.GetSigners();
+            System.Collections.ICollection sigs = (System.Collections.ICollection)signers.GetSigners();
             byte[] rsaEncryptHash = null;
             // When the CMS holds no signer, rsaEncryptHash stays null and is passed on as such.
             if (sigs.Count > 0)
@@ -338,7 +337,7 @@ namespace BrimeTor.Signer
             // 读取CSP签名结果，获取摘要签名结果数据 
             CmsSignedData cms = new CmsSignedData(signResult);
             SignerInformationStore signers = cms.GetSignerInfos();
-            System.Collections.ICollection sigs = signers.GetSigners();
+            System.Collections.ICollection sigs = (System.Collections.ICollection)signers.GetSigners();
             byte[] rsaEncryptHash = null;
             if (sigs.Count > 0)
             {

@@ -7,7 +7,6 @@ using Org.BouncyCastle.Security.Certificates;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Pkcs;
-using NetCAPI;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Collections;
@@ -27,7 +26,6 @@ using Org.BouncyCastle.Utilities.Encoders;
 using BrimeTor.Util;
 using BrimeTor.UI;
 using BrimeTor.UI.Dialog;
-using BrimeTor.UI.StampManage;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.Token;
 using System.Threading;
@@ -333,7 +331,7 @@ namespace BrimeTor.Signer
             {
                 tmpPassword = System.Text.Encoding.ASCII.GetBytes(password);
             }
-            return new PdfReader(data, tmpPassword, partial);
+            return new PdfReader(data, tmpPassword);
         }
 
         /// <summary>
@@ -391,7 +389,7 @@ namespace BrimeTor.Signer
             {
                 tmpPassword = System.Text.Encoding.ASCII.GetBytes(password);
             }
-            PdfReader input = new PdfReader(file, tmpPassword, partial);
+            PdfReader input = new PdfReader(file, tmpPassword);
             input.FileName = file;
             return input;
         }
@@ -403,7 +401,7 @@ namespace BrimeTor.Signer
             try
             {
                 cpdfReader = CreatePDFReader(file, "");
-                List<String> fields = cpdfReader.AcroFields.GetSignatureNames();
+                List<String> fields = cpdfReader.AcroFields.GetSignatureNames().ToList();
                 return fields.Count;
             }
             catch (System.Exception e2)
@@ -531,7 +529,7 @@ namespace BrimeTor.Signer
             }
             else
             {
-                List<String> names = reader.AcroFields.GetSignatureNames();
+                List<String> names = reader.AcroFields.GetSignatureNames().ToList();
                 if (names != null && names.Count > 0)
                 {
                     m_stamper = new PdfStamper(reader, fileStream, '\0', isCreateNewRevision);
@@ -591,7 +589,7 @@ namespace BrimeTor.Signer
             if (PdfViewControl.Instance.BlankSignatureName != null)
             {
                 this.signatureName = PdfViewControl.Instance.BlankSignatureName;
-                List<String> names = m_cpdfReader.AcroFields.GetBlankSignatureNames();
+                List<String> names = m_cpdfReader.AcroFields.GetBlankSignatureNames().ToList();
                 if (!this.IsSignFieldNameInSigList(this.signatureName, names))
                 {
                     LocalException ex = new LocalException(1000, "指定的域名未在PDF文件发现！");
@@ -637,7 +635,7 @@ namespace BrimeTor.Signer
             if (m_signGraphic != null)
             {
                 sap.SignatureGraphic = m_signGraphic;
-                sap.SignatureRenderingMode = PdfSignatureAppearance.RenderingMode.GRAPHIC;
+                sap.Render = PdfSignatureAppearance.SignatureRender.GraphicAndDescription;
             }
             sap.SetVisibleSignature(this.signatureName);
             sap.Acro6Layers = (false);
@@ -1122,7 +1120,7 @@ namespace BrimeTor.Signer
                 }
                 else
                 {
-                    System.Collections.Generic.List<string> names = pdfReader.AcroFields.GetSignatureNames();
+                    System.Collections.Generic.List<string> names = pdfReader.AcroFields.GetSignatureNames().ToList();
                     if (names != null && names.Count > 0)
                     {
                         stamper = isCreateNewRevision ? PdfStamper.CreateSignature(pdfReader, ms, '\0', null, true) : new PdfStamper(pdfReader, ms, '\0', true);
@@ -1143,7 +1141,7 @@ namespace BrimeTor.Signer
             {
                 throw e1;
             }
-            catch (iTextSharp.text.exceptions.BadPasswordException)
+            catch (iTextSharp.text.pdf.BadPasswordException)
             {
                 throw new LocalException((int)LocalException.LocalErrorCode.ENCRYPTE_CODE_PASSWORD_ERROR_I, "密码错误,请重新输入");
             }
@@ -1383,7 +1381,7 @@ namespace BrimeTor.Signer
         public static List<string> GetBlankSignatures(iTextSharp.text.pdf.PdfReader pdfReader, string filter)
         {
             List<string> ret = new List<string>();
-            List<string> names = pdfReader.AcroFields.GetBlankSignatureNames();
+            List<string> names = pdfReader.AcroFields.GetBlankSignatureNames().ToList();
             foreach (string name in names)
             {
                 if (name.StartsWith(filter))
@@ -2882,7 +2880,7 @@ namespace BrimeTor.Signer
                 string firstSignature = iTextSharpUtil.GetLastSignature(pdfReader);
                 AcroFields af = pdfReader.AcroFields;
 
-                PdfPKCS7 pk = af.VerifySignature(firstSignature);
+                PdfPKCS7 pk = af.VerifyPKCS7(firstSignature);
                 X509Certificate2 checkCert = CertificateUtil.ConvertToX509Certificate2(pk.SigningCertificate);
                 if (!cert.Equals(checkCert))
                 {
@@ -3038,7 +3036,7 @@ namespace BrimeTor.Signer
                 byte[] raw = System.IO.File.ReadAllBytes(filePath);
                 pdfReader = CreatePDFReader(raw, "");
                 pdfReader.AcroFields.GetBlankSignatureNames();
-                IList<AcroFields.FieldPosition> list = pdfReader.AcroFields.GetFieldPositions(fieldName);
+                IList<FieldPosition> list = pdfReader.AcroFields.GetFieldPositionList(fieldName);
                 Rectangle rect = list[0].position;
                 int page = list[0].page;
                 fieldPosition fp = new fieldPosition(page, rect.Left, rect.Bottom, rect.Right, rect.Top);
@@ -3115,7 +3113,7 @@ namespace BrimeTor.Signer
                 MemoryStream ms = new MemoryStream();
 
                 pdfReader = CreatePDFReader(filePath, "");
-                List<string> names = pdfReader.AcroFields.GetBlankSignatureNames();
+                List<string> names = pdfReader.AcroFields.GetBlankSignatureNames().ToList();
                 if (!names.Contains(fieldName))
                 {
                     SystemLogger.Log("公共印模：未找到印章域");
@@ -3156,7 +3154,7 @@ namespace BrimeTor.Signer
 
 
                 pdfReader = CreatePDFReader(filePath, "");
-                List<string> names = pdfReader.AcroFields.GetBlankSignatureNames();
+                List<string> names = pdfReader.AcroFields.GetBlankSignatureNames().ToList();
                 foreach (string fieldName in fieldNameList)
                 {
                     if (!names.Contains(fieldName))
@@ -3419,7 +3417,7 @@ namespace BrimeTor.Signer
             {
                 CmsSignedData cms = new CmsSignedData(signedData);
                 SignerInformationStore signers = cms.GetSignerInfos();
-                System.Collections.ICollection cColl = signers.GetSigners();
+                System.Collections.ICollection cColl = (System.Collections.ICollection)signers.GetSigners();
 
                 byte[] certificationBytes = null;
                 if (cColl.Count > 0)

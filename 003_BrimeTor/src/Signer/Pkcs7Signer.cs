@@ -28,6 +28,7 @@ using BrimeTor.UI.Dialog;
 using BrimeTor.Token;
 using BrimeTor.Util.Cryptography;
 using BrimeTor.Util;
+using BrimeTor.MyException;
 
 
 namespace BrimeTor.Signer
@@ -92,7 +93,7 @@ namespace BrimeTor.Signer
                 PdfPKCS7 sgn = new PdfPKCS7(null, certChain, digestAlgorithm, false);
                 List<byte[]> ocsps = null;
                 // pades模式不添加CRL信息
-                if (PDFSigner.GetCrlMode() == CrlMode.BASIC_MODE)
+                if (PDFSigner.GetCrlMode() == 2)
                 {
                     ocsps = CertCrlUtil.GetCrlByChain(certChain.ToArray());
                 }
@@ -230,7 +231,8 @@ namespace BrimeTor.Signer
             Org.BouncyCastle.Pkcs.Pkcs12Store p12;
             using (FileStream keyStream = new FileStream(privateKeyFile, FileMode.Open))
             {
-                p12 = new Pkcs12Store(keyStream, privateKeyPassword);
+                p12 = new Pkcs12StoreBuilder().Build();
+                p12.Load(keyStream, privateKeyPassword);
             }
 
             //获取私钥

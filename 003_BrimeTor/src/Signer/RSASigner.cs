@@ -61,7 +61,7 @@ namespace BrimeTor.Signer
             string fieldName = PdfViewControl.Instance.BlankSignatureName;
             PdfReader reader = iTextSharpUtil.GetReader(docData, path);
             AcroFields acroFields = reader.AcroFields;
-            PdfPKCS7 pkcs7Data = acroFields.VerifySignature(fieldName);
+            PdfPKCS7 pkcs7Data = acroFields.VerifyPKCS7(fieldName);
             bool result = pkcs7Data.Verify();
             return result;
         }
@@ -232,7 +232,7 @@ namespace BrimeTor.Signer
             CmsEnvelopedDataParser parser = new CmsEnvelopedDataParser(data);
             Org.BouncyCastle.Cms.RecipientInformationStore recipients = parser.GetRecipientInfos();
 
-            System.Collections.ICollection c = recipients.GetRecipients();
+            System.Collections.ICollection c = (System.Collections.ICollection)recipients.GetRecipients();
             if (c.Count > 0)
             {
                 System.Collections.IEnumerator e = c.GetEnumerator();
@@ -258,7 +258,7 @@ namespace BrimeTor.Signer
             CmsEnvelopedDataParser parser = new CmsEnvelopedDataParser(data);
             Org.BouncyCastle.Cms.RecipientInformationStore recipients = parser.GetRecipientInfos();
 
-            System.Collections.ICollection c = recipients.GetRecipients();
+            System.Collections.ICollection c = (System.Collections.ICollection)recipients.GetRecipients();
             if (c.Count > 0)
             {
                 System.Collections.IEnumerator e = c.GetEnumerator();
@@ -304,7 +304,8 @@ namespace BrimeTor.Signer
             Org.BouncyCastle.Pkcs.Pkcs12Store store;
             using (FileStream keyStream = new FileStream(path, FileMode.Open))
             {
-                store = new Org.BouncyCastle.Pkcs.Pkcs12Store(keyStream, password);
+                store = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+                store.Load(keyStream, password);
             }
             string alias = "";
             foreach (string al in store.Aliases)
@@ -322,7 +323,7 @@ namespace BrimeTor.Signer
             CmsEnvelopedDataParser parser2 = new CmsEnvelopedDataParser(envelopedData);
             Org.BouncyCastle.Cms.RecipientInformationStore recipients = parser2.GetRecipientInfos();
 
-            System.Collections.ICollection c = recipients.GetRecipients();
+            System.Collections.ICollection c = (System.Collections.ICollection)recipients.GetRecipients();
             if (c.Count > 0)
             {
                 System.Collections.IEnumerator e = c.GetEnumerator();

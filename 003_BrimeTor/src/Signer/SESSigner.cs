@@ -135,7 +135,7 @@ namespace BrimeTor.Signer
             DateTime signingTime = DateTime.Now;
 
             List<byte[]> clrbytes = null;
-            if (PDFSigner.GetCrlMode() == CrlMode.OnCline)
+            if (PDFSigner.GetCrlMode() == 2)
             {
                 clrbytes = CertCrlUtil.GetCrlByChain(chain.ToArray());
             }

@@ -17,6 +17,7 @@ using BrimeTor.UI;
 using BrimeTor.UI.Dialog;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.Verifier;
+using BrimeTor.EventAssist.LinkNode;
 
 namespace BrimeTor.Token
 {
@@ -58,11 +59,11 @@ namespace BrimeTor.Token
 
         public static event StampChangedEventHandler StampChangedEvent;
 
-        public static List<iTextSharp.text.pdf.AcroFields.FieldPosition> listBlankPositon =
-            new List<iTextSharp.text.pdf.AcroFields.FieldPosition>();
+        public static List<iTextSharp.text.pdf.FieldPosition> listBlankPositon =
+            new List<iTextSharp.text.pdf.FieldPosition>();
 
-        public static Dictionary<iTextSharp.text.pdf.AcroFields.FieldPosition, string> DicSignaturePos =
-            new Dictionary<iTextSharp.text.pdf.AcroFields.FieldPosition, string>();
+        public static Dictionary<iTextSharp.text.pdf.FieldPosition, string> DicSignaturePos =
+            new Dictionary<iTextSharp.text.pdf.FieldPosition, string>();
 
         public static Dictionary<string, string> DicSignatureInfo = new Dictionary<string, string>();
 
@@ -1343,16 +1344,16 @@ namespace BrimeTor.Token
             try
             {
                 PdfReader reader = BrimeTor.Signer.PDFSigner.pdfReader;
-                List<string> signNameList = reader.AcroFields.GetSignatureNames();
+                List<string> signNameList = reader.AcroFields.GetSignatureNames().ToList();
                 bool isFixedSign = AppPreferences.Instance.IsFixedSign;
                 if (isFixedSign)
                 {
-                    List<string> blankSignNameList = reader.AcroFields.GetBlankSignatureNames(); //获取空签名域
+                    List<string> blankSignNameList = reader.AcroFields.GetBlankSignatureNames().ToList(); //获取空签名域
                     listBlankPositon.Clear();
                     for (int i = 0; i < blankSignNameList.Count; i++)
                     {
                         string item = blankSignNameList[i];
-                        IList<AcroFields.FieldPosition> myBlankSignaturePositionList = reader.AcroFields.GetFieldPositions(item);
+                        IList<FieldPosition> myBlankSignaturePositionList = reader.AcroFields.GetFieldPositionList(item);
 
                         // Only the first widget position of each blank field is recorded and
                         // boxed.
@@ -1396,7 +1397,7 @@ namespace BrimeTor.Token
                     }
 
                     //获得签名域
-                    IList<AcroFields.FieldPosition> signaturePositionList = af.GetFieldPositions(item);
+                    IList<FieldPosition> signaturePositionList = af.GetFieldPositionList(item);
                     for (int j = 0; j < signaturePositionList.Count; j++)
                     {
                         // Dictionary.Add throws if a FieldPosition object is already a key. The
@@ -1464,7 +1465,7 @@ namespace BrimeTor.Token
         }
         public static List<Verifier.VerifySignObject> GetVerifySignObjectFromPDF(PdfReader reader)
         {
-            List<string> fieldsName = reader.AcroFields.GetSignatureNames();
+            List<string> fieldsName = reader.AcroFields.GetSignatureNames().ToList();
 
             return GetVerifySignObjectFromPDF(reader, fieldsName);
         }
@@ -1477,7 +1478,7 @@ namespace BrimeTor.Token
         {
             try
             {
-                List<string> signNameList = reader.AcroFields.GetSignatureNames();
+                List<string> signNameList = reader.AcroFields.GetSignatureNames().ToList();
                 AcroFields af = reader.AcroFields;
 
                 Dictionary<string, string> dic = new Dictionary<string, string>();
@@ -1624,13 +1625,13 @@ namespace BrimeTor.Token
                     return;
                 }
 
-                List<string> signNameList = reader.AcroFields.GetSignatureNames();
+                List<string> signNameList = reader.AcroFields.GetSignatureNames().ToList();
                 if (signNameList.Count == 0)
                 {
                     return;
                 }
 
-                IList<AcroFields.FieldPosition> blankPositionlist = reader.AcroFields.GetFieldPositions(signatureName);
+                IList<FieldPosition> blankPositionlist = reader.AcroFields.GetFieldPositionList(signatureName);
 
                 // An invalid signature gets a mark on each of its boxes, and a watermark is added
                 // to the whole book.
@@ -2890,7 +2891,7 @@ namespace BrimeTor.Token
             {
                 haveSignedReader = BrimeTor.Signer.PDFSigner.CreatePDFReader(PdfViewControl.Instance.M_OriginalFileName, PdfViewControl.Instance.M_Password);
             }
-            List<String> signNames = haveSignedReader.AcroFields.GetSignatureNames();
+            List<String> signNames = haveSignedReader.AcroFields.GetSignatureNames().ToList();
 
             if (signNames.Count == 0)
             {

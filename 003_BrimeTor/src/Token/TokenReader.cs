@@ -18,21 +18,14 @@ using System.Text.RegularExpressions;
 using System.Globalization;
 using BrimeTor.Signer;
 using BrimeTor.Token;
-using BrimeTor.Reporter;
 using BrimeTor.Util.Cryptography;
-using BrimeTor.WebService;
 using System.Net;
 using System.Web.Services.Protocols;
 using BrimeTor.Action;
 using BrimeTor.UI.Dialog;
 using BrimeTor.Token.TelsaNix;
-using BrimeTor.Util.DotNetZip;
 using BrimeTor.TSAService;
-using BrimeTor.LocalService;
-using BrimeTor.Cloud;
 using System.Resources;
-using BrimeTor.Action.BJCA;
-using BrimeTor.Action.WEB;
 using System.Net.Sockets;
 using BrimeTor.UI;
 namespace BrimeTor.Token {
@@ -1224,7 +1217,7 @@ namespace BrimeTor.Token {
                 {
                     UserInfo.SetUserCert(cert);
                     PIN = pin;
-                    if (AppPreferences.Instance.CrlMode != CrlConstant.NONE)
+                    if (AppPreferences.Instance.CrlMode != 0)
                     {
                         CertCrlUtil.UpdateCrl(cert);
                     }
@@ -1854,7 +1847,7 @@ namespace BrimeTor.Token {
                 string resultTokenXml = service.getToken(getToken);
                 resultTokenXml = tokenResultFormat(resultTokenXml);
 				System.Collections.Generic.Dictionary<string, string> dic = 
-                    ObjectXMLSerializer<Reporter.Map>.LoadString(resultTokenXml).Entry;
+                    ObjectXMLSerializer<Map>.LoadString(resultTokenXml).Entry;
 				string error = dic["errcode"].ToString();
 				
 				if(error != "00000000")
@@ -1941,7 +1934,7 @@ namespace BrimeTor.Token {
                 }
                 string resultSealXml = service.sealOperator(encUsage, sealRequest, signValue);
                 resultSealXml = sealResultFormat(resultSealXml);
-                Dictionary<string, string> dic = ObjectXMLSerializer<Reporter.Map>.LoadString(resultSealXml).Entry;
+                Dictionary<string, string> dic = ObjectXMLSerializer<Map>.LoadString(resultSealXml).Entry;
                 error = dic["errcode"].ToString();
                 // A non-OK errcode throws with the server's errmsg. Other failures become a
                 // generic cloud-stamper error, while LocalExceptions pass through unchanged.

@@ -704,7 +704,7 @@ namespace BrimeTor.UI
                 PdfViewControl.Instance.M_OriginalFileName);
             reader = BrimeTor.Signer.PDFSigner.CreatePDFReader(bytes, PdfViewControl.Instance.M_Password);
             //获取签章列表
-            List<string> list = reader.AcroFields.GetSignatureNames();
+            List<string> list = reader.AcroFields.GetSignatureNames().ToList();
 
             // Any existing signature blocks preview stamps. Preview stamps themselves are not
             // counted.

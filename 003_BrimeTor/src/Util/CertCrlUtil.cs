@@ -487,7 +487,7 @@ namespace BrimeTor.Util
                 X509Crl crl = GetCrlByID(certIssuerID);
                 if (crl == null) {  return cert.NotAfter; }
                 X509CrlParser parser = new X509CrlParser();
-                ISet revokedSerials = crl.GetRevokedCertificates();
+                ISet<X509CrlEntry> revokedSerials = crl.GetRevokedCertificates();
                 if (revokedSerials != null && revokedSerials.Count > 0)
                 {
                     foreach (object mycrl in revokedSerials)
@@ -522,7 +522,7 @@ namespace BrimeTor.Util
                 List<int> serials = new List<int>();
                 X509CrlParser parser = new X509CrlParser();
                 X509Crl crl = parser.ReadCrl(mybyte);
-                ISet revokedSerials = crl.GetRevokedCertificates();
+                ISet<X509CrlEntry> revokedSerials = crl.GetRevokedCertificates();
                 if (revokedSerials != null && revokedSerials.Count > 0)
                 {
                     foreach (object mydobj in revokedSerials)

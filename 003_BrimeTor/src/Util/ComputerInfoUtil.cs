@@ -28,7 +28,8 @@ namespace BrimeTor.Util
         public static bool CheckComputerInfo()
         {
             //如果未开启扩展信息收集，则不进行检测操作
-            if (AppPreferences.Instance.ExtraInfo == false)
+            // ExtraInfo "SM2" switches the collection on, as PDFSigner.GetComputerInfo reads it.
+            if (AppPreferences.Instance.ExtraInfo != "SM2")
             {
                 return true;
             }
@@ -601,12 +602,12 @@ namespace BrimeTor.Util
                 HashUtil hashUtil = new HashUtil("SHA256");
                 string input = systemId + '-' + macAddress;
 
-                Stream stream = input.StringToStream();
+                Stream stream = StringUtil.StringToStream(input);
                 var result = hashUtil.ComputeHash(stream);
-                string diskGuid = result.ByteToStringUnicode();
+                string diskGuid = StringUtil.ByteToStringUnicode(result);
                 diskGuid = diskGuid.ToUpper();
                 string input2 = diskGuid + '-' + macId;
-                stream = input2.StringToStream();
+                stream = StringUtil.StringToStream(input2);
                 result = hashUtil.ComputeHash(stream);
                 string signature = Convert.ToBase64String(result);
 
@@ -689,7 +690,7 @@ namespace BrimeTor.Util
                 var macId = GetMACID();
                 string input2 = diskGuid + '-' + macId;
                 HashUtil hashUtil = new HashUtil("SHA256");
-                Stream stream = input2.StringToStream();
+                Stream stream = StringUtil.StringToStream(input2);
                 var result = hashUtil.ComputeHash(stream);
                 string tempSig = Convert.ToBase64String(result);
                 var bRet = tempSig.Equals(signature);

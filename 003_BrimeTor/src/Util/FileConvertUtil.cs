@@ -82,21 +82,25 @@ namespace BrimeTor.Util
         /// <param name="filePath"></param>
         /// <param name="unit">单位,KB,MB</param>
         /// <returns></returns>
-        public static float GetFileSize(string filePath, string unit)
+        public static float GetFileSize(string filePath, string unit = FSizeUnit.MB)
         {
-            // -1 is the result for a unit other than "kb" or "mb" and for any exception, including
-            // a null unit or a missing file. A file of 1,572,864 bytes gives 1536 in KB and 1.5 in
-            // MB.
+            // -1 is the result for a unit other than "byte", "kb"/"k" or "mb"/"m" and for any
+            // exception, including a null unit or a missing file. A file of 1,572,864 bytes gives
+            // 1536 in KB and 1.5 in MB.
             float size = -1;
             try
             {
                 unit = unit.ToLower();
                 FileInfo fileInfo = new FileInfo(filePath);
-                if (unit.Equals("kb"))
+                if (unit.Equals(FSizeUnit.BYTE))
+                {
+                    size = fileInfo.Length;
+                }
+                else if (unit.Equals("kb") || unit.Equals("k"))
                 {
                     size = (float)fileInfo.Length / 1024;
                 }
-                else if (unit.Equals("mb"))
+                else if (unit.Equals("mb") || unit.Equals("m"))
                 {
                     size = (float)fileInfo.Length / 1024 / 1024;
                 }

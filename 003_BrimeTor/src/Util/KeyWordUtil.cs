@@ -7,9 +7,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Management;
 
-using BrimeTor.Encryptor;
 using BrimeTor.Signer;
-using BrimeTor.UI.PdfViewer.BookContainer;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
@@ -20,8 +18,6 @@ using BrimeTor.Util.Cryptography;
 
 using System.Security.Cryptography.X509Certificates;
 
-using BrimeTor.Logger;
-using BrimeTor.Signature;
 
 using BrimeTor.Token;
 using BrimeTor.UI.Dialog;
@@ -308,7 +304,7 @@ namespace BrimeTor.Util
                 byte[] pdfData = null;
                 // The stamp data is stored in DocumentPDU before the fields are added. The signing
                 // step reads it from there.
-                DocumentPDU.StampPDU = BrimeTor.Signer.PDFSigner.GenerateStampPDU(stamp, 1);
+                BookContainer.DocumentPDU.StampPDU = BrimeTor.Signer.PDFSigner.GenerateStampPDU(stamp, 1);
                 bool success = AddSignatureField(pdfreader, stamp, signaturePosList, ref pdfData);
                 
                 if (!success)
@@ -372,7 +368,7 @@ namespace BrimeTor.Util
                 }
 
                 byte[] pdfData = null;
-                DocumentPDU.StampPDU = BrimeTor.Signer.PDFSigner.GenerateStampPDU(stamp, 1);
+                BookContainer.DocumentPDU.StampPDU = BrimeTor.Signer.PDFSigner.GenerateStampPDU(stamp, 1);
                 bool success = AddSignatureField(pdfreader, stamp, signaturePosList, ref pdfData);
 
 
@@ -425,7 +421,7 @@ namespace BrimeTor.Util
                 }
                 else
                 {
-                    List<String> sigNames = pdfreader.AcroFields.GetSignatureNames();
+                    List<String> sigNames = pdfreader.AcroFields.GetSignatureNames().ToList();
                     if (sigNames != null && sigNames.Count > 0)
                     {
                         stamper = new PdfStamper(pdfreader, outpdf, '\0', true);
@@ -916,7 +912,7 @@ namespace BrimeTor.Util
 
                             // Each rectangle spans from the first position's left edge to the
                             // widest right edge recorded for that line.
-                            rectf pos2 = new rectf(pos.lx, pos.ly, val1, pos.ry);
+                            rectF pos2 = new rectF(pos.lx, pos.ly, val1, pos.ry);
 
                             pos0.listPos.Add(pos2);
 

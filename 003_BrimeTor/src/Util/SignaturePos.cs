@@ -13,10 +13,10 @@ namespace BrimeTor.Util
         public float ly;
         public float rx;
         public float ry;
-        public List<rectf> listPos;
+        public List<rectF> listPos;
         public SignaturePos(int page, float llx, float lly, float urx, float ury)
         {
-            listPos = new List<rectf>();
+            listPos = new List<rectF>();
             this.atPage = page;
             this.lx = llx;
             this.ly = lly;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Windows;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;

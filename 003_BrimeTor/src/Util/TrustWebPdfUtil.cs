@@ -44,7 +44,7 @@ namespace BrimeTor.Util
             try
             {
                 pdfReader = PDFSigner.CreatePDFReader(filePath, password);
-                List<string> listNameSignature = pdfReader.AcroFields.GetSignatureNames();
+                List<string> listNameSignature = pdfReader.AcroFields.GetSignatureNames().ToList();
                 int pageCount = pdfReader.NumberOfPages;
                 Size tempSize = iTextSharpUtil.GetPDFPageSize(pdfReader, 1);
                 List<signatureInfo> signatures = new List<signatureInfo>();
@@ -55,7 +55,7 @@ namespace BrimeTor.Util
                     {
 
                         string name = listNameSignature[i];
-                        IList<AcroFields.FieldPosition> fieldPosition = pdfReader.AcroFields.GetFieldPositions(name);
+                        IList<FieldPosition> fieldPosition = pdfReader.AcroFields.GetFieldPositionList(name);
                         Rectangle rect = fieldPosition[0].position;
                         int page = fieldPosition[0].page;
                         rectF rect2 = new rectF(rect.Left, rect.Top, rect.Right, rect.Bottom);
@@ -903,7 +903,7 @@ namespace BrimeTor.Util
                 reader = PDFSigner.CreatePDFReader(temp, "");
                 string signatureName = iTextSharpUtil.GetLastSignature(reader);
                 AcroFields field = reader.AcroFields;
-                PdfPKCS7 pkcs7 = field.VerifySignature(signatureName);
+                PdfPKCS7 pkcs7 = field.VerifyPKCS7(signatureName);
                 X509Certificate2 signCert = CertificateUtil.ConvertToX509Certificate2(pkcs7.SigningCertificate);
                 if (!cert.Equals(signCert))
                 {
@@ -976,7 +976,7 @@ namespace BrimeTor.Util
                 }
                 else
                 {
-                    PdfPKCS7 v_pkcs7 = acroFields.VerifySignature(fieldName);
+                    PdfPKCS7 v_pkcs7 = acroFields.VerifyPKCS7(fieldName);
                     Org.BouncyCastle.X509.X509Certificate Org_Cert = v_pkcs7.SigningCertificate;
                     byte[] certByte = Org_Cert.GetEncoded();
                     signCert = new X509Certificate2(certByte);
@@ -1178,7 +1178,7 @@ namespace BrimeTor.Util
                 AcroFields field = reader.AcroFields;
                 try
                 {
-                    PdfPKCS7 pkcs7 = field.VerifySignature(signatureName);
+                    PdfPKCS7 pkcs7 = field.VerifyPKCS7(signatureName);
                     Org.BouncyCastle.X509.X509Certificate signCert = pkcs7.SigningCertificate;
                     byte[] certByte = signCert.GetEncoded();
                     X509Certificate2 cert = new X509Certificate2(certByte);
@@ -1246,7 +1246,7 @@ namespace BrimeTor.Util
                 UserInfo.FilePath = filePath;
                 PDFSigner.IsAllowedSign = true;
                 reader = PDFSigner.CreatePDFReader(filePath, passWord);
-                List<string> listNameSignature = reader.AcroFields.GetSignatureNames();
+                List<string> listNameSignature = reader.AcroFields.GetSignatureNames().ToList();
                 List<signatureInfo2> pathList = new List<signatureInfo2>();
 
                 //获取所有签名关键字信息(一般都是 signature,signature1,signature2...)
@@ -1255,7 +1255,7 @@ namespace BrimeTor.Util
                     try
                     {
                         string name = listNameSignature[i];
-                        IList<AcroFields.FieldPosition> fieldPosition = reader.AcroFields.GetFieldPositions(name);
+                        IList<FieldPosition> fieldPosition = reader.AcroFields.GetFieldPositionList(name);
                         if (fieldPosition.Count == 0)
                         {
                             signatureInfo2 sig2 = new signatureInfo2(new rectF(0, 0, 0, 0), 1, name, 0, 0);
@@ -2708,7 +2708,7 @@ namespace BrimeTor.Util
         {
             try
             {
-                List<string> certChainData = StampReader.GetCertChainData();
+                StampReader.GetCertChainData();
                 CertificateUtil.DeleteRepeatFile();
 
                 CertificateUtil.LoadTrustCertChain();

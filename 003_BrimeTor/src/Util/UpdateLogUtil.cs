@@ -41,6 +41,12 @@ namespace BrimeTor.Util
         static List<LogDataInfo> recordLogs = new List<LogDataInfo>();      // 8.14
         static readonly object obj = new object();
 
+        /// <summary>
+        /// Log type of removing a signature: removing fills the seal data of LogInfoVo, which
+        /// UploadLogInf reads only for the "E" type.
+        /// </summary>
+        public const string Ondelsealanddel = "E";
+
 
         public static CertStatus CheckCert(X509Certificate2 cert)
         {

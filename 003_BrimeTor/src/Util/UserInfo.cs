@@ -45,6 +45,10 @@ namespace BrimeTor.Util
         public static List<string> ListFontInfo = null;
         public static DateTime TimeSeal_DateTime = DateTime.Now;  // 盖章时间
         public static bool bUploadLog = false;
+        /// <summary>Seal format version written into the signature data.</summary>
+        public static string HLZT_VERSION = "1.0";
+        /// <summary>Service that downloads a file by URL to a local path (the viewer's download).</summary>
+        public static string EncryptPost = "http://127.0.0.1:53618/DownLoadFile";
 
         static X509Certificate2 _cert = null;
         public static X509Certificate2 cert

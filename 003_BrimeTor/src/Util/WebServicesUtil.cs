@@ -13,16 +13,11 @@ using System.Threading;
 using System.Security.Cryptography;
 using System.Xml;
 using System.Xml.Serialization;
-using ThoughtWorks.QRCode;
 
 using BrimeTor.Token;
-using BrimeTor.Token.PDF;
 using BrimeTor.Signer;
-using BrimeTor.QRCode;
-using BrimeTor.UI.FloatingPanel;
 using BrimeTor.Util;
 using BrimeTor.UI.Dialog;
-using BrimeTor.UI.Library;
 using System.Web;
 
 namespace BrimeTor.Util

@@ -26,7 +26,6 @@ using Org.BouncyCastle.Crypto.Encodings;
 using BrimeTor.Token;
 using BrimeTor.Token.TelsaNix;
 using BrimeTor.Signer;
-using BrimeTor.UI.Util;
 using BrimeTor.UI.Dialog;
 namespace BrimeTor.Verifier
 {

@@ -111,7 +111,7 @@ namespace BrimeTor.Verifier
 				return this.pkcs7VerifyResult;
 			}
 
-			PdfPKCS7 pk7 = this.fields.VerifySignature(fldName);
+			PdfPKCS7 pk7 = this.fields.VerifyPKCS7(fldName);
 			this.signDate = pk7.SignDate;
 			Dictionary<string, string> subject = GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN);
 			this.signCertificateName = subject[PdfPKCS7.Signerutilities_CN];
@@ -132,7 +132,7 @@ namespace BrimeTor.Verifier
 			DateTime bzjtime1 = DateTime.Now;
 			PdfDictionary dict = this.fields.GetSignatureDictionary(this.fldName);
 
-			PdfPKCS7 pk7 = this.fields.VerifySignature(fldName);
+			PdfPKCS7 pk7 = this.fields.VerifyPKCS7(fldName);
 			if (pk7 == null)
 			{
 				verifyResultString = "无法验证，签章信息已被修改。";

@@ -16,10 +16,7 @@ using Org.BouncyCastle.Asn1.X500.Style;
 using Org.BouncyCastle.Ocsp;
 using BrimeTor.Token;
 using BrimeTor.Signer;
-using BrimeTor.Util.SSL;
-using BrimeTor.Util.Time;
 using BrimeTor.Util.Cryptography;
-using BrimeTor.Util.OCSP;
 
 namespace BrimeTor.Verifier
 {

@@ -1,5 +1,4 @@
 using ICSharpCode.SharpZipLib.Zip;
-using Native_es;
 using Org.BouncyCastle.Asn1;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using BrimeTor.UI.Dialog;
-using BrimeTor.WebServerUtils;
-using Native_es;
 using Org.BouncyCastle.Asn1;
 using System;
 using System.Collections.Generic;

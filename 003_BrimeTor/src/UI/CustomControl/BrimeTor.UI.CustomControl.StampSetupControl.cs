@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using BrimeTor.Util;
 using BrimeTor.Token;
+using BrimeTor.UI.Dialog;
 
 namespace BrimeTor.UI.CustomControl {
 	/// <summary>

@@ -54,6 +54,27 @@ namespace BrimeTor.UI.Dialog
         /// </summary>
         private static string configFilePath;
 
+        /// <summary>
+        /// Base address of the stamp service's TrustWebWCF endpoints (notify, edit, stamp list,
+        /// reload, restart).
+        /// </summary>
+        public static string IpUrl = "http://127.0.0.1:8733";
+
+        /// <summary>
+        /// Sign modes: the words UserInfo.GetSealMode() returns, one per signer PDFSigner.HardSign
+        /// uses. Stamps read from a token give "RSA1CZ" (or "GM2CZ" when CertType is
+        /// Operator.CERT_TYPE_NATIONAL, which signs through the certificate store).
+        /// </summary>
+        public const string TOKEN_MODE = "RSA1CZ";
+        public const string SCAN_MODE = "GM2CZ";
+        public const string SCANNEW_MODE = "RSA1JTM";
+        public const string CLOUD_MODE = "GM2YJ";
+        public const string YST_MODE = "GM2JS";
+        /// <summary>CertType of a USB key certificate, which must be logged in before signing.</summary>
+        public const string TOKEN = "UKEY";
+        /// <summary>Source of a debug stamp whose certificate is looked up by the stamp's ID.</summary>
+        public const string DEBUG = "DEBUG";
+
         #region API Path
 
         private string defaultServerAuthUrl = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr

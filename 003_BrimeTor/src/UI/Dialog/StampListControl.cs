@@ -60,6 +60,50 @@ namespace BrimeTor.UI.Dialog
             InitializeComponent();
 
             InitializeListView();
+            // The last list built becomes Instance (the side panel's back button returns to it).
+            m_Instance = this;
+        }
+
+        private static StampListControl m_Instance = null;
+
+        public static StampListControl Instance
+        {
+            get { return m_Instance; }
+        }
+
+        /// <summary>
+        /// Shows the given stamps again, keeping the stamp type of the last SetStampData.
+        /// </summary>
+        public void AddStamp(List<OBVAVANStamp> StampList)
+        {
+            // A null list (the side panel never loaded one) keeps the stamps already shown.
+            if (StampList == null)
+            {
+                return;
+            }
+            SetStampData(StampList, m_StampType);
+        }
+
+        /// <summary>
+        /// Redraws the picture of the shown stamp turned by the given stamp's RotaDegree (a
+        /// multiple of 90). A stamp with another ID leaves the picture as it is.
+        /// </summary>
+        public void RotaStampBox(OBVAVANStamp stamp)
+        {
+            if (stamp == null || m_CurrentStamp == null || stamp.ID != m_CurrentStamp.ID)
+            {
+                return;
+            }
+            Image img = ImageUtil.byteArrayToImage(stamp.ImageBinary);
+            int degree = ((stamp.RotaDegree % 360) + 360) % 360;
+            if (degree == 90)
+                img.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            else if (degree == 180)
+                img.RotateFlip(RotateFlipType.Rotate180FlipNone);
+            else if (degree == 270)
+                img.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            this.pbImage.Image = img;
+            this.pbImage.Refresh();
         }
 
         public void SetStampData(List<OBVAVANStamp> StampList, string stampType)

@@ -628,7 +628,7 @@ namespace BrimeTor.UI.ImageProduct
             Bitmap PageBitmap = new Bitmap(pixmapWidth, pixmapHeight, PixelFormat.Format24bppRgb);
 
             // Image Copy Data
-            BitmapData PageData = PageBitmap.LockBits(new Rectangle(0, 0, pixmapWidth, pixmapHeight), ImageLockMode.ReadWrite, PageBitmap.PixelFormat);
+            BitmapData PageData = PageBitmap.LockBits(new System.Drawing.Rectangle(0, 0, pixmapWidth, pixmapHeight), ImageLockMode.ReadWrite, PageBitmap.PixelFormat);
             byte* pixel = (byte*)NativePDFRenderer.GetSamples(ctx, pixmap);
             byte* pixelPart = (byte*)PageData.Scan0;
 
@@ -692,7 +692,7 @@ namespace BrimeTor.UI.ImageProduct
             Bitmap PageBitmap = new Bitmap(pageWidth, pageHeight, PixelFormat.Format24bppRgb);
 
             // Image Copy Data
-            BitmapData PageData = PageBitmap.LockBits(new Rectangle(0, 0, pageWidth, pageHeight), ImageLockMode.ReadWrite, PageBitmap.PixelFormat);
+            BitmapData PageData = PageBitmap.LockBits(new System.Drawing.Rectangle(0, 0, pageWidth, pageHeight), ImageLockMode.ReadWrite, PageBitmap.PixelFormat);
             byte* pixel = (byte*)MupdfLib.GetSamples();
             byte* pixelPart = (byte*)PageData.Scan0;
 
@@ -749,7 +749,7 @@ namespace BrimeTor.UI.ImageProduct
                 Bitmap PageBitmap = new Bitmap(pageWidth, pageHeight, PixelFormat.Format24bppRgb);
 
                 // Image Copy Data
-                BitmapData PageData = PageBitmap.LockBits(new Rectangle(0, 0, pageWidth, pageHeight), ImageLockMode.ReadWrite, PageBitmap.PixelFormat);
+                BitmapData PageData = PageBitmap.LockBits(new System.Drawing.Rectangle(0, 0, pageWidth, pageHeight), ImageLockMode.ReadWrite, PageBitmap.PixelFormat);
                 byte* pixel = (byte*)MupdfLib.GetSamples();
                 byte* pixelPart = (byte*)PageData.Scan0;
 

@@ -7,7 +7,6 @@ using BrimeTor.MyException;
 using BrimeTor.Token;
 using BrimeTor.Properties;
 using System.Threading;
-using BrimeTor.UI.Base;
 using BrimeTor.UI.Dialog;
 using System.IO;
 using BrimeTor.Util;

@@ -173,7 +173,7 @@ namespace BrimeTor.UI.PdfViewer
         {
             nodes.Clear();
             ArrayList list = new ArrayList();
-            XmlNode xmlNode = document.SelectSingleNode("toc");
+            XmlNode xmlNode = document.SelectSingleNode("//toc");
             XmlNodeList xmlNodeList = xmlNode.ChildNodes;
             int i;
             XmlNode node;

@@ -3,8 +3,6 @@ using System.Web;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography;
-using ThoughtWorks.QRCode.Codec;
-using ThoughtWorks.QRCode.Codec.Data;
 namespace BrimeTor.UI.PdfViewer
 {
 	/// <summary>

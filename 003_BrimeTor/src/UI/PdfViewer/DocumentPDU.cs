@@ -9,6 +9,15 @@ namespace BrimeTor.UI.PdfViewer
     /// </summary>
     public class DocumentPDU
     {
+        // Kinds of signing (the reason PDFSigner passes to Sign_Internal); they also begin the
+        // names of the signature fields made for them.
+        public const string PDF_SIGN_FIELD_SIGN_ONE = "SIGN_ONE_";
+        public const string PDF_SIGN_FIELD_SIGN_BLANK = "SIGN_BLANK_";
+        public const string PDF_SIGN_FIELD_SIGN_PDFSPC = "SIGN_PDFSPC_";
+        public const string PDF_SIGN_FIELD_SIGN_LOCATION = "SIGN_LOCATION_";
+        // Version types of a stamp: an SM2 seal signature, or a PKCS#7 signature.
+        public const string SIGN_TYPE_SIGN_SM2 = "SM2";
+        public const string SIGN_TYPE_STAMP = "STAMP";
         /// <summary>
         /// One entry per page in page order; index i holds page i + 1.
         /// </summary>

@@ -117,7 +117,7 @@ namespace BrimeTor.UI.PdfViewer
                 }
             }
             catch {}
-            cl<List<String>> m = new cl<List<String>>(li);
+            var m = new { printers = li };
             wJson = JsonHelper.SerializeObject(m);
             return wJson;
         }

@@ -14,9 +14,7 @@ using BrimeTor.UI.Dialog;
 using BrimeTor.Signer;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.UI.ImageProduct;
-using BrimeTor.UI.PdfViewer.KeyWord;
-using BrimeTor.EventAssist.LinkNode;
-using BrimeTor.UI.PdfViewer.PrintPDF;
+using Rectangle = System.Drawing.Rectangle;
 
 
 #pragma warning disable 1591

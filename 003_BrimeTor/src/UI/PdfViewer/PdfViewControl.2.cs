@@ -27,7 +27,7 @@ namespace BrimeTor.UI.PdfViewer
             // to true. Otherwise, including equal counts, returns list names the document lacks
             // and sets it to false.
             List<string> list = new List<string>();
-            List<string> dllNewSignList = acroFields.GetSignatureNames();
+            List<string> dllNewSignList = acroFields.GetSignatureNames().ToList();
             List<string> uiSignList = VerifySign.Instance.listSignautreNames;
             // Which set gets subtracted depends only on the counts. Equal counts with different
             // names take the else branch, so new document fields are not reported in that case.
@@ -165,7 +165,7 @@ namespace BrimeTor.UI.PdfViewer
                 // Redraw the current page so added or removed seal boxes show.
                 GotoPage(Current_PageNum);
                 BookView.Instance.RefreshPageViews(Current_PageNum);
-                NewForm.Instance.GetButtonControl().RefreshVerifyState(Vnr56RBaZF);
+                NewForm.Instance.GetButtonControl().RefreshVerifyState(mOriginalFileName);
             }
             catch (Exception ex)
             {
@@ -183,7 +183,7 @@ namespace BrimeTor.UI.PdfViewer
         {
             try
             {
-                List<string> dllNewSignList = acroFields.GetSignatureNames();
+                List<string> dllNewSignList = acroFields.GetSignatureNames().ToList();
                 // An empty list throws here; the catch logs it and leaves the list unchanged.
                 string mySignName = unverifyNameList[0];
                 //如果不是自己的印章则随便签
@@ -263,7 +263,7 @@ namespace BrimeTor.UI.PdfViewer
         void btnShrink_LinkClicked(object sender, EventArgs e)
         {
             // Zoom changes in steps of 0.1, counted from the current zoom value.
-            Current_ZoomLevel = FmK5woJcCD - 0.1f;
+            Current_ZoomLevel = mCurrent_ZoomLevel - 0.1f;
             DisplayCurrentPage("");
         }
 
@@ -272,24 +272,24 @@ namespace BrimeTor.UI.PdfViewer
         /// </summary>
         void btnEnlarge_LinkClicked(object sender, EventArgs e)
         {
-            Current_ZoomLevel = FmK5woJcCD + 0.1f;
+            Current_ZoomLevel = mCurrent_ZoomLevel + 0.1f;
             DisplayCurrentPage("");
         }
 
         void AssemblyUI()
         {
             EnableToolButton(false);
-            zlfsFnaped.BorderStyle = BorderStyle.None;
+            listBox1.BorderStyle = BorderStyle.None;
             // Owner drawing lets each seal show its image beside its name in a 60-pixel row.
-            zlfsFnaped.DrawMode = DrawMode.OwnerDrawVariable;
-            zlfsFnaped.Cursor = Cursors.Hand;
-            zlfsFnaped.ItemHeight = 60;
-            zlfsFnaped.Width = 300;
-            zlfsFnaped.DrawItem += new DrawItemEventHandler(stampList_DrawItem);
-            zlfsFnaped.MouseClick += new MouseEventHandler(stampList_MouseClick);
+            listBox1.DrawMode = DrawMode.OwnerDrawVariable;
+            listBox1.Cursor = Cursors.Hand;
+            listBox1.ItemHeight = 60;
+            listBox1.Width = 300;
+            listBox1.DrawItem += new DrawItemEventHandler(stampList_DrawItem);
+            listBox1.MouseClick += new MouseEventHandler(stampList_MouseClick);
 
             // The list box serves as the drop-down of the seal selector.
-            Cl3swhiFOw.DropDownControl = zlfsFnaped;
+            customComboBox1.DropDownControl = listBox1;
             picArrow.Image = global::BrimeTor.Properties.Resources.arrow21;
             picArrow.SizeMode = PictureBoxSizeMode.AutoSize;
             AssPanel.Controls.Add(picArrow);
@@ -301,14 +301,14 @@ namespace BrimeTor.UI.PdfViewer
             line.Visible = false;
             AssPanel.Controls.Add(line);
 
-            goF5I0OLlI.Size = new Size(5, 650);
-            goF5I0OLlI.Dock = DockStyle.Right;
-            goF5I0OLlI.BackColor = Color.Transparent;
-            goF5I0OLlI.BorderStyle = BorderStyle.None;
-            AssPanel.Controls.Add(goF5I0OLlI);
-            lCn5mArxgG.Dock = DockStyle.Right;
-            lCn5mArxgG.RotaRedBtn();
-            AssPanel.Controls.Add(lCn5mArxgG);
+            panelArrow.Size = new Size(5, 650);
+            panelArrow.Dock = DockStyle.Right;
+            panelArrow.BackColor = Color.Transparent;
+            panelArrow.BorderStyle = BorderStyle.None;
+            AssPanel.Controls.Add(panelArrow);
+            shadowControl.Dock = DockStyle.Right;
+            shadowControl.RotaRedBtn();
+            AssPanel.Controls.Add(shadowControl);
         }
 
         /// <summary>
@@ -327,8 +327,8 @@ namespace BrimeTor.UI.PdfViewer
             if (_list.Items.Count <= 0)
                 return;
             CurrentStamp = ((OBVAVANStamp)_list.SelectedItem);
-            Cl3swhiFOw.Text = CurrentStamp.Name;
-            Cl3swhiFOw.HideDropDown();
+            customComboBox1.Text = CurrentStamp.Name;
+            customComboBox1.HideDropDown();
             if (CurrentTokenInfo != null && CurrentStamp != null)
             {
                 AppendStamp(CurrentTokenInfo, CurrentStamp);
@@ -374,14 +374,14 @@ namespace BrimeTor.UI.PdfViewer
         }
         void listPhysicalSealSelectionControl(object sender, MouseEventArgs e)
         {
-            if (zlfsFnaped.SelectedIndex < 0)
+            if (listBox1.SelectedIndex < 0)
             {
                 // Focus moves away in both branches, which closes the drop-down.
-                Wwy5YMKrVm.Focus();
+                pictureBox8.Focus();
                 return;
             }
-            Wwy5YMKrVm.Focus();
-            if (Cl3swhiFOw.Text != string.Empty && CurrentTokenInfo != null && CurrentStamp != null)
+            pictureBox8.Focus();
+            if (customComboBox1.Text != string.Empty && CurrentTokenInfo != null && CurrentStamp != null)
             {
                 AppendStamp(CurrentTokenInfo, CurrentStamp);
             }
@@ -397,7 +397,7 @@ namespace BrimeTor.UI.PdfViewer
             {
                 // The current values are kept as the "last" ones before the document state is
                 // reset.
-                M0l5qVdNQO = Vnr56RBaZF;
+                mTempSourceName = mOriginalFileName;
                 M_LastZoomLevel = Current_ZoomLevel;
                 M_OriginalFileName = string.Empty;
                 M_OtherFileName = string.Empty;
@@ -405,14 +405,14 @@ namespace BrimeTor.UI.PdfViewer
                 M_Password = string.Empty;
                 Current_PageCount = 0;
                 Current_PageNum = 0;
-                a7R5yOxaFM = false;
-                UDB5hykAVh = null;
-                cQA5SpLknk = null;
-                qdF5tTc78r = null;
+                mIsBufferMode = false;
+                docData = null;
+                docDataGuid = null;
+                BlankSignatureName = null;
                 WaterMask = null;
                 QRCode = null;
                 IsVerifyFinish = true;
-                nDS5XllwIe = 0;
+                mWorkDone = 0;
                 // The renderer and signer are closed after the fields are cleared. An exception
                 // here is only logged, so the later steps are skipped.
                 PDFRenderer.Close();
@@ -442,15 +442,15 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     // Partial close keeps the original file name, password and page position, and
                     // clears only the converted-file paths, marks and reader state.
-                    M0l5qVdNQO = Vnr56RBaZF;
+                    mTempSourceName = mOriginalFileName;
                     M_LastZoomLevel = Current_ZoomLevel;
                     WaterMask = null;
                     QRCode = null;
-                    cQA5SpLknk = null;
+                    docDataGuid = null;
                     M_OtherFileName = string.Empty;
                     M_TempFileName = string.Empty;
-                    qdF5tTc78r = null;
-                    a7R5yOxaFM = false;
+                    BlankSignatureName = null;
+                    mIsBufferMode = false;
                     IsVerifyFinish = true;
                     PDFRenderer.Close();
                     Signer.PDFSigner.Close();
@@ -514,12 +514,12 @@ namespace BrimeTor.UI.PdfViewer
                         // On a failed conversion only opening is enabled again; close and save
                         // stay disabled.
                         ExceptionBox.Show(ErrorLevel.ERROR, new LocalException(4006));
-                        pQw5sLgAvE.Enabled = true;
-                        aNk55iQvYL.Enabled = false;
-                        ldqsb6rsg8.Enabled = false;
-                        pQw5sLgAvE.BackgroundImage = global::BrimeTor.Properties.Resources.openfile_nav;
-                        aNk55iQvYL.BackgroundImage = global::BrimeTor.Properties.Resources.closefile_nav_bg;
-                        ldqsb6rsg8.BackgroundImage = global::BrimeTor.Properties.Resources.btn_save_g;
+                        pictureBox1.Enabled = true;
+                        pictureBox2.Enabled = false;
+                        pictureBox3.Enabled = false;
+                        pictureBox1.BackgroundImage = global::BrimeTor.Properties.Resources.openfile_nav;
+                        pictureBox2.BackgroundImage = global::BrimeTor.Properties.Resources.closefile_nav_bg;
+                        pictureBox3.BackgroundImage = global::BrimeTor.Properties.Resources.btn_save_g;
                         TipsBox2.Instance.HideTip();
                         return;
                     }
@@ -550,12 +550,12 @@ namespace BrimeTor.UI.PdfViewer
             }
             // Reached only when the open succeeded; it enables close and save.
             BookContainer.Instance.Focus();
-            pQw5sLgAvE.Enabled = true;
-            aNk55iQvYL.Enabled = true;
-            ldqsb6rsg8.Enabled = true;
-            pQw5sLgAvE.BackgroundImage = global::BrimeTor.Properties.Resources.openfile_nav;
-            aNk55iQvYL.BackgroundImage = global::BrimeTor.Properties.Resources.closefile_nav;
-            ldqsb6rsg8.BackgroundImage = global::BrimeTor.Properties.Resources.btn_save;
+            pictureBox1.Enabled = true;
+            pictureBox2.Enabled = true;
+            pictureBox3.Enabled = true;
+            pictureBox1.BackgroundImage = global::BrimeTor.Properties.Resources.openfile_nav;
+            pictureBox2.BackgroundImage = global::BrimeTor.Properties.Resources.closefile_nav;
+            pictureBox3.BackgroundImage = global::BrimeTor.Properties.Resources.btn_save;
 
         }
 
@@ -756,7 +756,7 @@ namespace BrimeTor.UI.PdfViewer
                             throw new LocalException(-6005, "文件解密失败");
                         }
                         this.OpenSpecifyFile(openPdf);
-                        NewForm.Instance.GetButtonControl().AddPdfTitle(Vnr56RBaZF);
+                        NewForm.Instance.GetButtonControl().AddPdfTitle(mOriginalFileName);
                     }
                 }
             }

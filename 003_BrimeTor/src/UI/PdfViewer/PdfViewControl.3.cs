@@ -60,12 +60,12 @@ namespace BrimeTor.UI.PdfViewer
                         // When conversion fails, only the first button stays enabled and the other
                         // two are greyed out, the same state the catch blocks below restore.
                         ExceptionBox.Show(ErrorLevel.ERROR, new LocalException(4006));
-                        pQw5sLgAvE.Enabled = true;
-                        aNk55iQvYL.Enabled = false;
-                        ldqsb6rsg8.Enabled = false;
-                        pQw5sLgAvE.BackgroundImage = Properties.Resources.openfile_nav;
-                        aNk55iQvYL.BackgroundImage = Properties.Resources.closefile_nav_bg;
-                        ldqsb6rsg8.BackgroundImage = Properties.Resources.btn_save_g;
+                        pictureBox1.Enabled = true;
+                        pictureBox2.Enabled = false;
+                        pictureBox3.Enabled = false;
+                        pictureBox1.BackgroundImage = Properties.Resources.openfile_nav;
+                        pictureBox2.BackgroundImage = Properties.Resources.closefile_nav_bg;
+                        pictureBox3.BackgroundImage = Properties.Resources.btn_save_g;
                         TipsBox2.Instance.HideTip();
                         return;
                     }
@@ -85,12 +85,12 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     ExceptionBox.Show(ErrorLevel.ERROR, error);
                     SystemLogger.Log("用闪电宝打开文件时", SystemLogger.LogLevel.ERROR, error);
-                    pQw5sLgAvE.Enabled = true;
-                    aNk55iQvYL.Enabled = false;
-                    ldqsb6rsg8.Enabled = false;
-                    pQw5sLgAvE.BackgroundImage = Properties.Resources.openfile_nav;
-                    aNk55iQvYL.BackgroundImage = Properties.Resources.closefile_nav_bg;
-                    ldqsb6rsg8.BackgroundImage = Properties.Resources.btn_save_g;
+                    pictureBox1.Enabled = true;
+                    pictureBox2.Enabled = false;
+                    pictureBox3.Enabled = false;
+                    pictureBox1.BackgroundImage = Properties.Resources.openfile_nav;
+                    pictureBox2.BackgroundImage = Properties.Resources.closefile_nav_bg;
+                    pictureBox3.BackgroundImage = Properties.Resources.btn_save_g;
 
                     return;
                 }
@@ -98,21 +98,21 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     ExceptionBox.Show(ErrorLevel.ERROR, new LocalException(2000, "程序无法正确运行,打开文件失败"));
                     SystemLogger.Log("打开文件失败", error);
-                    pQw5sLgAvE.Enabled = true;
-                    aNk55iQvYL.Enabled = false;
-                    ldqsb6rsg8.Enabled = false;
-                    pQw5sLgAvE.BackgroundImage = Properties.Resources.openfile_nav;
-                    aNk55iQvYL.BackgroundImage = Properties.Resources.closefile_nav_bg;
-                    ldqsb6rsg8.BackgroundImage = Properties.Resources.btn_save_g;
+                    pictureBox1.Enabled = true;
+                    pictureBox2.Enabled = false;
+                    pictureBox3.Enabled = false;
+                    pictureBox1.BackgroundImage = Properties.Resources.openfile_nav;
+                    pictureBox2.BackgroundImage = Properties.Resources.closefile_nav_bg;
+                    pictureBox3.BackgroundImage = Properties.Resources.btn_save_g;
                     return;
                 }
                 // Reached only after a successful open, and all three buttons are enabled.
-                pQw5sLgAvE.Enabled = true;
-                aNk55iQvYL.Enabled = true;
-                ldqsb6rsg8.Enabled = true;
-                pQw5sLgAvE.BackgroundImage = Properties.Resources.openfile_nav;
-                aNk55iQvYL.BackgroundImage = Properties.Resources.closefile_nav;
-                ldqsb6rsg8.BackgroundImage = Properties.Resources.btn_save;
+                pictureBox1.Enabled = true;
+                pictureBox2.Enabled = true;
+                pictureBox3.Enabled = true;
+                pictureBox1.BackgroundImage = Properties.Resources.openfile_nav;
+                pictureBox2.BackgroundImage = Properties.Resources.closefile_nav;
+                pictureBox3.BackgroundImage = Properties.Resources.btn_save;
             }
         }
 
@@ -177,12 +177,12 @@ namespace BrimeTor.UI.PdfViewer
             {
                 M_OriginalFileName = filename;
                 M_Password = password;
-                UDB5hykAVh = data;
-                a7R5yOxaFM = true;
+                docData = data;
+                mIsBufferMode = true;
                 // A fresh GUID-based name per open keeps buffers from separate opens apart. This
                 // overload appends ".pdf"; OpenBuffer does not.
-                cQA5SpLknk = Guid.NewGuid().ToString() + ".pdf";
-                Current_PageCount = PdfParseHelper.GetPDFPageCount(data, cQA5SpLknk, M_Password);
+                docDataGuid = Guid.NewGuid().ToString() + ".pdf";
+                Current_PageCount = PdfParseHelper.GetPDFPageCount(data, docDataGuid, M_Password);
                 Current_PageNum = pagenum;
                 // Set to false before the workers start, so the open and save guards refuse new
                 // requests until verification sets it back to true.
@@ -215,10 +215,10 @@ namespace BrimeTor.UI.PdfViewer
             {
                 M_OriginalFileName = filename;
                 M_Password = password;
-                UDB5hykAVh = data;
-                a7R5yOxaFM = true;
-                cQA5SpLknk = Guid.NewGuid().ToString();
-                Current_PageCount = PdfParseHelper.GetPDFPageCount(data, cQA5SpLknk, M_Password);
+                docData = data;
+                mIsBufferMode = true;
+                docDataGuid = Guid.NewGuid().ToString();
+                Current_PageCount = PdfParseHelper.GetPDFPageCount(data, docDataGuid, M_Password);
                 Current_PageNum = pagenum;
             }
             catch
@@ -260,7 +260,7 @@ namespace BrimeTor.UI.PdfViewer
         {
             // If the path is the file this control already holds, it is closed first so its own
             // handle does not make the file look locked.
-            if (Vnr56RBaZF == filename)
+            if (mOriginalFileName == filename)
             {
                 CloseFile();
             }
@@ -335,9 +335,9 @@ namespace BrimeTor.UI.PdfViewer
             {
                 M_OriginalFileName = filename;
                 M_Password = password;
-                UDB5hykAVh = null;
-                a7R5yOxaFM = false;
-                cQA5SpLknk = string.Empty;
+                docData = null;
+                mIsBufferMode = false;
+                docDataGuid = string.Empty;
                 Current_PageCount = PdfParseHelper.GetPDFPageCount(filename, M_Password);
                 Current_PageNum = pagenum;
                 UserInfo.CurrentFileSize = FileConvertUtil.GetFileSize(filename, "MB");
@@ -359,7 +359,7 @@ namespace BrimeTor.UI.PdfViewer
                 SystemLogger.Log("打开文件失败", error);
                 ExceptionBox.Show(ErrorLevel.ERROR, new LocalException(3001));
                 this.Cursor = Cursors.Hand;
-                Vnr56RBaZF = "";
+                mOriginalFileName = "";
                 ProgressBarForm.Instance.HideTip();
                 return;
             }
@@ -412,7 +412,7 @@ namespace BrimeTor.UI.PdfViewer
 
                 // This is set directly to 2 after CreatePageView has already incremented it
                 // through Interlocked.
-                nDS5XllwIe = 2;
+                mWorkDone = 2;
                 ProgressBarForm.Instance.HideTip();
                 NewForm.Instance.SetFouce();
             }
@@ -438,9 +438,9 @@ namespace BrimeTor.UI.PdfViewer
             {
                 M_OriginalFileName = filename;
                 M_Password = password;
-                UDB5hykAVh = null;
-                a7R5yOxaFM = false;
-                cQA5SpLknk = string.Empty;
+                docData = null;
+                mIsBufferMode = false;
+                docDataGuid = string.Empty;
                 Current_PageCount = PdfParseHelper.GetPDFPageCount(filename, M_Password);
                 Current_PageNum = pagenum;
                 IsVerifyFinish = false;
@@ -454,7 +454,7 @@ namespace BrimeTor.UI.PdfViewer
                 SystemLogger.Log("OpenFileSynchronous打开文件失败", error);
                 ExceptionBox.Show(ErrorLevel.ERROR, new LocalException(3001));
                 this.Cursor = Cursors.Hand;
-                Vnr56RBaZF = "";
+                mOriginalFileName = "";
                 return;
             }
             finally
@@ -463,7 +463,7 @@ namespace BrimeTor.UI.PdfViewer
                 // clears the initializing flag and hides the progress tip.
                 IsVerifyFinish = true;
 
-                nDS5XllwIe = 2;
+                mWorkDone = 2;
                 ProgressBarForm.Instance.HideTip();
                 this.Focus();
             }
@@ -491,7 +491,7 @@ namespace BrimeTor.UI.PdfViewer
             {
                 // Incremented in finally, so it changes even if page creation failed. Interlocked
                 // is used because the field can also be touched off the UI thread.
-                Interlocked.Increment(ref nDS5XllwIe);
+                Interlocked.Increment(ref mWorkDone);
             }
         }
         /// <summary>
@@ -506,7 +506,7 @@ namespace BrimeTor.UI.PdfViewer
                 Bookmarks.Instance.InitBookmarks(false);
                 // When the path matches, the last zoom level is kept. Otherwise the page is fitted
                 // at 80%.
-                if (M0l5qVdNQO.Equals(Vnr56RBaZF))
+                if (mTempSourceName.Equals(mOriginalFileName))
                 {
                     FitToScal(PdfViewControl.Instance.M_LastZoomLevel);
                 }
@@ -551,13 +551,13 @@ namespace BrimeTor.UI.PdfViewer
             // RunWorkerAsync throws if the worker is already busy, so each worker is started only
             // when idle. A worker that is still busy keeps its current run and is not restarted
             // for the new document.
-            if (!this.CD957dM0Zu.IsBusy)
+            if (!this.Worker_Sign.IsBusy)
             {
-                this.CD957dM0Zu.RunWorkerAsync();
+                this.Worker_Sign.RunWorkerAsync();
             }
-            if (!this.Sgm5alLKkm.IsBusy)
+            if (!this.Worker_Verify.IsBusy)
             {
-                this.Sgm5alLKkm.RunWorkerAsync();
+                this.Worker_Verify.RunWorkerAsync();
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -596,7 +596,7 @@ namespace BrimeTor.UI.PdfViewer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsWorkerFinish()
         {
-            if (!this.Sgm5alLKkm.IsBusy && !this.CD957dM0Zu.IsBusy)
+            if (!this.Worker_Verify.IsBusy && !this.Worker_Sign.IsBusy)
             {
                 return true;
             }
@@ -707,9 +707,9 @@ namespace BrimeTor.UI.PdfViewer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SelectAndSaveAsZipFile()
         {
-            // The zip is built from Vnr56RBaZF, so the command is refused when it is null or
+            // The zip is built from mOriginalFileName, so the command is refused when it is null or
             // empty.
-            if (String.IsNullOrEmpty(PdfViewControl.Instance.Vnr56RBaZF))
+            if (String.IsNullOrEmpty(PdfViewControl.Instance.mOriginalFileName))
             {
                 MessageBox.Show("没有打开的签章文件", "提示");
                 return;
@@ -746,7 +746,7 @@ namespace BrimeTor.UI.PdfViewer
                     {
                         TipsBox2.Instance.ShowTipCenter("请选择压缩保存路径，生成压缩包。");
 
-                        bool bResult = ZipHelper.SaveAsZipFile(dialog.FileName, Vnr56RBaZF);
+                        bool bResult = ZipHelper.SaveAsZipFile(dialog.FileName, mOriginalFileName);
                         TipsBox2.Instance.HideTip();
                         if (bResult)
                         {                             

@@ -19,65 +19,65 @@ namespace BrimeTor.UI.PdfViewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void EnableToolButton(bool type)
 		{
-			kgs5d5eVx7.Enabled = type;
-			BvD50mkVVU.Enabled = type;
-			cnt5xHqTwl.Enabled = type;
-			Ua65VEejQc.Enabled = type;
-			cv05ipD1lo.Enabled = type;
-			atr5zyDTqm.Enabled = type;
-			vdNsGwmUa6.Enabled = type;
-			LbKsQ1Vs9v.Enabled = type;
-			aNk55iQvYL.Enabled = type;
-			ldqsb6rsg8.Enabled = type;
+			pictureBox4.Enabled = type;
+			pictureBox5.Enabled = type;
+			textBox1.Enabled = type;
+			pictureBox7.Enabled = type;
+			pictureBox6.Enabled = type;
+			comboBox1.Enabled = type;
+			button1.Enabled = type;
+			button2.Enabled = type;
+			pictureBox2.Enabled = type;
+			pictureBox3.Enabled = type;
 			// Each button's icon follows its enabled state, with the greyed variant shown when
 			// disabled.
-			if (kgs5d5eVx7.Enabled)
+			if (pictureBox4.Enabled)
 			{
-				kgs5d5eVx7.Image = Properties.Resources.btn_per01;
+				pictureBox4.Image = Properties.Resources.btn_per01;
 			}
 			else
 			{
-				kgs5d5eVx7.Image = Properties.Resources.btn_per01_g;
+				pictureBox4.Image = Properties.Resources.btn_per01_g;
 			}
-			if (BvD50mkVVU.Enabled)
+			if (pictureBox5.Enabled)
 			{
-				BvD50mkVVU.Image = Properties.Resources.btn_next02;
-			}
-			else
-			{
-				BvD50mkVVU.Image = Properties.Resources.btn_next02_g;
-			}
-			if (Ua65VEejQc.Enabled)
-			{
-				Ua65VEejQc.Image = Properties.Resources.btn_down;
+				pictureBox5.Image = Properties.Resources.btn_next02;
 			}
 			else
 			{
-				Ua65VEejQc.Image = Properties.Resources.btn_down_g;
+				pictureBox5.Image = Properties.Resources.btn_next02_g;
 			}
-			if (cv05ipD1lo.Enabled)
+			if (pictureBox7.Enabled)
 			{
-				cv05ipD1lo.Image = Properties.Resources.btn_up;
-			}
-			else
-			{
-				cv05ipD1lo.Image = Properties.Resources.btn_up_g;
-			}
-			if (aNk55iQvYL.Enabled)
-			{
-				aNk55iQvYL.BackgroundImage = Properties.Resources.closefile_nav;
+				pictureBox7.Image = Properties.Resources.btn_down;
 			}
 			else
 			{
-				aNk55iQvYL.BackgroundImage = Properties.Resources.closefile_nav_bg;
+				pictureBox7.Image = Properties.Resources.btn_down_g;
 			}
-			if (ldqsb6rsg8.Enabled)
+			if (pictureBox6.Enabled)
 			{
-				ldqsb6rsg8.BackgroundImage = Properties.Resources.btn_save;
+				pictureBox6.Image = Properties.Resources.btn_up;
 			}
 			else
 			{
-				ldqsb6rsg8.BackgroundImage = Properties.Resources.btn_save_g;
+				pictureBox6.Image = Properties.Resources.btn_up_g;
+			}
+			if (pictureBox2.Enabled)
+			{
+				pictureBox2.BackgroundImage = Properties.Resources.closefile_nav;
+			}
+			else
+			{
+				pictureBox2.BackgroundImage = Properties.Resources.closefile_nav_bg;
+			}
+			if (pictureBox3.Enabled)
+			{
+				pictureBox3.BackgroundImage = Properties.Resources.btn_save;
+			}
+			else
+			{
+				pictureBox3.BackgroundImage = Properties.Resources.btn_save_g;
 			}
 		}
 
@@ -132,14 +132,14 @@ namespace BrimeTor.UI.PdfViewer
 				}
 				if (!verified)
 				{
-					OpenBuffer2(Instance.DocData, Vnr56RBaZF, 1, M_Password);
+					OpenBuffer2(Instance.DocData, mOriginalFileName, 1, M_Password);
 					LocalException error = new LocalException(2000, "\u001c'Ä]j<j@dMMomMrjtjorrQwBpPvrtq");
 					ExceptionBox.Show(ErrorLevel.ERROR, error);
 					return;
 				}
 				// Reopening replaces DocData with the signed bytes, so the write-back below stores
 				// the signed document over the original file, and only if that file exists.
-				OpenBuffer2(SigningController.getInstance().SignedPdfDocument, Vnr56RBaZF, 1, M_Password);
+				OpenBuffer2(SigningController.getInstance().SignedPdfDocument, mOriginalFileName, 1, M_Password);
 				Instance.GotoPage(SignPage);
 				if (File.Exists(Instance.M_OriginalFileName))
 				{
@@ -174,7 +174,7 @@ namespace BrimeTor.UI.PdfViewer
 			// callers must not assume it was filled.
 			if (firstStamp.TrustID == ti.TrustID)
 			{
-				iTextSharpUtil.PdfPagesSigned(pdfData, tLt54IDgeL, TokenReader.PIN, BookContainer.DocumentPDU.ListStampPDU, ref outData);
+				iTextSharpUtil.PdfPagesSigned(pdfData, mPassword, TokenReader.PIN, BookContainer.DocumentPDU.ListStampPDU, ref outData);
 			}
 			else
 			{
@@ -239,7 +239,7 @@ namespace BrimeTor.UI.PdfViewer
 			{
 				return null;
 			}
-			ListBox listBox = (ListBox)Cl3swhiFOw.DropDownControl;
+			ListBox listBox = (ListBox)customComboBox1.DropDownControl;
 			listBox.Items.Clear();
 			foreach (OBVAVANStamp value in CurrentTokenInfo.Values)
 			{
@@ -253,18 +253,18 @@ namespace BrimeTor.UI.PdfViewer
 				CurrentStamp = (OBVAVANStamp)listBox.SelectedItem;
 				if (CurrentStamp.VersionType == "\t>>,.|Ìâ£æ½\u001da\u0012ö¢N|\u0004Ç§Gm")
 				{
-					Cl3swhiFOw.Text = CurrentStamp.Name + "Õf\u000b\n\u0005\u000edd`ac@^q¯ÜÇúð";
+					customComboBox1.Text = CurrentStamp.Name + "Õf\u000b\n\u0005\u000edd`ac@^q¯ÜÇúð";
 				}
 				else if (CurrentStamp.VersionType == "Áî¨ÏßÉËÉÐæÂ۽⮩¼ß\u0011ü®0±Ô£1¯×")
 				{
-					Cl3swhiFOw.Text = CurrentStamp.Name + "È\u000f\u0004\u001d\u001c \u0015TB[\u001bJ.\u001eNZ\u0019YXm\u00ad¿þôÉ×";
+					customComboBox1.Text = CurrentStamp.Name + "È\u000f\u0004\u001d\u001c \u0015TB[\u001bJ.\u001eNZ\u0019YXm\u00ad¿þôÉ×";
 				}
 				else
 				{
-					Cl3swhiFOw.Text = CurrentStamp.Name;
+					customComboBox1.Text = CurrentStamp.Name;
 				}
 				listBox.Height = listBox.Items.Count * listBox.ItemHeight;
-				Cl3swhiFOw.ControlSize = new Size(listBox.Width, listBox.Items.Count * listBox.ItemHeight);
+				customComboBox1.ControlSize = new Size(listBox.Width, listBox.Items.Count * listBox.ItemHeight);
 			}
 			List<OBVAVANStamp> list = new List<OBVAVANStamp>();
 			foreach (OBVAVANStamp value2 in CurrentTokenInfo.Values)
@@ -279,18 +279,18 @@ namespace BrimeTor.UI.PdfViewer
 				CurrentStamp = (OBVAVANStamp)listBox.SelectedItem;
 				if (CurrentStamp.VersionType == "\t>>,.|Ìâ£æ½\u001da\u0012ö¢N|\u0004Ç§Gm")
 				{
-					Cl3swhiFOw.Text = CurrentStamp.Name + "Õf\u000b\n\u0005\u000edd`ac@^q¯ÜÇúð";
+					customComboBox1.Text = CurrentStamp.Name + "Õf\u000b\n\u0005\u000edd`ac@^q¯ÜÇúð";
 				}
 				else if (CurrentStamp.VersionType == "Áî¨ÏßÉËÉÐæÂ۽⮩¼ß\u0011ü®0±Ô£1¯×")
 				{
-					Cl3swhiFOw.Text = CurrentStamp.Name + "È\u000f\u0004\u001d\u001c \u0015TB[\u001bJ.\u001eNZ\u0019YXm\u00ad¿þôÉ×";
+					customComboBox1.Text = CurrentStamp.Name + "È\u000f\u0004\u001d\u001c \u0015TB[\u001bJ.\u001eNZ\u0019YXm\u00ad¿þôÉ×";
 				}
 				else
 				{
-					Cl3swhiFOw.Text = CurrentStamp.Name;
+					customComboBox1.Text = CurrentStamp.Name;
 				}
 				listBox.Height = listBox.Items.Count * listBox.ItemHeight;
-				Cl3swhiFOw.ControlSize = new Size(listBox.Width, listBox.Items.Count * listBox.ItemHeight);
+				customComboBox1.ControlSize = new Size(listBox.Width, listBox.Items.Count * listBox.ItemHeight);
 			}
 			return list;
 		}
@@ -314,8 +314,8 @@ namespace BrimeTor.UI.PdfViewer
 		{
 			CurrentTokenInfo = null;
 			CurrentStamp = null;
-			zlfsFnaped.Items.Clear();
-			Cl3swhiFOw.Text = null;
+			listBox1.Items.Clear();
+			customComboBox1.Text = null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -386,7 +386,7 @@ namespace BrimeTor.UI.PdfViewer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RefreshPageNumberBox()
 		{
-			cnt5xHqTwl.Refresh();
+			textBox1.Refresh();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -437,29 +437,29 @@ namespace BrimeTor.UI.PdfViewer
 				float pageHeight = Convert.ToSingle(BookView.Instance[Current_PageNum - 1].PDU.PageHeight);
 				// This centres the stamp after scaling by the display factor. For example, a 595
 				// pt page and a 113.39 pt stamp at factor 1 give x ≈ 240.8.
-				float centerX = (pageWidth - stampWidth * FmK5woJcCD) / 2f;
-				float centerY = (pageHeight - stampHeight * FmK5woJcCD) / 2f;
+				float centerX = (pageWidth - stampWidth * mCurrent_ZoomLevel) / 2f;
+				float centerY = (pageHeight - stampHeight * mCurrent_ZoomLevel) / 2f;
 				float x = 0f;
 				float y = 0f;
-				if (Ai2588w9tc)
+				if (IsStampPositionLocked)
 				{
 					// Negative page targets clamp to page 1 and targets past the end clamp to the
 					// last page. Zero keeps the current page.
-					if (dX75NnxSmJ < 0)
+					if (SignaturePage < 0)
 					{
 						Current_PageNum = 1;
 					}
-					else if (dX75NnxSmJ > Current_PageCount)
+					else if (SignaturePage > Current_PageCount)
 					{
 						Current_PageNum = Current_PageCount;
 					}
-					else if (dX75NnxSmJ != 0)
+					else if (SignaturePage != 0)
 					{
-						Current_PageNum = dX75NnxSmJ;
+						Current_PageNum = SignaturePage;
 					}
 					// Preset positions are fractions of the page size, not absolute points.
-					x = pageWidth * vWF5uo3g8J;
-					y = pageHeight * g9E5l39sOW;
+					x = pageWidth * offsetXWaterMask;
+					y = pageHeight * offsetYWaterMask;
 				}
 				else
 				{
@@ -485,8 +485,8 @@ namespace BrimeTor.UI.PdfViewer
 				BookContainer.DocumentPDU.ListStampPDU.Add(stamp);
 				// The cursor preview uses the stamp's point size times the display factor, so it
 				// matches the on-screen size of the stamp.
-				int width = (int)(stamp.Width * FmK5woJcCD * 1f);
-				int height = (int)(stamp.Height * FmK5woJcCD * 1f);
+				int width = (int)(stamp.Width * mCurrent_ZoomLevel * 1f);
+				int height = (int)(stamp.Height * mCurrent_ZoomLevel * 1f);
 				Bitmap bitmap = (Bitmap)ImageUtil.CloneImage(image, width, height);
 				Cursor = ImageUtil.GetCursor(bitmap, "ºv!:b\\TÈÿÏ¼ØÏØù£;«Ö¾>òÖ\\Ô\u008eVj¹");
 				CurrentStamp = _stamper;
@@ -508,7 +508,7 @@ namespace BrimeTor.UI.PdfViewer
 		{
 			try
 			{
-				Size pageSize = iTextSharpUtil.GetPDFPageSize(Vnr56RBaZF, 1, tLt54IDgeL);
+				Size pageSize = iTextSharpUtil.GetPDFPageSize(mOriginalFileName, 1, mPassword);
 				int pageWidth = pageSize.Width;
 				int pageHeight = pageSize.Height;
 				int posX = 0;
@@ -644,9 +644,9 @@ namespace BrimeTor.UI.PdfViewer
 		public void SetNewParam(string guid, float x, float y)
 		{
 			// These fields are stored even when the guid matches no stamp.
-			qRL5e1WKid = guid;
-			WPt5c0wCsT = x;
-			AHg5KKKgos = y;
+			mQRCodeText = guid;
+			offsetXQRCode = x;
+			offsetYQRCode = y;
 			StampPDU stampPdu = BookContainer.DocumentPDU.GetStampPdu(guid);
 			if (stampPdu == null)
 			{
@@ -739,7 +739,7 @@ namespace BrimeTor.UI.PdfViewer
 				{
 					// Non-numeric or out-of-range input leaves the current page unchanged and
 					// raises no message.
-					int pageNumber = Convert.ToInt32(cnt5xHqTwl.Text);
+					int pageNumber = Convert.ToInt32(textBox1.Text);
 					if (pageNumber < 1 || pageNumber > Current_PageCount)
 					{
 						throw new Exception();

@@ -21,12 +21,12 @@ namespace BrimeTor.UI.PdfViewer
         /// <summary>
         /// 获取当前文件名称
         /// </summary>
-        public string CurrentFile => Vnr56RBaZF;
+        public string CurrentFile => mOriginalFileName;
 
         /// <summary>
         /// 是否标记为有签章（其签章文件已经生成）
         /// </summary>
-        public bool SignatureMark => FXa5vnDORc;
+        public bool SignatureMark => M_SignatureMark;
 
         /// <summary>
         /// 页面跳转
@@ -60,8 +60,8 @@ namespace BrimeTor.UI.PdfViewer
         {
             if (e.KeyCode == Keys.Return)
             {
-                string key = atr5zyDTqm.Text;
-                GdvEZY0DdT(key);
+                string key = comboBox1.Text;
+                SetZoomLevelFromText(key);
                 DisplayCurrentPage("0");
             }
         }
@@ -125,7 +125,7 @@ namespace BrimeTor.UI.PdfViewer
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void tscbZoom_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            string key = atr5zyDTqm.Text;
+            string key = comboBox1.Text;
         }
         /// <summary>
         /// 选择缩放的格式
@@ -137,7 +137,7 @@ namespace BrimeTor.UI.PdfViewer
             // An empty original file name means no document is open, so zoom changes are ignored.
             if (M_OriginalFileName != string.Empty)
             {
-                GdvEZY0DdT(zoomText);
+                SetZoomLevelFromText(zoomText);
 				DisplayCurrentPage("0");
 			}
         }
@@ -211,7 +211,7 @@ namespace BrimeTor.UI.PdfViewer
                 // Later presses just show the panel.
                 if (!VerifySign.Instance.IsVerify && M_OriginalFileName != string.Empty)
                 {
-                    if (hFG5OsoKQk.Equals(SignMode.Ves))
+                    if (hasMode.Equals(SignMode.Ves))
                     {
                         VerifySign.Instance.InitVerifyVesSign();
                     }
@@ -240,7 +240,7 @@ namespace BrimeTor.UI.PdfViewer
             // calls InitVerifyList, which the interactive path does not.
             if (!VerifySign.Instance.IsVerify && M_OriginalFileName != string.Empty)
             {
-                if (hFG5OsoKQk.Equals(SignMode.Ves))
+                if (hasMode.Equals(SignMode.Ves))
                 {
                     VerifySign.Instance.InitVerifyVesSign();
                 }
@@ -426,11 +426,11 @@ namespace BrimeTor.UI.PdfViewer
             // Both open at page 1 and then jump to the requested page.
             if (BufferMode)
             {
-                OpenBuffer2(UDB5hykAVh, Vnr56RBaZF, 1, tLt54IDgeL);
+                OpenBuffer2(docData, mOriginalFileName, 1, mPassword);
             }
             else
             {
-                OpenFile(Vnr56RBaZF, 1, tLt54IDgeL);
+                OpenFile(mOriginalFileName, 1, mPassword);
             }
             GotoPage(pageNum);
             NewForm.Instance.SetFouce();
@@ -454,7 +454,7 @@ namespace BrimeTor.UI.PdfViewer
                 // freed before it is opened again, so two handles are never held at once.
                 if (0 == MupdfLib.IsPdfFileInit())
                 {
-                    MupdfLib.InitPdfFile(Vnr56RBaZF, tLt54IDgeL, UserInfo.DefaultDPI);
+                    MupdfLib.InitPdfFile(mOriginalFileName, mPassword, UserInfo.DefaultDPI);
                 }
                 else
                 {
@@ -462,7 +462,7 @@ namespace BrimeTor.UI.PdfViewer
                     MupdfLib.FreePdfFile();
 
                     Thread.Sleep(10);
-                    MupdfLib.InitPdfFile(Vnr56RBaZF, tLt54IDgeL, UserInfo.DefaultDPI);
+                    MupdfLib.InitPdfFile(mOriginalFileName, mPassword, UserInfo.DefaultDPI);
 
                 }
 
@@ -504,9 +504,9 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     // RunWorkerAsync throws if the worker is already running, so a reopen
                     // requested during a running one is simply not started again.
-                    if (true != TBe5J0BBGj.IsBusy)
+                    if (true != Worker_AddBox.IsBusy)
                     {
-                        TBe5J0BBGj.RunWorkerAsync();
+                        Worker_AddBox.RunWorkerAsync();
                     }
                 }
                 
@@ -607,8 +607,8 @@ namespace BrimeTor.UI.PdfViewer
             BrimeTor.Util.HttpClient httpClient = new BrimeTor.Util.HttpClient(url);
             // The flag is set and the whole file is read into the buffer before posting. A read
             // failure here is not inside the try, so it reaches the caller.
-            a7R5yOxaFM = true;
-            this.UDB5hykAVh = File.ReadAllBytes(Vnr56RBaZF);
+            mIsBufferMode = true;
+            this.docData = File.ReadAllBytes(mOriginalFileName);
 
             string response;
             try
@@ -703,7 +703,7 @@ namespace BrimeTor.UI.PdfViewer
 		public void SetPicRightVisible(bool bVisible)
         {
             // The right-hand icon and the arrow with its line are always shown in opposite states.
-            lCn5mArxgG.Visible = bVisible;
+            shadowControl.Visible = bVisible;
             line.Visible = !bVisible;
             picArrow.Visible = !bVisible;
         }
@@ -766,7 +766,7 @@ namespace BrimeTor.UI.PdfViewer
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void SetBlankSignature(string name)
         {
-            qdF5tTc78r = name;
+            BlankSignatureName = name;
         }
 
         /// <summary>
@@ -776,7 +776,7 @@ namespace BrimeTor.UI.PdfViewer
 		public int XOpenFileWithStampPosition(string file, string password, int signaturePage, float stampXOffset, float stampYOffset)
         {
             int result = 0;
-            dX75NnxSmJ = signaturePage;
+            SignaturePage = signaturePage;
             // Both offsets must lie in 0..1 inclusive. Anything outside that range returns -1
             // before the file is opened.
             if (0f > stampXOffset || 1f < stampXOffset || 0f > stampYOffset || 1f < stampYOffset)
@@ -787,9 +787,9 @@ namespace BrimeTor.UI.PdfViewer
             result = XOpenFile(file, password);
             // The offsets and the flag are stored only after XOpenFile returns, whatever result it
             // gives.
-            vWF5uo3g8J = stampXOffset;
-            g9E5l39sOW = stampYOffset;
-            Ai2588w9tc = true;
+            offsetXWaterMask = stampXOffset;
+            offsetYWaterMask = stampYOffset;
+            IsStampPositionLocked = true;
             return result;
         }
     }

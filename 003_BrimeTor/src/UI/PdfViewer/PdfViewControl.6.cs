@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Web.UI.WebControls;
 using BrimeTor.UI;
-using BrimeTor.Service;
 
 namespace BrimeTor.UI.PdfViewer
 {
@@ -44,8 +43,8 @@ namespace BrimeTor.UI.PdfViewer
 
                 // Both flags are reset before every open so that state from the previous document
                 // does not carry over, even when this open fails later.
-                FXa5vnDORc = false;
-                Ai2588w9tc = false;               
+                M_SignatureMark = false;
+                IsStampPositionLocked = false;               
 
                 if (!FileConvertUtil.IsSupportedFormat(file))
                 {
@@ -242,8 +241,8 @@ namespace BrimeTor.UI.PdfViewer
                 // The GUID gives each downloaded or converted result a unique name. There is no
                 // separator before the GUID, so TempFolder must already end with one.
                 string tempFileName = AppPreferences.TempFolder + Guid.NewGuid().ToString() + ".pdf";
-                FXa5vnDORc = false;
-                Ai2588w9tc = false;
+                M_SignatureMark = false;
+                IsStampPositionLocked = false;
 
                 if (!FileConvertUtil.IsSupportedFormat(file))
                 {
@@ -523,7 +522,7 @@ namespace BrimeTor.UI.PdfViewer
 
 
                 string pdf_down_url = $"http://203.0.113.10:18000/rest/v1/iapply/control/uploadfile";
-                cm<string, string, string> ll = new cm<string, string, string>(p1, p2, p3);
+                var ll = new { filePath = p1, url = p2, fileName = p3 };
 
                 // The three values are sent as JSON, then UTF-8, then Base64 in the "value" query
                 // parameter. Base64 may contain '+', '/' and '=', and these are appended without
@@ -590,9 +589,7 @@ namespace BrimeTor.UI.PdfViewer
         {
             try
             {
-                co<bool, string, bool, string> template = new co<bool, string, bool, string>(
-                    true, "私语提示", true, ""
-                    );
+                var template = new { success = true, msg = "私语提示", flag = true, data = "" };
 
                 // The template fixes the expected JSON shape. If the reply is not JSON of that
                 // shape, the catch shows the raw text instead.
@@ -646,7 +643,7 @@ namespace BrimeTor.UI.PdfViewer
                 }
                 var down_url = UserInfo.EncryptPost;
 
-                cq<string, string> ll = new cq<string, string>(filePath,url);
+                var ll = new { filePath, url };
 
                 string str1 = BrimeTor.Util.JsonHelper.SerializeObject(ll);
                 byte[] bb = System.Text.Encoding.UTF8.GetBytes(str1);
@@ -745,18 +742,18 @@ namespace BrimeTor.UI.PdfViewer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetVesMode(string sid)
         {
-            hFG5OsoKQk = SignMode.Ves;
-            M3H52wvsId = sid;
+            hasMode = SignMode.Ves;
+            sid = sid;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            // Only lrS5gFGigq is disposed explicitly here. The base call then disposes the child
+            // Only components is disposed explicitly here. The base call then disposes the child
             // controls.
-            if (disposing && (lrS5gFGigq != null))
+            if (disposing && (components != null))
             {
-                lrS5gFGigq.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -12,7 +12,6 @@ using BrimeTor.UI.ImageProduct;
 using BrimeTor.Util;
 using BrimeTor.Verifier;
 using System.Text;
-using Alritec.NetCA.PdfReader;
 using BrimeTor.UI.CustomControl;
 using BrimeTor.Token;
 

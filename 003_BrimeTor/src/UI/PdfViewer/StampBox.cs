@@ -923,7 +923,7 @@ namespace BrimeTor.UI.PdfViewer
                 }
                 else
                 {
-                    PdfPKCS7 pk = acroFields.VerifySignature(this._signtureName);
+                    PdfPKCS7 pk = acroFields.VerifyPKCS7(this._signtureName);
                     Org.BouncyCastle.X509.X509Certificate c = pk.SigningCertificate;
                     byte[] cert = c.GetEncoded();
                     signCert = new X509Certificate2(cert);

@@ -7,7 +7,6 @@ using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using BrimeTor.Verifier;
-using GDCAPDF.Sign;
 using BrimeTor.Token;
 using Microsoft.Win32.SafeHandles;
 using System.Runtime.CompilerServices;
@@ -27,11 +26,9 @@ using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.GZip;
 using Microsoft.Win32;
 using BrimeTor.UI.ImageProduct;
-using BrimeTor.PKI;
 using System.Security.Cryptography.Xml;
 using Org.BouncyCastle.X509;
 using iTextSharp.text.pdf.SM2;
-using BrimeTor.UI.PdfPreview;
 
 namespace BrimeTor.Util.Test
 {
@@ -289,7 +286,7 @@ namespace BrimeTor.Util.Test
                 // The reader is opened here and always closed in finally, even when counting
                 // fails.
                 reader = PDFSigner.CreatePDFReader(file, "", true);
-                List<string> names = reader.AcroFields.GetSignatureNames();
+                List<string> names = reader.AcroFields.GetSignatureNames().ToList();
                 int nCount = names.Count;
 
                 return nCount;
@@ -828,7 +825,7 @@ dfs=";
             PdfReader reader = new PdfReader(file);
 
             string sigName = "";
-            List<string> listName = reader.AcroFields.GetSignatureNames();
+            List<string> listName = reader.AcroFields.GetSignatureNames().ToList();
             // If several signature names start with "obvavan", the last one in the list wins. If none
             // match, sigName stays "".
             foreach (string name in listName)
@@ -875,7 +872,7 @@ dfs=";
             try
             {
                 AcroFields form = stamper.AcroFields;
-                List<string> listNames = form.GetSignatureNames();
+                List<string> listNames = form.GetSignatureNames().ToList();
 
                 foreach (string name in listNames)
                 {
@@ -916,7 +913,7 @@ dfs=";
             PdfReader reader = PDFSigner.CreatePDFReader(file, "");
             // Blank field names are gathered first and the reader is closed. Each
             // SignFileWithFieldName call below then opens the file itself.
-            List<string> listNames = reader.AcroFields.GetBlankSignatureNames();
+            List<string> listNames = reader.AcroFields.GetBlankSignatureNames().ToList();
             reader.Close();
 
             foreach (string name in listNames)

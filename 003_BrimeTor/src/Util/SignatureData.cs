@@ -1,0 +1,7 @@
+namespace BrimeTor.Util
+{
+    public class SignatureData
+    {
+        public const string HTTP = "http";
+    }
+}

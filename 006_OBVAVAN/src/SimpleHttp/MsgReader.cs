@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 
-using OBVAVANTrustSDK;
 using OBVAVAN.Util;
 using System.IO;
 using System.Windows.Forms;
@@ -13,7 +12,6 @@ using BrimeTor.UI.Dialog;
 using System.Threading;
 using BrimeTor.Util;
 using BrimeTor.Token;
-using BrimeTor.Token.UKEY.PDF;
 using System.Diagnostics;
 using System.Security.Permissions;
 using System.Timers;
@@ -504,7 +502,7 @@ namespace SimpleHttp
                 }
 
                 List<SignInfo> listSign = new List<SignInfo>();
-                List<SizeF> szFiles = TrustWebPdfUtil.GetAllPageSize(stampObject.filePath);
+                List<SizeF> szFiles = TrustWebPdfUtil.GetAllPageSize(stampObject.filePath, "");
                 for (int i = 0; i < sealInfos.Count; i++)
                 {
                     sealInfo seal = sealInfos[i];

@@ -71,6 +71,7 @@ namespace BrimeTor.UI.PdfViewer
             this.BtnVerifySign.MouseUp += new MouseEventHandler(BtnVerifySign_MouseUp);
             this.BtnVerifySign.MouseHover += new EventHandler(BtnVerifySign_MouseHover);
             this.BtnVerifySign.MouseLeave += new EventHandler(BtnVerifySign_MouseLeave);
+            this.BtnAttachment.Image = global::BrimeTor.Properties.Resources.attachment_off;
             this.picArrow.Click += new EventHandler(picArrow_Click);
 
             // side panels (bookmarks, verify, attachments add themselves to Panel1) and pages
@@ -129,7 +130,9 @@ namespace BrimeTor.UI.PdfViewer
             this.LabStamperName.TextAlign = ContentAlignment.MiddleLeft;
             this.LabStamperName.Visible = false;
             this.LabStamperName.Click += new EventHandler(OnStamperNameClick);
-            AddToolButton(this.pictureBox8, "pictureBox8", x + 176, "盖章", new EventHandler(toolStripLabel6_Click));
+            AddToolButton(this.pictureBox8, "pictureBox8", x + 316, "盖章", new EventHandler(toolStripLabel6_Click));
+            this.pictureBox1.BackgroundImage = global::BrimeTor.Properties.Resources.openfile_nav;
+            this.pictureBox8.Image = global::BrimeTor.Properties.Resources.stamp;
             this.listBox1.Name = "listBox1";
             this.panel2.Controls.AddRange(new Control[] { this.textBox1, this.label2, this.comboBox1, this.customComboBox1, this.LabStamperName });
 

@@ -11,7 +11,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Security.Cryptography;
-using OBVAVAN.C;
 using BrimeTor.UI.Dialog;
 using BrimeTor.Token;
 

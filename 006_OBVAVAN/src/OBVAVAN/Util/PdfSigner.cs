@@ -307,7 +307,7 @@ namespace OBVAVAN.Util
         /// </summary>
         /// <param name="filePath"></param>
         /// <param name="bOpenEx"></param>
-        public static void AddOpenFile(string filePath, bool bOpenEx)
+        public static void AddOpenFile(string filePath, bool bOpenEx = false)
         {
             if (mapOpenFile.ContainsKey(filePath))
             {
@@ -526,7 +526,7 @@ namespace OBVAVAN.Util
         /// <param name="fileName"></param>
         /// <param name="password"></param>
         /// <returns></returns>
-        public static string GetSignatureInfo(String fileName, String password, bool bAddFileData)
+        public static string GetSignatureInfo(String fileName, String password, bool bAddFileData = true)
         {
             try
             {
@@ -1112,7 +1112,7 @@ namespace OBVAVAN.Util
                         cert = BrimeTor.Token.TokenReader.GetX509Certificate2();
                     }
 
-                    var data = new { stampList = list, certName = cert };
+                    var data = new { stampList = list, Cert = cert };
                     jsonList = JsonHelper.SerializeObject(data);
                 }
                 else if (list.Count > 0)
@@ -1256,7 +1256,7 @@ namespace OBVAVAN.Util
                 strb.Append(": ");
                 strb.Append(StackTrace);
                 String logStr = strb.ToString();
-                SystemLogger.Log(SystemLogger.LogLevel.Error, logStr);
+                SystemLogger.Log(SystemLogger.LogLevel.ERROR, logStr);
             }
             catch
             {
@@ -1369,7 +1369,7 @@ namespace OBVAVAN.Util
                 throw new LocalException(ErrorCodeBook.CertGetError);
             }
             //validate pin
-            var result2 = TrustWebPdfUtil.CheckPin(cert, pin,ref resultCode);
+            var result2 = TrustWebPdfUtil.CheckPin(cert, pin,out resultCode);
 
             if (!result2)
             {  
@@ -1594,7 +1594,7 @@ namespace OBVAVAN.Util
             {
 
                 //还原函数
-                var resultCode = BrimeTor.Util.TrustWebPdfUtil.AutoRemoveStamp(fileName, pin, cert, out resData);
+                var resultCode = BrimeTor.Util.TrustWebPdfUtil.AutoRemoveStamp(fileName, pin, cert, ref resData);
                 if (resultCode == 0)
                 {
                     var strFile = "";

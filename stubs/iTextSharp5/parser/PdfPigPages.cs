@@ -1,0 +1,95 @@
+// Part of the iTextSharp 5 parser stand-in (iTextSharp.text.pdf.parser): hands a PdfReader's pages
+// to PdfPig 0.1.16, which reads their text with positions and their images. PdfPig's document is
+// also called PdfDocument (so is the port's), hence the qualified names. One PdfPig document is
+// kept per reader while the reader lives.
+using System.Runtime.CompilerServices;
+using System.Text;
+using PigDocument = UglyToad.PdfPig.PdfDocument;
+using PigPage = UglyToad.PdfPig.Content.Page;
+
+namespace iTextSharp.text.pdf.parser
+{
+    internal static class PdfPigPages
+    {
+        private sealed class PageOf
+        {
+            internal PdfReader Reader;
+            internal int Page;
+        }
+
+        private static readonly ConditionalWeakTable<byte[], PageOf> pageBytes = new ConditionalWeakTable<byte[], PageOf>();
+        private static readonly ConditionalWeakTable<PdfReader, PigDocument> documents = new ConditionalWeakTable<PdfReader, PigDocument>();
+
+        internal static void RememberPageBytes(byte[] bytes, PdfReader reader, int page)
+        {
+            pageBytes.Remove(bytes);
+            pageBytes.Add(bytes, new PageOf { Reader = reader, Page = page });
+        }
+
+        internal static bool TryGetPageOf(byte[] bytes, out PdfReader reader, out int page)
+        {
+            PageOf of;
+            if (bytes != null && pageBytes.TryGetValue(bytes, out of))
+            {
+                reader = of.Reader;
+                page = of.Page;
+                return true;
+            }
+            reader = null;
+            page = 0;
+            return false;
+        }
+
+        internal static PigPage GetPage(PdfReader reader, int page)
+        {
+            PigDocument document;
+            lock (documents)
+            {
+                if (!documents.TryGetValue(reader, out document))
+                {
+                    document = Open(reader);
+                    documents.Add(reader, document);
+                }
+            }
+            return document.GetPage(page);
+        }
+
+        private static PigDocument Open(PdfReader reader)
+        {
+            byte[] file;
+            RandomAccessFileOrArray raf = reader.SafeFile;
+            try
+            {
+                raf.ReOpen();
+                raf.Seek(0);
+                file = new byte[raf.Length];
+                raf.ReadFully(file);
+            }
+            finally
+            {
+                try
+                {
+                    raf.Close();
+                }
+                catch
+                {
+                }
+            }
+            UglyToad.PdfPig.ParsingOptions options = new UglyToad.PdfPig.ParsingOptions { UseLenientParsing = true, SkipMissingFonts = true };
+            if (reader.IsEncrypted())
+            {
+                // A reader opened with the owner password can tell the user password PdfPig needs.
+                byte[] user = null;
+                try
+                {
+                    user = reader.ComputeUserPassword();
+                }
+                catch
+                {
+                }
+                options.Password = user == null ? "" : Encoding.GetEncoding(28591).GetString(user);
+            }
+            return PigDocument.Open(file, options);
+        }
+    }
+}

@@ -4,6 +4,13 @@ using BrimeTor.Util;
 
 public class CertInfo
 {
+    // Row labels of the certificate details (CertChainForm); SignAlgType names the
+    // sha1WithRSAEncryption algorithm (1.2.840.113549.1.1.5).
+    public const string SignAlgIdentifier = "签名算法";
+    public const string SignAlgType = "sha1RSA";
+    public const string SubjectName = "使用者";
+    public const string IssuerName = "颁发者";
+
     public bool IsRoot = false;
     public bool IsOBVAVANTrust = false;
     public X509Certificate2 cert;

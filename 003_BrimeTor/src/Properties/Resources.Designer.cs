@@ -1187,6 +1187,30 @@ namespace BrimeTor.Properties
 			}
 		}
 
+		// Box types of a StampBox (StampBox.BoxType); they are compared in switch statements, so
+		// they are constants. The signature, date and personal types equal the tags PageView gives.
+		internal const string StampBoxTypeSignature = BrimeTor.UI.PdfViewer.Consts.StampBox_SignSeal;
+		internal const string StampBoxTypeSpacingSignature = "spacingsignature";
+		internal const string PersonalSignatureType = BrimeTor.UI.PdfViewer.Consts.StampBoxUri_SignDetail;
+		internal const string StampBoxTypeDate = BrimeTor.UI.PdfViewer.Consts.StampBoxUri_Arc;
+		internal const string YSYT_StampType = "ysyt";
+		internal const string StampBoxTypeDraraZo = "link";
+
+		// Texts of the signature details StampBox shows.
+		internal const string VerifyRevision = "签名版本：";
+		internal const string VerifyCertName = "签名者证书：";
+		internal const string OBVAVANCert = "（签章证书）\n";
+		internal const string VerifyIsValid = "签名有效，";
+		internal const string VerifyIsNotValid = "签名无效，";
+		internal const string VeriyIsTrust = "证书可信";
+		internal const string VeriyIsNotTrust = "证书不可信";
+		internal const string VerifyNoTamperNote = "（上行无异常信息表示文档自签名后未被修改）\n";
+		internal const string VerifyYourDetailInfo = "签名原因：";
+		internal const string VerifyLocationInfo = "签名地点：";
+		internal const string VerifyDateTimeInfo = "签名时间：";
+		internal const string NoTimeStamp = "签名未带时间戳";
+		internal const string VerifyAccountNoLogin = "尚未登录证书，请先登录后再删除签章";
+
 		private static System.Resources.ResourceManager resourceMan;
 
 		private static CultureInfo resourceCulture;

@@ -11,11 +11,8 @@ using BrimeTor.Util;
 using BrimeTor.Token;
 
 using BrimeTor.UI.Dialog;
-using BrimeTor.UI.Communicate;
+using BrimeTor.UI.PdfViewer;
 
-using NetCA.SecurityPlatform;
-using NetCA.SecurityPlatform.TokenOperate;
-using BrimeTor.Token.UPass;
 using System.Runtime.InteropServices;
 
 namespace BrimeTor.UI

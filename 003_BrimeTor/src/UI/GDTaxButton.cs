@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using BrimeTor.UI.PdfViewer;
 using System.Drawing.Text;
 using BrimeTor.UI.Dialog;
-using BrimeTor.Signer.Adapter;
 using BrimeTor.Token;
 using System.Security.Cryptography.X509Certificates;
 using BrimeTor.Util;

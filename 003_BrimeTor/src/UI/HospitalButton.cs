@@ -5,16 +5,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
-using Native_stamp;
 using BrimeTor.Util;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.Token;
-using NetCAProv;
-using NetCAPOLOCXLib;
 using BrimeTor.UI.Dialog;
-using BrimeTor.exception;
-using BrimeTor.Util.LogUtil;
-using BrimeTor.stamp;
 
 namespace BrimeTor.UI
 {

@@ -10,13 +10,11 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
-using SecurityDriverInterface;
 using BrimeTor.UI.Dialog;
 using BrimeTor.Verifier;
 using BrimeTor.Util;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.Signer;
-using iTextSharp.text.pdf.security;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
 using BrimeTor.Token;
@@ -246,7 +244,7 @@ namespace BrimeTor.UI
             UserControl a = null;
             if ("BLUE".Equals(AppPreferences.Instance.UserButton))
             {
-                a = new BLUEButton();
+                a = new CustomControl.ButtonControl();
             }
             else
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using BrimeTor.UI.SKGlobalData;
 using BrimeTor.UI.PdfViewer;
 
 namespace BrimeTor.UI

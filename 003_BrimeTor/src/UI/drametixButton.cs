@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
-using BrimeTor.Log;
 using BrimeTor.Util;
 using BrimeTor.Token;
 using BrimeTor.UI.PdfViewer;
+using BrimeTor.UI.Dialog;
 
 namespace BrimeTor.UI
 {

@@ -1,6 +1,3 @@
-using BrimeTor.BLL;
-using BrimeTor.DbEnum;
-using BrimeTor.Entity;
 using BrimeTor.UI;
 using BrimeTor.UI.PdfViewer;
 using System;

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using BrimeTor.UI.Dialog;
 using BrimeTor.UI.PdfViewer;
 using brimeTor.UIBase;
-using brimeTor.UIBase.SDKClass;
-using BrimeTor.UI.DrawPanel;
 
 namespace BrimeTor.UI.CustomControl
 {

@@ -5,8 +5,6 @@ using System.Drawing.Imaging;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.UI.Dialog;
 using BrimeTor.Util;
-using SharpZip;
-using BrimeTor.Localization;
 using BrimeTor.Properties;
 
 namespace BrimeTor.UI.CustomControl

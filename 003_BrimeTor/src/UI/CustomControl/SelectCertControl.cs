@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BrimeTor.Util;
-using BrimeTor.Sio;
-using BrimeTor.Log;
-using BrimeTor.Pdf;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.UI.Dialog;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using BrimeTor.Signer;
 using BrimeTor.Token;
-using BrimeTor.Localization;
 
 namespace BrimeTor.UI.CustomControl
 {

@@ -3,7 +3,6 @@ using System.Management;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using BrimeTor.Log;
 using BrimeTor.UI.PdfViewer;
 
 namespace BrimeTor.UI.CustomControl

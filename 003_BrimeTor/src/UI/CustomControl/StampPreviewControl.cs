@@ -1,4 +1,3 @@
-using BrimeTor.BLL;
 using BrimeTor.Token;
 using System;
 using System.Collections.Generic;

@@ -83,5 +83,13 @@ namespace BrimeTor.UI.Dialog
 		public string StampMenuV4;
 
 		public int LoginCheck;
+
+		/// <summary>
+		/// UI texts by name (SELECT_FILE_TITLE: title of the open-file dialog). They are not kept in the
+		/// settings file.
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
+		public System.Collections.Generic.Dictionary<string, string> Configuration =
+			new System.Collections.Generic.Dictionary<string, string> { { "SELECT_FILE_TITLE", "打开PDF文档" } };
 	}
 }

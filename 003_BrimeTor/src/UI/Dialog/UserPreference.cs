@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Runtime.CompilerServices;
 using BrimeTor.Util;
-using BrimeTor.Util.Logger;
 
 namespace BrimeTor.UI.Dialog
 {

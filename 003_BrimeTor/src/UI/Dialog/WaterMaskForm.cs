@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using NetCa.SealUtility;
-using BrimeTor.Context;
 using BrimeTor.Util;
 
 namespace BrimeTor.UI.Dialog
@@ -54,7 +52,7 @@ namespace BrimeTor.UI.Dialog
         
         public WaterMaskForm()
         {
-            SLogHelper.WriteFunction();
+            SystemLogger.DebugLog("WaterMaskForm()");
             pageSelected = new List<int>();
             InitializeComponent();
             Init();

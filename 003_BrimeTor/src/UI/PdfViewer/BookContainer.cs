@@ -215,7 +215,7 @@ namespace BrimeTor.UI.PdfViewer
             }
             catch (Exception ex)
             {
-                BrimeTor.UI.PdfViewer.SystemLogger.Log(null, ex);
+                SystemLogger.Log(ex);
                 
             }
 

@@ -14,6 +14,7 @@ using BrimeTor.UI.Dialog;
 using BrimeTor.Signer;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.UI.ImageProduct;
+using BrimeTor.UI.Notification;
 using Rectangle = System.Drawing.Rectangle;
 
 

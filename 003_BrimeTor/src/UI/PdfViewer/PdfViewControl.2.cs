@@ -637,7 +637,7 @@ namespace BrimeTor.UI.PdfViewer
             //只允许打开一个文档
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Multiselect = false;
-            dlg.Title = AppPreferences.Instance().Configuration["SELECT_FILE_TITLE"];
+            dlg.Title = AppPreferences.Instance.Configuration["SELECT_FILE_TITLE"];
             dlg.Filter = PDF_FILTER;
             if (dlg.ShowDialog() == DialogResult.OK)
             {
@@ -706,7 +706,7 @@ namespace BrimeTor.UI.PdfViewer
                 }
                 OpenFileDialog dlg = new OpenFileDialog();
                 dlg.Multiselect = false;
-                dlg.Title = AppPreferences.Instance().Configuration["SELECT_FILE_TITLE"];
+                dlg.Title = AppPreferences.Instance.Configuration["SELECT_FILE_TITLE"];
                 dlg.Filter = "压缩文档(*.zip)|*.zip";
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {

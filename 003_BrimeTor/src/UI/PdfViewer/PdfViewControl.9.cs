@@ -282,10 +282,15 @@ namespace BrimeTor.UI.PdfViewer
 
         /// <summary>
         /// The synchronous open's counterpart of the sign worker: reads the signature boxes and
-        /// verifies the signatures, then shows them (SignVerify also ends the open).
+        /// verifies the signatures, then shows them (SignVerify also ends the open). The signer's
+        /// reader is loaded first when the open path has not done so (OpenFileSynchronous).
         /// </summary>
         private void FinishPageRender()
         {
+            if (!BrimeTor.Signer.PDFSigner.IsReady())
+            {
+                BrimeTor.Signer.PDFSigner.InitPdfReader();
+            }
             AddTwoStampAsync();
             VerifyPDF();
             SignVerify();

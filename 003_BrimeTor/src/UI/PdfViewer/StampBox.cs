@@ -12,6 +12,7 @@ using BrimeTor.Token;
 using BrimeTor.Util;
 using iTextSharp.text.pdf;
 using iTextSharp.text.pdf.security;
+using Resources = BrimeTor.Properties.Resources;
 
 namespace BrimeTor.UI.PdfViewer
 {

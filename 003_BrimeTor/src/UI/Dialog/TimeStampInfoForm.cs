@@ -7,7 +7,6 @@ using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
-using BrimeTor.Core;
 
 namespace BrimeTor.UI.Dialog
 {

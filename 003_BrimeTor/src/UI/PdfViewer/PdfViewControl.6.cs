@@ -208,7 +208,8 @@ namespace BrimeTor.UI.PdfViewer
                     // Reaching this line therefore means data holds PDF bytes, or the bytes of an
                     // unconverted file whose encryption check failed.
                     OpenBuffer2(data, file, 1, password);
-                    MainForm.Instance.IntiControlView();
+                    // No MainForm when the control runs inside a host page (ActiveX).
+                    MainForm.Instance?.IntiControlView();
                 }
             }
             catch

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using BrimeTor.UI;
+using BrimeTor.UI.Dialog;
+
+namespace BrimeTor
+{
+    /// <summary>
+    /// Start of the reader program TrustStampReader.exe: `TrustStampReader.exe [file.pdf]`.
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            SetFolders(AppDomain.CurrentDomain.BaseDirectory);
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MainForm(args.Length > 0 ? args[0] : null));
+        }
+
+        /// <summary>
+        /// The settings' folders and config file (their defaults come from hidden strings) go under
+        /// dir/data/; each ends with a separator, as the code appends file names to them.
+        /// Call before the first AppPreferences or NewForm is made.
+        /// </summary>
+        public static void SetFolders(string dir)
+        {
+            string data = Path.Combine(dir, "data") + Path.DirectorySeparatorChar;
+            AppPreferences.ProgramFileDir = dir;
+            AppPreferences.CommonApplicationDir = AppPreferences.AppDataFolder = UserPreference.CommonApplicationDir = data;
+            foreach (string name in new[] { "temp", "cert", "stamp", "crl" })
+            {
+                Directory.CreateDirectory(data + name);
+            }
+            AppPreferences.TempFolder = data + "temp" + Path.DirectorySeparatorChar;
+            AppPreferences.CertFolder = data + "cert" + Path.DirectorySeparatorChar;
+            AppPreferences.StampFolder = data + "stamp" + Path.DirectorySeparatorChar;
+            AppPreferences.CrlFolder = data + "crl" + Path.DirectorySeparatorChar;
+            AppPreferences.SetConfigPath(data + "AppPrefs.xml");
+        }
+    }
+}

@@ -49,29 +49,22 @@ public class CertificateUtil
     [DllImport("CryptUI.dll", CharSet = CharSet.Auto, SetLastError = true)]
     public static extern bool CryptUIDlgViewCertificate(ref CRYPTUI_VIEWCERTIFICATE_STRUCT pCertViewInfo, ref bool pfPropertiesChanged);
 
-    [DllImport(@"ESealCrypto.dll", CharSet = CharSet.Auto, SetLastError = true)]
-    public static extern int ESeal_VerifyCertificateSign_SM2(byte[] userCert, int userCertLen, byte[] CACert, int CACertLen);
+    // ESealCrypto.dll's functions, served by its stand-in (stubs/ESealCrypto).
+    public static int ESeal_VerifyCertificateSign_SM2(byte[] userCert, int userCertLen, byte[] CACert, int CACertLen) => ESealCrypto.ESeal_VerifyCertificateSign_SM2(userCert, userCertLen, CACert, CACertLen);
 
-    [DllImport(@"ESealCrypto.dll", CharSet = CharSet.Auto, SetLastError = true)]
-    public static extern int VerifyElectronicSignature_SM2(byte[] orgDataHash, int orgDataLenth, byte[] sesSignature, int sesSignatureLenth);
+    public static int VerifyElectronicSignature_SM2(byte[] orgDataHash, int orgDataLenth, byte[] sesSignature, int sesSignatureLenth) => ESealCrypto.VerifyElectronicSignature_SM2(orgDataHash, orgDataLenth, sesSignature, sesSignatureLenth);
 
-    [DllImport("ESealCrypto.dll", CharSet = CharSet.Auto, SetLastError = true)]
-    public static extern int ESeal_GetInfoFromSignature(byte[] sesSignature, int sesSignatureLenth, int id, byte[] outData, out int outDataLen);
+    public static int ESeal_GetInfoFromSignature(byte[] sesSignature, int sesSignatureLenth, int id, byte[] outData, out int outDataLen) => ESealCrypto.ESeal_GetInfoFromSignature(sesSignature, sesSignatureLenth, id, outData, out outDataLen);
 
-    [DllImport("ESealCrypto.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern int ESeal_CreateHashObj(byte[] cert, int certLen, string puID, int puIDLen);
+    public static int ESeal_CreateHashObj(byte[] cert, int certLen, string puID, int puIDLen) => ESealCrypto.ESeal_CreateHashObj(cert, certLen, puID, puIDLen);
 
-    [DllImport("ESealCrypto.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern int ESeal_HashUpdate(byte[] partData, int partDataLen);
+    public static int ESeal_HashUpdate(byte[] partData, int partDataLen) => ESealCrypto.ESeal_HashUpdate(partData, partDataLen);
 
-    [DllImport("ESealCrypto.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern int ESeal_HashFinal(byte[] outData, out int outDataLen);
+    public static int ESeal_HashFinal(byte[] outData, out int outDataLen) => ESealCrypto.ESeal_HashFinal(outData, out outDataLen);
 
-    [DllImport("ESealCrypto.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern int ESeal_DestoryHashObj();
+    public static int ESeal_DestoryHashObj() => ESealCrypto.ESeal_DestoryHashObj();
 
-    [DllImport("ESealCrypto.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-    public static extern int ESeal_GetCertInfoExt(byte[] inData, int in_len, int nid, byte[] outData, out int out_len);
+    public static int ESeal_GetCertInfoExt(byte[] inData, int in_len, int nid, byte[] outData, out int out_len) => ESealCrypto.ESeal_GetCertInfoExt(inData, in_len, nid, outData, out out_len);
 
 
     public static string ConfigPath = AppPreferences.CommonApplicationDir + Globals.OBVAVAN_CONFIG;//配置文件位置
@@ -764,7 +757,7 @@ public class CertificateUtil
                 {
                     X509KeyUsageExtension keyUsage = tmp as X509KeyUsageExtension;
                     string keyType = keyUsage.KeyUsages.ToString();
-                    if (keyType.Contains("Digital Signature"))
+                    if (keyType.Contains("DigitalSignature"))
                     {
                         return true;
                     }

@@ -14,7 +14,7 @@ namespace BrimeTor
         [STAThread]
         public static void Main(string[] args)
         {
-            SetFolders(AppDomain.CurrentDomain.BaseDirectory);
+            InitSettings(AppDomain.CurrentDomain.BaseDirectory);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm(args.Length > 0 ? args[0] : null));
@@ -22,10 +22,11 @@ namespace BrimeTor
 
         /// <summary>
         /// The settings' folders and config file (their defaults come from hidden strings) go under
-        /// dir/data/; each ends with a separator, as the code appends file names to them.
-        /// Call before the first AppPreferences or NewForm is made.
+        /// dir/data/; each ends with a separator, as the code appends file names to them. A new config
+        /// file gets the defaults but no watermark text, which would otherwise be offered as a
+        /// watermark at every open. Call before the first AppPreferences or NewForm is made.
         /// </summary>
-        public static void SetFolders(string dir)
+        public static void InitSettings(string dir)
         {
             string data = Path.Combine(dir, "data") + Path.DirectorySeparatorChar;
             AppPreferences.ProgramFileDir = dir;
@@ -39,6 +40,13 @@ namespace BrimeTor
             AppPreferences.StampFolder = data + "stamp" + Path.DirectorySeparatorChar;
             AppPreferences.CrlFolder = data + "crl" + Path.DirectorySeparatorChar;
             AppPreferences.SetConfigPath(data + "AppPrefs.xml");
+            bool created = !File.Exists(data + "AppPrefs.xml");
+            AppPreferences prefs = new AppPreferences();
+            if (created)
+            {
+                AppPreferences.Instance.WaterMaskText = "";
+                prefs.SaveAppPreferences(AppPreferences.Instance);
+            }
         }
     }
 }

@@ -27,8 +27,8 @@ namespace ControlHost
             bool com = args.Length > 0 && args[0] == "--com";
             string script = string.Join(" ", args.Skip(com ? 1 : 0));
 
-            // What the control's installer did: the settings' folders, here under this program's folder.
-            BrimeTor.Program.SetFolders(AppDomain.CurrentDomain.BaseDirectory);
+            // What the control's installer did: the settings, here under this program's folder.
+            BrimeTor.Program.InitSettings(AppDomain.CurrentDomain.BaseDirectory);
             Application.EnableVisualStyles();
 
             UserControl control;

@@ -30,23 +30,18 @@ namespace BrimeTor.Signer
         private bool isTsa = false;
 
 
-        [DllImport("OBVAVAN_CSP.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-        private static extern void GetSignResult(string certSeri, string signType, byte[] data, int dataLen, byte[] signData, out int signSize);
+        // OBVAVAN_CSP.dll's functions, served by its stand-in (stubs/OBVAVAN_CSP).
+        private static void GetSignResult(string certSeri, string signType, byte[] data, int dataLen, byte[] signData, out int signSize) => ObvavanCsp.GetSignResult(certSeri, signType, data, dataLen, signData, out signSize);
 
-        [DllImport("OBVAVAN_CSP.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
-        private static extern int VerifyEmbeddedSignature(string contaner);
+        private static int VerifyEmbeddedSignature(string contaner) => ObvavanCsp.VerifyEmbeddedSignature(contaner);
 
-        [DllImport("OBVAVAN_CSP.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-        private static extern int DecryptMessage(string hexMessage, int hexLength, byte[] pbDecrypted, out int pcbDecrypted);
+        private static int DecryptMessage(string hexMessage, int hexLength, byte[] pbDecrypted, out int pcbDecrypted) => ObvavanCsp.DecryptMessage(hexMessage, hexLength, pbDecrypted, out pcbDecrypted);
 
-        [DllImport("OBVAVAN_CSP.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-        private static extern int CSPCheckPin(string pin, string csp, string container);
+        private static int CSPCheckPin(string pin, string csp, string container) => ObvavanCsp.CSPCheckPin(pin, csp, container);
 
-        [DllImport("OBVAVAN_CSP.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-        private static extern int GetCSPName(int index, byte[] csp, out int length_);
+        private static int GetCSPName(int index, byte[] csp, out int length_) => ObvavanCsp.GetCSPName(index, csp, out length_);
 
-        [DllImport("OBVAVAN_CSP.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-        private static extern int GetCSPNameByCert(string Serial, byte[] csp, out int length_, byte[] container, out int length_2);
+        private static int GetCSPNameByCert(string Serial, byte[] csp, out int length_, byte[] container, out int length_2) => ObvavanCsp.GetCSPNameByCert(Serial, csp, out length_, container, out length_2);
 
         /// <summary>
         /// 构造函数
@@ -654,7 +649,7 @@ namespace BrimeTor.Signer
             certs = GetCertListByGroup(certs);
             // Only certificates that passed the signing and issuer filter are offered in the
             // selection dialog.
-            X509Certificate2Collection selectStoreCerts = X509Certificate2UI.SelectFromCollection(certs, windowTitle,
+            X509Certificate2Collection selectStoreCerts = X509CertificateSelector.SelectFromCollection(certs, windowTitle,
                 windowMsg, X509SelectionFlag.SingleSelection);
 
             // Cancelling the dialog yields an empty collection, so null is returned.

@@ -317,7 +317,7 @@ namespace BrimeTor.Signer
             string signCert = Convert.ToBase64String(rawCert);
 
             //get hashdata
-            string stampip = "http://203.0.113.10:8009/evidencesystem/ves/getVesinfo";
+            string stampip = AppPreferences.VesUrl + "/evidencesystem/ves/getVesinfo";
 
             if (stampip == null || String.Empty == stampip)
             {
@@ -353,7 +353,7 @@ namespace BrimeTor.Signer
         {
             bool ret = false;
 
-            string stampip = "http://203.0.113.10:8009/evidencesystem/ves/updateVesinfo";
+            string stampip = AppPreferences.VesUrl + "/evidencesystem/ves/updateVesinfo";
 
             if (stampip == null || String.Empty == stampip)
             {

@@ -184,6 +184,8 @@ namespace BrimeTor.Util
         /// </summary>
         public static string GetMacAddress()
         {
+            // No WMI off Windows: the stand-in (stubs/Wmi) reads the runtime's adapter list.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return MachineFacts.MacAddress();
             try
             {
                 string macAddress = "";   
@@ -210,6 +212,7 @@ namespace BrimeTor.Util
 
         public static string GetIPAddress()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return MachineFacts.IPAddress();
             try
             {
                 string IPAddress = "";
@@ -528,6 +531,7 @@ namespace BrimeTor.Util
         /// </summary>
         public static string GetSystemId()
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return CheckDiskGuid(MachineFacts.SystemId()) ? MachineFacts.SystemId() : "";
             // If several products are returned, the last one wins. An invalid or missing number
             // yields "", which callers treat as no system ID.
             string snBySystem = null;

@@ -349,6 +349,8 @@ namespace BrimeTor.Util
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetCookies(string url)
         {
+            // IE's cookie store (wininet) exists only on Windows; elsewhere there are no cookies to send.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return "";
             // Buffer size in characters; on failure WinINet writes back the size it needs, which
             // the second attempt uses.
             uint initialSize = 2048;

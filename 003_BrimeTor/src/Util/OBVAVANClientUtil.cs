@@ -56,7 +56,8 @@ namespace BrimeTor.Util
             {
                 if (g_DevObj == null)
                 {
-                    Type oObjType = Type.GetTypeFromCLSID(new Guid("83b5570f-ba5c-42ff-b0db-e9aee92c0922"), true);
+                    // Off Windows there is no COM (Mono aborts on this CLSID): the software token's stand-in device.
+                    Type oObjType = Environment.OSVersion.Platform == PlatformID.Win32NT ? Type.GetTypeFromCLSID(new Guid("83b5570f-ba5c-42ff-b0db-e9aee92c0922"), true) : typeof(SoftUKeyDevice);
                     g_DevObj = Activator.CreateInstance(oObjType);
                     OBVAVANInitDevice();
                 }
@@ -83,7 +84,8 @@ namespace BrimeTor.Util
 
                 if (g_DevObj == null)
                 {
-                    Type oObjType = Type.GetTypeFromCLSID(new Guid("83b5570f-ba5c-42ff-b0db-e9aee92c0922"), true);
+                    // Off Windows there is no COM (Mono aborts on this CLSID): the software token's stand-in device.
+                    Type oObjType = Environment.OSVersion.Platform == PlatformID.Win32NT ? Type.GetTypeFromCLSID(new Guid("83b5570f-ba5c-42ff-b0db-e9aee92c0922"), true) : typeof(SoftUKeyDevice);
                     g_DevObj = Activator.CreateInstance(oObjType);
                     OBVAVANInitDevice();
                 }

@@ -117,7 +117,8 @@ namespace BrimeTor.Util
 				st.FromDateTime(dt);
 
 				// SetLocalTime needs the system-time privilege; without it the call returns false.
-				bool isSuccess = TimeUtil.SetLocalTime(ref st);
+				// Off Windows there is no kernel32 to call, and the clock is left as it is.
+				bool isSuccess = Environment.OSVersion.Platform == PlatformID.Win32NT && TimeUtil.SetLocalTime(ref st);
 				return isSuccess;
 			}
 			else

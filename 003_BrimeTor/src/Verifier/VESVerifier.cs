@@ -26,7 +26,7 @@ namespace BrimeTor.Verifier
         /// <summary>
         /// 信任凭证查询地址（与 VESSigner 同一服务的 getVesinfo）
         /// </summary>
-        private const string EVIDENCE_URL = "http://127.0.0.1:8009/evidencesystem/ves/getVesinfo";
+        private static readonly string EVIDENCE_URL = BrimeTor.UI.Dialog.AppPreferences.VesUrl + "/evidencesystem/ves/getVesinfo";
 
         /// <summary>
         /// VESSigner 计算哈希时用的位数

@@ -8,8 +8,10 @@
 // Replies are the Map/Entry XML the client parses. Tokens are issued per request and checked on the
 // seal download; stamps are the seal files given on the command line, handed to the token whose
 // certificate they carry; signatures in requests are checked against the certificate they name.
-// Encrypted replies (EncryptUsage/signType "0", infoId 2137, 2134, 2135) are CMS EnvelopedData in
-// base64, for the user's certificate or for the application key (--app-key).
+// Replies encrypted for the user (EncryptUsage/signType "0") are in the form the USB key opens
+// (base64 RSA PKCS#1 v1.5 blocks or SM2), or with --user-encryption csp the certificate store's (hex
+// CMS EnvelopedData); those for the application key (--app-key: infoId 2137, 2134, 2135) are base64
+// CMS EnvelopedData, what RSASigner.DecryptDataOSS opens.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,9 +34,12 @@ namespace StandInServers
         private readonly List<string> uploadedLogs = new List<string>();
         private readonly object sync = new object();
 
-        public CloudSealSoapServer(TestMaterial material)
+        private readonly string userEncryption;
+
+        public CloudSealSoapServer(TestMaterial material, string userEncryption)
         {
             this.material = material;
+            this.userEncryption = userEncryption;
         }
 
         public Reply Handle(Request req)
@@ -362,9 +367,23 @@ namespace StandInServers
             }
         }
 
-        private static string Encrypt(TokenEntry t, string text)
+        /// <summary>
+        /// For the user's key, in the form the client opens it with: "ses" (the USB key,
+        /// TokenReader.SESDecryptData) base64 of RSA PKCS#1 v1.5 blocks or SM2; "csp" (the certificate
+        /// store, CSPSigner.DecryptData) hex of a CMS EnvelopedData.
+        /// </summary>
+        private string Encrypt(TokenEntry t, string text)
         {
-            return TestMaterial.EnvelopeFor(t.Cert, Encoding.UTF8.GetBytes(text));
+            byte[] data = Encoding.UTF8.GetBytes(text);
+            if (userEncryption == "csp")
+            {
+                if (t.IsSm2)
+                {
+                    throw new NotSupportedException("CMS envelopes need an RSA certificate; " + t.MainId + " is SM2");
+                }
+                return Org.BouncyCastle.Utilities.Encoders.Hex.ToHexString(Convert.FromBase64String(TestMaterial.EnvelopeFor(t.Cert, data)));
+            }
+            return TestMaterial.EncryptRaw(t.Cert.GetPublicKey(), data);
         }
 
         /// <summary>Null when the signature verifies (or no key is known to check it with), else why not.</summary>

@@ -9,7 +9,7 @@
 // Usage:
 //   mono StandInServers.exe [--p12 FILE --pin PIN]... [--seal FILE]... [--ca FILE --ca-pin PIN]
 //        [--app-key FILE] [--tsa-user U --tsa-password P] [--secret-name N --secret-data D]
-//        [--revoked ID]... [--host 127.0.0.1] [--only tsa,soap,...] [--port-NAME N]...
+//        [--revoked ID]... [--user-encryption ses|csp] [--host 127.0.0.1] [--only tsa,soap,...] [--port-NAME N]...
 // It prints "StandInServers ready ..." when every listener is up, and runs until it is killed
 // (or until its standard input closes, with --stdin).
 using System;
@@ -23,7 +23,7 @@ namespace StandInServers
     {
         public static readonly Dictionary<string, int> DefaultPorts = new Dictionary<string, int>
         {
-            { "tsa", 8180 }, { "soap", 8181 }, { "scan", 8182 }, { "local", 7506 }, { "wcf", 8733 }, { "ves", 8009 },
+            { "tsa", 8180 }, { "soap", 8080 }, { "scan", 8182 }, { "local", 7506 }, { "wcf", 8733 }, { "ves", 8009 },
         };
 
         public static int Main(string[] args)
@@ -36,6 +36,7 @@ namespace StandInServers
             string secretName = "YOUR_SECRET_NAME", secretData = "YOUR_SECRET_DATA";
             List<string> revoked = new List<string>();
             bool untilStdinCloses = false;
+            string userEncryption = "ses";
             string lastP12 = null, caFile = null, caPin = "";
             try
             {
@@ -79,6 +80,7 @@ namespace StandInServers
                         case "--host": host = next(); break;
                         case "--only": only = new HashSet<string>(next().Split(',').Select(s => s.Trim())); break;
                         case "--stdin": untilStdinCloses = true; break;
+                        case "--user-encryption": userEncryption = next(); break;
                         default:
                             if (a.StartsWith("--port-") && ports.ContainsKey(a.Substring(7)))
                             {
@@ -106,7 +108,7 @@ namespace StandInServers
             Dictionary<string, Func<Request, Reply>> handlers = new Dictionary<string, Func<Request, Reply>>
             {
                 { "tsa", new TimeStampServer(material, tsaUser, tsaPassword).Handle },
-                { "soap", new CloudSealSoapServer(material).Handle },
+                { "soap", new CloudSealSoapServer(material, userEncryption).Handle },
                 { "scan", new ScanCloudSignServer(material, secretName, secretData, revoked).Handle },
                 { "local", new LocalSigningService(material).Handle },
                 { "wcf", new TrustWebWcfServer().Handle },

@@ -12,6 +12,8 @@ using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Encodings;
+using Org.BouncyCastle.Crypto.Engines;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Operators;
 using Org.BouncyCastle.Crypto.Parameters;
@@ -289,6 +291,30 @@ namespace StandInServers
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Encryption for a USB key's SES_DecryptData: RSA PKCS#1 v1.5 block after block (as
+        /// RSASigner.DecryptData reads it) or SM2 (C1C3C2), base64.
+        /// </summary>
+        public static string EncryptRaw(AsymmetricKeyParameter pub, byte[] content)
+        {
+            if (pub is ECPublicKeyParameters)
+            {
+                SM2Engine sm2 = new SM2Engine(SM2Engine.Mode.C1C3C2);
+                sm2.Init(true, new ParametersWithRandom(pub, Random));
+                return Convert.ToBase64String(sm2.ProcessBlock(content, 0, content.Length));
+            }
+            Pkcs1Encoding rsa = new Pkcs1Encoding(new RsaEngine());
+            rsa.Init(true, new ParametersWithRandom(pub, Random));
+            int block = rsa.GetInputBlockSize();
+            MemoryStream ms = new MemoryStream();
+            for (int off = 0; off < content.Length; off += block)
+            {
+                byte[] c = rsa.ProcessBlock(content, off, Math.Min(block, content.Length - off));
+                ms.Write(c, 0, c.Length);
+            }
+            return Convert.ToBase64String(ms.ToArray());
         }
 
         /// <summary>A CMS EnvelopedData (AES-128-CBC, RSA key transport) for a certificate, base64.</summary>

@@ -95,7 +95,7 @@ namespace BrimeTor.Token.TelsaNix
                 }
                 else
                 {
-                    DerUtcTime signTime = toSign[2] as DerUtcTime;
+                    Asn1UtcTime signTime = toSign[2] as Asn1UtcTime;
                     if (signTime != null)
                     {
                         string signTimeStr = signTime.ToString();
@@ -267,21 +267,21 @@ namespace BrimeTor.Token.TelsaNix
                 sb.Append(b64);
                 sb.Append("\r\n");
 
-                DerUtcTime makeSealTime = (DerUtcTime)esPropery[3];
+                Asn1UtcTime makeSealTime = (Asn1UtcTime)esPropery[3];
                 this.makeSealTime = makeSealTime.ToDateTime();
 
                 sb.Append("印章制作时间：");
                 sb.Append(makeSealTime.ToString());
                 sb.Append("\r\n");
 
-                DerUtcTime sealStartTime = (DerUtcTime)esPropery[4];
+                Asn1UtcTime sealStartTime = (Asn1UtcTime)esPropery[4];
                 this.sealStartTime = sealStartTime.ToDateTime();
 
                 sb.Append("印章开始时间：");
                 sb.Append(sealStartTime.ToString());
                 sb.Append("\r\n");
 
-                DerUtcTime sealEndTime = (DerUtcTime)esPropery[5];
+                Asn1UtcTime sealEndTime = (Asn1UtcTime)esPropery[5];
                 this.sealEndTime = sealEndTime.ToDateTime();
 
                 sb.Append("印章结束时间：");

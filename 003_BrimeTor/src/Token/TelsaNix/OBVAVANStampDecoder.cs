@@ -255,8 +255,8 @@ namespace BrimeTor.Token.TelsaNix
                     var sealNameObj = (DerUtf8String)sealProperty[1];
                     string SealName = sealNameObj.GetString();
 
-                    DerUtcTime ValidStart = (DerUtcTime)sealProperty[4];
-                    var ValidEnd = (DerUtcTime)sealProperty[5];
+                    Asn1UtcTime ValidStart = (Asn1UtcTime)sealProperty[4];
+                    var ValidEnd = (Asn1UtcTime)sealProperty[5];
                     DateTime? startDt = ValidStart.ToDateTime();
                     DateTime? endDt = ValidEnd.ToDateTime();
 

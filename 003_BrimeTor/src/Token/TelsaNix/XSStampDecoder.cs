@@ -17,14 +17,11 @@ namespace BrimeTor.Token.TelsaNix
     {
         private List<OBVAVANStamp> stampList;
 
-        [DllImport("KG_ReadSingInfo.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        public static extern Boolean KG_InitialSession(out IntPtr hse);
-        [DllImport("KG_ReadSingInfo.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        public static extern Int32 KG_GetSealCount(IntPtr hse);
-        [DllImport("KG_ReadSingInfo.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        public static extern Boolean KG_GetSealInfo(System.IntPtr hse, Int32 stampIdx, Int32 type, byte[] stamp, out Int32 lenth);
-        [DllImport("KG_ReadSingInfo.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        public static extern void KG_CloseSession(System.IntPtr hse);
+        // KG_ReadSingInfo.dll's functions, served by its stand-in (stubs/KG_ReadSingInfo).
+        public static Boolean KG_InitialSession(out IntPtr hse) => KgReadSingInfo.KG_InitialSession(out hse);
+        public static Int32 KG_GetSealCount(IntPtr hse) => KgReadSingInfo.KG_GetSealCount(hse);
+        public static Boolean KG_GetSealInfo(System.IntPtr hse, Int32 stampIdx, Int32 type, byte[] stamp, out Int32 lenth) => KgReadSingInfo.KG_GetSealInfo(hse, stampIdx, type, stamp, out lenth);
+        public static void KG_CloseSession(System.IntPtr hse) => KgReadSingInfo.KG_CloseSession(hse);
 
 
         /// <summary>

@@ -60,6 +60,11 @@ namespace BrimeTor.UI.Dialog
         public static string IpUrl = "http://127.0.0.1:8733";
 
         /// <summary>
+        /// Base address of the VES evidence service (…/evidencesystem/ves/getVesinfo, updateVesinfo).
+        /// </summary>
+        public static string VesUrl = "http://127.0.0.1:8009";
+
+        /// <summary>
         /// Sign modes: the words UserInfo.GetSealMode() returns, one per signer PDFSigner.HardSign
         /// uses. Stamps read from a token give "RSA1CZ" (or "GM2CZ" when CertType is
         /// Operator.CERT_TYPE_NATIONAL, which signs through the certificate store).

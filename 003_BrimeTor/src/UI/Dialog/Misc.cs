@@ -84,6 +84,9 @@ namespace BrimeTor.UI.Dialog
 
 		public int LoginCheck;
 
+		/// <summary>Folder of the software token (stubs/SoftToken); empty means "SoftToken" under the program's folder.</summary>
+		public string SoftTokenFolder;
+
 		/// <summary>
 		/// UI texts by name (SELECT_FILE_TITLE: title of the open-file dialog). They are not kept in the
 		/// settings file.

@@ -744,7 +744,7 @@ namespace BrimeTor.UI.PdfViewer
         public void SetVesMode(string sid)
         {
             hasMode = SignMode.Ves;
-            sid = sid;
+            this.sid = sid;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

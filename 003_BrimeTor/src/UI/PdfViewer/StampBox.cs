@@ -496,7 +496,9 @@ namespace BrimeTor.UI.PdfViewer
                     // posted message is ignored while the control still holds capture. lParam
                     // packs the point as X in the high word and Y in the low word, e.g. X=30, Y=12
                     // gives 0x001E000C.
-                    PostMessage((sender as Control).Handle, 0xA1, (IntPtr)(int)2, (IntPtr)(e.X << 16 | e.Y));
+                    // Off Windows there is no user32; the stand-in (stubs/User32Drag) moves the control instead.
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT) PostMessage((sender as Control).Handle, 0xA1, (IntPtr)(int)2, (IntPtr)(e.X << 16 | e.Y));
+                    else ControlDrag.Begin(sender as Control, e.Location);
                 }
             }
         }

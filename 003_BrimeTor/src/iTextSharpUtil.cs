@@ -1947,6 +1947,8 @@ public class iTextSharpUtil
             }
             stamper.Close();
             stamper = null;
+            // The port's PdfStamper.Close leaves the output stream open (iText 5 closed it).
+            fs.Close();
             return 0;
         }
         catch (BadPasswordException e)

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using OBVAVAN.Util;
 
 namespace TrustStampService
@@ -13,6 +14,9 @@ namespace TrustStampService
         [STAThread]
         static void Main(string[] args)
         {
+            // Settings are shared with the tray: installed as <dir>/StampService/TrustStampService.exe they live under <dir>
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            BrimeTor.Program.InitSettings(Path.GetFileName(Path.GetDirectoryName(dir)) == "StampService" ? Path.GetFullPath(dir + "../") : dir);
             PdfSigner.Init();
             new MyHttpsServer(Port).listen();
         }

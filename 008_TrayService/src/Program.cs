@@ -12,6 +12,8 @@ namespace TrayService
         {
             try
             {
+                // The tray, the reader and the service share one settings file in their install folder.
+                BrimeTor.Program.InitSettings(AppDomain.CurrentDomain.BaseDirectory);
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
 

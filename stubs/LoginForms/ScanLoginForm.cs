@@ -3,8 +3,8 @@
 // sign-in service is not rebuilt here: this plain form only drives the project's own ScanSigner
 // client calls against the configured ScanSignURL. It asks for a QR code (getSignQrcode when sign
 // parameters were set, else getLoginQrcode), shows it, and polls the result every two seconds.
-// When the server answers "OK" for a signing, the signature value goes to ScanSigner.SetSignVal
-// and the form closes with OK; Cancel, or any server error shown in the form, leaves it
+// When the server answers "OK" for a signing ("success" for a sign-in), the signature value goes
+// to ScanSigner.SetSignVal and the form closes with OK; Cancel, or any server error shown in the form, leaves it
 // unsigned.
 using System;
 using System.Drawing;
@@ -113,7 +113,9 @@ namespace BrimeTor.UI.Dialog
                 {
                     result = ScanSigner.GetLoginResult(busId).result;
                 }
-                if ("OK".Equals(result))
+                // A sign-in is confirmed with "success" (what TrustWebPdfUtil.GetLoginResult_V2 waits for),
+                // a signing with "OK" (what ScanSigner.CloudKeySignData waits for).
+                if ((signData != null ? "OK" : "success").Equals(result))
                 {
                     if (signValue != null)
                     {

@@ -1,10 +1,11 @@
 // Stand-in for the USB key behind BrimeTor.Util.NativeTokenReader: the native half of that partial
 // class (the 13 _xxx natives the 005 part wraps and the 37 statics TokenReader, StampReader and
 // GGStampDecoder call), which drove the vendor's key driver. Here it is a software token kept in a
-// folder (the AppPrefs.SoftTokenFolder setting; empty means "SoftToken" under the program's folder):
+// folder (the AppPrefs.SoftTokenFolder setting; empty means "SoftToken" under the program's folder,
+// AppPreferences.ProgramFileDir):
 //   <container>.p12   PKCS#12 with the container's private key and certificate chain; its password is the PIN
 //   <container>.cer   the container's signing certificate (DER), which the key shows without the PIN
-//   <container>*.seal GM/T 0031 seals (SES_Seal, DER) held for that container, in name order
+//   <container>.seal, <container>.<n>.seal   GM/T 0031 seals (SES_Seal, DER) held for that container, in name order
 // Containers are listed in file-name order. The cryptography is BouncyCastle's: PKCS#1 v1.5 for RSA
 // keys, SM2 with SM3 (r||s) for SM2 keys, CMS for pkcs7Sign. Kinds of device it does not model
 // (Kinggrid GG, XS, other vendors' keys) answer ERR_KEY_READ, the library's "no key read" code.
@@ -82,7 +83,7 @@ namespace BrimeTor.Util
                 {
                     return prefs.SoftTokenFolder;
                 }
-                return Path.Combine(AppPreferences.CurrentFileDir ?? AppDomain.CurrentDomain.BaseDirectory, "SoftToken");
+                return Path.Combine(AppPreferences.ProgramFileDir ?? AppDomain.CurrentDomain.BaseDirectory, "SoftToken");
             }
         }
 

@@ -48,6 +48,8 @@ namespace BrimeTor.Signer
             this.privateKey = @"RSA_PRIVATE_KEY_PEM_PLACEHOLDER";
             this.publicKeyE = @"AQAB";
             this.xmlPrivateKey = @"<RSAKeyValue>RSA_PRIVATE_KEY_XML_PLACEHOLDER</RSAKeyValue>";
+            string keyFile = BrimeTor.UI.Dialog.AppPreferences.Instance == null ? null : BrimeTor.UI.Dialog.AppPreferences.Instance.AppKeyFile;
+            if (File.Exists(keyFile)) this.xmlPrivateKey = File.ReadAllText(keyFile);//测试数据: 设置AppKeyFile指定的应用密钥
         }
 
         /// <summary>

@@ -17,7 +17,8 @@ namespace BrimeTor.Util
         {
             JsonSerializerSettings activityLogSettings = new JsonSerializerSettings
             {
-                NullValueHandling = NullValueHandling.Ignore
+                NullValueHandling = NullValueHandling.Ignore,
+                Converters = { new X509CertificateJsonConverter() }
             };
 
             string json = JsonConvert.SerializeObject(o, Formatting.Indented, activityLogSettings);
@@ -35,7 +36,8 @@ namespace BrimeTor.Util
         {
             JsonSerializerSettings activityLogSettings = new JsonSerializerSettings
             {
-                NullValueHandling = NullValueHandling.Ignore
+                NullValueHandling = NullValueHandling.Ignore,
+                Converters = { new X509CertificateJsonConverter() }
             };
 
             string json = JsonConvert.SerializeObject(o, format, activityLogSettings);
@@ -84,7 +86,7 @@ namespace BrimeTor.Util
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T DeserializeAnonymousType<T>(string json, T anonymousTypeObject)
         {
-            T t = JsonConvert.DeserializeAnonymousType(json, anonymousTypeObject);
+            T t = JsonConvert.DeserializeAnonymousType(json, anonymousTypeObject, new JsonSerializerSettings { Converters = { new X509CertificateJsonConverter() } });
 
             return t;
         }

@@ -137,7 +137,8 @@ namespace Enterprise.Tests.TestData
 
         private static void WritePkcs12(string pathNoExt, string alias, AsymmetricKeyParameter key, X509Certificate[] chain, string pin)
         {
-            Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+            // DER, so Mono's own PKCS#12 reader (certmgr -importKey, X509Certificate2) opens it too.
+            Pkcs12Store store = new Pkcs12StoreBuilder().SetUseDerEncoding(true).Build();
             X509CertificateEntry[] entries = Array.ConvertAll(chain, c => new X509CertificateEntry(c));
             store.SetKeyEntry(alias, new AsymmetricKeyEntry(key), entries);
             using (FileStream fs = File.Create(pathNoExt + ".p12"))
@@ -155,7 +156,7 @@ namespace Enterprise.Tests.TestData
                 using (Graphics g = Graphics.FromImage(bmp))
                 using (Pen pen = new Pen(Color.Red, 10))
                 using (Brush brush = new SolidBrush(Color.Red))
-                using (Font font = new Font(FontFamily.GenericSansSerif, 26, FontStyle.Bold))
+                using (Font font = new Font(FontFamily.GenericSansSerif, 20, FontStyle.Bold))
                 {
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     g.Clear(Color.Transparent);

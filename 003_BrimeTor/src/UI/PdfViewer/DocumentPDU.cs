@@ -14,7 +14,7 @@ namespace BrimeTor.UI.PdfViewer
         public const string PDF_SIGN_FIELD_SIGN_ONE = "SIGN_ONE_";
         public const string PDF_SIGN_FIELD_SIGN_BLANK = "SIGN_BLANK_";
         public const string PDF_SIGN_FIELD_SIGN_PDFSPC = "SIGN_PDFSPC_";
-        public const string PDF_SIGN_FIELD_SIGN_LOCATION = "SIGN_LOCATION_";
+        public const string PDF_SIGN_FIELD_SIGN_LOCATION = "Trust_Blank_Location";
         // Version types of a stamp: an SM2 seal signature, or a PKCS#7 signature.
         public const string SIGN_TYPE_SIGN_SM2 = "SM2";
         public const string SIGN_TYPE_STAMP = "STAMP";

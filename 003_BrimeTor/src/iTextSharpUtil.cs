@@ -1639,6 +1639,7 @@ public class iTextSharpUtil
             }
 
             stamper.Close();
+            fs.Close(); // the LGPL port's PdfStamper.Close leaves the output stream open
             stamper = null;
             return 0;
         }

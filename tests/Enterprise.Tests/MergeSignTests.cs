@@ -99,7 +99,7 @@ namespace Enterprise.Tests
         [Fact]
         public void SignatureDataMergedIntoTheUnsignedOriginalVerifies()
         {
-            TestEnvironment.Root.ToString();
+            _ = TestEnvironment.Root;
             byte[] original = MakePdf("Contract 0042");
             var util = new MergeSignUtil();
             Assert.Equal("", util.GetSignDataFromPdf(original));
@@ -124,7 +124,7 @@ namespace Enterprise.Tests
         [Fact]
         public void SignatureDataOfAnotherDocumentIsRefused()
         {
-            TestEnvironment.Root.ToString();
+            _ = TestEnvironment.Root;
             byte[] original = MakePdf("Contract 0042");
             byte[] other = MakePdf("Contract 0043");
             var util = new MergeSignUtil();

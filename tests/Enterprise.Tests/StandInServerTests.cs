@@ -8,11 +8,13 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using BrimeTor.Signer;
 using BrimeTor.Token;
+using BrimeTor.Token.TelsaNix;
 using BrimeTor.UI.Dialog;
 using BrimeTor.Util;
 using Enterprise.Tests.TestData;
-using Org.BouncyCastle.Security;
-using Org.BouncyCastle.X509;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+using iTextSharp.text.pdf.security;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -38,15 +40,9 @@ namespace Enterprise.Tests
             TokenDir = TestTokenMaker.Make(DataDir);
             RsaCert = new X509Certificate2(Path.Combine(TokenDir, TestTokenMaker.RsaContainer + ".cer"));
 
-            // The application key RSASigner signs cloud requests with: the private half for the
-            // AppKeyFile setting, the public half for the server's --app-key.
-            string appKey = Path.Combine(DataDir, "app-key.xml"), appPub = Path.Combine(DataDir, "app-key.pub");
-            using (var rsa = new RSACryptoServiceProvider(1024))
-            {
-                File.WriteAllText(appKey, rsa.ToXmlString(true));
-                File.WriteAllBytes(appPub, SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(
-                    DotNetUtilities.GetRsaPublicKey(rsa.ExportParameters(false))).GetDerEncoded());
-            }
+            // The server makes the application key RSASigner signs cloud requests with; its private
+            // half is the file the AppKeyFile setting names.
+            string appKey = Path.Combine(DataDir, "app-key.xml");
 
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(StandInServersFixture).Assembly.Location), "..", "..", "..", "..", ".."));
             string exe = Path.Combine(root, "stubs", "servers", "StandInServers", "bin", "Release", "net48", "StandInServers.exe");
@@ -58,7 +54,7 @@ namespace Enterprise.Tests
                 "--p12", Quote(Path.Combine(TokenDir, "SM2_SIGN.p12")), "--pin", pin,
                 "--seal", Quote(Path.Combine(TokenDir, "RSA_SIGN.seal")), "--seal", Quote(Path.Combine(TokenDir, "SM2_SIGN.seal")),
                 "--ca", Quote(Path.Combine(DataDir, "ca", "TestCA_RSA.p12")), "--ca-pin", pin,
-                "--app-key", Quote(appPub), "--stdin",
+                "--make-app-key", Quote(appKey), "--stdin",
             });
             server = Process.Start(new ProcessStartInfo("mono", args)
             {
@@ -86,6 +82,7 @@ namespace Enterprise.Tests
 
             AppPrefs p = AppPreferences.Instance;
             p.TsaURL = Host + ":8180/tsa";
+            p.TsaHash = "SHA256";
             p.IsTsa = false;
             p.CloudServerURL = Host + ":8080/axis2/services/TSAService";
             p.EnterpriseStampURL = Host + ":8080/axis2/services/obvavanEsService";
@@ -122,6 +119,146 @@ namespace Enterprise.Tests
         public StandInServerTests(StandInServersFixture fx)
         {
             this.fx = fx;
+        }
+
+        /// <summary>The reader's PDFSigner (an internal class).</summary>
+        static readonly Type PdfSignerType = typeof(TokenReader).Assembly.GetType("BrimeTor.Signer.PDFSigner");
+
+        static string MakePdf(string folder)
+        {
+            string path = Path.Combine(folder, "doc.pdf");
+            using (var fs = File.Create(path))
+            {
+                var doc = new Document(PageSize.A4);
+                PdfWriter.GetInstance(doc, fs);
+                doc.Open();
+                doc.Add(new Paragraph("stand-in servers"));
+                doc.Close();
+            }
+            return path;
+        }
+
+        static PdfPKCS7 OnlySignature(string pdf)
+        {
+            var reader = new PdfReader(pdf);
+            try
+            {
+                string name = Assert.Single(reader.AcroFields.GetSignatureNames());
+                return reader.AcroFields.VerifyPKCS7(name);
+            }
+            finally
+            {
+                reader.Close();
+            }
+        }
+
+        [Fact]
+        public void PdfSignedWithTheTokenCarriesATimeStampFromTheTsa()
+        {
+            AppPrefs p = AppPreferences.Instance;
+            p.SoftTokenFolder = fx.TokenDir;
+            p.IsTsa = true;
+            try
+            {
+                string pdf = MakePdf(TestEnvironment.NewFolder("tsa"));
+                Assert.True(TokenReader.LoginIn(TestTokenMaker.DefaultPin));
+                OBVAVANStamp stamp = new OBVAVANStampDecoder().ReadAsn1Seal(File.ReadAllBytes(Path.Combine(fx.TokenDir, "RSA_SIGN.seal")));
+                stamp.Source = "USB";
+                Assert.True((bool)PdfSignerType.GetMethod("SignFileWithPosition_X", new[] { typeof(string), typeof(string), typeof(int), typeof(float), typeof(float), typeof(OBVAVANStamp), typeof(int) })
+                    .Invoke(null, new object[] { pdf, TestTokenMaker.DefaultPin, 1, 100f, 100f, stamp, 1 }));
+
+                PdfPKCS7 sig = OnlySignature(pdf);
+                Assert.NotNull(sig.TimeStampToken);
+                Assert.True(sig.VerifyTimestampImprint());
+            }
+            finally
+            {
+                p.IsTsa = false;
+            }
+        }
+
+        static byte[] Sha256(byte[] data)
+        {
+            using (var sha = SHA256.Create()) return sha.ComputeHash(data);
+        }
+
+        /// <summary>The detached PKCS#7 verifies over the data with its signer certificate; answers that certificate.</summary>
+        static Org.BouncyCastle.X509.X509Certificate VerifyDetached(byte[] p7, byte[] data)
+        {
+            var cms = new Org.BouncyCastle.Cms.CmsSignedData(new Org.BouncyCastle.Cms.CmsProcessableByteArray(data), p7);
+            var signer = cms.GetSignerInfos().GetSigners().Cast<Org.BouncyCastle.Cms.SignerInformation>().Single();
+            var cert = cms.GetCertificates().EnumerateMatches(signer.SignerID).Cast<Org.BouncyCastle.X509.X509Certificate>().First();
+            Assert.True(signer.Verify(cert));
+            return cert;
+        }
+
+        [Fact]
+        public void TrustWebWcfKeepsTheStampListTheReaderSets()
+        {
+            var stamp = new OBVAVANStamp("S-1", "Seal One", 40f, 30f, new byte[] { 1, 2, 3 }, DateTime.Now, DateTime.Now.AddYears(1));
+            stamp.Source = StampSource.eSeal;
+            Assert.True(TrustWebPdfUtil.SetStampHttp(new List<OBVAVANStamp> { stamp }, fx.RsaCert));
+            OBVAVANStamp back = Assert.Single(TrustWebPdfUtil.GetStampHttp(StampSource.eSeal, TestTokenMaker.DefaultPin));
+            Assert.Equal(new object[] { "S-1", "Seal One", new byte[] { 1, 2, 3 } }, new object[] { back.ID, back.Name, back.ImageBinary });
+            Assert.Equal(40f, back.Width, 3);
+            Assert.True(TrustWebPdfUtil.ClearStampHttp());
+            Assert.Empty(TrustWebPdfUtil.GetStampHttp(StampSource.eSeal, TestTokenMaker.DefaultPin));
+            Assert.True(TrustWebPdfUtil.NoticeStampHttp(StampSource.eSeal, TestTokenMaker.DefaultPin));
+            Assert.True(TrustWebPdfUtil.ReLoadConfig_http());
+        }
+
+        [Fact]
+        public void JsonHelperCarriesACertificateAsTheStampServiceReadsIt()
+        {
+            string json = JsonHelper.SerializeObject(new { SealList = new List<OBVAVANStamp>(), Cert = fx.RsaCert });
+            var read = JsonHelper.DeserializeAnonymousType(json, new { StampList = new List<OBVAVANStamp>(), Cert = new X509Certificate2(), Stamp = 1.234 });
+            Assert.Equal(fx.RsaCert.Thumbprint, read.Cert.Thumbprint);
+        }
+
+        [Fact]
+        public void ScanLoginGivesTheTokensCertificateAndStampsAndTheCloudKeySigns()
+        {
+            string qr = TrustWebPdfUtil.GetLoginQRCode_V2("ugms");
+            Assert.Contains("scanStamp", qr);
+            string login = TrustWebPdfUtil.GetLoginResult_V2();
+            Assert.Contains(TestTokenMaker.SealNamePrefix + TestTokenMaker.RsaContainer, login);
+            Assert.Equal(fx.RsaCert, Assert.Single(TokenReader.CertList));
+
+            UserInfo.SetUserCert(fx.RsaCert);
+            byte[] data = Encoding.UTF8.GetBytes("scan and cloud key signing");
+            byte[] p7 = CloudSigner.SignByCloud(Sha256(data), "scan", null);
+            Assert.Equal(fx.RsaCert.RawData, VerifyDetached(p7, data).GetEncoded());
+        }
+
+        [Fact]
+        public void ScanSignConfirmedOnThePhoneSignsTheHash()
+        {
+            UserInfo.SetUserCert(fx.RsaCert);
+            byte[] data = Encoding.UTF8.GetBytes("scan signing");
+            byte[] p7 = ScanSigner.Sign_V1(Sha256(data), CertificateUtil.GetCertOnlyID(fx.RsaCert), "");
+            Assert.Equal(fx.RsaCert.RawData, VerifyDetached(p7, data).GetEncoded());
+        }
+
+        [Fact]
+        public void EventSigningGivesATimeStampedSignatureByTheEventCertificate()
+        {
+            AppPreferences.Instance.IsTsa = true;
+            try
+            {
+                new CloudSigner("Test User", "110101199001011234", "BUSI-1", new List<string>());
+                UserInfo.SetUserCert(fx.RsaCert);
+                UserInfo.SetCertType(Operator.CERT_TYPE_RSA);
+                byte[] data = Encoding.UTF8.GetBytes("event signing");
+                byte[] p7 = CloudSigner.Sign(Sha256(data), "", null);
+                var pkcs7 = new PdfPKCS7(p7, PdfName.ADBE_PKCS7_DETACHED);
+                Assert.NotNull(pkcs7.TimeStampToken);
+                Assert.True(pkcs7.VerifyTimestampImprint());
+                Assert.NotEqual(fx.RsaCert.RawData, pkcs7.SigningCertificate.GetEncoded());
+            }
+            finally
+            {
+                AppPreferences.Instance.IsTsa = false;
+            }
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace Enterprise.Tests
         [Fact]
         public void QrCodeStampedOnAPdfDecodesBackToItsText()
         {
-            TestEnvironment.Root.ToString();
+            _ = TestEnvironment.Root;
             string text = "http://127.0.0.1:8733/verify?doc=合同-0042&seal=TESTSEAL";
             string file = Path.Combine(TestEnvironment.NewFolder("qr"), "doc.pdf");
             using (var fs = File.Create(file))
@@ -97,7 +97,7 @@ namespace Enterprise.Tests
         [Fact]
         public void SettingsSurviveSaveAndLoad()
         {
-            TestEnvironment.Root.ToString();
+            _ = TestEnvironment.Root;
             var prefs = new AppPreferences();
             AppPrefs ap = AppPreferences.ReLoadConfig();
             Assert.NotNull(ap);

@@ -99,7 +99,7 @@ namespace BrimeTor.Signer
                 else
                 {
                     //事件数据
-                    Instance.SingByEvent(hash);
+                    result = Instance.SingByEvent(hash);
                 }
             }
             catch (LocalException le)

@@ -2281,6 +2281,8 @@ namespace BrimeTor.Signer
                     pdfReader.Close();
                     pdfReader = null;
                 }
+                // iTextSharp 5 closed the output when the signature closed; the LGPL port only rewinds it.
+                ms.Close();
             }
         }
 

@@ -42,6 +42,7 @@ namespace iTextSharp.text.pdf.parser
         {
             UglyToad.PdfPig.Content.Page page = PdfPigPages.GetPage(reader, pageNum);
             IReadOnlyList<PigLetter> letters = page.Letters;
+            UglyToad.PdfPig.Core.TransformationMatrix toUser = PdfPigPages.ToUserSpace(page);
             if (letters.Count > 0)
             {
                 renderListener.BeginTextBlock();
@@ -50,12 +51,12 @@ namespace iTextSharp.text.pdf.parser
                 {
                     if (run.Count > 0 && letters[i].TextSequence != run[0].TextSequence)
                     {
-                        renderListener.RenderText(new TextRenderInfo(run));
+                        renderListener.RenderText(new TextRenderInfo(run, toUser));
                         run = new List<PigLetter>();
                     }
                     run.Add(letters[i]);
                 }
-                renderListener.RenderText(new TextRenderInfo(run));
+                renderListener.RenderText(new TextRenderInfo(run, toUser));
                 renderListener.EndTextBlock();
             }
             foreach (PigImage image in page.GetImages())

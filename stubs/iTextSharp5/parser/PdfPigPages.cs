@@ -4,6 +4,7 @@
 // kept per reader while the reader lives.
 using System.Runtime.CompilerServices;
 using System.Text;
+using TransformationMatrix = UglyToad.PdfPig.Core.TransformationMatrix;
 using PigDocument = UglyToad.PdfPig.PdfDocument;
 using PigPage = UglyToad.PdfPig.Content.Page;
 
@@ -52,6 +53,21 @@ namespace iTextSharp.text.pdf.parser
                 }
             }
             return document.GetPage(page);
+        }
+
+        /// <summary>
+        /// Takes PdfPig's positions back to the page's user space (iTextSharp 5's): PdfPig moves the crop
+        /// box's corner to 0,0 and then turns the page by its /Rotate.
+        /// </summary>
+        internal static TransformationMatrix ToUserSpace(PigPage page)
+        {
+            UglyToad.PdfPig.Core.PdfRectangle crop = page.CropBox.Bounds;
+            int rotation = page.Rotation.Value;
+            double tx = rotation == 180 ? crop.Width : rotation == 270 ? crop.Height : 0;
+            double ty = rotation == 90 ? crop.Width : rotation == 180 ? crop.Height : 0;
+            return TransformationMatrix.GetTranslationMatrix(-crop.Left, -crop.Bottom)
+                .Multiply(TransformationMatrix.GetRotationMatrix(-rotation))
+                .Multiply(TransformationMatrix.GetTranslationMatrix(tx, ty)).Inverse();
         }
 
         private static PigDocument Open(PdfReader reader)

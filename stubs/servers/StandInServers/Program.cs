@@ -8,7 +8,7 @@
 //   ves    VES evidence service (8009)                                               VesEvidenceServer
 // Usage:
 //   mono StandInServers.exe [--p12 FILE --pin PIN]... [--seal FILE]... [--ca FILE --ca-pin PIN]
-//        [--app-key FILE] [--tsa-user U --tsa-password P] [--secret-name N --secret-data D]
+//        [--app-key FILE | --make-app-key FILE] [--tsa-user U --tsa-password P] [--secret-name N --secret-data D]
 //        [--revoked ID]... [--user-encryption ses|csp] [--host 127.0.0.1] [--only tsa,soap,...] [--port-NAME N]...
 // It prints "StandInServers ready ..." when every listener is up, and runs until it is killed
 // (or until its standard input closes, with --stdin).
@@ -72,6 +72,7 @@ namespace StandInServers
                         case "--ca": caFile = next(); break;
                         case "--ca-pin": caPin = next(); break;
                         case "--app-key": material.SetAppKey(next()); break;
+                        case "--make-app-key": material.MakeAppKey(next()); break;
                         case "--tsa-user": tsaUser = next(); break;
                         case "--tsa-password": tsaPassword = next(); break;
                         case "--secret-name": secretName = next(); break;

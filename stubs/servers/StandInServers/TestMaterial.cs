@@ -120,6 +120,19 @@ namespace StandInServers
             }
         }
 
+        /// <summary>
+        /// A fresh application key: its private half goes to path as RSAKeyValue XML (the file the
+        /// reader's AppKeyFile setting names, which RSASigner signs with), its public half is kept as with --app-key.
+        /// </summary>
+        public void MakeAppKey(string path)
+        {
+            using (System.Security.Cryptography.RSACryptoServiceProvider rsa = new System.Security.Cryptography.RSACryptoServiceProvider(1024))
+            {
+                File.WriteAllText(path, rsa.ToXmlString(true));
+                AppPublicKey = DotNetUtilities.GetRsaPublicKey(rsa.ExportParameters(false));
+            }
+        }
+
         private static bool LooksLikeName(string alias)
         {
             return !string.IsNullOrEmpty(alias) && alias.Length < 64 && alias.All(c => c > ' ' && c < 127);

@@ -174,5 +174,41 @@ namespace Enterprise.Tests
                 store.Close();
             }
         }
+
+        [Fact]
+        public void Sm2TokenStampSignsAsAGmSealSignatureAsHardSignJoinsIt()
+        {
+            // A key holding only the SM2 container and its seal (LoginIn takes the key's first certificate).
+            UseToken();
+            string sm2Token = TestEnvironment.NewFolder("sm2token");
+            foreach (string file in Directory.GetFiles(Token.Value, TestTokenMaker.Sm2Container + ".*"))
+            {
+                File.Copy(file, Path.Combine(sm2Token, Path.GetFileName(file)));
+            }
+            AppPreferences.Instance.SoftTokenFolder = sm2Token;
+            Assert.True(TokenReader.LoginIn(TestTokenMaker.DefaultPin));
+            X509Certificate2 sm2 = Cert(TestTokenMaker.Sm2Container);
+            Assert.Equal(sm2.Thumbprint, UserInfo.cert.Thumbprint);
+
+            // The token's GM/T 0031 seal carries the version type that makes PDFSigner write the GM SubFilter
+            // (GetNormalSignSpecialType) and SESSigner build the GM seal signature. PDFSigner.SignFileWithPosition
+            // itself stops after the signer: HardSign's GetPkcs1FromPkcs7 -> GMSignDecoder.Decode_GMSign reads the
+            // sign time through StringUtil.StringToDateTime, whose date formats are hidden strings.
+            OBVAVANStamp stamp = Assert.Single(StampReader.GetStamps("", true));
+            Assert.Equal(BrimeTor.UI.PdfViewer.DocumentPDU.SIGN_TYPE_SIGN_SM2, stamp.VersionType);
+            UserInfo.CurrentStamp = stamp;
+            ISigner signer = SignerFactory.NewInstance(DateTime.Now, UserInfo.cert, false, "", "", "");
+            byte[] hash = Org.BouncyCastle.Security.DigestUtilities.CalculateDigest("SM3", Encoding.UTF8.GetBytes("range"));
+            byte[] signed = signer.SignByKey(stamp.RawData, TestTokenMaker.DefaultPin, hash, stamp.VersionType);
+
+            // SEQUENCE { toSign { version, seal, time, hash, field, cert, alg }, r||s }
+            var sign = (Org.BouncyCastle.Asn1.Asn1Sequence)Org.BouncyCastle.Asn1.Asn1Object.FromByteArray(signed);
+            var toSign = (Org.BouncyCastle.Asn1.Asn1Sequence)sign[0];
+            Assert.Equal(stamp.RawData, toSign[1].GetEncoded());
+            Assert.Equal(hash, ((Org.BouncyCastle.Asn1.DerBitString)toSign[3]).GetBytes());
+            Assert.Equal(sm2.RawData, ((Org.BouncyCastle.Asn1.Asn1OctetString)toSign[5]).GetOctets());
+            Assert.True(VerifySigner.VerifySignValue(sm2, toSign.GetEncoded(),
+                Convert.ToBase64String(((Org.BouncyCastle.Asn1.DerBitString)sign[1]).GetBytes())));
+        }
     }
 }

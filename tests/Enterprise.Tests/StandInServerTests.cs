@@ -30,12 +30,12 @@ namespace Enterprise.Tests
         public readonly string DataDir;
         public readonly string TokenDir;
         public readonly X509Certificate2 RsaCert;
-        readonly Process server;
+        Process server;
         readonly StringBuilder output = new StringBuilder();
 
         public StandInServersFixture()
         {
-            TestEnvironment.Root.ToString();
+            _ = TestEnvironment.Root;
             DataDir = TestEnvironment.NewFolder("standin");
             TokenDir = TestTokenMaker.Make(DataDir);
             RsaCert = new X509Certificate2(Path.Combine(TokenDir, TestTokenMaker.RsaContainer + ".cer"));
@@ -56,26 +56,13 @@ namespace Enterprise.Tests
                 "--ca", Quote(Path.Combine(DataDir, "ca", "TestCA_RSA.p12")), "--ca-pin", pin,
                 "--make-app-key", Quote(appKey), "--stdin",
             });
-            server = Process.Start(new ProcessStartInfo("mono", args)
+            // The ports are fixed (7506 is named in the code): while another run holds them, wait for it.
+            for (DateTime until = DateTime.Now.AddSeconds(90); !Start(args); System.Threading.Thread.Sleep(2000))
             {
-                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
-            });
-            server.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
-            server.BeginErrorReadLine();
-            var ready = System.Threading.Tasks.Task.Run(() =>
-            {
-                string line;
-                while ((line = server.StandardOutput.ReadLine()) != null)
+                if (DateTime.Now > until || !output.ToString().Contains("cannot listen"))
                 {
-                    lock (output) output.AppendLine(line);
-                    if (line.StartsWith("StandInServers ready")) return true;
+                    throw new InvalidOperationException("StandInServers did not start: " + output);
                 }
-                return false;
-            });
-            if (!ready.Wait(60000) || !ready.Result)
-            {
-                Dispose();
-                throw new InvalidOperationException("StandInServers did not start: " + output);
             }
             // Keep reading so the server never blocks on a full pipe.
             System.Threading.Tasks.Task.Run(() => { while (server.StandardOutput.ReadLine() != null) { } });
@@ -95,22 +82,52 @@ namespace Enterprise.Tests
             AppPreferences.VesUrl = Host + ":8009";
         }
 
+        /// <summary>Starts the server and waits for its "ready" line; false when it ended first.</summary>
+        bool Start(string args)
+        {
+            output.Clear();
+            server = Process.Start(new ProcessStartInfo("mono", args)
+            {
+                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+            });
+            server.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            server.BeginErrorReadLine();
+            var ready = System.Threading.Tasks.Task.Run(() =>
+            {
+                string line;
+                while ((line = server.StandardOutput.ReadLine()) != null)
+                {
+                    lock (output) output.AppendLine(line);
+                    if (line.StartsWith("StandInServers ready")) return true;
+                }
+                return false;
+            });
+            if (ready.Wait(60000) && ready.Result)
+            {
+                return true;
+            }
+            Dispose();
+            return false;
+        }
+
         static string Quote(string s) => "\"" + s + "\"";
 
         public void Dispose()
         {
             try
             {
-                if (!server.HasExited) { server.Kill(); server.WaitForExit(5000); }
+                if (!server.HasExited) server.Kill();
             }
             catch (InvalidOperationException) { }
+            catch (System.ComponentModel.Win32Exception) { } // it ended meanwhile
+            server.WaitForExit(5000);
             server.Dispose();
         }
     }
 
     /// <summary>
     /// Each stand-in server's path through the first commit's client code: time stamps, the cloud
-    /// seal SOAP service, the local signing service, TrustWebWCF, scan/cloud/event signing and VES.
+    /// seal SOAP service, the local signing service, TrustWebWCF, scan/cloud-key/event signing.
     /// </summary>
     public class StandInServerTests : IClassFixture<StandInServersFixture>
     {
@@ -152,10 +169,12 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>The token signs a PDF with IsTsa on (as NewForm.SetTimestamp sets it): the signature carries the TSA's token.</summary>
         [Fact]
         public void PdfSignedWithTheTokenCarriesATimeStampFromTheTsa()
         {
             AppPrefs p = AppPreferences.Instance;
+            string tokenFolder = p.SoftTokenFolder;
             p.SoftTokenFolder = fx.TokenDir;
             p.IsTsa = true;
             try
@@ -174,6 +193,7 @@ namespace Enterprise.Tests
             finally
             {
                 p.IsTsa = false;
+                p.SoftTokenFolder = tokenFolder;
             }
         }
 
@@ -253,7 +273,8 @@ namespace Enterprise.Tests
                 var pkcs7 = new PdfPKCS7(p7, PdfName.ADBE_PKCS7_DETACHED);
                 Assert.NotNull(pkcs7.TimeStampToken);
                 Assert.True(pkcs7.VerifyTimestampImprint());
-                Assert.NotEqual(fx.RsaCert.RawData, pkcs7.SigningCertificate.GetEncoded());
+                var ca = new X509Certificate2(Path.Combine(fx.DataDir, "ca", "TestCA_RSA.cer"));
+                Assert.Equal(new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(ca.RawData).SubjectDN, pkcs7.SigningCertificate.IssuerDN);
             }
             finally
             {

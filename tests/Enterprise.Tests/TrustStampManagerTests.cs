@@ -54,8 +54,8 @@ namespace Enterprise.Tests
             }
             finally
             {
-                p = AppPreferences.Instance;
                 (p.UseAlphaStamp, p.AlphaStamp, p.StampType, p.UserType, p.FontInfo, p.TsaURL, p.IsTsa, p.CertType, p.ExtraStamp) = before;
+                AppPreferences.Instance = p;
                 new AppPreferences().SaveAppPreferences(p);
             }
         }

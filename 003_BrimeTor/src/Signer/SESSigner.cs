@@ -50,7 +50,8 @@ namespace BrimeTor.Signer
                 byte[] newSign = null;
                 if (stampType!="Vsign" )
                 {
-                    List<X509Certificate2> certList = BrimeTor.Token.TokenReader.GetCertListFromSealData(seSealData, stampType);
+                    // The seal kind as TokenReader names it: "GMSign" -> "GM", "GBSign" -> "GB".
+                    List<X509Certificate2> certList = BrimeTor.Token.TokenReader.GetCertListFromSealData(seSealData, stampType.Replace("Sign", ""));
                     if (!certList.Contains(_cert))
                     {
                         throw new LocalException(2008, "印章类型不对,请选择正确的印章类型");

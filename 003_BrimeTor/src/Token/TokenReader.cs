@@ -788,7 +788,8 @@ namespace BrimeTor.Token {
                 string signFieldName = PDFSigner.GetCurrentFieldName();
 				DerIA5String signFieldNameAsn1 = new DerIA5String(signFieldName);
 				DerOctetString certDer = new DerOctetString(signCert.RawData);
-				string signatureAlg = signCert.SignatureAlgorithm.Value;
+				// Read through BouncyCastle: Mono's X509Certificate2.SignatureAlgorithm throws on an OID it has no name for (SM3withSM2).
+				string signatureAlg = new X509CertificateParser().ReadCertificate(signCert.RawData).SigAlgOid;
 				DerObjectIdentifier signatureAlgom = new DerObjectIdentifier(signatureAlg);
 				val[0] = ver;
 				val[1] = sea;
@@ -871,7 +872,8 @@ namespace BrimeTor.Token {
 			{
 				Asn1Sequence sea = Asn1Sequence.GetInstance(toSignData);
 				DerOctetString certDer = new DerOctetString(signCert.RawData);
-				string signatureAlg = signCert.SignatureAlgorithm.Value;
+				// Read through BouncyCastle: Mono's X509Certificate2.SignatureAlgorithm throws on an OID it has no name for (SM3withSM2).
+				string signatureAlg = new X509CertificateParser().ReadCertificate(signCert.RawData).SigAlgOid;
 				DerObjectIdentifier signatureAlgom = new DerObjectIdentifier(signatureAlg);
 				DerBitString signDer = new DerBitString(signValue);
 				DerSequence signDataSeq = new DerSequence(new Asn1Encodable[] {sea,certDer,

@@ -366,6 +366,7 @@ namespace BrimeTor.Token.TelsaNix
                 }
                 OBVAVANStamp eSeal = new OBVAVANStamp(tmpString, m_sealStartTime, m_sealEndTime, imageLoc, imageBytes, sealHeight, sealHeight, sealName, imageType, checkeSealType, sealData);
                 eSeal.Source = stampType;
+                eSeal.VersionType = "GMSign";
                 eSeal.CheckSeSeal = r;
                 eSeal.SealCertId = CertificateUtil.GetCertUserID(sealCertificate);
 

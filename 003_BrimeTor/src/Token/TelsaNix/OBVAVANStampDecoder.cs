@@ -281,6 +281,7 @@ namespace BrimeTor.Token.TelsaNix
                     }
                     OBVAVANStamp newStamp = new OBVAVANStamp(sealID, startDt.Value, endDt.Value, scImg,
                         imgSign, weight, h, SealName, imgType, extType, data);
+                    newStamp.VersionType = "GMSign";
 
                     lts.Add(newStamp);
                     return true;
@@ -336,6 +337,7 @@ namespace BrimeTor.Token.TelsaNix
                 }
                 OBVAVANStamp newStamp = new OBVAVANStamp(sealID, startDt.Value, endDt.Value, scImg,
                     imgSign, weight, h, SealName, imgType, extType, data);
+                newStamp.VersionType = "GBSign";
 
                 lts.Add(newStamp);
                 return true;

@@ -15,8 +15,9 @@ namespace BrimeTor.UI.PdfViewer
         public const string PDF_SIGN_FIELD_SIGN_BLANK = "SIGN_BLANK_";
         public const string PDF_SIGN_FIELD_SIGN_PDFSPC = "SIGN_PDFSPC_";
         public const string PDF_SIGN_FIELD_SIGN_LOCATION = "Trust_Blank_Location";
-        // Version types of a stamp: an SM2 seal signature, or a PKCS#7 signature.
-        public const string SIGN_TYPE_SIGN_SM2 = "SM2";
+        // Version types of a stamp: an SM2 seal signature (GM/T 0031, the word SESSigner branches on),
+        // or a PKCS#7 signature.
+        public const string SIGN_TYPE_SIGN_SM2 = "GMSign";
         public const string SIGN_TYPE_STAMP = "STAMP";
         /// <summary>
         /// One entry per page in page order; index i holds page i + 1.

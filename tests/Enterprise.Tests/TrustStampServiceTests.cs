@@ -1,0 +1,183 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using BrimeTor.MyException;
+using BrimeTor.Token;
+using BrimeTor.UI.Dialog;
+using Enterprise.Tests.TestData;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+using Newtonsoft.Json.Linq;
+using OBVAVAN.Util;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// TrustStampService's routes through MyHttpsServer, started as Program.Main starts it (PdfSigner.Init, then
+    /// listen) on a free loopback port, with the HTTPS certificate made by 006_OBVAVAN/make-localhost-pfx.sh.
+    /// Requests go over raw sockets, plain or TLS, as GET /route?jsonData:base64 or POST with a JSON body.
+    /// </summary>
+    public class TrustStampServiceTests : IClassFixture<TrustStampServiceTests.Running>
+    {
+        /// <summary>MyHttpsServer with a way to end its listen loop and free the port.</summary>
+        class Service : MyHttpsServer
+        {
+            public Service(int port) : base(port) { }
+            public void Stop() { is_active = false; listener?.Stop(); }
+        }
+
+        public class Running : IDisposable
+        {
+            readonly Service service;
+            readonly Thread thread;
+            public readonly int Port;
+
+            public Running()
+            {
+                _ = TestEnvironment.Root;
+                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln"))) dir = dir.Parent;
+                Process.Start(new ProcessStartInfo("bash", $"\"{dir.FullName}/006_OBVAVAN/make-localhost-pfx.sh\" \"{AppPreferences.CertFolder}\"") { UseShellExecute = false }).WaitForExit();
+                PdfSigner.Init();
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                service = new Service(Port);
+                thread = new Thread(service.listen) { IsBackground = true };
+                thread.Start();
+                for (int i = 0; i < 100 && thread.IsAlive; i++)
+                {
+                    try { new TcpClient("127.0.0.1", Port).Close(); return; } catch (SocketException) { Thread.Sleep(50); }
+                }
+                throw new TimeoutException("the service did not listen on " + Port);
+            }
+
+            public void Dispose()
+            {
+                service.Stop();
+                thread.Join(5000);
+            }
+        }
+
+        readonly int port;
+
+        public TrustStampServiceTests(Running running)
+        {
+            port = running.Port;
+        }
+
+        /// <summary>Sends one request, over TLS when asked, and answers the body of the reply.</summary>
+        string Ask(bool tls, string method, string path, string body = "")
+        {
+            using (var client = new TcpClient("127.0.0.1", port))
+            {
+                Stream stream = client.GetStream();
+                if (tls)
+                {
+                    var ssl = new SslStream(stream, false, (s, cert, chain, errors) => true);
+                    ssl.AuthenticateAsClient("localhost");
+                    stream = ssl;
+                }
+                byte[] data = Encoding.UTF8.GetBytes(body);
+                byte[] head = Encoding.ASCII.GetBytes($"{method} {path} HTTP/1.0\r\nHost: 127.0.0.1\r\nContent-Length: {data.Length}\r\n\r\n");
+                stream.Write(head, 0, head.Length);
+                stream.Write(data, 0, data.Length);
+                string reply = new StreamReader(stream, Encoding.UTF8).ReadToEnd().Replace("\r\n", "\n");
+                Assert.StartsWith("HTTP/1.0 200 OK\n", reply);
+                return reply.Substring(reply.IndexOf("\n\n") + 2);
+            }
+        }
+
+        JObject Get(string route, string json, bool tls = false)
+        {
+            string arg = Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(json)));
+            return JObject.Parse(Ask(tls, "GET", "/" + route + "?jsonData:" + arg));
+        }
+
+        static string B64(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+
+        static string MakePdf()
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder("service"), "a.pdf");
+            using (var fs = File.Create(path))
+            {
+                var doc = new Document(PageSize.A4);
+                PdfWriter.GetInstance(doc, fs);
+                doc.Open();
+                doc.Add(new Paragraph("TrustStampService test"));
+                doc.Close();
+            }
+            return path;
+        }
+
+        [Fact]
+        public void OnePortAnswersPlainHttpAndTls()
+        {
+            string plain = Ask(false, "GET", "/Version");
+            Assert.Equal(0, (int)JObject.Parse(plain)["code"]);
+            Assert.Equal(plain, Ask(true, "GET", "/Version"));
+        }
+
+        [Fact]
+        public void UnknownRouteAnswersResCode404()
+        {
+            Assert.Equal(-404, (int)JObject.Parse(Ask(true, "GET", "/NoSuchRoute?jsonData:e30="))["ResCode"]);
+        }
+
+        [Fact]
+        public void OpenFileExThenGetFileDataGiveBackTheSentPdf()
+        {
+            byte[] pdf = File.ReadAllBytes(MakePdf());
+            JObject opened = Get("openFileEx", "{\"Type\":\"base64\",\"Url\":\"" + Convert.ToBase64String(pdf) + "\"}");
+            Assert.Equal(0, (int)opened["code"]);
+            JObject read = Get("getFileData", "{\"filePath\":\"" + (string)opened["data"] + "\",\"readSize\":" + (pdf.Length + 100) + "}", true);
+            Assert.Equal(pdf, Convert.FromBase64String((string)read["fileInfo"]["fileData"]));
+            Assert.Equal(0, (int)read["fileInfo"]["readPos"]);
+        }
+
+        [Fact]
+        public void StampFileSignsWithTheTokensStampAndGetVerifyInfoFindsItValid()
+        {
+            AppPrefs p = AppPreferences.Instance;
+            var before = (p.StampType, p.ExtraStamp, p.SoftTokenFolder, p.IsTsa);
+            (p.StampType, p.ExtraStamp, p.IsTsa) = ("UofIIC证书", "无", false);
+            p.SoftTokenFolder = TestTokenMaker.Make(TestEnvironment.NewFolder("service-token"));
+            TokenReader.CertList.Clear();
+            TokenReader.ContainerList.Clear();
+            Ask(false, "GET", "/exitCertList");
+            try
+            {
+                string list = "{\"StampType\":\"1\",\"certName\":\"" + TestTokenMaker.RsaContainer + "\",\"PIN\":\"";
+                Assert.Equal(ErrorCodeBook.PinError, (int)JObject.Parse(Ask(false, "POST", "/getStampList", list + "000000\"}"))["ResCode"]);
+
+                JToken stamp = Assert.Single(JObject.Parse(Ask(true, "POST", "/getStampList", list + TestTokenMaker.DefaultPin + "\"}"))["Stamp_list"]);
+                Assert.Equal(TestTokenMaker.SealNamePrefix + TestTokenMaker.RsaContainer, (string)stamp["StampName"]);
+
+                string pdf = MakePdf();
+                JObject signed = Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + "\",\"PIN\":\"" + TestTokenMaker.DefaultPin +
+                    "\",\"TrustID\":\"" + stamp["TrustID"] + "\",\"Container\":\"" + TestTokenMaker.RsaContainer +
+                    "\",\"stampInfo\":[{\"StampID\":\"" + stamp["StampID"] + "\",\"PageIdx\":1,\"LX\":0.1,\"LY\":0.1,\"RX\":0.3,\"RY\":0.3}]}");
+                Assert.Equal(0, (int)signed["code"]);
+
+                JToken verified = Assert.Single(Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}", true)["verify_list"]);
+                Assert.True((bool)verified["IsValid"]);
+                Assert.True((bool)verified["VerifyHash"]);
+                Assert.Equal("Test RSA Signer", (string)verified["SignCertificateName"]);
+            }
+            finally
+            {
+                Ask(false, "GET", "/exitCertList");
+                TokenReader.CertList.Clear();
+                TokenReader.ContainerList.Clear();
+                (p.StampType, p.ExtraStamp, p.SoftTokenFolder, p.IsTsa) = before;
+            }
+        }
+    }
+}

@@ -22,13 +22,14 @@ namespace BrimeTor
 
         /// <summary>
         /// The settings' folders and config file (their defaults come from hidden strings) go under
-        /// dir/data/; each ends with a separator, as the code appends file names to them. A new config
-        /// file gets the defaults but no watermark text, which would otherwise be offered as a
-        /// watermark at every open. Call before the first AppPreferences or NewForm is made.
+        /// dir/data/; each ends with a separator, as the code appends file names to them. A missing
+        /// config file starts as the AppPrefs.xml shipped beside this program, whose values stand in
+        /// for the hidden defaults. Call before the first AppPreferences or NewForm is made.
         /// </summary>
         public static void InitSettings(string dir)
         {
-            string data = Path.Combine(dir, "data") + Path.DirectorySeparatorChar;
+            dir = Path.GetFullPath(dir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string data = dir + "data" + Path.DirectorySeparatorChar;
             AppPreferences.ProgramFileDir = dir;
             AppPreferences.CommonApplicationDir = AppPreferences.AppDataFolder = UserPreference.CommonApplicationDir = data;
             foreach (string name in new[] { "temp", "cert", "stamp", "crl" })
@@ -39,14 +40,12 @@ namespace BrimeTor
             AppPreferences.CertFolder = data + "cert" + Path.DirectorySeparatorChar;
             AppPreferences.StampFolder = data + "stamp" + Path.DirectorySeparatorChar;
             AppPreferences.CrlFolder = data + "crl" + Path.DirectorySeparatorChar;
-            AppPreferences.SetConfigPath(data + "AppPrefs.xml");
-            bool created = !File.Exists(data + "AppPrefs.xml");
-            AppPreferences prefs = new AppPreferences();
-            if (created)
+            if (!File.Exists(data + "AppPrefs.xml"))
             {
-                AppPreferences.Instance.WaterMaskText = "";
-                prefs.SaveAppPreferences(AppPreferences.Instance);
+                File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "AppPrefs.xml"), data + "AppPrefs.xml");
             }
+            AppPreferences.SetConfigPath(data + "AppPrefs.xml");
+            new AppPreferences();
         }
     }
 }

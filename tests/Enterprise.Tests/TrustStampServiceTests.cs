@@ -41,9 +41,7 @@ namespace Enterprise.Tests
             public Running()
             {
                 _ = TestEnvironment.Root;
-                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-                while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln"))) dir = dir.Parent;
-                Process.Start(new ProcessStartInfo("bash", $"\"{dir.FullName}/006_OBVAVAN/make-localhost-pfx.sh\" \"{AppPreferences.CertFolder}\"") { UseShellExecute = false }).WaitForExit();
+                Script("006_OBVAVAN/make-localhost-pfx.sh", AppPreferences.CertFolder);
                 PdfSigner.Init();
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();
@@ -67,6 +65,14 @@ namespace Enterprise.Tests
         }
 
         readonly int port;
+
+        /// <summary>Runs one of the repository's install scripts with one argument.</summary>
+        static void Script(string script, string arg)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln"))) dir = dir.Parent;
+            Process.Start(new ProcessStartInfo("bash", $"\"{Path.Combine(dir.FullName, script)}\" \"{arg}\"") { UseShellExecute = false }).WaitForExit();
+        }
 
         public TrustStampServiceTests(Running running)
         {
@@ -140,6 +146,20 @@ namespace Enterprise.Tests
             JObject read = Get("getFileData", "{\"filePath\":\"" + (string)opened["data"] + "\",\"readSize\":" + (pdf.Length + 100) + "}", true);
             Assert.Equal(pdf, Convert.FromBase64String((string)read["fileInfo"]["fileData"]));
             Assert.Equal(0, (int)read["fileInfo"]["readPos"]);
+        }
+
+        [Fact]
+        public void AddWaterMaskDrawsTheTextOnTheFileInPlace()
+        {
+            // The font library the watermark code loads from the program's folder (stubs/fontsdb).
+            string fonts = TestEnvironment.NewFolder("fontsdb");
+            Script("stubs/fontsdb/make-fontsdb.sh", fonts);
+            File.Copy(Path.Combine(fonts, "fontsdb.dll"), AppPreferences.ProgramFileDir + "fontsdb.dll", true);
+            string pdf = MakePdf();
+            int before = new PdfReader(File.ReadAllBytes(pdf)).GetPageContent(1).Length;
+            JObject res = Get("AddWaterMask", "{\"FilePath\":\"" + pdf + "\",\"Text\":\"CONFIDENTIAL 机密\",\"FontSize\":30,\"RotaDegree\":45,\"Opacity\":0.3,\"AllPage\":true}");
+            Assert.Equal(0, (int)res["ResCode"]);
+            Assert.True(new PdfReader(File.ReadAllBytes(pdf)).GetPageContent(1).Length > before);
         }
 
         [Fact]

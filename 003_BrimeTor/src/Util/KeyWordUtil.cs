@@ -485,7 +485,7 @@ namespace BrimeTor.Util
                     // A GUID suffix keeps each field name distinct from fields already in the
                     // document and from the others added in this loop.
                     string txtGuid = Guid.NewGuid().ToString();
-                    string fieldName = "Signature" + txtGuid;
+                    string fieldName = DocumentPDU.PDF_SIGN_FIELD_SIGN_LOCATION + txtGuid;
 
                     field1.FieldName = fieldName;
                     field1.Name = fieldName;

@@ -40,14 +40,14 @@ namespace BrimeTor.Util
 
         #region CRL下载地址
 
-        static string SHCA1128_url = "http://203.0.113.10:8080/caweb/crl/SHCA1128.crl";
-        static string SHCA4096_url = "http://203.0.113.10:8080/caweb/crl/SHCA4096.crl";
-        static string SHECCCA_url = "http://203.0.113.10:8080/caweb/crl/SHECCCA.crl";
-        static string SHECCROOTCA_url = "http://203.0.113.10:8080/caweb/crl/SHECCROOTCA.crl";
-        static string SHJTUCA128_url = "http://203.0.113.10:8080/caweb/crl/SHJTUCA128.crl";
-        static string SHRootCA_url = "http://203.0.113.10:8080/caweb/crl/SHRootCA.crl";
-        static string TestCA129_url = "http://203.0.113.10:8080/caweb/crl/TestCA129.crl";
-        static string TESTCAEnv_url = "http://203.0.113.10:8080/caweb/crl/TESTCAEnv.crl";
+        static string SHCA1128_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "SHCA1128.crl";
+        static string SHCA4096_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "SHCA4096.crl";
+        static string SHECCCA_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "SHECCCA.crl";
+        static string SHECCROOTCA_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "SHECCROOTCA.crl";
+        static string SHJTUCA128_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "SHJTUCA128.crl";
+        static string SHRootCA_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "SHRootCA.crl";
+        static string TestCA129_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "TestCA129.crl";
+        static string TESTCAEnv_url = BrimeTor.UI.Dialog.AppPreferences.CrlUrl + "TESTCAEnv.crl";
 
         #endregion
 

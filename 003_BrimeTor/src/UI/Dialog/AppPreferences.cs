@@ -65,6 +65,13 @@ namespace BrimeTor.UI.Dialog
         public static string VesUrl = "http://127.0.0.1:8009";
 
         /// <summary>
+        /// Folder address of the CA's CRL files (CertCrlUtil) and base address of the upload control
+        /// service (UploadFile2); both on this machine.
+        /// </summary>
+        public static string CrlUrl = "http://127.0.0.1:8080/caweb/crl/";
+        public static string UploadControlUrl = "http://127.0.0.1:18000";
+
+        /// <summary>
         /// Sign modes: the words UserInfo.GetSealMode() returns, one per signer PDFSigner.HardSign
         /// uses. Stamps read from a token give "RSA1CZ" (or "GM2CZ" when CertType is
         /// Operator.CERT_TYPE_NATIONAL, which signs through the certificate store).

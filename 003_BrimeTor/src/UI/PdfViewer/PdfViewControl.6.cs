@@ -522,7 +522,7 @@ namespace BrimeTor.UI.PdfViewer
                 string p3 = ss[2];
 
 
-                string pdf_down_url = $"http://203.0.113.10:18000/rest/v1/iapply/control/uploadfile";
+                string pdf_down_url = AppPreferences.UploadControlUrl + "/rest/v1/iapply/control/uploadfile";
                 var ll = new { filePath = p1, url = p2, fileName = p3 };
 
                 // The three values are sent as JSON, then UTF-8, then Base64 in the "value" query

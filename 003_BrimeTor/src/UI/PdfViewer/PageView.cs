@@ -1428,7 +1428,11 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     return;
                 }
-                this.Image.RotateFlip(type);
+                // Mono's libgdiplus aborts when a 24bpp bitmap that has been drawn is turned in
+                // place, so a copy is turned and shown instead.
+                Image rotated = (Image)this.Image.Clone();
+                rotated.RotateFlip(type);
+                this.Image = rotated;
                 // A 90 or 270 turn swaps the bitmap's width and height, so the control is resized
                 // to the rotated image. The book view is told about the new size.
                 this.Height = this.Image.Height;

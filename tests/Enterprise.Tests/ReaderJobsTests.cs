@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Windows.Forms;
+using BrimeTor.Token;
+using BrimeTor.UI;
+using BrimeTor.UI.Dialog;
+using BrimeTor.UI.PdfViewer;
+using BrimeTor.Util;
+using BrimeTor.Verifier;
+using Enterprise.Tests.TestData;
+using iTextSharp.text.pdf;
+using Xunit;
+using Document = iTextSharp.text.Document;
+using PageSize = iTextSharp.text.PageSize;
+using Rectangle = iTextSharp.text.Rectangle;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The reader's jobs through the NewForm ActiveX control's own public methods, as Internet Explorer calls
+    /// them on the control hosted in a page: opening from a buffer and from Base64, paging, zoom and rotation,
+    /// save as, signing by keyword, by a blank field and with a stamp made from text (software token), removing
+    /// the last signature, ComApi's data methods, and the detail dialogs built without being shown modally.
+    /// </summary>
+    public class ReaderJobsTests : IDisposable
+    {
+        const string Keyword = "签章处";
+        static readonly Lazy<string> Token = new Lazy<string>(() => TestTokenMaker.Make(TestEnvironment.NewFolder("jobs-token")));
+
+        /// <summary>NewForm in a Form as IE hosts it. A timer closes any modal box a failing path opens (which
+        /// would hang the run under Xvfb) and the test then fails with its caption.</summary>
+        sealed class Host : IDisposable
+        {
+            readonly Form form = new Form { ClientSize = new Size(1000, 720) };
+            readonly Timer guard = new Timer { Interval = 200 };
+            readonly List<string> boxes = new List<string>();
+            public readonly NewForm Control = new NewForm { Dock = DockStyle.Fill };
+
+            public Host()
+            {
+                form.Controls.Add(Control);
+                guard.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
+                    {
+                        boxes.Add(f.GetType().Name + ": " + f.Text);
+                        f.Close();
+                    }
+                };
+                guard.Start();
+                form.Show();
+                Application.DoEvents();
+            }
+
+            /// <summary>Runs an open call and waits, pumping messages, until the viewer has read the document.</summary>
+            public int Open(Func<NewForm, int> open)
+            {
+                int ret = open(Control);
+                DateTime until = DateTime.Now.AddSeconds(15);
+                while (!Control.IsFileOpenFinish() && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Application.DoEvents();
+                return ret;
+            }
+
+            public void Dispose()
+            {
+                Control.CloseFile();
+                guard.Stop();
+                form.Dispose();
+                Assert.Empty(boxes);
+            }
+        }
+
+        /// <summary>Three A4 pages; the keyword is on pages 2 and 3.</summary>
+        static string MakePdf(string name = "doc.pdf")
+        {
+            string path = Path.Combine(TestEnvironment.NewFolder("jobs"), name);
+            using (var fs = File.Create(path))
+            {
+                var doc = new Document(PageSize.A4);
+                PdfWriter w = PdfWriter.GetInstance(doc, fs);
+                doc.Open();
+                BaseFont bf = BaseFont.CreateFont("STSong-Light", "UniGB-UCS2-H", BaseFont.NOT_EMBEDDED);
+                for (int page = 1; page <= 3; page++)
+                {
+                    if (page > 1)
+                    {
+                        doc.NewPage();
+                    }
+                    PdfContentByte cb = w.DirectContent;
+                    cb.BeginText();
+                    cb.SetFontAndSize(bf, 14);
+                    cb.SetTextMatrix(150, 400);
+                    cb.ShowText(page == 1 ? "合同首页" : "甲方" + Keyword);
+                    cb.EndText();
+                }
+                doc.Close();
+            }
+            return path;
+        }
+
+        /// <summary>Points the settings at the test token, as a run with CertType OBVAVAN does.</summary>
+        static X509Certificate2 UseToken()
+        {
+            AppPrefs p = AppPreferences.Instance;
+            p.SoftTokenFolder = Token.Value;
+            p.CertType = "OBVAVAN";
+            p.StampType = "UofIIC证书";
+            p.IsTsa = false;
+            TokenReader.LoginOut();
+            StampReader.ClearStampList();
+            return new X509Certificate2(File.ReadAllBytes(Path.Combine(Token.Value, TestTokenMaker.RsaContainer + ".cer")));
+        }
+
+        public void Dispose()
+        {
+            TokenReader.LoginOut();
+            StampReader.ClearStampList();
+            UserInfo.SetUserCert(null);
+        }
+
+        static List<VerifySignObject> Verify(string pdf) => iTextSharpUtil.GetVerifySignObjectFromPDF(pdf, "");
+
+        [Fact]
+        public void OpensFromABufferAndFromBase64AndCountsThePages()
+        {
+            _ = TestEnvironment.Root;
+            byte[] data = File.ReadAllBytes(MakePdf());
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Open(c => c.OpenBuff(data)));
+                Assert.Equal(3, host.Control.GetFilePages());
+                Assert.Equal(Convert.ToBase64String(data), host.Control.GetPDFContent());
+                Assert.True(host.Control.CloseFile());
+                Assert.Equal(0, host.Control.GetFilePages());
+
+                Assert.Equal(0, host.Open(c => c.OpenFileFromBase64(Convert.ToBase64String(data))));
+                Assert.Equal(3, host.Control.GetFilePages());
+                Assert.Equal(-1, host.Control.OpenFileFromBase64("not base64!"));
+            }
+        }
+
+        [Fact]
+        public void GotoPageZoomAndRotateMoveTheView()
+        {
+            _ = TestEnvironment.Root;
+            using (var host = new Host())
+            {
+                Assert.False(host.Control.GotoPage(2)); // nothing open
+                Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
+
+                Assert.True(host.Control.GotoPage(3));
+                Assert.Equal(3, host.Control.GetCurrentPage());
+                host.Control.GotoPage(9); // out of range: ignored
+                Assert.Equal(3, host.Control.GetCurrentPage());
+
+                Assert.True(host.Control.SetZoomLevel(1.5f));
+                Assert.Equal(1.5f, PdfViewControl.Instance.Current_ZoomLevel);
+                Assert.True(host.Control.SetZoomLevel(9f));
+                Assert.Equal(3.0f, PdfViewControl.Instance.Current_ZoomLevel);
+
+                Assert.True(host.Control.Rotate("Right"));
+                Assert.Equal(90, MainForm.RotaDegree);
+                Assert.True(host.Control.Rotate("left"));
+                Assert.True(host.Control.Rotate("left"));
+                Assert.Equal(-90, MainForm.RotaDegree);
+                Assert.False(host.Control.Rotate("up"));
+            }
+        }
+
+        [Fact]
+        public void SaveAsWritesACopyWithTheSamePages()
+        {
+            _ = TestEnvironment.Root;
+            string target = Path.Combine(TestEnvironment.NewFolder("saveas"), "copy.pdf");
+            using (var host = new Host())
+            {
+                Assert.Equal(-3, host.Control.SaveAs(target)); // nothing open
+                Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
+                Assert.Equal(-2, host.Control.SaveAs(""));
+                Assert.Equal(0, host.Control.SaveAs(target));
+                var reader = new PdfReader(target);
+                Assert.Equal(3, reader.NumberOfPages);
+                reader.Close();
+            }
+        }
+
+        [Fact]
+        public void SignByKeyWordSignsEveryHitAndTheViewerFindsTheSignaturesValid()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                byte[] before = File.ReadAllBytes(pdf);
+                Assert.Equal(-1, host.Control.SignByKeyWord(pdf, "000000", 0, Keyword));
+                Assert.Equal(-6, host.Control.SignByKeyWord(pdf, TestTokenMaker.DefaultPin, 0, "无此关键字"));
+                Assert.Equal(before, File.ReadAllBytes(pdf));
+
+                Assert.Equal(0, host.Control.SignByKeyWord(pdf, TestTokenMaker.DefaultPin, 0, Keyword));
+                List<VerifySignObject> signatures = Verify(pdf);
+                Assert.Equal(2, signatures.Count); // one field on each of pages 2 and 3
+                Assert.All(signatures, s =>
+                {
+                    Assert.StartsWith(DocumentPDU.PDF_SIGN_FIELD_SIGN_LOCATION, s.FieldName);
+                    Assert.True(s.IsValid);
+                    Assert.Equal(cert.Thumbprint, s.GetSignCert().Thumbprint);
+                });
+
+                // verified and shown as the viewer does it
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.Equal(2, host.Control.GetSignatureCount());
+                Assert.True(host.Control.HasSignature());
+                Assert.True(host.Control.VerifySignature(1) && host.Control.VerifySignature(2));
+                Assert.Contains(DocumentPDU.PDF_SIGN_FIELD_SIGN_LOCATION, host.Control.GetSignatureInfo(1));
+            }
+        }
+
+        [Fact]
+        public void SignFileWithFieldNameSignsTheBlankField()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf();
+            var reader = new PdfReader(File.ReadAllBytes(pdf));
+            using (var fs = File.Create(pdf))
+            {
+                var stamper = new PdfStamper(reader, fs);
+                PdfFormField field = PdfFormField.CreateSignature(stamper.Writer);
+                field.FieldName = "applicant";
+                field.Flags = PdfAnnotation.FLAGS_PRINT;
+                field.SetWidget(new Rectangle(100, 100, 250, 250), PdfAnnotation.HIGHLIGHT_INVERT);
+                stamper.AddAnnotation(field, 2);
+                stamper.Close();
+            }
+
+            using (var host = new Host())
+            {
+                Assert.False(host.Control.SignFileWithFieldName(pdf, TestTokenMaker.DefaultPin, "nosuchfield", 0));
+                Assert.True(host.Control.SignFileWithFieldName(pdf, TestTokenMaker.DefaultPin, "applicant", 0));
+            }
+            VerifySignObject signature = Assert.Single(Verify(pdf));
+            Assert.Equal("applicant", signature.FieldName);
+            Assert.True(signature.IsValid);
+            Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
+        }
+
+        [Fact]
+        public void RemoveStampTakesBackTheLastSignature()
+        {
+            UseToken();
+            string pdf = MakePdf();
+            string saved = Path.Combine(Path.GetDirectoryName(pdf), "removed.pdf");
+            using (var host = new Host())
+            {
+                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 1, 100, 100));
+                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 2, 200, 200));
+                Assert.Equal(2, host.Control.GetSignatureCountFromFile(pdf));
+
+                Assert.Equal(-3, host.Control.RemoveStamp(pdf, "000000", saved));
+                Assert.Equal(0, host.Control.RemoveStamp(pdf, TestTokenMaker.DefaultPin, saved));
+            }
+            Assert.Equal(1, PDFSignerCount(pdf));
+            Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(saved));
+            Assert.True(Assert.Single(Verify(pdf)).IsValid);
+        }
+
+        static int PDFSignerCount(string pdf)
+        {
+            var reader = new PdfReader(pdf);
+            try
+            {
+                return reader.AcroFields.GetSignatureNames().Count();
+            }
+            finally
+            {
+                reader.Close();
+            }
+        }
+
+        [Fact]
+        public void StampMadeFromTextSignsByPosition()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                string id = host.Control.CreateStamp("合同专用章");
+                OBVAVANStamp stamp = StampReader.GetExternStamp(id);
+                Assert.Equal("合同专用章", stamp.Name);
+                using (var image = new Bitmap(new MemoryStream(stamp.ImageBinary)))
+                {
+                    Assert.True(image.Width > image.Height && image.Height > 0);
+                }
+
+                Assert.True(host.Control.SignFileByPosition_A(pdf, TestTokenMaker.DefaultPin, 1, 100, 100, id, 1));
+            }
+            VerifySignObject signature = Assert.Single(Verify(pdf));
+            Assert.True(signature.IsValid);
+            Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
+        }
+
+        [Fact]
+        public void ComApiGivesTheTokensCertificateItsSignatureOverDataAndItsStamps()
+        {
+            X509Certificate2 cert = UseToken();
+            using (var api = new ComApi())
+            {
+                Assert.Equal("", api.GetCertData("000000"));
+                Assert.Equal(Convert.ToBase64String(cert.RawData), api.GetCertData(TestTokenMaker.DefaultPin));
+
+                byte[] data = Encoding.UTF8.GetBytes("data signed through ComApi");
+                string signature = api.GetSignData(TestTokenMaker.DefaultPin, Convert.ToBase64String(data));
+                Assert.True(VerifySigner.VerifySignValue(cert, data, signature));
+                Assert.False(VerifySigner.VerifySignValue(cert, Encoding.UTF8.GetBytes("other"), signature));
+
+                string[] stamp = api.GetStampData(TestTokenMaker.DefaultPin).Split('|');
+                Assert.Equal("1." + TestTokenMaker.SealNamePrefix + TestTokenMaker.RsaContainer, stamp[0]);
+                Assert.Equal(4, stamp.Length);
+            }
+        }
+
+        [Fact]
+        public void DetailDialogsBuildForASignatureWithoutBeingShown()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 1, 100, 100));
+            }
+            VerifySignObject signature = Assert.Single(Verify(pdf));
+
+            using (var detail = new VerifyDetailForm(signature.GetSignCert()))
+            {
+                detail.SetVerifyObj(signature);
+                Assert.Contains(AllControls(detail).OfType<ListView>().Single().Items.Cast<ListViewItem>(),
+                    item => item.SubItems.Count > 1 && item.SubItems[1].Text == signature.FieldName);
+            }
+            using (var chain = new CertChainForm(cert))
+            {
+                TreeView tree = AllControls(chain).OfType<TreeView>().First();
+                Assert.NotEqual(0, tree.Nodes.Count);
+            }
+            using (new AboutWindow()) { }
+            using (new AppPreferencesSetupDialog()) { }
+            using (new TimeStampInfoForm()) { }
+        }
+
+        static IEnumerable<Control> AllControls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+    }
+}

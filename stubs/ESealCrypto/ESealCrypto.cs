@@ -53,7 +53,8 @@ public static class ESealCrypto
         return sm3;
     }
 
-    private static byte[] Sub(byte[] data, int len)
+    /// <summary>The first len bytes of a (buffer, length) argument; all of it when len is out of range.</summary>
+    internal static byte[] Sub(byte[] data, int len)
     {
         if (data == null)
         {
@@ -68,7 +69,8 @@ public static class ESealCrypto
         return r;
     }
 
-    private static int Put(byte[] src, byte[] dst, out int len)
+    /// <summary>Copies the result into the caller's buffer, or reports the size it needs.</summary>
+    internal static int Put(byte[] src, byte[] dst, out int len)
     {
         len = src.Length;
         if (dst == null || dst.Length < src.Length)

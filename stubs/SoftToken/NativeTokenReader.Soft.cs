@@ -208,16 +208,17 @@ namespace BrimeTor.Util
             }
         }
 
-        /// <summary>Copies the result into the caller's buffer, or reports the size it needs.</summary>
+        /// <summary>Unlock for the calls that name no container: the current one, with the caller's PIN.</summary>
+        private static int UnlockCurrent(string pin, int pinLen, out UnlockedKey key)
+        {
+            int retry;
+            return Unlock(CurrentContainer(), Sub(pin, pinLen), out key, out retry);
+        }
+
+        /// <summary>Copies the result into the caller's buffer, or reports the size it needs (as ESealCrypto does).</summary>
         private static int Put(byte[] src, byte[] dst, out int len)
         {
-            len = src.Length;
-            if (dst == null || dst.Length < src.Length)
-            {
-                return ERR_BUFFER_LACK;
-            }
-            Array.Copy(src, dst, src.Length);
-            return ERR_OK;
+            return ESealCrypto.Put(src, dst, out len);
         }
 
         private static string Sub(string s, int len)
@@ -231,17 +232,7 @@ namespace BrimeTor.Util
 
         private static byte[] Sub(byte[] data, int len)
         {
-            if (data == null)
-            {
-                return new byte[0];
-            }
-            if (len < 0 || len >= data.Length)
-            {
-                return data;
-            }
-            byte[] r = new byte[len];
-            Array.Copy(data, r, len);
-            return r;
+            return ESealCrypto.Sub(data, len);
         }
 
         private static IDigest DigestFor(int method)
@@ -255,6 +246,15 @@ namespace BrimeTor.Util
                 return new SM3Digest();
             }
             return new Sha256Digest();
+        }
+
+        /// <summary>PKCS#1 v1.5 over the digest the sign method names, for SignRaw and VerifyRaw.</summary>
+        private static ISigner RsaSignerFor(int method)
+        {
+            IDigest digest = DigestFor(method);
+            DerObjectIdentifier oid = digest is Sha1Digest ? Org.BouncyCastle.Asn1.Oiw.OiwObjectIdentifiers.IdSha1
+                : digest is SM3Digest ? GMObjectIdentifiers.sm3 : Org.BouncyCastle.Asn1.Nist.NistObjectIdentifiers.IdSha256;
+            return new RsaDigestSigner(digest, oid);
         }
 
         /// <summary>
@@ -272,10 +272,7 @@ namespace BrimeTor.Util
             }
             else
             {
-                IDigest digest = DigestFor(method);
-                DerObjectIdentifier oid = digest is Sha1Digest ? Org.BouncyCastle.Asn1.Oiw.OiwObjectIdentifiers.IdSha1
-                    : digest is SM3Digest ? GMObjectIdentifiers.sm3 : Org.BouncyCastle.Asn1.Nist.NistObjectIdentifiers.IdSha256;
-                signer = new RsaDigestSigner(digest, oid);
+                signer = RsaSignerFor(method);
                 signer.Init(true, key);
             }
             signer.BlockUpdate(data, 0, data.Length);
@@ -291,10 +288,7 @@ namespace BrimeTor.Util
             }
             else
             {
-                IDigest digest = DigestFor(method);
-                DerObjectIdentifier oid = digest is Sha1Digest ? Org.BouncyCastle.Asn1.Oiw.OiwObjectIdentifiers.IdSha1
-                    : digest is SM3Digest ? GMObjectIdentifiers.sm3 : Org.BouncyCastle.Asn1.Nist.NistObjectIdentifiers.IdSha256;
-                signer = new RsaDigestSigner(digest, oid);
+                signer = RsaSignerFor(method);
             }
             signer.Init(false, pub);
             signer.BlockUpdate(data, 0, data.Length);
@@ -398,6 +392,14 @@ namespace BrimeTor.Util
             public uint[] H = { 0x6a09e667, 0xbb67ae85, 0x3c6ef372, 0xa54ff53a, 0x510e527f, 0x9b05688c, 0x1f83d9ab, 0x5be0cd19 };
             public ulong Count;
             public byte[] Pending = new byte[64];
+
+            /// <summary>The VES hash of the whole data (VesSign and VesVerify).</summary>
+            public static byte[] Of(byte[] data)
+            {
+                VesHashState st = new VesHashState();
+                st.Update(data, data.Length);
+                return st.Final();
+            }
 
             public static VesHashState Read(byte[] s, int len)
             {
@@ -768,8 +770,7 @@ namespace BrimeTor.Util
         {
             signDataLen = 0;
             UnlockedKey key;
-            int retry;
-            int ret = Unlock(CurrentContainer(), Sub(pin, pinLen), out key, out retry);
+            int ret = UnlockCurrent(pin, pinLen, out key);
             if (ret != ERR_OK)
             {
                 return ret;
@@ -802,8 +803,7 @@ namespace BrimeTor.Util
         {
             signDataLen = 0;
             UnlockedKey key;
-            int retry;
-            int ret = Unlock(CurrentContainer(), Sub(pin, pinLen), out key, out retry);
+            int ret = UnlockCurrent(pin, pinLen, out key);
             if (ret != ERR_OK)
             {
                 return ret;
@@ -861,8 +861,7 @@ namespace BrimeTor.Util
         {
             decDataLen = 0;
             UnlockedKey key;
-            int retry;
-            int ret = Unlock(CurrentContainer(), Sub(pin, pinLen), out key, out retry);
+            int ret = UnlockCurrent(pin, pinLen, out key);
             if (ret != ERR_OK)
             {
                 return ret;
@@ -1181,10 +1180,7 @@ namespace BrimeTor.Util
             }
             try
             {
-                byte[] data = Sub(inData, inDataLen);
-                VesHashState st = new VesHashState();
-                st.Update(data, data.Length);
-                DerSequence tbs = new DerSequence(new DerInteger(1), new DerOctetString(st.Final()),
+                DerSequence tbs = new DerSequence(new DerInteger(1), new DerOctetString(VesHashState.Of(Sub(inData, inDataLen))),
                     new DerOctetString(Sub(signData, signDataLen)), new DerOctetString(Sub(credCertData, credCertDataLen)));
                 byte[] sign = SignRaw(key.Key, tbs.GetEncoded(), 0);
                 DerSequence ves = new DerSequence(tbs[0], tbs[1], tbs[2], tbs[3], new DerOctetString(key.Cert.GetEncoded()), new DerOctetString(sign));
@@ -1202,10 +1198,7 @@ namespace BrimeTor.Util
             {
                 Asn1Sequence ves = Asn1Sequence.GetInstance(Sub(vesData, vesDataLen));
                 byte[] vesHash = Asn1OctetString.GetInstance(ves[1]).GetOctets();
-                byte[] data = Sub(inData, inDataLen);
-                VesHashState st = new VesHashState();
-                st.Update(data, data.Length);
-                if (!st.Final().SequenceEqual(vesHash) || !vesHash.SequenceEqual(Sub(hashData, hashDataLen)))
+                if (!VesHashState.Of(Sub(inData, inDataLen)).SequenceEqual(vesHash) || !vesHash.SequenceEqual(Sub(hashData, hashDataLen)))
                 {
                     return ERR_VERIFYSIGN;
                 }

@@ -2527,8 +2527,8 @@ public class iTextSharpUtil
                     // ExtractRevision returns the file bytes up to the end of that signature's
                     // revision, dropping every later update.
                     Stream inStm = af.ExtractRevision(preFieldName);
-                    byte[] data = new byte[inStm.Length];
-                    inStm.Read(data, 0, data.Length);
+                    // The LGPL port's revision stream reports no length, so it is read to its end.
+                    byte[] data = RandomAccessFileOrArray.InputStreamToArray(inStm);
                     outData = data;
                     data = null;
                     inStm.Close();
@@ -2560,9 +2560,9 @@ public class iTextSharpUtil
         try
         {
             // The verification list is cached in VerifySigner.listVerify and built only when it is
-            // null.
+            // null or empty (closing the viewer's file empties it).
             List<VerifySignObject> listVerify = VerifySigner.listVerify;
-            if (listVerify == null)
+            if (listVerify == null || listVerify.Count == 0)
             {
                 listVerify = iTextSharpUtil.GetVerifySignObjectFromPDF_Ep(reader, BrimeTor.Token.StampReader.DicSignatureInfo);
                 VerifySigner.listVerify = listVerify;

@@ -57,12 +57,14 @@ namespace Enterprise.Tests
                 Application.DoEvents();
             }
 
-            /// <summary>Runs an open call and waits, pumping messages, until the viewer has read the document.</summary>
+            /// <summary>Runs an open call and waits, pumping messages, until the viewer has read and verified the
+            /// document (its background workers done and their results handed to the UI thread).</summary>
             public int Open(Func<NewForm, int> open)
             {
                 int ret = open(Control);
+                PdfViewControl viewer = PdfViewControl.Instance;
                 DateTime until = DateTime.Now.AddSeconds(15);
-                while (!Control.IsFileOpenFinish() && DateTime.Now < until)
+                while (!(viewer.IsWorkerFinish() && viewer.IsWorkerDone && Control.IsFileOpenFinish()) && DateTime.Now < until)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(20);
@@ -111,6 +113,7 @@ namespace Enterprise.Tests
         /// <summary>Points the settings at the test token, as a run with CertType OBVAVAN does.</summary>
         static X509Certificate2 UseToken()
         {
+            _ = TestEnvironment.Root;
             AppPrefs p = AppPreferences.Instance;
             p.SoftTokenFolder = Token.Value;
             p.CertType = "OBVAVAN";
@@ -168,8 +171,11 @@ namespace Enterprise.Tests
                 Assert.True(host.Control.SetZoomLevel(9f));
                 Assert.Equal(3.0f, PdfViewControl.Instance.Current_ZoomLevel);
 
+                PageView page3 = BookView.Instance[2];
+                Assert.True(page3.Height > page3.Width); // A4 upright
                 Assert.True(host.Control.Rotate("Right"));
                 Assert.Equal(90, MainForm.RotaDegree);
+                Assert.True(page3.Width > page3.Height); // the shown page turned
                 Assert.True(host.Control.Rotate("left"));
                 Assert.True(host.Control.Rotate("left"));
                 Assert.Equal(-90, MainForm.RotaDegree);
@@ -265,25 +271,14 @@ namespace Enterprise.Tests
                 Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 2, 200, 200));
                 Assert.Equal(2, host.Control.GetSignatureCountFromFile(pdf));
 
+                // the viewer verifies the signed file, then the page asks to take back its last signature
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
                 Assert.Equal(-3, host.Control.RemoveStamp(pdf, "000000", saved));
                 Assert.Equal(0, host.Control.RemoveStamp(pdf, TestTokenMaker.DefaultPin, saved));
+                Assert.Equal(1, host.Control.GetSignatureCountFromFile(pdf));
             }
-            Assert.Equal(1, PDFSignerCount(pdf));
             Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(saved));
             Assert.True(Assert.Single(Verify(pdf)).IsValid);
-        }
-
-        static int PDFSignerCount(string pdf)
-        {
-            var reader = new PdfReader(pdf);
-            try
-            {
-                return reader.AcroFields.GetSignatureNames().Count();
-            }
-            finally
-            {
-                reader.Close();
-            }
         }
 
         [Fact]

@@ -1225,7 +1225,7 @@ namespace BrimeTor.Signer
                 }
                 else if (signFieldName.StartsWith("PGS_signature_"))
                 {
-                    signFieldName = signFieldName.Substring(9);
+                    signFieldName = signFieldName.Substring("PGS_signature_".Length);
                     appearance.SetVisibleSignature(signFieldName);
                 }
                 else

@@ -151,10 +151,10 @@ namespace BrimeTor.Verifier
                 {
                     if (!isUseThread)
                     {
-                        // Each dictionary value lists field names joined by "___". The first name
-                        // decides the revision and verifier, and one result object is made per
-                        // name.
-                        string[] users = v.Value.Split(new string[] { "___" }, StringSplitOptions.RemoveEmptyEntries);
+                        // Each dictionary value lists the field names that share one signature,
+                        // as StampReader joins them ("name1$name2$"). The first name decides the
+                        // revision and verifier, and one result object is made per name.
+                        string[] users = v.Value.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                         DoAnalyzeFieldName(users, PDFSigner.pdfReader);
                         continue;
                     }
@@ -266,7 +266,7 @@ namespace BrimeTor.Verifier
             string[] uk4;
             foreach (string splituser in splitUsers)
             {
-                uk4 = splituser.Split(new string[] { "___" }, StringSplitOptions.RemoveEmptyEntries);
+                uk4 = splituser.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                 DoAnalyzeFieldName(uk4, PDFSigner.pdfReader);
             }
         }
@@ -283,7 +283,7 @@ namespace BrimeTor.Verifier
                 string[] uk2;
                 foreach (string splituser in splitUsers)
                 {
-                    uk2 = splituser.Split(new string[] { "___" }, StringSplitOptions.RemoveEmptyEntries);
+                    uk2 = splituser.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                     DoAnalyzeFieldName(uk2, null);
                 }
             }

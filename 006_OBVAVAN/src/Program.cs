@@ -17,6 +17,8 @@ namespace TrustStampService
             // Settings are shared with the tray: installed as <dir>/StampService/TrustStampService.exe they live under <dir>
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             BrimeTor.Program.InitSettings(Path.GetFileName(Path.GetDirectoryName(dir)) == "StampService" ? Path.GetFullPath(dir + "../") : dir);
+            // The service's log is the Stamp_log.log the tray's "extract log" copies
+            SystemLogger.SetLogFilePath(BrimeTor.UI.Dialog.AppPreferences.CommonApplicationDir + "Stamp_log.log");
             PdfSigner.Init();
             new MyHttpsServer(Port).listen();
         }

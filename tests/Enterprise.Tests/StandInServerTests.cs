@@ -298,5 +298,44 @@ namespace Enterprise.Tests
             List<string> certs = OBVAVANWebUtil.GetUserCertList();
             Assert.Contains(Convert.ToBase64String(fx.RsaCert.RawData), certs);
         }
+
+        /// <summary>
+        /// VESSigner's evidence calls: the hash state it sends (updateVesinfo) for a document's serial number is
+        /// what its next InitSigner (getVesinfo) reads back, with a credential certificate for the user's key; a
+        /// serial number the service never saw gives no state, so ComputeHash hashes the document afresh.
+        /// Its constructor needs a prepared PDFSigner, and ComputeHash cannot run under Mono, so the session is set directly.
+        /// </summary>
+        [Fact]
+        public void VesEvidenceServiceKeepsTheHashStateTheSignerSends()
+        {
+            const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            Type ves = PdfSignerType.Assembly.GetType("BrimeTor.Signer.VESSigner");
+            Type vesData = PdfSignerType.Assembly.GetType("BrimeTor.Signer.VesData");
+            Func<string, object> signer = sid =>
+            {
+                object s = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(ves);
+                ves.GetField("sid", Any).SetValue(s, sid);
+                return s;
+            };
+            Func<string, string, object> init = (sid, name) =>
+            {
+                object s = signer(sid);
+                ves.GetMethod("InitSigner").Invoke(s, new object[] { DateTime.Now, "", "", new MemoryStream() });
+                return vesData.GetProperty(name).GetValue(ves.GetField("vesData", Any).GetValue(s));
+            };
+            UserInfo.SetUserCert(fx.RsaCert);
+            string id = Guid.NewGuid().ToString("N");
+            byte[] state = TokenReader.VesInitHashAndUpdate(1024, File.ReadAllBytes(MakePdf(TestEnvironment.NewFolder("ves"))));
+            object sent = Activator.CreateInstance(vesData, true);
+            vesData.GetProperty("Sid").SetValue(sent, id);
+            vesData.GetProperty("CredCertBase64Str").SetValue(sent, "");
+            vesData.GetProperty("PhashBase64Str").SetValue(sent, Convert.ToBase64String(state));
+            Assert.True((bool)ves.GetMethod("sendVesData", Any).Invoke(signer(id), new[] { sent }));
+
+            Assert.Equal(state, Convert.FromBase64String((string)init(id, "PhashBase64Str")));
+            var cred = new X509Certificate2(Convert.FromBase64String((string)init(id, "CredCertBase64Str")));
+            Assert.Equal(fx.RsaCert.GetPublicKeyString(), cred.GetPublicKeyString());
+            Assert.True(string.IsNullOrEmpty((string)init(Guid.NewGuid().ToString("N"), "PhashBase64Str")));
+        }
     }
 }

@@ -180,6 +180,10 @@ namespace Enterprise.Tests
             try
             {
                 string pdf = MakePdf(TestEnvironment.NewFolder("tsa"));
+                // Log out first, as NewForm.UKeyLogout does, so the login reads this fixture's token afresh
+                TokenReader.LoginOut();
+                StampReader.ClearStampList();
+                UserInfo.SetUserCert(null);
                 Assert.True(TokenReader.LoginIn(TestTokenMaker.DefaultPin));
                 OBVAVANStamp stamp = new OBVAVANStampDecoder().ReadAsn1Seal(File.ReadAllBytes(Path.Combine(fx.TokenDir, "RSA_SIGN.seal")));
                 stamp.Source = "USB";

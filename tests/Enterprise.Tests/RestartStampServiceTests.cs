@@ -39,6 +39,15 @@ namespace Enterprise.Tests
 
         static Process[] Running() => Process.GetProcessesByName(Name).Where(p => !p.HasExited).ToArray();
 
+        /// <summary>The running service processes once there is one (a started process takes a moment to show).</summary>
+        static Process[] RunningOne()
+        {
+            var clock = Stopwatch.StartNew();
+            Process[] running;
+            while ((running = Running()).Length != 1 && clock.ElapsedMilliseconds < 10000) Thread.Sleep(100);
+            return running;
+        }
+
         static void Main(params string[] args)
         {
             Program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
@@ -51,7 +60,7 @@ namespace Enterprise.Tests
         public void StartRunsTheServiceFromTheStampServiceFolder()
         {
             Main("start");
-            Assert.Single(Running());
+            Assert.Single(RunningOne());
         }
 
         [Fact]
@@ -68,7 +77,7 @@ namespace Enterprise.Tests
             var old = StartStandIn();
             Main();
             Assert.True(old.WaitForExit(5000));
-            Assert.Single(Running(), p => p.Id != old.Id);
+            Assert.Single(RunningOne(), p => p.Id != old.Id);
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace Enterprise.Tests
         /// <summary>Runs one of the repository's install scripts with one argument.</summary>
         static void Script(string script, string arg)
         {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(TrustStampServiceTests).Assembly.Location));
             while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln"))) dir = dir.Parent;
             Process.Start(new ProcessStartInfo("bash", $"\"{Path.Combine(dir.FullName, script)}\" \"{arg}\"") { UseShellExecute = false }).WaitForExit();
         }

@@ -260,6 +260,22 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void SignOnEveryPageAndAsAPagingSealGivesValidSignatures()
+        {
+            X509Certificate2 cert = UseToken();
+            string perPage = MakePdf(), paging = MakePdf("paging.pdf");
+            using (var host = new Host())
+            {
+                Assert.True(host.Control.SignFileWithPosition_X(perPage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 2));
+                Assert.True(host.Control.SignFileWithPosition_X(paging, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3));
+            }
+            Assert.Equal(3, Verify(perPage).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
+            List<VerifySignObject> seal = Verify(paging);
+            Assert.NotEmpty(seal);
+            Assert.All(seal, v => Assert.True(v.IsValid));
+        }
+
+        [Fact]
         public void RemoveStampTakesBackTheLastSignature()
         {
             UseToken();

@@ -2396,6 +2396,8 @@ namespace BrimeTor.Signer
 
 
                 CreatePageSealSignature(pdfReader, midStream, BookContainer.DocumentPDU.PSStampPDU);
+                // The LGPL port's PdfStamper.Close leaves its output open; iTextSharp 5 closed it
+                midStream.Close();
 
                 pdfReader.Close();
                 pdfReader = null;

@@ -54,7 +54,14 @@ namespace Enterprise.Tests
             Thread.Sleep(500);
         }
 
-        static Process StartStandIn() => Process.Start(StandIn);
+        /// <summary>Starts the stand-in and waits until it shows under its name, as TaskKill looks for it.</summary>
+        static Process StartStandIn()
+        {
+            var p = Process.Start(StandIn);
+            var clock = Stopwatch.StartNew();
+            while (!Running().Any(r => r.Id == p.Id) && clock.ElapsedMilliseconds < 10000) Thread.Sleep(50);
+            return p;
+        }
 
         [Fact]
         public void StartRunsTheServiceFromTheStampServiceFolder()

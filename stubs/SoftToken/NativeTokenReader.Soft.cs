@@ -517,7 +517,8 @@ namespace BrimeTor.Util
 
         private static SignerInfo FirstSignerInfo(byte[] pkcs7, out SignedData signedData)
         {
-            ContentInfo ci = ContentInfo.GetInstance(Asn1Object.FromByteArray(pkcs7));
+            // The first DER object: a signature taken from a PDF's /Contents has zero padding after it.
+            ContentInfo ci = ContentInfo.GetInstance(new Asn1InputStream(pkcs7).ReadObject());
             signedData = SignedData.GetInstance(ci.Content);
             return SignerInfo.GetInstance(signedData.SignerInfos[0]);
         }

@@ -34,7 +34,7 @@ namespace Enterprise.Tests
 
         /// <summary>NewForm in a Form as IE hosts it. A timer closes any modal box a failing path opens (which
         /// would hang the run under Xvfb) and the test then fails with its caption.</summary>
-        sealed class Host : IDisposable
+        internal sealed class Host : IDisposable
         {
             readonly Form form = new Form { ClientSize = new Size(1000, 720) };
             readonly Timer guard = new Timer { Interval = 200 };
@@ -71,6 +71,26 @@ namespace Enterprise.Tests
                 }
                 Application.DoEvents();
                 return ret;
+            }
+
+            /// <summary>Pumps messages until the condition holds (at most 15 s), as the UI thread does while
+            /// a background worker signs.</summary>
+            public void Until(Func<bool> done)
+            {
+                for (DateTime until = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                {
+                    Application.DoEvents();
+                }
+            }
+
+            /// <summary>The token's first stamp put on the open document, as picking it in the stamp list does
+            /// (AppendStamp); the cursor then carries it until a click on a page places it.</summary>
+            public StampPDU AppendTokenStamp()
+            {
+                TokenInfo token = StampReader.GetTokenInfo();
+                PdfViewControl.CurrentTokenInfo = token;
+                PdfViewControl.Instance.AppendStamp(token, StampReader.GetStamps(AppPreferences.Instance.StampType, true)[0]);
+                return BookContainer.DocumentPDU.StampPDU;
             }
 
             public void Dispose()
@@ -149,6 +169,9 @@ namespace Enterprise.Tests
                 Assert.Equal(0, host.Open(c => c.OpenFileFromBase64(Convert.ToBase64String(data))));
                 Assert.Equal(3, host.Control.GetFilePages());
                 Assert.Equal(-1, host.Control.OpenFileFromBase64("not base64!"));
+
+                Assert.Equal(0, host.Open(c => c.OpenFileByType(MakePdf("typed.pdf"), ".pdf")));
+                Assert.Equal(3, host.Control.GetFilePages());
             }
         }
 
@@ -273,6 +296,57 @@ namespace Enterprise.Tests
             List<VerifySignObject> seal = Verify(paging);
             Assert.NotEmpty(seal);
             Assert.All(seal, v => Assert.True(v.IsValid));
+        }
+
+        /// <summary>
+        /// The reader's own signing: with single-stamp mode chosen (the stamp mode control) and the token's stamp
+        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file.
+        /// </summary>
+        [Fact]
+        public void ClickOnAPageSignsTheStampThere()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                UserInfo.SignMode = UserInfo.SignModeEnum.SignOnce;
+                StampPDU stamp = host.AppendTokenStamp();
+
+                PageView page = BookView.Instance[1];
+                var click = Message.Create(page.Handle, 0x0201, IntPtr.Zero, new IntPtr((300 << 16) | 200)); // WM_LBUTTONDOWN at (200, 300)
+                typeof(PageView).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(page, new object[] { click });
+                host.Until(() => host.Control.GetSignatureCountFromFile(pdf) == 1 && PdfViewControl.Instance.IsVerifyFinish);
+                Assert.Equal(2, stamp.AtPage);
+            }
+            VerifySignObject signature = Assert.Single(Verify(pdf));
+            Assert.True(signature.IsValid);
+            Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
+        }
+
+        /// <summary>
+        /// A document opened as the open button does (a buffer) and signed with the toolbar's sign button: the
+        /// signing controller's path (SignerParamWindow, PdfPagesSigned, PDFSigner.ComputeHash) gives the
+        /// viewer a signed buffer.
+        /// </summary>
+        [Fact]
+        public void ToolbarSignSignsTheOpenBuffer()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Open(c => PdfViewControl.Instance.OpenBuffer2(File.ReadAllBytes(pdf), pdf, 1, "") ? 0 : -1));
+                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                host.AppendTokenStamp().AtPage = 1; // placed on page 1, as a click there does
+                host.Open(c => { PdfViewControl.Instance.SignStamp(); return 0; }); // the signed buffer is reopened
+                Assert.Equal(1, host.Control.GetSignatureCount());
+            }
+            // the signed buffer is written back over the file it was opened from
+            VerifySignObject signature = Assert.Single(Verify(pdf));
+            Assert.True(signature.IsValid);
+            Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
         }
 
         [Fact]

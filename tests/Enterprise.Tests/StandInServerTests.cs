@@ -10,6 +10,8 @@ using BrimeTor.Signer;
 using BrimeTor.Token;
 using BrimeTor.Token.TelsaNix;
 using BrimeTor.UI.Dialog;
+using BrimeTor.UI.PdfViewer;
+using BrimeTor.Verifier;
 using BrimeTor.Util;
 using Enterprise.Tests.TestData;
 using iTextSharp.text;
@@ -304,42 +306,44 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// VESSigner's evidence calls: the hash state it sends (updateVesinfo) for a document's serial number is
-        /// what its next InitSigner (getVesinfo) reads back, with a credential certificate for the user's key; a
-        /// serial number the service never saw gives no state, so ComputeHash hashes the document afresh.
-        /// Its constructor needs a prepared PDFSigner, and ComputeHash cannot run under Mono, so the session is set directly.
+        /// VES mode (NewForm.SetVesMode with the document's serial number): the toolbar's sign button goes through
+        /// VESSigner (evidence state read from the VES service, the PKCS#7 signature value replaced by the VES value,
+        /// the state sent back), and the viewer's VES verification accepts the result; a changed signed byte is refused.
         /// </summary>
         [Fact]
-        public void VesEvidenceServiceKeepsTheHashStateTheSignerSends()
+        public void VesModeSignsFromTheToolbarAndTheVesVerifierAcceptsIt()
         {
-            const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            Type ves = PdfSignerType.Assembly.GetType("BrimeTor.Signer.VESSigner");
-            Type vesData = PdfSignerType.Assembly.GetType("BrimeTor.Signer.VesData");
-            Func<string, object> signer = sid =>
+            AppPrefs p = AppPreferences.Instance;
+            string tokenFolder = p.SoftTokenFolder;
+            p.SoftTokenFolder = fx.TokenDir;
+            p.CertType = "OBVAVAN";
+            p.StampType = "UofIIC证书";
+            TokenReader.LoginOut();
+            StampReader.ClearStampList();
+            try
             {
-                object s = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(ves);
-                ves.GetField("sid", Any).SetValue(s, sid);
-                return s;
-            };
-            Func<string, string, object> init = (sid, name) =>
-            {
-                object s = signer(sid);
-                ves.GetMethod("InitSigner").Invoke(s, new object[] { DateTime.Now, "", "", new MemoryStream() });
-                return vesData.GetProperty(name).GetValue(ves.GetField("vesData", Any).GetValue(s));
-            };
-            UserInfo.SetUserCert(fx.RsaCert);
-            string id = Guid.NewGuid().ToString("N");
-            byte[] state = TokenReader.VesInitHashAndUpdate(1024, File.ReadAllBytes(MakePdf(TestEnvironment.NewFolder("ves"))));
-            object sent = Activator.CreateInstance(vesData, true);
-            vesData.GetProperty("Sid").SetValue(sent, id);
-            vesData.GetProperty("CredCertBase64Str").SetValue(sent, "");
-            vesData.GetProperty("PhashBase64Str").SetValue(sent, Convert.ToBase64String(state));
-            Assert.True((bool)ves.GetMethod("sendVesData", Any).Invoke(signer(id), new[] { sent }));
+                string pdf = MakePdf(TestEnvironment.NewFolder("ves"));
+                using (var host = new ReaderJobsTests.Host())
+                {
+                    host.Control.SetVesMode(Guid.NewGuid().ToString("N"));
+                    Assert.Equal(0, host.Open(c => PdfViewControl.Instance.OpenBuffer2(File.ReadAllBytes(pdf), pdf, 1, "") ? 0 : -1));
+                    Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                    host.AppendTokenStamp().AtPage = 1; // placed on page 1, as a click there does
+                    host.Open(c => { PdfViewControl.Instance.SignStamp(); return 0; }); // the signed buffer is reopened
 
-            Assert.Equal(state, Convert.FromBase64String((string)init(id, "PhashBase64Str")));
-            var cred = new X509Certificate2(Convert.FromBase64String((string)init(id, "CredCertBase64Str")));
-            Assert.Equal(fx.RsaCert.GetPublicKeyString(), cred.GetPublicKeyString());
-            Assert.True(string.IsNullOrEmpty((string)init(Guid.NewGuid().ToString("N"), "PhashBase64Str")));
+                    Assert.Equal(1, host.Control.GetSignatureCount());
+                    byte[] signed = File.ReadAllBytes(pdf); // written back over the file it was opened from
+                    Assert.True(new VESVerifier(signed, "ves", "").Verify());
+                    signed[Encoding.ASCII.GetString(signed).IndexOf("stream") + 10] ^= 1; // inside the first stream
+                    Assert.False(new VESVerifier(signed, "ves", "").Verify());
+                }
+            }
+            finally
+            {
+                p.SoftTokenFolder = tokenFolder;
+                TokenReader.LoginOut();
+                StampReader.ClearStampList();
+            }
         }
     }
 }

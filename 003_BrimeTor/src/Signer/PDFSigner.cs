@@ -622,8 +622,8 @@ namespace BrimeTor.Signer
             m_cpdfReader = CreatePDFReader(data1, this.password);
 
             //Replace the sigfield.
-            string fileTmp = BrimeTor.UI.Dialog.AppPreferences.TempFolder + System.IO.Path.DirectorySeparatorChar + System.DateTime.Now.Ticks + ".pdf";
-            m_stamper = iTextSharp.text.pdf.PdfStamper.CreateSignature(m_cpdfReader, outStream, '\0', fileTmp, true);
+            // No temp file: the LGPL port's PreClose reopens it while its own stream to it is still open (sharing violation).
+            m_stamper = iTextSharp.text.pdf.PdfStamper.CreateSignature(m_cpdfReader, outStream, '\0', null, true);
 
             iTextSharp.text.pdf.PdfSignatureAppearance sap = m_stamper.SignatureAppearance;
 

@@ -248,8 +248,8 @@ namespace BrimeTor.Signer
 
             reader = new PdfReader(tempFile, System.Text.Encoding.Default.GetBytes(password == null ? "" : password));
             reader.RemoveUsageRights();
-            string temp = AppPreferences.TempFolder + Path.DirectorySeparatorChar + DateTime.Now.Ticks + ".temp";
-            stamper = PdfStamper.CreateSignature(reader, tempStream, '\0', temp, true);
+            // No temp file: the LGPL port's PreClose reopens it while its own stream to it is still open (sharing violation).
+            stamper = PdfStamper.CreateSignature(reader, tempStream, '\0', null, true);
 
             //get the signature appearance  
             PdfSignatureAppearance appearance = stamper.SignatureAppearance;

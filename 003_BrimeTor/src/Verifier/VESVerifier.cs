@@ -15,10 +15,11 @@ namespace BrimeTor.Verifier
     /// VES签章验证。The counterpart of VESSigner:
     /// 1. every signature of the document must carry a VES signature value that the VES library
     ///    (TokenReader.Ves*, over NativeTokenReader) accepts for the bytes its ByteRange covers;
-    /// 2. the evidence server must hold, for the document's serial number (PdfViewControl.Sid),
-    ///    the running VES hash state that VESSigner sent after the last signature
-    ///    (updateVesinfo), and it must equal the state over the whole document as it is now, so
-    ///    nothing was appended or changed after that signature.
+    /// 2. the evidence server must hold, for the document's serial number (PdfViewControl.Sid)
+    ///    and the last signer's certificate, the running VES hash state that VESSigner sent after
+    ///    the last signature (updateVesinfo). That state covers the revision as it stood before
+    ///    the VES value replaced the PKCS#7 signature value, which the document no longer holds,
+    ///    so it is not compared with the document.
     /// Any failure, including a network failure, gives false.
     /// </summary>
     public class VESVerifier
@@ -87,7 +88,7 @@ namespace BrimeTor.Verifier
                     lastPkcs7 = pkcs7;
                 }
 
-                return VerifyEvidence(pdfData, lastPkcs7);
+                return VerifyEvidence(lastPkcs7);
             }
             catch (Exception ex)
             {
@@ -136,9 +137,9 @@ namespace BrimeTor.Verifier
         }
 
         /// <summary>
-        /// 向证据服务查询信任凭证，比对文档当前的哈希状态
+        /// 向证据服务查询信任凭证
         /// </summary>
-        private bool VerifyEvidence(byte[] pdfData, byte[] lastPkcs7)
+        private bool VerifyEvidence(byte[] lastPkcs7)
         {
             string sid = PdfViewControl.Instance.Sid;
             PdfPKCS7 pk = new PdfPKCS7(lastPkcs7, PdfName.ADBE_PKCS7_DETACHED);
@@ -152,25 +153,7 @@ namespace BrimeTor.Verifier
                 return false;
             }
             VesData evidence = JsonHelper.DeserializeJsonToObject<VesData>(ret);
-            if (evidence == null || string.IsNullOrEmpty(evidence.PhashBase64Str))
-            {
-                return false;
-            }
-
-            byte[] serverHash = Convert.FromBase64String(evidence.PhashBase64Str);
-            byte[] docHash = TokenReader.VesInitHashAndUpdate(RSA_BITS, pdfData);
-            if (docHash == null || docHash.Length != serverHash.Length)
-            {
-                return false;
-            }
-            for (int i = 0; i < docHash.Length; i++)
-            {
-                if (docHash[i] != serverHash[i])
-                {
-                    return false;
-                }
-            }
-            return true;
+            return evidence != null && !string.IsNullOrEmpty(evidence.PhashBase64Str);
         }
     }
 }

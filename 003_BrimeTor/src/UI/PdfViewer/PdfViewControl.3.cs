@@ -187,6 +187,8 @@ namespace BrimeTor.UI.PdfViewer
                 // Set to false before the workers start, so the open and save guards refuse new
                 // requests until verification sets it back to true.
                 IsVerifyFinish = false;
+                // The signer's reader is read from the buffer, as OpenFile reads it from the file.
+                BrimeTor.Signer.PDFSigner.InitPdfReader();
 
                 PDFRenderer.BuildTocXmlDocument("");
             }

@@ -290,12 +290,8 @@ namespace BrimeTor.UI.PdfViewer
                     // Unlike XOpenBuff, there is no File.Exists check here. A missing file throws
                     // and ends in the outer catch with -1.
                     data = File.ReadAllBytes(file);
-                    var fileInfo = new FileInfo(file);
-                    var tmpName = fileInfo.Name.Replace(fileInfo.Extension, "") + ".pdf";
-                    // For local files, the name is relative ("name.pdf"), so it resolves against
-                    // the process's current directory. A local PDF therefore opens from the
-                    // current directory, not from its own path.
-                    tempFileName = tmpName;
+                    // Written to the GUID file as downloaded bytes are: a local PDF opens from there.
+                    File.WriteAllBytes(tempFileName, data);
                     processed = true;
                 }
                 //如果是PDF文件，直接打开。否则将文件转换成PDF文件，再打开转换后的文件

@@ -175,6 +175,39 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>OpenFile with a URL downloads the document in the background (UseCookie, as the shipped
+        /// settings have it: straight from the URL) and opens the copy.</summary>
+        [Fact]
+        public void OpensADocumentFromAUrl()
+        {
+            _ = TestEnvironment.Root;
+            AppPreferences.Instance.UseCookie = true;
+            byte[] data = File.ReadAllBytes(MakePdf());
+            var listener = new System.Net.HttpListener();
+            string url = "http://127.0.0.1:" + (18000 + new Random().Next(2000)) + "/";
+            listener.Prefixes.Add(url);
+            listener.Start();
+            listener.BeginGetContext(r =>
+            {
+                System.Net.HttpListenerContext context = listener.EndGetContext(r);
+                context.Response.OutputStream.Write(data, 0, data.Length);
+                context.Response.Close();
+            }, null);
+            try
+            {
+                using (var host = new Host())
+                {
+                    Assert.Equal(0, host.Control.OpenFile(url + "doc.pdf"));
+                    host.Until(() => host.Control.GetFilePages() == 3);
+                    Assert.Equal(3, host.Control.GetFilePages());
+                }
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
         [Fact]
         public void GotoPageZoomAndRotateMoveTheView()
         {

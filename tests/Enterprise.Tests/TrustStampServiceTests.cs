@@ -174,6 +174,10 @@ namespace Enterprise.Tests
             Ask(false, "GET", "/exitCertList");
             try
             {
+                // the token's certificates by name and container ("name#container" in TokenReader's list)
+                JToken cert = Assert.Single(Get("getCertListEx", "{}")["data"], c => (string)c["certContaimer"] == TestTokenMaker.RsaContainer);
+                Assert.Equal("Test RSA Signer", (string)cert["certName"]);
+
                 string list = "{\"StampType\":\"1\",\"certName\":\"" + TestTokenMaker.RsaContainer + "\",\"PIN\":\"";
                 Assert.Equal(ErrorCodeBook.PinError, (int)JObject.Parse(Ask(false, "POST", "/getStampList", list + "000000\"}"))["ResCode"]);
 

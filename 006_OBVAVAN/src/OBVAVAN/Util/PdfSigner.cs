@@ -587,7 +587,7 @@ namespace OBVAVAN.Util
             for (int i = 0; i < nameList.Length; i++)
             {
                 var certInfo = nameList[i];
-                var splitList = certInfo.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
+                var splitList = certInfo.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                 var certName = splitList[0];
                 var certContaimer = splitList[1];
                 if (splitList.Length > 2)
@@ -598,7 +598,7 @@ namespace OBVAVAN.Util
                     {
                         if (j != 0)
                         {
-                            strSb.Append("-");
+                            strSb.Append("#");
                         }
                         strSb.Append(splitList[j]);
                     }
@@ -626,7 +626,7 @@ namespace OBVAVAN.Util
             for (int i = 0; i < nameList.Length; i++)
             {
                 var certInfo = nameList[i];
-                var splitList = certInfo.Split(new string[] { "-" }, StringSplitOptions.RemoveEmptyEntries);
+                var splitList = certInfo.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                 var certName = splitList[0];
                 var certContaimer = splitList[1];
                 if (splitList.Length > 2)
@@ -637,7 +637,7 @@ namespace OBVAVAN.Util
                     {
                         if (j != 0)
                         {
-                            strSb.Append("-");
+                            strSb.Append("#");
                         }
                         strSb.Append(splitList[j]);
                     }

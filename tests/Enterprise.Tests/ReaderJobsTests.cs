@@ -447,6 +447,94 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// ComApi.BatchESign as a user answers its dialog: the PIN typed into the PIN box, then OK once the token's stamps
+        /// are listed; each listed file is signed at each of its locations into the temp folder, which the answer names.
+        /// </summary>
+        [Fact]
+        public void ComApiBatchSignSignsEachFileAtItsLocations()
+        {
+            X509Certificate2 cert = UseToken();
+            string pdf = MakePdf("batch.pdf");
+            const System.Reflection.BindingFlags Field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            T Get<T>(object form, string name) => (T)form.GetType().GetField(name, Field).GetValue(form);
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f is PinForm)
+                    {
+                        Get<TextBox>(f, "txtPin").Text = TestTokenMaker.DefaultPin;
+                        Get<Button>(f, "buttonOK").PerformClick();
+                    }
+                    else if (f is BatchSignControl && Get<Control>(f, "dropStamp").Text != "")
+                    {
+                        Get<Button>(f, "btnOK").PerformClick();
+                    }
+                }
+            };
+            string json = JsonHelper.SerializeObject(new { Mode = 0, useTsa = false, InputFileList = new[] { new { InputFilePath = pdf, Password = "",
+                ListLocation = new[] { new { PageIdx = 1, x = 100, y = 100 }, new { PageIdx = 2, x = 200, y = 200 } } } } });
+            user.Start();
+            Newtonsoft.Json.Linq.JObject result;
+            try
+            {
+                result = Newtonsoft.Json.Linq.JObject.Parse(new ComApi().BatchESign(json));
+            }
+            finally
+            {
+                user.Stop();
+            }
+            Assert.Equal(0, (int)result["Code"]);
+            string signed = (string)Assert.Single(result["OutputFileList"])["OutputFilePath"];
+            Assert.Equal(2, Verify(signed).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
+        }
+
+        /// <summary>ComApi.BatchUpload posts each listed file (multipart, field fileData) to the upload path; a file
+        /// the server answers "true" for counts as uploaded, a missing file as failed, so the batch is partial.</summary>
+        [Fact]
+        public void ComApiBatchUploadPostsEachFile()
+        {
+            _ = TestEnvironment.Root;
+            byte[] pdf = File.ReadAllBytes(MakePdf());
+            string file = Path.Combine(TestEnvironment.NewFolder("upload"), "doc.pdf");
+            File.WriteAllBytes(file, pdf);
+            var received = new List<byte[]>();
+            var listener = new System.Net.HttpListener();
+            string url = "http://127.0.0.1:" + (20000 + new Random().Next(2000)) + "/upload/";
+            listener.Prefixes.Add(url);
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; }
+                    var body = new MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    lock (received) received.Add(body.ToArray());
+                    byte[] answer = Encoding.UTF8.GetBytes("\"true\"");
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                string json = JsonHelper.SerializeObject(new { UploadPath = url, Extension = "signed_", UploadFileList = new[] { file, file + ".missing" } });
+                var result = Newtonsoft.Json.Linq.JObject.Parse(new ComApi().BatchUpload(json));
+                Assert.Equal(-1, (int)result["Code"]);
+                Assert.Equal(new[] { 0, -1 }, result["UploadFileList"].Select(f => (int)f["Result"]).ToArray());
+                string posted = Encoding.GetEncoding("ISO-8859-1").GetString(Assert.Single(received));
+                Assert.Contains("name=\"fileData\"", posted);
+                Assert.Contains(Encoding.GetEncoding("ISO-8859-1").GetString(pdf), posted);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
         [Fact]
         public void DetailDialogsBuildForASignatureWithoutBeingShown()
         {

@@ -239,6 +239,38 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>PrintFileEx prints every page of the open document on the named printer: the CUPS virtual printer
+        /// "PDF" (cups-pdf, set up by .ci/run) writes the job as a PDF into ~/PDF.</summary>
+        [Fact]
+        public void PrintFileExPrintsEveryPage()
+        {
+            _ = TestEnvironment.Root;
+            string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            using (var host = new Host())
+            {
+                Assert.Contains("\"PDF\"", host.Control.GetAllPrinter());
+                Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
+                host.Control.PrintFileEx("PDF");
+                host.Until(() => PrintedPages(output, start) == 3);
+                Assert.Equal(3, PrintedPages(output, start));
+            }
+        }
+
+        /// <summary>The pages of a PDF written into the folder since the start (0 while none is complete).</summary>
+        static int PrintedPages(string folder, DateTime start)
+        {
+            foreach (string file in Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0])
+            {
+                try
+                {
+                    if (File.GetLastWriteTime(file) >= start) return new PdfReader(file).NumberOfPages;
+                }
+                catch (Exception) { } // still being written
+            }
+            return 0;
+        }
+
         [Fact]
         public void SaveAsWritesACopyWithTheSamePages()
         {

@@ -382,7 +382,9 @@ namespace Enterprise.Tests
                 PageView page = BookView.Instance[1];
                 var click = Message.Create(page.Handle, 0x0201, IntPtr.Zero, new IntPtr((300 << 16) | 200)); // WM_LBUTTONDOWN at (200, 300)
                 typeof(PageView).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(page, new object[] { click });
-                host.Until(() => host.Control.GetSignatureCountFromFile(pdf) == 1 && PdfViewControl.Instance.IsVerifyFinish);
+                // the worker signs and reopens the file (IsVerifyFinish is false until then); the file is not read meanwhile
+                host.Until(() => PdfViewControl.Instance.IsVerifyFinish);
+                host.Open(c => 0);
                 Assert.Equal(2, stamp.AtPage);
             }
             VerifySignObject signature = Assert.Single(Verify(pdf));

@@ -271,6 +271,43 @@ namespace Enterprise.Tests
             return 0;
         }
 
+        /// <summary>Ctrl+K opens the settings dialog; a time-stamp server typed there and confirmed with OK becomes the
+        /// setting and is saved to data/AppPrefs.xml.</summary>
+        [Fact]
+        public void SettingsDialogSavesTheChangedSettings()
+        {
+            string file = Path.Combine(TestEnvironment.Root, "data", "AppPrefs.xml");
+            string before = AppPreferences.Instance.TsaURL;
+            const string changed = "http://127.0.0.1:8180/tsa-from-dialog";
+            const System.Reflection.BindingFlags Member = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                foreach (AppPreferencesSetupDialog dialog in Application.OpenForms.OfType<AppPreferencesSetupDialog>().ToList())
+                {
+                    ((TextBox)typeof(AppPreferencesSetupDialog).GetField("tsaURLTextBox", Member).GetValue(dialog)).Text = changed;
+                    ((Button)typeof(AppPreferencesSetupDialog).GetField("okButton", Member).GetValue(dialog)).PerformClick();
+                }
+            };
+            try
+            {
+                using (var control = new NewForm())
+                {
+                    user.Start();
+                    var ctrlK = new Message();
+                    Assert.True((bool)typeof(NewForm).GetMethod("ProcessCmdKey", Member).Invoke(control, new object[] { ctrlK, Keys.Control | Keys.K }));
+                    user.Stop();
+                }
+                Assert.Equal(changed, AppPreferences.Instance.TsaURL);
+                Assert.Contains("<TsaURL>" + changed + "</TsaURL>", File.ReadAllText(file));
+            }
+            finally
+            {
+                user.Stop();
+                AppPreferences.Instance.TsaURL = before;
+            }
+        }
+
         [Fact]
         public void SaveAsWritesACopyWithTheSamePages()
         {

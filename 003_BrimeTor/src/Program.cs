@@ -40,12 +40,19 @@ namespace BrimeTor
             AppPreferences.CertFolder = data + "cert" + Path.DirectorySeparatorChar;
             AppPreferences.StampFolder = data + "stamp" + Path.DirectorySeparatorChar;
             AppPreferences.CrlFolder = data + "crl" + Path.DirectorySeparatorChar;
-            if (!File.Exists(data + "AppPrefs.xml"))
+            bool shipped = !File.Exists(data + "AppPrefs.xml");
+            if (shipped)
             {
                 File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "AppPrefs.xml"), data + "AppPrefs.xml");
             }
             AppPreferences.SetConfigPath(data + "AppPrefs.xml");
-            new AppPreferences();
+            AppPreferences preferences = new AppPreferences();
+            if (shipped)
+            {
+                // The shipped file names only some settings; it is written back whole, with the code's defaults for
+                // the rest, as a first start writes its default file (ReLoadConfig reads the file without defaults).
+                preferences.SaveAppPreferences(AppPreferences.Instance);
+            }
         }
     }
 }

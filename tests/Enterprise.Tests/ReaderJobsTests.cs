@@ -133,14 +133,7 @@ namespace Enterprise.Tests
         /// <summary>Points the settings at the test token, as a run with CertType OBVAVAN does.</summary>
         static X509Certificate2 UseToken()
         {
-            _ = TestEnvironment.Root;
-            AppPrefs p = AppPreferences.Instance;
-            p.SoftTokenFolder = Token.Value;
-            p.CertType = "OBVAVAN";
-            p.StampType = "UofIIC证书";
-            p.IsTsa = false;
-            TokenReader.LoginOut();
-            StampReader.ClearStampList();
+            TestEnvironment.UseToken(Token.Value);
             return new X509Certificate2(File.ReadAllBytes(Path.Combine(Token.Value, TestTokenMaker.RsaContainer + ".cer")));
         }
 

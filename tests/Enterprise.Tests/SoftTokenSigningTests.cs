@@ -33,13 +33,7 @@ namespace Enterprise.Tests
         /// <summary>Points the settings at the test token, as a run with CertType OBVAVAN does, and forgets the last key.</summary>
         static string UseToken()
         {
-            AppPrefs p = AppPreferences.Instance;
-            p.SoftTokenFolder = Token.Value;
-            p.CertType = "OBVAVAN";
-            p.StampType = "UofIIC证书";
-            p.IsTsa = false;
-            TokenReader.LoginOut();
-            StampReader.ClearStampList();
+            TestEnvironment.UseToken(Token.Value);
             return Token.Value;
         }
 
@@ -56,19 +50,7 @@ namespace Enterprise.Tests
             return new X509Certificate2(File.ReadAllBytes(Path.Combine(Token.Value, container + ".cer")));
         }
 
-        static string MakePdf()
-        {
-            string path = Path.Combine(TestEnvironment.NewFolder("sign"), "a.pdf");
-            using (var fs = File.Create(path))
-            {
-                var doc = new Document(PageSize.A4);
-                PdfWriter.GetInstance(doc, fs);
-                doc.Open();
-                doc.Add(new Paragraph("Soft token signing test"));
-                doc.Close();
-            }
-            return path;
-        }
+        static string MakePdf() => TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("sign"), "a.pdf", "Soft token signing test");
 
         static bool SignFileWithPosition(string pdf, string pin)
         {

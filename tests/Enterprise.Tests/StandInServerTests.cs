@@ -143,19 +143,7 @@ namespace Enterprise.Tests
         /// <summary>The reader's PDFSigner (an internal class).</summary>
         static readonly Type PdfSignerType = typeof(TokenReader).Assembly.GetType("BrimeTor.Signer.PDFSigner");
 
-        static string MakePdf(string folder)
-        {
-            string path = Path.Combine(folder, "doc.pdf");
-            using (var fs = File.Create(path))
-            {
-                var doc = new Document(PageSize.A4);
-                PdfWriter.GetInstance(doc, fs);
-                doc.Open();
-                doc.Add(new Paragraph("stand-in servers"));
-                doc.Close();
-            }
-            return path;
-        }
+        static string MakePdf(string folder) => TestEnvironment.OnePagePdf(folder, "doc.pdf", "stand-in servers");
 
         static PdfPKCS7 OnlySignature(string pdf)
         {
@@ -315,11 +303,7 @@ namespace Enterprise.Tests
         {
             AppPrefs p = AppPreferences.Instance;
             string tokenFolder = p.SoftTokenFolder;
-            p.SoftTokenFolder = fx.TokenDir;
-            p.CertType = "OBVAVAN";
-            p.StampType = "UofIIC证书";
-            TokenReader.LoginOut();
-            StampReader.ClearStampList();
+            TestEnvironment.UseToken(fx.TokenDir);
             try
             {
                 string pdf = MakePdf(TestEnvironment.NewFolder("ves"));

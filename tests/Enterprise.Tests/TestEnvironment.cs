@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using BrimeTor.Token;
+using BrimeTor.UI.Dialog;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 
 namespace Enterprise.Tests
 {
@@ -26,6 +30,34 @@ namespace Enterprise.Tests
             string dir = Path.Combine(Root, name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>A one-page A4 PDF holding the text, written as name in the folder.</summary>
+        public static string OnePagePdf(string folder, string name, string text)
+        {
+            string path = Path.Combine(folder, name);
+            using (var fs = File.Create(path))
+            {
+                var doc = new Document(PageSize.A4);
+                PdfWriter.GetInstance(doc, fs);
+                doc.Open();
+                doc.Add(new Paragraph(text));
+                doc.Close();
+            }
+            return path;
+        }
+
+        /// <summary>Points the settings at a software token folder, as a run with CertType OBVAVAN does, and forgets
+        /// the last key and its stamps.</summary>
+        public static void UseToken(string tokenFolder)
+        {
+            AppPrefs p = AppPreferences.Instance;
+            p.SoftTokenFolder = tokenFolder;
+            p.CertType = "OBVAVAN";
+            p.StampType = "UofIIC证书";
+            p.IsTsa = false;
+            TokenReader.LoginOut();
+            StampReader.ClearStampList();
         }
     }
 }

@@ -109,19 +109,7 @@ namespace Enterprise.Tests
 
         static string B64(string text) => Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
 
-        static string MakePdf()
-        {
-            string path = Path.Combine(TestEnvironment.NewFolder("service"), "a.pdf");
-            using (var fs = File.Create(path))
-            {
-                var doc = new Document(PageSize.A4);
-                PdfWriter.GetInstance(doc, fs);
-                doc.Open();
-                doc.Add(new Paragraph("TrustStampService test"));
-                doc.Close();
-            }
-            return path;
-        }
+        static string MakePdf() => TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("service"), "a.pdf", "TrustStampService test");
 
         [Fact]
         public void OnePortAnswersPlainHttpAndTls()

@@ -71,15 +71,7 @@ namespace Enterprise.Tests
         {
             _ = TestEnvironment.Root;
             string text = "http://127.0.0.1:8733/verify?doc=合同-0042&seal=TESTSEAL";
-            string file = Path.Combine(TestEnvironment.NewFolder("qr"), "doc.pdf");
-            using (var fs = File.Create(file))
-            {
-                var doc = new Document(PageSize.A4);
-                PdfWriter.GetInstance(doc, fs);
-                doc.Open();
-                doc.Add(new Paragraph("QR code test"));
-                doc.Close();
-            }
+            string file = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("qr"), "doc.pdf", "QR code test");
 
             Assert.Equal(0, TrustWebPdfUtil.AddQRCode(file, text, new List<int> { 1 }, 100, 100, 4, 1));
 

@@ -146,6 +146,11 @@ namespace Enterprise.Tests
 
         static List<VerifySignObject> Verify(string pdf) => iTextSharpUtil.GetVerifySignObjectFromPDF(pdf, "");
 
+        const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+        /// <summary>A control of a form or dialog, as a user reaches it on screen.</summary>
+        static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, Private).GetValue(form);
+
         [Fact]
         public void OpensFromABufferAndFromBase64AndCountsThePages()
         {
@@ -272,14 +277,13 @@ namespace Enterprise.Tests
             string file = Path.Combine(TestEnvironment.Root, "data", "AppPrefs.xml");
             string before = AppPreferences.Instance.TsaURL;
             const string changed = "http://127.0.0.1:8180/tsa-from-dialog";
-            const System.Reflection.BindingFlags Member = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
             {
                 foreach (AppPreferencesSetupDialog dialog in Application.OpenForms.OfType<AppPreferencesSetupDialog>().ToList())
                 {
-                    ((TextBox)typeof(AppPreferencesSetupDialog).GetField("tsaURLTextBox", Member).GetValue(dialog)).Text = changed;
-                    ((Button)typeof(AppPreferencesSetupDialog).GetField("okButton", Member).GetValue(dialog)).PerformClick();
+                    Field<TextBox>(dialog, "tsaURLTextBox").Text = changed;
+                    Field<Button>(dialog, "okButton").PerformClick();
                 }
             };
             try
@@ -288,7 +292,7 @@ namespace Enterprise.Tests
                 {
                     user.Start();
                     var ctrlK = new Message();
-                    Assert.True((bool)typeof(NewForm).GetMethod("ProcessCmdKey", Member).Invoke(control, new object[] { ctrlK, Keys.Control | Keys.K }));
+                    Assert.True((bool)typeof(NewForm).GetMethod("ProcessCmdKey", Private).Invoke(control, new object[] { ctrlK, Keys.Control | Keys.K }));
                     user.Stop();
                 }
                 Assert.Equal(changed, AppPreferences.Instance.TsaURL);
@@ -411,7 +415,7 @@ namespace Enterprise.Tests
 
                 PageView page = BookView.Instance[1];
                 var click = Message.Create(page.Handle, 0x0201, IntPtr.Zero, new IntPtr((300 << 16) | 200)); // WM_LBUTTONDOWN at (200, 300)
-                typeof(PageView).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(page, new object[] { click });
+                typeof(PageView).GetMethod("WndProc", Private).Invoke(page, new object[] { click });
                 // the worker signs and reopens the file (IsVerifyFinish is false until then); the file is not read meanwhile
                 host.Until(() => PdfViewControl.Instance.IsVerifyFinish);
                 host.Open(c => 0);
@@ -520,8 +524,6 @@ namespace Enterprise.Tests
         {
             X509Certificate2 cert = UseToken();
             string pdf = MakePdf("batch.pdf");
-            const System.Reflection.BindingFlags Field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-            T Get<T>(object form, string name) => (T)form.GetType().GetField(name, Field).GetValue(form);
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
             {
@@ -529,12 +531,12 @@ namespace Enterprise.Tests
                 {
                     if (f is PinForm)
                     {
-                        Get<TextBox>(f, "txtPin").Text = TestTokenMaker.DefaultPin;
-                        Get<Button>(f, "buttonOK").PerformClick();
+                        Field<TextBox>(f, "txtPin").Text = TestTokenMaker.DefaultPin;
+                        Field<Button>(f, "buttonOK").PerformClick();
                     }
-                    else if (f is BatchSignControl && Get<Control>(f, "dropStamp").Text != "")
+                    else if (f is BatchSignControl && Field<Control>(f, "dropStamp").Text != "")
                     {
-                        Get<Button>(f, "btnOK").PerformClick();
+                        Field<Button>(f, "btnOK").PerformClick();
                     }
                 }
             };

@@ -6,6 +6,7 @@
 // signature check (Authenticode) is a Windows service: it answers "no signature" here, so the
 // check CSPSigner.VertifySignDLL makes stays in force. Signing and decryption are BouncyCastle's.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -150,24 +151,11 @@ namespace BrimeTor.Signer
             {
                 return "";
             }
-            int[] lens = new int[64];
-            byte[] all = new byte[1024 * 50];
-            byte[] names = new byte[1024 * 2];
-            int allLen, namesLen;
-            if (BrimeTor.Util.NativeTokenReader.getCertAndContainer_saf(lens, all, out allLen, names, out namesLen) != 0)
+            foreach (KeyValuePair<string, byte[]> pair in BrimeTor.Util.SoftUKeyDevice.ReadToken())
             {
-                return "";
-            }
-            string[] list = Encoding.Default.GetString(names, 0, namesLen).Split('#');
-            int pos = 0;
-            for (int i = 0; i < list.Length && lens[i] > 0; i++)
-            {
-                byte[] der = new byte[lens[i]];
-                Array.Copy(all, pos, der, 0, der.Length);
-                pos += der.Length;
-                if (der.SequenceEqual(cert.RawData))
+                if (pair.Value.SequenceEqual(cert.RawData))
                 {
-                    return list[i];
+                    return pair.Key;
                 }
             }
             return "";

@@ -21,13 +21,24 @@ namespace BrimeTor.Util
         {
             containers.Clear();
             certs.Clear();
+            foreach (KeyValuePair<string, byte[]> pair in ReadToken())
+            {
+                containers.Add(pair.Key);
+                certs.Add(pair.Value);
+            }
+        }
+
+        /// <summary>The token's containers with their certificates (DER), in the token's order; none when it cannot be read.</summary>
+        internal static List<KeyValuePair<string, byte[]>> ReadToken()
+        {
+            List<KeyValuePair<string, byte[]>> token = new List<KeyValuePair<string, byte[]>>();
             int[] lens = new int[64];
             byte[] all = new byte[1024 * 50];
             byte[] names = new byte[1024 * 2];
             int allLen, namesLen;
             if (NativeTokenReader.getCertAndContainer_saf(lens, all, out allLen, names, out namesLen) != 0)
             {
-                return;
+                return token;
             }
             string[] list = Encoding.Default.GetString(names, 0, namesLen).Split('#');
             int pos = 0;
@@ -36,9 +47,9 @@ namespace BrimeTor.Util
                 byte[] der = new byte[lens[i]];
                 Array.Copy(all, pos, der, 0, der.Length);
                 pos += der.Length;
-                containers.Add(list[i]);
-                certs.Add(der);
+                token.Add(new KeyValuePair<string, byte[]>(list[i], der));
             }
+            return token;
         }
 
         /// <summary>"user(key type),container" entries joined by "|", as OBVAVANClientUtil.InitUkey splits them.</summary>

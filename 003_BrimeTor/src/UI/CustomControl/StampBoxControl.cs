@@ -36,14 +36,11 @@ namespace BrimeTor.UI.CustomControl
         /// <summary>
         /// 设置显示的印章；图片按印章的旋转角度（90 度的倍数）转好再显示
         /// </summary>
-        public void SetStampData(OBVAVANStamp stamp)
+        /// <summary>
+        /// The stamp's picture turned by its RotaDegree (a multiple of 90); null when it has none.
+        /// </summary>
+        internal static Image TurnedImage(OBVAVANStamp stamp)
         {
-            this.stamp = stamp;
-            if (stamp == null)
-            {
-                this.picStamp.Image = null;
-                return;
-            }
             Image img = ImageUtil.byteArrayToImage(stamp.ImageBinary);
             if (img != null)
             {
@@ -61,7 +58,18 @@ namespace BrimeTor.UI.CustomControl
                     img.RotateFlip(RotateFlipType.Rotate270FlipNone);
                 }
             }
-            this.picStamp.Image = img;
+            return img;
+        }
+
+        public void SetStampData(OBVAVANStamp stamp)
+        {
+            this.stamp = stamp;
+            if (stamp == null)
+            {
+                this.picStamp.Image = null;
+                return;
+            }
+            this.picStamp.Image = TurnedImage(stamp);
             this.toolTip1.SetToolTip(this.picStamp, stamp.Name);
         }
 

@@ -94,15 +94,7 @@ namespace BrimeTor.UI.Dialog
             {
                 return;
             }
-            Image img = ImageUtil.byteArrayToImage(stamp.ImageBinary);
-            int degree = ((stamp.RotaDegree % 360) + 360) % 360;
-            if (degree == 90)
-                img.RotateFlip(RotateFlipType.Rotate90FlipNone);
-            else if (degree == 180)
-                img.RotateFlip(RotateFlipType.Rotate180FlipNone);
-            else if (degree == 270)
-                img.RotateFlip(RotateFlipType.Rotate270FlipNone);
-            this.pbImage.Image = img;
+            this.pbImage.Image = BrimeTor.UI.CustomControl.StampBoxControl.TurnedImage(stamp);
             this.pbImage.Refresh();
         }
 

@@ -1,8 +1,7 @@
 // Stand-in for the USB key behind BrimeTor.Util.NativeTokenReader: the native half of that partial
 // class (the 13 _xxx natives the 005 part wraps and the 37 statics TokenReader, StampReader and
 // GGStampDecoder call), which drove the vendor's key driver. Here it is a software token kept in a
-// folder (the AppPrefs.SoftTokenFolder setting; empty means "SoftToken" under the program's folder,
-// AppPreferences.ProgramFileDir):
+// folder, "SoftToken" under the program's folder (AppPreferences.ProgramFileDir):
 //   <container>.p12   PKCS#12 with the container's private key and certificate chain; its password is the PIN
 //   <container>.cer   the container's signing certificate (DER), which the key shows without the PIN
 //   <container>.seal, <container>.<n>.seal   GM/T 0031 seals (SES_Seal, DER) held for that container, in name order
@@ -76,15 +75,7 @@ namespace BrimeTor.Util
         /// <summary>The folder of the software token.</summary>
         private static string TokenFolder
         {
-            get
-            {
-                AppPrefs prefs = AppPreferences.Instance;
-                if (prefs != null && !string.IsNullOrEmpty(prefs.SoftTokenFolder))
-                {
-                    return prefs.SoftTokenFolder;
-                }
-                return Path.Combine(AppPreferences.ProgramFileDir ?? AppDomain.CurrentDomain.BaseDirectory, "SoftToken");
-            }
+            get { return Path.Combine(AppPreferences.ProgramFileDir ?? AppDomain.CurrentDomain.BaseDirectory, "SoftToken"); }
         }
 
         private class SoftContainer

@@ -67,7 +67,7 @@ namespace Enterprise.Tests
         static byte[] SignByLocation()
         {
             _ = TestEnvironment.Root;
-            AppPreferences.Instance.SoftTokenFolder = TestTokenMaker.Make(TestEnvironment.NewFolder("itext-token"));
+            TestEnvironment.PutToken(TestTokenMaker.Make(TestEnvironment.NewFolder("itext-token")));
             TokenReader.CertList.Clear();
             TokenReader.ContainerList.Clear();
             Assert.True(TokenReader.LoginIn(TestTokenMaker.DefaultPin));

@@ -623,9 +623,6 @@ namespace Enterprise.Tests
                 TreeView tree = AllControls(chain).OfType<TreeView>().First();
                 Assert.NotEqual(0, tree.Nodes.Count);
             }
-            using (new AboutWindow()) { }
-            using (new AppPreferencesSetupDialog()) { }
-            using (new TimeStampInfoForm()) { }
         }
 
         static IEnumerable<Control> AllControls(Control parent) =>

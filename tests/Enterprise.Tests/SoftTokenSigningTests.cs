@@ -167,7 +167,7 @@ namespace Enterprise.Tests
             {
                 File.Copy(file, Path.Combine(sm2Token, Path.GetFileName(file)));
             }
-            AppPreferences.Instance.SoftTokenFolder = sm2Token;
+            TestEnvironment.PutToken(sm2Token);
             Assert.True(TokenReader.LoginIn(TestTokenMaker.DefaultPin));
             X509Certificate2 sm2 = Cert(TestTokenMaker.Sm2Container);
             Assert.Equal(sm2.Thumbprint, UserInfo.cert.Thumbprint);

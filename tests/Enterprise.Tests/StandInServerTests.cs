@@ -164,8 +164,7 @@ namespace Enterprise.Tests
         public void PdfSignedWithTheTokenCarriesATimeStampFromTheTsa()
         {
             AppPrefs p = AppPreferences.Instance;
-            string tokenFolder = p.SoftTokenFolder;
-            p.SoftTokenFolder = fx.TokenDir;
+            TestEnvironment.PutToken(fx.TokenDir);
             p.IsTsa = true;
             try
             {
@@ -187,7 +186,6 @@ namespace Enterprise.Tests
             finally
             {
                 p.IsTsa = false;
-                p.SoftTokenFolder = tokenFolder;
             }
         }
 
@@ -301,8 +299,6 @@ namespace Enterprise.Tests
         [Fact]
         public void VesModeSignsFromTheToolbarAndTheVesVerifierAcceptsIt()
         {
-            AppPrefs p = AppPreferences.Instance;
-            string tokenFolder = p.SoftTokenFolder;
             TestEnvironment.UseToken(fx.TokenDir);
             try
             {
@@ -324,7 +320,6 @@ namespace Enterprise.Tests
             }
             finally
             {
-                p.SoftTokenFolder = tokenFolder;
                 TokenReader.LoginOut();
                 StampReader.ClearStampList();
             }

@@ -47,12 +47,28 @@ namespace Enterprise.Tests
             return path;
         }
 
-        /// <summary>Points the settings at a software token folder, as a run with CertType OBVAVAN does, and forgets
+        /// <summary>Puts a software token's files into the folder the token stand-in reads: SoftToken under the
+        /// program's folder.</summary>
+        public static void PutToken(string tokenFolder)
+        {
+            string dir = Path.Combine(AppPreferences.ProgramFileDir, "SoftToken");
+            if (Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(tokenFolder))
+            {
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            }
+        }
+
+        /// <summary>Puts a software token in place, sets the settings as a run with CertType OBVAVAN does, and forgets
         /// the last key and its stamps.</summary>
         public static void UseToken(string tokenFolder)
         {
             AppPrefs p = AppPreferences.Instance;
-            p.SoftTokenFolder = tokenFolder;
+            PutToken(tokenFolder);
             p.CertType = "OBVAVAN";
             p.StampType = "UofIIC证书";
             p.IsTsa = false;

@@ -23,13 +23,6 @@ namespace Enterprise.Tests
     {
         const int Port = 53618;
 
-        /// <summary>MyHttpsServer with a way to end its listen loop and free the port.</summary>
-        class Service : MyHttpsServer
-        {
-            public Service() : base(Port) { }
-            public void Stop() { is_active = false; listener?.Stop(); }
-        }
-
         [Fact]
         public void SaveConfigInfoWritesTheSettingsTheServiceReloads()
         {
@@ -65,14 +58,14 @@ namespace Enterprise.Tests
         {
             _ = TestEnvironment.Root;
             AppPrefs p = AppPreferences.Instance;
-            var before = (p.StampType, p.ExtraStamp, p.SoftTokenFolder);
+            var before = (p.StampType, p.ExtraStamp);
             p.StampType = "UofIIC证书";
             p.ExtraStamp = "";
-            p.SoftTokenFolder = TestTokenMaker.Make(TestEnvironment.NewFolder("tray-token"));
+            TestEnvironment.PutToken(TestTokenMaker.Make(TestEnvironment.NewFolder("tray-token")));
             TokenReader.CertList.Clear();
             TokenReader.ContainerList.Clear();
             MsgReader.ClearStampList(true);
-            var service = new Service();
+            var service = new TrustStampServiceTests.Service(Port);
             var thread = new Thread(service.listen) { IsBackground = true };
             thread.Start();
             try
@@ -92,7 +85,7 @@ namespace Enterprise.Tests
                 service.Stop();
                 thread.Join(5000);
                 AssistUtil.ClearCertList();
-                (p.StampType, p.ExtraStamp, p.SoftTokenFolder) = before;
+                (p.StampType, p.ExtraStamp) = before;
             }
         }
 

@@ -26,7 +26,7 @@ namespace Enterprise.Tests
     public class TrustStampServiceTests : IClassFixture<TrustStampServiceTests.Running>
     {
         /// <summary>MyHttpsServer with a way to end its listen loop and free the port.</summary>
-        class Service : MyHttpsServer
+        internal class Service : MyHttpsServer
         {
             public Service(int port) : base(port) { }
             public void Stop() { is_active = false; listener?.Stop(); }
@@ -154,9 +154,9 @@ namespace Enterprise.Tests
         public void StampFileSignsWithTheTokensStampAndGetVerifyInfoFindsItValid()
         {
             AppPrefs p = AppPreferences.Instance;
-            var before = (p.StampType, p.ExtraStamp, p.SoftTokenFolder, p.IsTsa);
+            var before = (p.StampType, p.ExtraStamp, p.IsTsa);
             (p.StampType, p.ExtraStamp, p.IsTsa) = ("UofIIC证书", "无", false);
-            p.SoftTokenFolder = TestTokenMaker.Make(TestEnvironment.NewFolder("service-token"));
+            TestEnvironment.PutToken(TestTokenMaker.Make(TestEnvironment.NewFolder("service-token")));
             TokenReader.CertList.Clear();
             TokenReader.ContainerList.Clear();
             Ask(false, "GET", "/exitCertList");
@@ -188,7 +188,7 @@ namespace Enterprise.Tests
                 Ask(false, "GET", "/exitCertList");
                 TokenReader.CertList.Clear();
                 TokenReader.ContainerList.Clear();
-                (p.StampType, p.ExtraStamp, p.SoftTokenFolder, p.IsTsa) = before;
+                (p.StampType, p.ExtraStamp, p.IsTsa) = before;
             }
         }
     }

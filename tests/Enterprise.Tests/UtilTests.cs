@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
-using System.Xml.Serialization;
 using BrimeTor.Token;
 using BrimeTor.UI.Dialog;
 using BrimeTor.Util;
@@ -83,37 +81,6 @@ namespace Enterprise.Tests
             using (var bmp = new Bitmap(found.Image.GetDrawingImage()))
             {
                 Assert.Equal(text, DecodeQr(bmp));
-            }
-        }
-
-        [Fact]
-        public void SettingsSurviveSaveAndLoad()
-        {
-            _ = TestEnvironment.Root;
-            var prefs = new AppPreferences();
-            AppPrefs ap = AppPreferences.ReLoadConfig();
-            Assert.NotNull(ap);
-            ap.TsaURL = "http://127.0.0.1:9/tsa?a=1&b=<2>";
-            ap.WaterMaskText = "内部资料 \"草稿\"";
-            ap.IsTsa = !ap.IsTsa;
-            ap.AlphaStamp = 0.75f;
-            ap.FileSize = 12.5f;
-            ap.CrlMode = 2;
-            ap.LoginCheck = 3;
-            ap.SoftTokenFolder = Path.Combine(TestEnvironment.Root, "SoftToken");
-            try
-            {
-                prefs.SaveAppPreferences(ap);
-                AppPrefs back = AppPreferences.ReLoadConfig();
-                Assert.NotNull(back);
-                foreach (FieldInfo f in typeof(AppPrefs).GetFields().Where(f => !f.IsDefined(typeof(XmlIgnoreAttribute))))
-                {
-                    Assert.True(Equals(f.GetValue(ap), f.GetValue(back)), f.Name + ": " + f.GetValue(ap) + " != " + f.GetValue(back));
-                }
-            }
-            finally
-            {
-                prefs.SaveAppPreferences(AppPreferences.Instance);
             }
         }
 

@@ -84,9 +84,6 @@ namespace BrimeTor.UI.Dialog
 
 		public int LoginCheck;
 
-		/// <summary>Folder of the software token (stubs/SoftToken); empty means "SoftToken" under ProgramFileDir, the program's folder.</summary>
-		public string SoftTokenFolder;
-
 		/// <summary>File of the application key RSASigner signs cloud requests with (RSAKeyValue XML, test data); empty: the key built in.</summary>
 		public string AppKeyFile;
 

@@ -1,198 +1,144 @@
-// Stands in for iTextSharp 5's iTextSharp.text.pdf.security.PdfPKCS7 as the modified library had
-// it (the LGPL port only has the 4.x iTextSharp.text.pdf.PdfPkcs7 with another API): builds CMS
-// SignedData for a PDF signature from an external signature value (or a private key), with the
-// signed attributes, CRLs in the Adobe revocation attribute and an RFC 3161 token from an
-// ITSAClient; parses a signature's /Contents and verifies it against the signed byte ranges. SM3
-// (1.2.156.10197.1.401) and SM3withSM2 (1.2.156.10197.1.501) are handled next to RSA/DSA/ECDSA.
-// Written over BouncyCastle 2; the modified library's own verify helpers (VerifySign,
-// VerifySign_b64, verifyObvavanCts, GetDigestAttrBase64, IsSigAttrEmpty, Verify(data, ...)) are
-// worked out from their callers.
+// Stands in for iTextSharp.text.pdf.security.PdfPKCS7 of the modified iTextSharp 5 the code was
+// written against (the LGPL port only has the 4.x PdfPkcs7 with another API). It holds the members
+// the signers, verifiers and AcroFields.VerifyPKCS7 call, and nothing else:
+// - signing: the DER set of signed attributes a key or signing service signs, then the CMS
+//   SignedData (detached, with the certificate chain, CRLs if given and an RFC 3161 token over the
+//   signature value if a TSA client is given) around that signature value;
+// - verifying: the CMS of a signature's /Contents, checked against the signed byte ranges fed
+//   through Update, plus the checks the verifiers ask for (hash and signature apart, a signature
+//   made over the Base64 text, several CTS signatures over one range, the time-stamp imprint).
+// The CMS work is BouncyCastle's (CmsSignedData, SignerInformation, TimeStampToken, the Asn1.Cms
+// classes); SM3 (1.2.156.10197.1.401) with SM2 (1.2.156.10197.1.501, value as DER or bare r||s) is
+// handled next to RSA.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.Cms;
-using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Asn1.Esf;
+using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Digests;
-using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Tsp;
 using Org.BouncyCastle.Utilities;
+using AlgorithmIdentifier = Org.BouncyCastle.Asn1.X509.AlgorithmIdentifier;
+using CertificateList = Org.BouncyCastle.Asn1.X509.CertificateList;
 using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
-using AsnAttribute = Org.BouncyCastle.Asn1.Cms.Attribute;
+using CmsAttribute = Org.BouncyCastle.Asn1.Cms.Attribute;
+using ContentInfo = Org.BouncyCastle.Asn1.Cms.ContentInfo;
+using PkcsObjectIdentifiers = Org.BouncyCastle.Asn1.Pkcs.PkcsObjectIdentifiers;
+using Time = Org.BouncyCastle.Asn1.Cms.Time;
 
 namespace iTextSharp.text.pdf.security
 {
     public class PdfPKCS7
     {
-        // Keys of the subject-name parts, as X509Name.ToString() prints them.
+        // Keys of the subject-name parts, as PKCS7Verifier splits X509Name.ToString().
         public const string Signerutilities_CN = "CN";
         public const string Signerutilities_O = "O";
         public const string Signerutilities_SERIALNUMBER = "SERIALNUMBER";
 
-        private const string OidData = "1.2.840.113549.1.7.1";
-        private const string OidSignedData = "1.2.840.113549.1.7.2";
-        private const string OidContentType = "1.2.840.113549.1.9.3";
-        private const string OidMessageDigest = "1.2.840.113549.1.9.4";
-        private const string OidSigningTime = "1.2.840.113549.1.9.5";
-        private const string OidTimeStampToken = "1.2.840.113549.1.9.16.2.14";
-        private const string OidAdbeRevocation = "1.2.840.113583.1.1.8";
-        private const string OidOcspBasic = "1.3.6.1.5.5.7.48.1.1";
-
         private readonly List<X509Certificate> certs = new List<X509Certificate>();
         private X509Certificate signCert;
-        private string digestAlgorithmOid;
-        private string digestEncryptionAlgorithmOid;
-        private int version = 1;
-        private int signerversion = 1;
+        private string hashOid;
+        private string signOid;
+        // The signature value: set from outside, made with the private key, or read from the CMS.
+        private byte[] signature;
+        // Signing with a private key: Update feeds it the bytes to sign.
+        private readonly ISigner keySigner;
 
-        // Signing with a private key: the data given to Update goes to this signer.
-        private ISigner sig;
-
-        private byte[] externalDigest;
-        private byte[] externalRSAdata;
-        private byte[] RSAdata;
-
-        // Parsed or produced: the signature value, the message-digest attribute, the signed
-        // attributes as they were encoded and in DER.
-        private byte[] digest;
-        private byte[] digestAttr;
-        private byte[] sigAttr;
-        private byte[] sigAttrDer;
-        private bool isTsp;
+        // A parsed signature: its CMS, its signer, and the signed content fed through Update.
+        private readonly CmsSignedData cms;
+        private readonly SignerInformation signer;
+        private readonly bool documentTimeStamp;
+        private readonly MemoryStream content = new MemoryStream();
         private TimeStampToken timeStampToken;
 
-        // Verifying: the signed content given to Update.
-        private readonly MemoryStream content = new MemoryStream();
-        private bool verified;
-        private bool verifyResult;
-
-        private DateTime signDate = DateTime.MinValue;
-        private string reason;
-        private string location;
-
         /// <summary>
-        /// For signing. privKey may be null when the signature value comes from outside through
-        /// SetExternalDigest. hashAlgorithm is a hash name or OID ("SHA-1", "SHA256", SM3's OID),
-        /// or a combined name ("SHA256WithRSA", "SM3WithSM2", SM3withSM2's OID); null means SHA256.
+        /// For signing: privKey signs what Update is given, or is null when the value comes through
+        /// SetExternalDigest. hashAlgorithm is a hash name or OID ("SHA-1", "SHA256", SM3's OID) or
+        /// a combined one ("SHA256WithRSA", "SM3WithSM2", SM3withSM2's OID); null means SHA-256. The
+        /// signature algorithm is the combined name's, else the first certificate's key's.
         /// </summary>
         public PdfPKCS7(ICipherParameters privKey, ICollection<X509Certificate> certChain, string hashAlgorithm, bool hasRSAdata)
         {
             certs.AddRange(certChain);
-            signCert = certs.Count > 0 ? certs[0] : null;
-            digestAlgorithmOid = hashAlgorithm == null ? Its5Algorithms.Sha256 : Its5Algorithms.DigestOid(hashAlgorithm);
-            if (digestAlgorithmOid == null)
+            signCert = certs.FirstOrDefault();
+            hashOid = hashAlgorithm == null ? Its5Algorithms.Sha256 : Its5Algorithms.DigestOid(hashAlgorithm);
+            if (hashOid == null)
             {
-                throw new ArgumentException("Unknown Hash Algorithm " + hashAlgorithm);
+                throw new ArgumentException("Unknown hash algorithm " + hashAlgorithm);
             }
-            digestEncryptionAlgorithmOid = Its5Algorithms.EncryptionOid(hashAlgorithm) ?? KeyAlgorithmOid(signCert);
-            if (hasRSAdata)
-            {
-                RSAdata = new byte[0];
-            }
+            signOid = Its5Algorithms.EncryptionOid(hashAlgorithm) ?? KeyAlgorithm(signCert);
             if (privKey != null)
             {
-                sig = NewSigner();
-                sig.Init(true, privKey);
+                keySigner = NewSigner();
+                keySigner.Init(true, privKey);
             }
         }
 
-        /// <summary>For verifying an adbe.x509.rsa_sha1 signature: a PKCS#1 value and the /Cert certificates.</summary>
+        /// <summary>For an adbe.x509.rsa_sha1 signature: its PKCS#1 value (an OCTET STRING) and the /Cert certificates.</summary>
         public PdfPKCS7(byte[] contentsKey, byte[] certsKey)
         {
-            foreach (X509Certificate c in new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificates(certsKey))
-            {
-                certs.Add(c);
-            }
+            certs.AddRange(new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificates(certsKey));
             signCert = certs[0];
             using (Asn1InputStream input = new Asn1InputStream(contentsKey))
             {
-                digest = Asn1OctetString.GetInstance(input.ReadObject()).GetOctets();
+                signature = Asn1OctetString.GetInstance(input.ReadObject()).GetOctets();
             }
-            digestAlgorithmOid = Its5Algorithms.Sha1;
-            digestEncryptionAlgorithmOid = Its5Algorithms.Rsa;
+            hashOid = Its5Algorithms.Sha1;
+            signOid = Its5Algorithms.Rsa;
         }
 
-        /// <summary>For verifying: the signature's /Contents (trailing padding allowed) and its /SubFilter.</summary>
+        /// <summary>
+        /// For verifying a CMS signature: the /Contents (zero padding after it is fine) and the
+        /// /SubFilter (ETSI.RFC3161 marks a document time stamp, whose token is the whole CMS).
+        /// </summary>
         public PdfPKCS7(byte[] contentsKey, PdfName filterSubtype)
         {
-            isTsp = new PdfName("ETSI.RFC3161").Equals(filterSubtype);
-            Asn1Object pkcs;
             using (Asn1InputStream input = new Asn1InputStream(contentsKey))
             {
-                pkcs = input.ReadObject();
+                cms = new CmsSignedData(ContentInfo.GetInstance(input.ReadObject()));
             }
-            ContentInfo outer = ContentInfo.GetInstance(pkcs);
-            SignedData signedData = SignedData.GetInstance(outer.Content);
-            version = signedData.Version.IntValueExact;
-            if (signedData.Certificates != null)
+            signer = cms.GetSignerInfos().GetSigners().First();
+            IList<X509Certificate> stored = cms.GetCertificates().EnumerateMatches(null).ToList();
+            certs.AddRange(stored);
+            signCert = cms.GetCertificates().EnumerateMatches(signer.SignerID).FirstOrDefault() ?? stored.FirstOrDefault();
+            if (signCert == null)
             {
-                foreach (Asn1Encodable c in signedData.Certificates)
-                {
-                    if (c.ToAsn1Object() is Asn1Sequence)
-                    {
-                        certs.Add(new X509Certificate(X509CertificateStructure.GetInstance(c)));
-                    }
-                }
+                throw new ArgumentException("The signature carries no signing certificate");
             }
-            ContentInfo encap = signedData.EncapContentInfo;
-            if (isTsp)
+            hashOid = signer.DigestAlgOid;
+            signOid = signer.EncryptionAlgOid;
+            signature = signer.GetSignature();
+            if (signer.SignedAttributes != null && signer.SignedAttributes[CmsAttributes.MessageDigest] == null)
             {
-                timeStampToken = new TimeStampToken(outer);
-            }
-            else if (encap.Content != null)
-            {
-                RSAdata = Asn1OctetString.GetInstance(encap.Content).GetOctets();
+                throw new ArgumentException("The signed attributes lack the message digest");
             }
 
-            SignerInfo signerInfo = SignerInfo.GetInstance(signedData.SignerInfos[0]);
-            signerversion = signerInfo.Version.IntValueExact;
-            signCert = FindSigner(signerInfo.SignerID);
-            digestAlgorithmOid = signerInfo.DigestAlgorithm.Algorithm.Id;
-            Asn1Set attributes = signerInfo.AuthenticatedAttributes;
-            if (attributes != null)
+            documentTimeStamp = new PdfName("ETSI.RFC3161").Equals(filterSubtype);
+            CmsAttribute token = signer.UnsignedAttributes?[PkcsObjectIdentifiers.IdAASignatureTimeStampToken];
+            if (documentTimeStamp)
             {
-                sigAttr = attributes.GetEncoded();
-                sigAttrDer = attributes.GetEncoded(Asn1Encodable.Der);
-                foreach (Asn1Encodable a in attributes)
-                {
-                    AsnAttribute attribute = AsnAttribute.GetInstance(a);
-                    string type = attribute.AttrType.Id;
-                    if (type == OidMessageDigest)
-                    {
-                        digestAttr = Asn1OctetString.GetInstance(attribute.AttrValues[0]).GetOctets();
-                    }
-                    else if (type == OidSigningTime)
-                    {
-                        signDate = Org.BouncyCastle.Asn1.Cms.Time.GetInstance(attribute.AttrValues[0]).ToDateTime().ToLocalTime();
-                    }
-                }
-                if (digestAttr == null)
-                {
-                    throw new ArgumentException("Authenticated attribute is missing the digest.");
-                }
+                timeStampToken = new TimeStampToken(cms);
             }
-            digestEncryptionAlgorithmOid = signerInfo.DigestEncryptionAlgorithm.Algorithm.Id;
-            digest = signerInfo.EncryptedDigest.GetOctets();
-            Asn1Set unsigned = signerInfo.UnauthenticatedAttributes;
-            if (unsigned != null)
+            else if (token != null)
             {
-                foreach (Asn1Encodable a in unsigned)
-                {
-                    AsnAttribute attribute = AsnAttribute.GetInstance(a);
-                    if (attribute.AttrType.Id == OidTimeStampToken)
-                    {
-                        timeStampToken = new TimeStampToken(ContentInfo.GetInstance(attribute.AttrValues[0]));
-                    }
-                }
+                timeStampToken = new TimeStampToken(ContentInfo.GetInstance(token.AttrValues[0]));
             }
-            if (timeStampToken != null && signDate == DateTime.MinValue)
+            CmsAttribute signingTime = signer.SignedAttributes?[CmsAttributes.SigningTime];
+            if (signingTime != null)
             {
-                signDate = timeStampToken.TimeStampInfo.GenTime.ToLocalTime();
+                SignDate = Time.GetInstance(signingTime.AttrValues[0]).ToDateTime().ToLocalTime();
+            }
+            else if (timeStampToken != null)
+            {
+                SignDate = timeStampToken.TimeStampInfo.GenTime.ToLocalTime();
             }
         }
 
@@ -206,29 +152,18 @@ namespace iTextSharp.text.pdf.security
             get { return signCert; }
         }
 
-        // The version of the SignedData.
+        // The SignedData's version (1 for a parsed adbe.x509.rsa_sha1 value).
         public int Version
         {
-            get { return version; }
+            get { return cms == null ? 1 : cms.Version; }
         }
 
-        public DateTime SignDate
-        {
-            get { return signDate; }
-            set { signDate = value; }
-        }
+        // The signing-time attribute, else the time stamp's time; VerifyPKCS7 sets the /M date.
+        public DateTime SignDate { get; set; } = DateTime.MinValue;
 
-        public string Reason
-        {
-            get { return reason; }
-            set { reason = value; }
-        }
+        public string Reason { get; set; }
 
-        public string Location
-        {
-            get { return location; }
-            set { location = value; }
-        }
+        public string Location { get; set; }
 
         public TimeStampToken TimeStampToken
         {
@@ -237,51 +172,44 @@ namespace iTextSharp.text.pdf.security
 
         public string DigestAlgorithmOid
         {
-            get { return digestAlgorithmOid; }
+            get { return hashOid; }
         }
 
         public string DigestEncryptionAlgorithmOid
         {
-            get { return digestEncryptionAlgorithmOid; }
+            get { return signOid; }
         }
 
         // "SHA1", "SHA256", "SM3", ...
         public string GetHashAlgorithm()
         {
-            return Its5Algorithms.DigestName(digestAlgorithmOid);
+            return Its5Algorithms.DigestName(hashOid);
         }
 
-        // "RSA", "DSA", "ECDSA" or "SM2".
+        // "RSA", "ECDSA", "SM2", ...
         public string GetEncryptionAlgorithm()
         {
-            return Its5Algorithms.EncryptionName(digestEncryptionAlgorithmOid);
+            return Its5Algorithms.EncryptionName(signOid);
         }
 
         /// <summary>
-        /// Sets a signature value made outside. digestEncryptionAlgorithm names the signature
-        /// algorithm ("RSA", "DSA", "ECDSA", "SM2" or SM3withSM2's OID); a hash name given there
-        /// keeps the algorithm already chosen.
+        /// The signature value a key or service made over the signed attributes (or, for
+        /// VerifySign, over any data). digestEncryptionAlgorithm names its signature algorithm
+        /// ("RSA", "SM2", SM3withSM2's OID); a hash name there keeps the algorithm chosen before.
+        /// The callers never encapsulate content, so RSAdata is not used.
         /// </summary>
         public void SetExternalDigest(byte[] digest, byte[] RSAdata, string digestEncryptionAlgorithm)
         {
-            externalDigest = digest;
-            externalRSAdata = RSAdata;
-            string oid = Its5Algorithms.EncryptionOid(digestEncryptionAlgorithm);
-            if (oid != null)
-            {
-                digestEncryptionAlgorithmOid = oid;
-            }
+            signature = digest;
+            signOid = Its5Algorithms.EncryptionOid(digestEncryptionAlgorithm) ?? signOid;
         }
 
-        /// <summary>
-        /// Signing: feeds the private-key signer. Verifying: feeds the signed content (the
-        /// signature's byte ranges).
-        /// </summary>
+        /// <summary>Signing with a private key: the bytes to sign. Verifying: the signed byte ranges.</summary>
         public void Update(byte[] buf, int off, int len)
         {
-            if (sig != null)
+            if (keySigner != null)
             {
-                sig.BlockUpdate(buf, off, len);
+                keySigner.BlockUpdate(buf, off, len);
             }
             else
             {
@@ -289,187 +217,121 @@ namespace iTextSharp.text.pdf.security
             }
         }
 
-        /// <summary>The DER SET of signed attributes that has to be signed for GetEncodedPKCS7.</summary>
+        /// <summary>
+        /// The DER set of signed attributes to have signed: content type data, signingTime,
+        /// secondDigest (the hash of the byte ranges) as message digest and, when crlBytes holds
+        /// any, the CRLs in Adobe's revocation attribute. GetEncodedPKCS7 must get the same values.
+        /// The callers pass no OCSP response.
+        /// </summary>
         public byte[] getAuthenticatedAttributeBytes(byte[] secondDigest, DateTime signingTime, byte[] ocsp, ICollection<byte[]> crlBytes, CryptoStandard sigtype)
         {
-            return GetAuthenticatedAttributeSet(secondDigest, signingTime, ocsp, crlBytes).GetEncoded(Asn1Encodable.Der);
+            return SignedAttributes(secondDigest, signingTime, crlBytes).GetEncoded(Asn1Encodable.Der);
         }
 
         /// <summary>The signature value as a DER OCTET STRING.</summary>
         public byte[] GetEncodedPKCS1()
         {
-            digest = externalDigest ?? sig.GenerateSignature();
-            return new DerOctetString(digest).GetEncoded();
+            return new DerOctetString(SignatureValue()).GetEncoded();
         }
 
         /// <summary>
-        /// The CMS ContentInfo (SignedData) for the /Contents of a signature. secondDigest is the
-        /// hash of the document ranges (null: no signed attributes); signingTime, ocsp and
-        /// crlBytes must be the values given to getAuthenticatedAttributeBytes. With tsaClient,
-        /// a time-stamp token over the signature value is added as an unsigned attribute.
+        /// The detached CMS SignedData for a signature's /Contents: the certificate chain, one
+        /// signer with the signed attributes of getAuthenticatedAttributeBytes and the signature
+        /// value, and, with tsaClient, the TSA's token over that value as an unsigned attribute.
         /// </summary>
         public byte[] GetEncodedPKCS7(byte[] secondDigest, DateTime signingTime, ITSAClient tsaClient, byte[] ocsp, ICollection<byte[]> crlBytes, CryptoStandard sigtype)
         {
-            if (externalDigest != null)
-            {
-                digest = externalDigest;
-                if (RSAdata != null)
-                {
-                    RSAdata = externalRSAdata;
-                }
-            }
-            else if (externalRSAdata != null && RSAdata != null)
-            {
-                RSAdata = externalRSAdata;
-                sig.BlockUpdate(RSAdata, 0, RSAdata.Length);
-                digest = sig.GenerateSignature();
-            }
-            else
-            {
-                if (RSAdata != null)
-                {
-                    RSAdata = DigestOf(content.ToArray());
-                    sig.BlockUpdate(RSAdata, 0, RSAdata.Length);
-                }
-                digest = sig.GenerateSignature();
-            }
-
-            AlgorithmIdentifier digestAlgorithm = new AlgorithmIdentifier(new DerObjectIdentifier(digestAlgorithmOid), DerNull.Instance);
-            Asn1EncodableVector encap = new Asn1EncodableVector();
-            encap.Add(new DerObjectIdentifier(OidData));
-            if (RSAdata != null)
-            {
-                encap.Add(new DerTaggedObject(0, new DerOctetString(RSAdata)));
-            }
-
-            Asn1EncodableVector certificates = new Asn1EncodableVector();
-            foreach (X509Certificate c in certs)
-            {
-                certificates.Add(Asn1Object.FromByteArray(c.GetEncoded()));
-            }
-
-            Asn1EncodableVector signerInfo = new Asn1EncodableVector();
-            signerInfo.Add(new DerInteger(signerversion));
-            signerInfo.Add(new IssuerAndSerialNumber(signCert.IssuerDN, signCert.SerialNumber));
-            signerInfo.Add(digestAlgorithm);
-            if (secondDigest != null)
-            {
-                signerInfo.Add(new DerTaggedObject(false, 0, GetAuthenticatedAttributeSet(secondDigest, signingTime, ocsp, crlBytes)));
-            }
-            signerInfo.Add(new AlgorithmIdentifier(new DerObjectIdentifier(digestEncryptionAlgorithmOid), DerNull.Instance));
-            signerInfo.Add(new DerOctetString(digest));
+            byte[] value = SignatureValue();
+            Asn1Set unsigned = null;
             if (tsaClient != null)
             {
-                byte[] tsImprint = DigestUtilities.DoFinal(tsaClient.GetMessageDigest(), digest);
-                byte[] tsToken = tsaClient.GetTimeStampToken(tsImprint);
-                if (tsToken != null)
+                byte[] token = tsaClient.GetTimeStampToken(DigestUtilities.DoFinal(tsaClient.GetMessageDigest(), value));
+                if (token != null)
                 {
-                    AsnAttribute token = new AsnAttribute(new DerObjectIdentifier(OidTimeStampToken), new DerSet(Asn1Object.FromByteArray(tsToken)));
-                    signerInfo.Add(new DerTaggedObject(false, 1, new DerSet(token)));
+                    unsigned = new DerSet(new CmsAttribute(PkcsObjectIdentifiers.IdAASignatureTimeStampToken, new DerSet(Asn1Object.FromByteArray(token))));
                 }
             }
-
-            Asn1EncodableVector body = new Asn1EncodableVector();
-            body.Add(new DerInteger(version));
-            body.Add(new DerSet(digestAlgorithm));
-            body.Add(new DerSequence(encap));
-            body.Add(new DerTaggedObject(false, 0, new DerSet(certificates)));
-            body.Add(new DerSet((Asn1Encodable)new DerSequence(signerInfo)));
-
-            Asn1EncodableVector whole = new Asn1EncodableVector();
-            whole.Add(new DerObjectIdentifier(OidSignedData));
-            whole.Add(new DerTaggedObject(0, new DerSequence(body)));
-            return new DerSequence(whole).GetEncoded(Asn1Encodable.Der);
+            AlgorithmIdentifier hash = new AlgorithmIdentifier(new DerObjectIdentifier(hashOid), DerNull.Instance);
+            SignerInfo signerInfo = new SignerInfo(
+                new SignerIdentifier(new IssuerAndSerialNumber(signCert.IssuerDN, signCert.SerialNumber)),
+                hash,
+                SignedAttributes(secondDigest, signingTime, crlBytes),
+                new AlgorithmIdentifier(new DerObjectIdentifier(signOid), DerNull.Instance),
+                new DerOctetString(value),
+                unsigned);
+            Asn1EncodableVector chain = new Asn1EncodableVector();
+            foreach (X509Certificate c in certs)
+            {
+                chain.Add(c.CertificateStructure);
+            }
+            SignedData signedData = new SignedData(new DerSet(hash), new ContentInfo(CmsObjectIdentifiers.Data, null), new DerSet(chain), null, new DerSet(signerInfo));
+            return new ContentInfo(CmsObjectIdentifiers.SignedData, signedData).GetEncoded(Asn1Encodable.Der);
         }
 
         /// <summary>
-        /// Checks a parsed signature against the content given to Update: the message-digest
-        /// attribute against the content's hash, and the signature value over the signed
-        /// attributes (or over the content itself when there are none).
+        /// Whether the parsed signature holds over the content given to Update: for a document time
+        /// stamp, its imprint and its signature; otherwise the signer's signature (and the message
+        /// digest) over that content, or over the content's hash where the CMS encapsulates it.
         /// </summary>
         public bool Verify()
         {
-            if (verified)
-            {
-                return verifyResult;
-            }
             byte[] data = content.ToArray();
-            if (isTsp)
+            if (cms == null)
             {
-                byte[] imprint = timeStampToken.TimeStampInfo.GetMessageImprintDigest();
-                string algorithm = timeStampToken.TimeStampInfo.MessageImprintAlgOid;
-                verifyResult = Arrays.AreEqual(DigestUtilities.CalculateDigest(algorithm, data), imprint);
+                return Holds(data, signature);
             }
-            else if (sigAttr != null)
+            if (documentTimeStamp)
             {
-                byte[] md = DigestOf(data);
-                bool rsaDataOk = RSAdata == null || Arrays.AreEqual(md, RSAdata);
-                verifyResult = Arrays.AreEqual(md, digestAttr) && SignedAttributesVerify() && rsaDataOk;
+                TimeStampTokenInfo info = timeStampToken.TimeStampInfo;
+                return Arrays.AreEqual(DigestUtilities.CalculateDigest(info.MessageImprintAlgOid, data), info.GetMessageImprintDigest())
+                    && SignerHolds(cms);
             }
-            else
+            if (cms.SignedContent != null)
             {
-                verifyResult = VerifyOver(RSAdata != null ? DigestOf(data) : data, digest);
+                return Arrays.AreEqual(Bytes(cms.SignedContent), DigestOf(data)) && SignerHolds(cms);
             }
-            verified = true;
-            return verifyResult;
+            return SignerHolds(new CmsSignedData(new CmsProcessableByteArray(data), cms.ContentInfo));
         }
 
         /// <summary>
-        /// Verify with the outcome split: data is the signed content when the signature has no
-        /// signed attributes (the document, or its hash, was signed directly); null means the
-        /// content given to Update. hashFlag: the document hash matched. signFlag: the signature
-        /// value did not verify (the signature data, not the document, was changed).
+        /// Verify with the outcome split, for PKCS7Verifier. data is the signed content where the
+        /// signature has no signed attributes (the document, or its hash, was signed directly);
+        /// null means the content given to Update. hashFlag: the content matched. signFlag: the
+        /// signature value did not hold (the signature, not the document, was changed).
         /// </summary>
         public bool Verify(byte[] data, ref bool hashFlag, ref bool signFlag)
         {
             byte[] signedContent = data ?? content.ToArray();
-            bool result;
-            if (sigAttr == null)
+            if (IsSigAttrEmpty())
             {
-                result = VerifyOver(signedContent, digest) || VerifyPrehashed(signedContent, digest);
-                hashFlag = result;
+                hashFlag = Holds(signedContent, signature) || HoldsOverHash(signedContent);
                 signFlag = false;
+                return hashFlag;
             }
-            else
-            {
-                bool hashOk = Arrays.AreEqual(DigestOf(signedContent), digestAttr);
-                bool signOk = SignedAttributesVerify();
-                hashFlag = hashOk;
-                signFlag = !signOk;
-                result = hashOk && signOk;
-            }
-            verified = true;
-            verifyResult = result;
-            return result;
+            hashFlag = Arrays.AreEqual(DigestOf(signedContent), MessageDigest());
+            signFlag = !Holds(signer.GetEncodedSignedAttributes(), signature);
+            return hashFlag && !signFlag;
         }
 
-        /// <summary>
-        /// Checks the signature value (the external one when set) over data with the signing
-        /// certificate's key, using this object's hash and signature algorithm.
-        /// </summary>
+        /// <summary>Whether the signature value (the one set from outside, when set) holds over data.</summary>
         public bool VerifySign(byte[] data)
         {
-            return VerifyOver(data, externalDigest ?? digest);
+            return Holds(data, signature);
         }
 
         /// <summary>
-        /// For signers that signed the Base64 text of the signed attributes (or of the content
-        /// hash when there are none) instead of their bytes.
+        /// For signers that signed the Base64 text of the signed attributes (or, with none, of the
+        /// content's hash) instead of the bytes.
         /// </summary>
         public bool VerifySign_b64()
         {
-            byte[] value = externalDigest ?? digest;
-            if (sigAttr == null)
-            {
-                return VerifyOver(Encoding.ASCII.GetBytes(Convert.ToBase64String(DigestOf(content.ToArray()))), value);
-            }
-            return VerifyOver(Encoding.ASCII.GetBytes(Convert.ToBase64String(sigAttr)), value)
-                || VerifyOver(Encoding.ASCII.GetBytes(Convert.ToBase64String(sigAttrDer)), value);
+            byte[] signedBytes = IsSigAttrEmpty() ? DigestOf(content.ToArray()) : signer.GetEncodedSignedAttributes();
+            return Holds(Encoding.ASCII.GetBytes(Convert.ToBase64String(signedBytes)), signature);
         }
 
         /// <summary>
-        /// CTS seals carry several CMS signatures in /Contents (between the ##SEAL_D_CTS markers);
-        /// each one must verify against the same signed byte ranges.
+        /// CTS seals put several CMS signatures into /Contents (PKCS7Verifier cuts them out): each
+        /// must hold over the same content given to Update.
         /// </summary>
         public bool verifyObvavanCts(List<byte[]> list)
         {
@@ -478,35 +340,35 @@ namespace iTextSharp.text.pdf.security
                 return false;
             }
             byte[] data = content.ToArray();
-            foreach (byte[] signature in list)
+            try
             {
-                try
+                foreach (byte[] one in list)
                 {
-                    PdfPKCS7 pk = new PdfPKCS7(signature, (PdfName)null);
+                    PdfPKCS7 pk = new PdfPKCS7(one, (PdfName)null);
                     pk.Update(data, 0, data.Length);
                     if (!pk.Verify())
                     {
                         return false;
                     }
                 }
-                catch
-                {
-                    return false;
-                }
+                return true;
             }
-            return true;
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
-        /// <summary>Base64 of the signed document hash (the message-digest attribute).</summary>
+        /// <summary>Base64 of the signed hash: the message-digest attribute, or the content's hash when there is none.</summary>
         public string GetDigestAttrBase64()
         {
-            return Convert.ToBase64String(digestAttr ?? DigestOf(content.ToArray()));
+            return Convert.ToBase64String(MessageDigest() ?? DigestOf(content.ToArray()));
         }
 
-        /// <summary>True when the signature has no signed attributes.</summary>
+        /// <summary>True when the signature has no signed attributes (the content itself was signed).</summary>
         public bool IsSigAttrEmpty()
         {
-            return sigAttr == null;
+            return signer == null || signer.SignedAttributes == null;
         }
 
         /// <summary>Whether the time-stamp token's imprint is the hash of the signature value.</summary>
@@ -517,94 +379,74 @@ namespace iTextSharp.text.pdf.security
                 return false;
             }
             TimeStampTokenInfo info = timeStampToken.TimeStampInfo;
-            byte[] md = DigestUtilities.CalculateDigest(info.MessageImprintAlgOid, digest);
-            return Arrays.AreEqual(md, info.GetMessageImprintDigest());
+            return Arrays.AreEqual(DigestUtilities.CalculateDigest(info.MessageImprintAlgOid, signature), info.GetMessageImprintDigest());
         }
 
-        private Asn1Set GetAuthenticatedAttributeSet(byte[] secondDigest, DateTime signingTime, byte[] ocsp, ICollection<byte[]> crlBytes)
+        private Asn1Set SignedAttributes(byte[] secondDigest, DateTime signingTime, ICollection<byte[]> crlBytes)
         {
             Asn1EncodableVector attributes = new Asn1EncodableVector();
-            attributes.Add(new AsnAttribute(new DerObjectIdentifier(OidContentType), new DerSet(new DerObjectIdentifier(OidData))));
-            attributes.Add(new AsnAttribute(new DerObjectIdentifier(OidSigningTime), new DerSet(new Org.BouncyCastle.Asn1.Cms.Time(signingTime.ToUniversalTime()))));
-            attributes.Add(new AsnAttribute(new DerObjectIdentifier(OidMessageDigest), new DerSet(new DerOctetString(secondDigest))));
-            bool hasCrls = false;
-            if (crlBytes != null)
+            attributes.Add(new CmsAttribute(CmsAttributes.ContentType, new DerSet(CmsObjectIdentifiers.Data)));
+            attributes.Add(new CmsAttribute(CmsAttributes.SigningTime, new DerSet(new Time(signingTime.ToUniversalTime()))));
+            attributes.Add(new CmsAttribute(CmsAttributes.MessageDigest, new DerSet(new DerOctetString(secondDigest))));
+            CertificateList[] crls = crlBytes == null ? new CertificateList[0] : crlBytes.Where(b => b != null).Select(b => CertificateList.GetInstance(Asn1Object.FromByteArray(b))).ToArray();
+            if (crls.Length > 0)
             {
-                foreach (byte[] b in crlBytes)
-                {
-                    hasCrls |= b != null;
-                }
-            }
-            if (ocsp != null || hasCrls)
-            {
-                // Adobe's revocation archive: [0] CRLs, [1] OCSP responses.
-                Asn1EncodableVector revocation = new Asn1EncodableVector();
-                if (hasCrls)
-                {
-                    Asn1EncodableVector crls = new Asn1EncodableVector();
-                    foreach (byte[] b in crlBytes)
-                    {
-                        if (b != null)
-                        {
-                            crls.Add(Asn1Object.FromByteArray(b));
-                        }
-                    }
-                    revocation.Add(new DerTaggedObject(true, 0, new DerSequence(crls)));
-                }
-                if (ocsp != null)
-                {
-                    Asn1EncodableVector responseBytes = new Asn1EncodableVector();
-                    responseBytes.Add(new DerObjectIdentifier(OidOcspBasic));
-                    responseBytes.Add(new DerOctetString(ocsp));
-                    Asn1EncodableVector response = new Asn1EncodableVector();
-                    response.Add(new DerEnumerated(0));
-                    response.Add(new DerTaggedObject(true, 0, new DerSequence(responseBytes)));
-                    revocation.Add(new DerTaggedObject(true, 1, new DerSequence((Asn1Encodable)new DerSequence(response))));
-                }
-                attributes.Add(new AsnAttribute(new DerObjectIdentifier(OidAdbeRevocation), new DerSet((Asn1Encodable)new DerSequence(revocation))));
+                // Adobe's revocation attribute: SEQUENCE { [0] SEQUENCE OF CRL }, as RevocationValues encodes it.
+                attributes.Add(new CmsAttribute(new DerObjectIdentifier("1.2.840.113583.1.1.8"), new DerSet(new RevocationValues(crls, null, null))));
             }
             return new DerSet(attributes);
         }
 
-        private bool SignedAttributesVerify()
+        private byte[] SignatureValue()
         {
-            return VerifyOver(sigAttr, digest) || (sigAttrDer != null && VerifyOver(sigAttrDer, digest));
+            if (signature == null)
+            {
+                signature = keySigner.GenerateSignature();
+            }
+            return signature;
+        }
+
+        private byte[] MessageDigest()
+        {
+            CmsAttribute md = signer?.SignedAttributes?[CmsAttributes.MessageDigest];
+            return md == null ? null : Asn1OctetString.GetInstance(md.AttrValues[0]).GetOctets();
+        }
+
+        private static byte[] Bytes(CmsProcessable data)
+        {
+            MemoryStream bytes = new MemoryStream();
+            data.Write(bytes);
+            return bytes.ToArray();
         }
 
         private byte[] DigestOf(byte[] data)
         {
-            return DigestUtilities.CalculateDigest(digestAlgorithmOid, data);
+            return DigestUtilities.CalculateDigest(hashOid, data);
         }
 
         private bool IsSm2
         {
-            get { return digestEncryptionAlgorithmOid == Its5Algorithms.Sm3WithSm2 || Its5Algorithms.EncryptionOid(digestEncryptionAlgorithmOid) == Its5Algorithms.Sm3WithSm2; }
+            get { return Its5Algorithms.EncryptionOid(signOid) == Its5Algorithms.Sm3WithSm2; }
         }
 
         private ISigner NewSigner()
         {
-            string hash = Its5Algorithms.DigestName(digestAlgorithmOid);
-            string encryption = Its5Algorithms.EncryptionName(digestEncryptionAlgorithmOid);
+            // SM2 with the default user ID, over SM3.
+            return IsSm2 ? new SM2Signer(new SM3Digest()) : SignerUtilities.GetSigner(GetHashAlgorithm() + "WITH" + GetEncryptionAlgorithm());
+        }
+
+        // The signer of a CMS that carries its content, checked by BouncyCastle (message digest,
+        // content type, signature). SM2 values, which the tokens give as bare r||s, are checked here.
+        private bool SignerHolds(CmsSignedData withContent)
+        {
             if (IsSm2)
             {
-                // GM/T 0009: SM2 with the default user ID, over SM3 whatever hash was named.
-                return new SM2Signer(new SM3Digest());
-            }
-            return SignerUtilities.GetSigner(hash + "WITH" + encryption);
-        }
-
-        private bool VerifyOver(byte[] data, byte[] signature)
-        {
-            if (data == null || signature == null || signCert == null)
-            {
-                return false;
+                bool hashOk = false, signBad = false;
+                return Verify(Bytes(withContent.SignedContent), ref hashOk, ref signBad);
             }
             try
             {
-                ISigner verifier = NewSigner();
-                verifier.Init(false, signCert.GetPublicKey());
-                verifier.BlockUpdate(data, 0, data.Length);
-                return verifier.VerifySignature(IsSm2 ? Sm2Der(signature) : signature);
+                return withContent.GetSignerInfos().GetSigners().First().Verify(signCert.GetPublicKey());
             }
             catch (Exception)
             {
@@ -612,19 +454,19 @@ namespace iTextSharp.text.pdf.security
             }
         }
 
-        // RSA signatures made over a hash given as is (the DigestInfo of data, data not hashed again).
-        private bool VerifyPrehashed(byte[] hash, byte[] signature)
+        // Whether value is a signature over data by the signing certificate's key.
+        private bool Holds(byte[] data, byte[] value)
         {
-            if (hash == null || signature == null || signCert == null || Its5Algorithms.EncryptionOid(digestEncryptionAlgorithmOid) != Its5Algorithms.Rsa)
+            if (data == null || value == null || signCert == null)
             {
                 return false;
             }
             try
             {
-                RsaDigestSigner verifier = new RsaDigestSigner(new NullDigest(), new AlgorithmIdentifier(new DerObjectIdentifier(digestAlgorithmOid), DerNull.Instance));
-                verifier.Init(false, signCert.GetPublicKey());
-                verifier.BlockUpdate(hash, 0, hash.Length);
-                return verifier.VerifySignature(signature);
+                ISigner check = NewSigner();
+                check.Init(false, signCert.GetPublicKey());
+                check.BlockUpdate(data, 0, data.Length);
+                return check.VerifySignature(IsSm2 && value.Length == 64 ? Sm2Der(value) : value);
             }
             catch (Exception)
             {
@@ -632,73 +474,41 @@ namespace iTextSharp.text.pdf.security
             }
         }
 
-        // SM2 values come either DER-encoded or as the bare 64-byte r||s.
-        private static byte[] Sm2Der(byte[] signature)
+        // RSA signatures whose signer took the given bytes as the hash itself.
+        private bool HoldsOverHash(byte[] hash)
         {
-            if (signature.Length != 64)
+            if (Its5Algorithms.EncryptionOid(signOid) != Its5Algorithms.Rsa)
             {
-                return signature;
+                return false;
             }
-            BigInteger r = new BigInteger(1, signature, 0, 32);
-            BigInteger s = new BigInteger(1, signature, 32, 32);
-            return new DerSequence(new DerInteger(r), new DerInteger(s)).GetEncoded(Asn1Encodable.Der);
+            try
+            {
+                RsaDigestSigner check = new RsaDigestSigner(new NullDigest(), new AlgorithmIdentifier(new DerObjectIdentifier(hashOid), DerNull.Instance));
+                check.Init(false, signCert.GetPublicKey());
+                check.BlockUpdate(hash, 0, hash.Length);
+                return check.VerifySignature(signature);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
-        private static string KeyAlgorithmOid(X509Certificate certificate)
+        private static byte[] Sm2Der(byte[] rs)
         {
-            if (certificate == null)
+            return new DerSequence(new DerInteger(new BigInteger(1, rs, 0, 32)), new DerInteger(new BigInteger(1, rs, 32, 32))).GetEncoded(Asn1Encodable.Der);
+        }
+
+        // The signature algorithm that goes with the certificate's key: SM2 for a key on the SM2
+        // curve, ECDSA for other EC keys, else RSA.
+        private static string KeyAlgorithm(X509Certificate certificate)
+        {
+            AlgorithmIdentifier key = certificate?.CertificateStructure.SubjectPublicKeyInfo.Algorithm;
+            if (key == null || key.Algorithm.Id != Its5Algorithms.Ecdsa)
             {
                 return Its5Algorithms.Rsa;
             }
-            AlgorithmIdentifier keyAlgorithm = certificate.CertificateStructure.SubjectPublicKeyInfo.Algorithm;
-            string oid = keyAlgorithm.Algorithm.Id;
-            if (oid == Its5Algorithms.Ecdsa)
-            {
-                Asn1Encodable curve = keyAlgorithm.Parameters;
-                if (curve != null && curve.ToAsn1Object() is DerObjectIdentifier && ((DerObjectIdentifier)curve.ToAsn1Object()).Id == Its5Algorithms.Sm2Curve)
-                {
-                    return Its5Algorithms.Sm3WithSm2;
-                }
-                return Its5Algorithms.Ecdsa;
-            }
-            if (oid == Its5Algorithms.Dsa)
-            {
-                return Its5Algorithms.Dsa;
-            }
-            return Its5Algorithms.Rsa;
-        }
-
-        private X509Certificate FindSigner(SignerIdentifier sid)
-        {
-            Asn1Encodable id = sid.ID;
-            if (id is Asn1OctetString)
-            {
-                byte[] keyId = ((Asn1OctetString)id).GetOctets();
-                foreach (X509Certificate c in certs)
-                {
-                    Asn1OctetString ext = c.GetExtensionValue(X509Extensions.SubjectKeyIdentifier);
-                    if (ext != null && Arrays.AreEqual(Asn1OctetString.GetInstance(ext.GetOctets()).GetOctets(), keyId))
-                    {
-                        return c;
-                    }
-                }
-            }
-            else
-            {
-                IssuerAndSerialNumber issuerAndSerial = IssuerAndSerialNumber.GetInstance(id);
-                foreach (X509Certificate c in certs)
-                {
-                    if (c.SerialNumber.Equals(issuerAndSerial.SerialNumber.Value) && c.IssuerDN.Equivalent(issuerAndSerial.Name))
-                    {
-                        return c;
-                    }
-                }
-            }
-            if (certs.Count > 0)
-            {
-                return certs[0];
-            }
-            throw new ArgumentException("Can't find signing certificate");
+            return Its5Algorithms.Sm2Curve.Equals((key.Parameters as DerObjectIdentifier)?.Id) ? Its5Algorithms.Sm3WithSm2 : Its5Algorithms.Ecdsa;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Enterprise.Tests
         {
             readonly Form form = new Form { ClientSize = new Size(1000, 720) };
             readonly Timer guard = new Timer { Interval = 200 };
-            readonly List<string> boxes = new List<string>();
+            public readonly List<string> boxes = new List<string>();
             public readonly NewForm Control = new NewForm { Dock = DockStyle.Fill };
 
             public Host()
@@ -48,7 +48,7 @@ namespace Enterprise.Tests
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
                     {
-                        boxes.Add(f.GetType().Name + ": " + f.Text);
+                        boxes.Add(f.GetType().Name + ": " + f.Text + " " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f));
                         f.Close();
                     }
                 };
@@ -173,31 +173,60 @@ namespace Enterprise.Tests
             }
         }
 
-        /// <summary>OpenFile with a URL downloads the document in the background (UseCookie, as the shipped
-        /// settings have it: straight from the URL) and opens the copy.</summary>
+        /// <summary>OpenFile with a URL downloads the document in the background and opens the copy: with UseCookie
+        /// (as the shipped settings have it) straight from the URL, without it through the upload service's download
+        /// half (the stand-in servers). UploadFile hands the open file to that service, which posts it to the URL
+        /// (AfterUploadFile) or answers the error the viewer shows.</summary>
         [Fact]
-        public void OpensADocumentFromAUrl()
+        public void OpensADocumentFromAUrlAndUploadsIt()
         {
             _ = TestEnvironment.Root;
-            AppPreferences.Instance.UseCookie = true;
             byte[] data = File.ReadAllBytes(MakePdf());
+            var received = new List<byte[]>();
             var listener = new System.Net.HttpListener();
-            string url = "http://127.0.0.1:" + (18000 + new Random().Next(2000)) + "/";
+            string url = "http://127.0.0.1:" + (22000 + new Random().Next(2000)) + "/";
             listener.Prefixes.Add(url);
             listener.Start();
-            listener.BeginGetContext(r =>
+            System.Threading.Tasks.Task.Run(() =>
             {
-                System.Net.HttpListenerContext context = listener.EndGetContext(r);
-                context.Response.OutputStream.Write(data, 0, data.Length);
-                context.Response.Close();
-            }, null);
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; }
+                    var body = new MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    lock (received) received.Add(body.ToArray());
+                    context.Response.OutputStream.Write(data, 0, data.Length);
+                    context.Response.Close();
+                }
+            });
             try
             {
+                using (new StandInServersFixture())
                 using (var host = new Host())
                 {
-                    Assert.Equal(0, host.Control.OpenFile(url + "doc.pdf"));
-                    host.Until(() => host.Control.GetFilePages() == 3);
-                    Assert.Equal(3, host.Control.GetFilePages());
+                    foreach (bool useCookie in new[] { true, false })
+                    {
+                        AppPreferences.Instance.UseCookie = useCookie;
+                        host.Control.CloseFile();
+                        Assert.Equal(0, host.Control.OpenFile(url + "doc.pdf"));
+                        host.Until(() => host.Control.GetFilePages() == 3);
+                        Assert.Equal(3, host.Control.GetFilePages());
+                    }
+                    received.Clear();
+                    string uploaded = null;
+                    host.Control.AfterUploadFile += r => uploaded = r;
+                    Assert.Equal("1", host.Control.UploadFile(url + "upload", "up.pdf"));
+                    host.Until(() => uploaded != null);
+                    Assert.Contains("同步化成功", uploaded);
+                    string posted = Encoding.GetEncoding("ISO-8859-1").GetString(Assert.Single(received));
+                    Assert.Contains("upload_key", posted);
+                    Assert.Contains(Encoding.GetEncoding("ISO-8859-1").GetString(data), posted);
+
+                    host.Control.UploadFile("http://127.0.0.1:1/", "up.pdf");
+                    host.Until(() => host.boxes.Count > 0);
+                    Assert.Contains("Connection refused", Assert.Single(host.boxes));
+                    host.boxes.Clear();
                 }
             }
             finally

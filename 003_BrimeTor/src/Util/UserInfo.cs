@@ -47,9 +47,9 @@ namespace BrimeTor.Util
         public static bool bUploadLog = false;
         /// <summary>Seal format version written into the signature data.</summary>
         public static string HLZT_VERSION = "1.0";
-        /// <summary>Service the viewer asks to download a file by URL to a local path when UseCookie is off (a server
-        /// of the maker's, not rebuilt; the shipped settings turn UseCookie on).</summary>
-        public static string EncryptPost = "http://127.0.0.1:53618/DownLoadFile";
+        /// <summary>Service the viewer asks to download a file by URL to a local path when UseCookie is off (the
+        /// download half of the upload-control service at AppPreferences.UploadControlUrl; the shipped settings turn UseCookie on).</summary>
+        public static string EncryptPost = "http://127.0.0.1:18000/rest/v1/iapply/control/downloadfile";
 
         static X509Certificate2 _cert = null;
         public static X509Certificate2 cert

@@ -6,6 +6,7 @@
 //   local  the local signing service on 7506 (OBVAVANWebUtil)                       LocalSigningService
 //   wcf    TrustWebWCF at AppPreferences.IpUrl (8733)                                TrustWebWcfServer
 //   ves    VES evidence service (8009)                                               VesEvidenceServer
+//   upload upload control: uploadfile, downloadfile (AppPreferences.UploadControlUrl) UploadControlServer
 // Usage:
 //   mono StandInServers.exe [--p12 FILE --pin PIN]... [--seal FILE]... [--ca FILE --ca-pin PIN]
 //        [--app-key FILE | --make-app-key FILE] [--tsa-user U --tsa-password P] [--secret-name N --secret-data D]
@@ -23,7 +24,7 @@ namespace StandInServers
     {
         public static readonly Dictionary<string, int> DefaultPorts = new Dictionary<string, int>
         {
-            { "tsa", 8180 }, { "soap", 8080 }, { "scan", 8182 }, { "local", 7506 }, { "wcf", 8733 }, { "ves", 8009 },
+            { "tsa", 8180 }, { "soap", 8080 }, { "scan", 8182 }, { "local", 7506 }, { "wcf", 8733 }, { "ves", 8009 }, { "upload", 18000 },
         };
 
         public static int Main(string[] args)
@@ -114,6 +115,7 @@ namespace StandInServers
                 { "local", new LocalSigningService(material).Handle },
                 { "wcf", new TrustWebWcfServer().Handle },
                 { "ves", new VesEvidenceServer(material).Handle },
+                { "upload", new UploadControlServer().Handle },
             };
             List<HttpHost> hosts = new List<HttpHost>();
             foreach (var h in handlers)

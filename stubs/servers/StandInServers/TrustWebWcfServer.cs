@@ -2,7 +2,8 @@
 // that TrustWebPdfUtil calls: editWCF stores the seal list and certificate the reader posts
 // ("data=" + base64 JSON {SealList, Cert}), stampWCF answers that list as StampData (sizes in points)
 // for the stamp type asked, clear_StampListWCF empties it, notifyWCF records a stamp-window request,
-// reLoadConfig and reStartStampApp reload and restart the (in-memory) service state.
+// reLoadConfig only counts its calls and answers success (there is no configuration to reload),
+// reStartStampApp empties the stored seal list and the recorded requests and answers success.
 using System;
 using System.Collections.Generic;
 using System.Linq;

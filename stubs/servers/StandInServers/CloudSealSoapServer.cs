@@ -10,7 +10,7 @@
 // certificate they carry; signatures in requests are checked against the certificate they name.
 // Replies encrypted for the user (EncryptUsage/signType "0") are in the form the USB key opens
 // (base64 RSA PKCS#1 v1.5 blocks or SM2), or with --user-encryption csp the certificate store's (hex
-// CMS EnvelopedData); those for the application key (--app-key: infoId 2137, 2134, 2135) are base64
+// CMS EnvelopedData); those for the application key (--make-app-key: infoId 2137, 2134, 2135) are base64
 // CMS EnvelopedData, what RSASigner.DecryptDataOSS opens.
 using System;
 using System.Collections.Generic;
@@ -173,7 +173,7 @@ namespace StandInServers
             }
             if (material.AppPublicKey == null)
             {
-                return MapXml.Write("respCode", "9001", "respDesc", "no application key to encrypt for (--app-key)");
+                return MapXml.Write("respCode", "9001", "respDesc", "no application key to encrypt for (--make-app-key)");
             }
             List<string> items = material.SealsOf(t).Select(s => TestMaterial.EnvelopeFor(material.AppPublicKey, Encoding.UTF8.GetBytes(Convert.ToBase64String(s)))).ToList();
             return MapXml.Write("respCode", "0000", "respDesc", "ok", "images", string.Join("%%", items));
@@ -195,7 +195,7 @@ namespace StandInServers
             }
             if (infoId == "2137" && material.AppPublicKey == null)
             {
-                return MapXml.Write("respCode", "9001", "respDesc", "no application key to encrypt for (--app-key)");
+                return MapXml.Write("respCode", "9001", "respDesc", "no application key to encrypt for (--make-app-key)");
             }
             List<string> items = material.SealsOf(t).Select(s => infoId == "2137"
                 ? TestMaterial.EnvelopeFor(material.AppPublicKey, Encoding.UTF8.GetBytes(Convert.ToBase64String(s)))
@@ -250,7 +250,7 @@ namespace StandInServers
             }
             if (material.AppPublicKey == null)
             {
-                return MapXml.Write("respCode", "9001", "respDesc", "no application key to encrypt for (--app-key)");
+                return MapXml.Write("respCode", "9001", "respDesc", "no application key to encrypt for (--make-app-key)");
             }
             List<X509Certificate> chain = t.Chain.ToList();
             foreach (X509Certificate c in material.CaChain)

@@ -9,8 +9,7 @@
 //   upload upload control: uploadfile, downloadfile (AppPreferences.UploadControlUrl) UploadControlServer
 // Usage:
 //   mono StandInServers.exe [--p12 FILE --pin PIN]... [--seal FILE]... [--ca FILE --ca-pin PIN]
-//        [--app-key FILE | --make-app-key FILE] [--tsa-user U --tsa-password P] [--secret-name N --secret-data D]
-//        [--revoked ID]... [--user-encryption ses|csp] [--host 127.0.0.1] [--only tsa,soap,...] [--port-NAME N]...
+//        [--make-app-key FILE] [--user-encryption ses|csp] [--only tsa,soap,...] [--port-NAME N]... [--stdin]
 // It prints "StandInServers ready ..." when every listener is up, and runs until it is killed
 // (or until its standard input closes, with --stdin).
 using System;
@@ -31,11 +30,8 @@ namespace StandInServers
         {
             TestMaterial material = new TestMaterial();
             Dictionary<string, int> ports = new Dictionary<string, int>(DefaultPorts);
-            string host = "127.0.0.1";
+            const string host = "127.0.0.1";
             HashSet<string> only = null;
-            string tsaUser = null, tsaPassword = null;
-            string secretName = "YOUR_SECRET_NAME", secretData = "YOUR_SECRET_DATA";
-            List<string> revoked = new List<string>();
             bool untilStdinCloses = false;
             string userEncryption = "ses";
             string lastP12 = null, caFile = null, caPin = "";
@@ -72,14 +68,7 @@ namespace StandInServers
                         case "--seal": material.AddSeal(next()); break;
                         case "--ca": caFile = next(); break;
                         case "--ca-pin": caPin = next(); break;
-                        case "--app-key": material.SetAppKey(next()); break;
                         case "--make-app-key": material.MakeAppKey(next()); break;
-                        case "--tsa-user": tsaUser = next(); break;
-                        case "--tsa-password": tsaPassword = next(); break;
-                        case "--secret-name": secretName = next(); break;
-                        case "--secret-data": secretData = next(); break;
-                        case "--revoked": revoked.Add(next()); break;
-                        case "--host": host = next(); break;
                         case "--only": only = new HashSet<string>(next().Split(',').Select(s => s.Trim())); break;
                         case "--stdin": untilStdinCloses = true; break;
                         case "--user-encryption": userEncryption = next(); break;
@@ -109,9 +98,9 @@ namespace StandInServers
 
             Dictionary<string, Func<Request, Reply>> handlers = new Dictionary<string, Func<Request, Reply>>
             {
-                { "tsa", new TimeStampServer(material, tsaUser, tsaPassword).Handle },
+                { "tsa", new TimeStampServer(material).Handle },
                 { "soap", new CloudSealSoapServer(material, userEncryption).Handle },
-                { "scan", new ScanCloudSignServer(material, secretName, secretData, revoked).Handle },
+                { "scan", new ScanCloudSignServer(material).Handle },
                 { "local", new LocalSigningService(material).Handle },
                 { "wcf", new TrustWebWcfServer().Handle },
                 { "ves", new VesEvidenceServer(material).Handle },

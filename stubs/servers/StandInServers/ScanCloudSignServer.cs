@@ -2,7 +2,8 @@
 // (/signserver/signApi/getLoginQrcode, getLoginResult, getSignQrcode, getSignResult, checkUserStatus,
 // /signserver/manageApi/findKeySealBase64Data) and for the event-signing service at
 // AppPrefs.EventSignURL that CloudSigner posts "CloudEventSign" to. Requests carry the client's
-// envelope {appId, bussNo, data, timestamp, signInfo}; signInfo is checked against the shared secret.
+// envelope {appId, bussNo, data, timestamp, signInfo}; signInfo is checked against the shared secret
+// (the code's YOUR_SECRET_NAME/YOUR_SECRET_DATA).
 // The scan-to-login sign-in is a plain stand-in: the "phone" is this server, which confirms a QR code
 // at once with the token given on the command line (its certificate, its seals, its key's signature).
 // Signing computes the signature over the data sent with that token's key.
@@ -32,20 +33,16 @@ namespace StandInServers
         }
 
         private readonly TestMaterial material;
-        private readonly string secretName;
-        private readonly string secretData;
-        private readonly HashSet<string> revoked;
+        private readonly string secretName = "YOUR_SECRET_NAME";
+        private readonly string secretData = "YOUR_SECRET_DATA";
         private readonly object sync = new object();
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, TokenEntry> auths = new Dictionary<string, TokenEntry>();
         private AsymmetricCipherKeyPair eventKey;
 
-        public ScanCloudSignServer(TestMaterial material, string secretName, string secretData, IEnumerable<string> revoked)
+        public ScanCloudSignServer(TestMaterial material)
         {
             this.material = material;
-            this.secretName = secretName;
-            this.secretData = secretData;
-            this.revoked = new HashSet<string>(revoked.Select(r => r.ToUpperInvariant()));
         }
 
         public Reply Handle(Request req)
@@ -273,11 +270,6 @@ namespace StandInServers
             if (t == null)
             {
                 return Ok(new { result = "UNKNOWN", resultMsg = "certificate " + id + " is not registered", isLog = "0" });
-            }
-            bool isRevoked = t.Ids.Any(i => revoked.Contains(i.ToUpperInvariant())) || revoked.Contains((id ?? "").ToUpperInvariant());
-            if (isRevoked)
-            {
-                return Ok(new { result = "REVOKED", resultMsg = "certificate " + id + " is revoked", isLog = "1" });
             }
             bool valid = DateTime.UtcNow >= t.Cert.NotBefore && DateTime.UtcNow <= t.Cert.NotAfter;
             return Ok(new { result = valid ? "OK" : "EXPIRED", resultMsg = valid ? "valid until " + t.Cert.NotAfter.ToString("yyyy-MM-dd") : "outside its validity", isLog = "0" });

@@ -100,29 +100,9 @@ namespace StandInServers
             Seals.Add(File.ReadAllBytes(path));
         }
 
-        /// <summary>An RSA public key as a certificate (DER or PEM) or a SubjectPublicKeyInfo (DER or PEM).</summary>
-        public void SetAppKey(string path)
-        {
-            byte[] data = File.ReadAllBytes(path);
-            string text = Encoding.ASCII.GetString(data);
-            if (text.Contains("-----BEGIN"))
-            {
-                string b64 = string.Concat(text.Split('\n').Where(l => !l.StartsWith("-----")).Select(l => l.Trim()));
-                data = Convert.FromBase64String(b64);
-            }
-            try
-            {
-                AppPublicKey = new X509CertificateParser().ReadCertificate(data).GetPublicKey();
-            }
-            catch (Exception)
-            {
-                AppPublicKey = PublicKeyFactory.CreateKey(data);
-            }
-        }
-
         /// <summary>
         /// A fresh application key: its private half goes to path as RSAKeyValue XML (the file the
-        /// reader's AppKeyFile setting names, which RSASigner signs with), its public half is kept as with --app-key.
+        /// reader's AppKeyFile setting names, which RSASigner signs with), its public half is kept to check requests and encrypt replies.
         /// </summary>
         public void MakeAppKey(string path)
         {

@@ -33,14 +33,10 @@ namespace StandInServers
         private readonly AsymmetricKeyParameter key;
         private readonly X509Certificate cert;
         private readonly List<X509Certificate> chain;
-        private readonly string user;
-        private readonly string password;
         private long serial = DateTime.UtcNow.Ticks / 10000;
 
-        public TimeStampServer(TestMaterial material, string user, string password)
+        public TimeStampServer(TestMaterial material)
         {
-            this.user = user;
-            this.password = password;
             AsymmetricCipherKeyPair kp = TestMaterial.NewRsaKey();
             key = kp.Private;
             cert = material.Issue(new X509Name("C=CN,O=Stand-in,CN=Stand-in Time Stamping Authority"), kp.Public, kp.Private,
@@ -64,15 +60,6 @@ namespace StandInServers
             {
                 // The TSA certificate, for whoever wants to trust it.
                 return Reply.Bytes(cert.GetEncoded(), "application/pkix-cert");
-            }
-            if (user != null)
-            {
-                string auth = req.Headers["Authorization"] ?? "";
-                string expected = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + password));
-                if (auth != expected)
-                {
-                    return Reply.Text("time-stamp user or password wrong", "text/plain; charset=utf-8", 401);
-                }
             }
 
             TimeStampTokenGenerator tokenGen = new TimeStampTokenGenerator(key, cert, TspAlgorithms.Sha256, PolicyOid);

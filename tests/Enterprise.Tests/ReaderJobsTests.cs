@@ -140,6 +140,7 @@ namespace Enterprise.Tests
         public void Dispose()
         {
             TokenReader.LoginOut();
+            TokenReader.CertIndex = 0;
             StampReader.ClearStampList();
             UserInfo.SetUserCert(null);
         }
@@ -395,6 +396,21 @@ namespace Enterprise.Tests
             List<VerifySignObject> seal = Verify(paging);
             Assert.NotEmpty(seal);
             Assert.All(seal, v => Assert.True(v.IsValid));
+        }
+
+        [Fact]
+        public void SelectCertChoosesTheCertificateTheLoginSignsWith()
+        {
+            UseToken();
+            var sm2 = new X509Certificate2(File.ReadAllBytes(Path.Combine(Token.Value, TestTokenMaker.Sm2Container + ".cer")));
+            using (var host = new Host())
+            {
+                string[] names = host.Control.GetCertList(false).Split(new[] { "\r\n" }, StringSplitOptions.None);
+                host.Control.SelectCert(names[1]);
+                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                Assert.Equal(sm2.Thumbprint, TokenReader.GetX509Certificate2().Thumbprint);
+                Assert.Contains(TestTokenMaker.SealNamePrefix + TestTokenMaker.Sm2Container, host.Control.GetStampInfo());
+            }
         }
 
         /// <summary>

@@ -1171,7 +1171,7 @@ namespace BrimeTor.Token {
 		public static bool LoginIn(string pin)
 		{
 			int retryNum = 0;			
-			X509Certificate2 cert = GetX509Certificate2(0);
+			X509Certificate2 cert = GetX509Certificate2(CertIndex);
 			bool flag = CheckIn(cert, pin, ref retryNum);
 			return flag;
 		}

@@ -386,16 +386,18 @@ namespace Enterprise.Tests
         public void SignOnEveryPageAndAsAPagingSealGivesValidSignatures()
         {
             X509Certificate2 cert = UseToken();
-            string perPage = MakePdf(), paging = MakePdf("paging.pdf");
+            string perPage = MakePdf(), paging = MakePdf("paging.pdf"), onePage = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("jobs"), "one.pdf", "one");
             using (var host = new Host())
             {
                 Assert.True(host.Control.SignFileWithPosition_X(perPage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 2));
                 Assert.True(host.Control.SignFileWithPosition_X(paging, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3));
+                Assert.False(host.Control.SignFileWithPosition_X(onePage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3)); // no pages to slice over
             }
             Assert.Equal(3, Verify(perPage).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
             List<VerifySignObject> seal = Verify(paging);
             Assert.NotEmpty(seal);
             Assert.All(seal, v => Assert.True(v.IsValid));
+            Assert.Empty(new PdfReader(paging).AcroFields.GetBlankSignatureNames()); // every slice signed by the seal
         }
 
         [Fact]

@@ -1317,7 +1317,7 @@ namespace BrimeTor.Signer
                 }
                 else if (strLocation.Equals(DocumentPDU.PDF_SIGN_FIELD_SIGN_PDFSPC))
                 {
-                    List<string> listField = GetBlankSignatures(pdfReader, "Trust_BlankSignature");
+                    List<string> listField = GetBlankSignatures(pdfReader, "PGS_signature_");
                     appearance.PreClose2(exc, listField);
                 }
                 else if (strLocation.Equals(DocumentPDU.PDF_SIGN_FIELD_SIGN_LOCATION))
@@ -3375,7 +3375,7 @@ namespace BrimeTor.Signer
 
                 DeleteFile(tmpMasterDocFile);
 
-                return true;
+                return ret;
             }
             catch (LocalException e)
             {

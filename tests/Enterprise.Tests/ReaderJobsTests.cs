@@ -417,7 +417,8 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// The reader's own signing: with single-stamp mode chosen (the stamp mode control) and the token's stamp
-        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file.
+        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file, which
+        /// IsSigned then tells until another document is opened.
         /// </summary>
         [Fact]
         public void ClickOnAPageSignsTheStampThere()
@@ -427,6 +428,7 @@ namespace Enterprise.Tests
             using (var host = new Host())
             {
                 Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.False(host.Control.IsSigned());
                 Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
                 UserInfo.SignMode = UserInfo.SignModeEnum.SignOnce;
                 StampPDU stamp = host.AppendTokenStamp();
@@ -438,6 +440,9 @@ namespace Enterprise.Tests
                 host.Until(() => PdfViewControl.Instance.IsVerifyFinish);
                 host.Open(c => 0);
                 Assert.Equal(2, stamp.AtPage);
+                Assert.True(host.Control.IsSigned());
+                Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
+                Assert.False(host.Control.IsSigned()); // another document opened
             }
             VerifySignObject signature = Assert.Single(Verify(pdf));
             Assert.True(signature.IsValid);

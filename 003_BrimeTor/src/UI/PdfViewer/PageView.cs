@@ -2192,6 +2192,7 @@ namespace BrimeTor.UI.PdfViewer
                     // On success the file is reopened at the page that was signed, so the new
                     // signature is shown.
                     PdfViewControl.Instance.ReOpenFile(curPage);
+                    PdfViewControl.Instance.M_SignatureMark = true;
 
                     //多次，连续签名完成的时候恢复光标
                     if (BrimeTor.Util.UserInfo.SignMode == BrimeTor.Util.UserInfo.SignModeEnum.SignMore)

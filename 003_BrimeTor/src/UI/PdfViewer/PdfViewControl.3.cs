@@ -314,6 +314,7 @@ namespace BrimeTor.UI.PdfViewer
             {
                 password = userpwd;
             }
+            M_SignatureMark = false;
             OpenFile(filename, 1, password);//第一次打开显示第一页
             return true;
         }

@@ -2559,15 +2559,7 @@ public class iTextSharpUtil
     {
         try
         {
-            // The verification list is cached in VerifySigner.listVerify and built only when it is
-            // null or empty (closing the viewer's file empties it).
-            List<VerifySignObject> listVerify = VerifySigner.listVerify;
-            if (listVerify == null || listVerify.Count == 0)
-            {
-                listVerify = iTextSharpUtil.GetVerifySignObjectFromPDF_Ep(reader, BrimeTor.Token.StampReader.DicSignatureInfo);
-                VerifySigner.listVerify = listVerify;
-            }
-            return GetPreFieldName(fieldName, listVerify);
+            return GetPreFieldName(fieldName, BrimeTor.Token.StampReader.GetVerifySignObjectFromPDF(reader));
         }
         catch (Exception ee)
         {
@@ -2668,12 +2660,7 @@ public class iTextSharpUtil
     {
         try
         {
-            List<VerifySignObject> listVerify = VerifySigner.listVerify;
-            if (listVerify == null)
-            {
-                listVerify = GetVerifySignObjectFromPDF_Ep(reader, BrimeTor.Token.StampReader.DicSignatureInfo);
-                VerifySigner.listVerify = listVerify;
-            }
+            List<VerifySignObject> listVerify = BrimeTor.Token.StampReader.GetVerifySignObjectFromPDF(reader);
             int verifyRevision = -1;
             foreach (VerifySignObject vso in listVerify)
             {

@@ -477,16 +477,22 @@ namespace Enterprise.Tests
         public void RemoveStampTakesBackTheLastSignature()
         {
             UseToken();
-            string pdf = MakePdf();
+            string pdf = MakePdf(), other = MakePdf("other.pdf");
             string saved = Path.Combine(Path.GetDirectoryName(pdf), "removed.pdf");
             using (var host = new Host())
             {
-                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 1, 100, 100));
-                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 2, 200, 200));
+                foreach (string file in new[] { pdf, pdf, other, other, other })
+                {
+                    Assert.True(host.Control.SignFileWithPosition(file, TestTokenMaker.DefaultPin, 1, 100, 100));
+                }
                 Assert.Equal(2, host.Control.GetSignatureCountFromFile(pdf));
+                // a file the viewer has not opened, with nothing open and then with another document open
+                Assert.Equal(0, host.Control.RemoveStamp(other, TestTokenMaker.DefaultPin, saved));
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.Equal(0, host.Control.RemoveStamp(other, TestTokenMaker.DefaultPin, saved));
+                Assert.True(Assert.Single(Verify(other)).IsValid);
 
                 // the viewer verifies the signed file, then the page asks to take back its last signature
-                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
                 Assert.Equal(-3, host.Control.RemoveStamp(pdf, "000000", saved));
                 Assert.Equal(0, host.Control.RemoveStamp(pdf, TestTokenMaker.DefaultPin, saved));
                 Assert.Equal(1, host.Control.GetSignatureCountFromFile(pdf));

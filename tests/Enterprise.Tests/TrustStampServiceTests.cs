@@ -173,15 +173,23 @@ namespace Enterprise.Tests
                 Assert.Equal(TestTokenMaker.SealNamePrefix + TestTokenMaker.RsaContainer, (string)stamp["StampName"]);
 
                 string pdf = MakePdf();
-                JObject signed = Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + "\",\"PIN\":\"" + TestTokenMaker.DefaultPin +
+                string stampFile = "{\"FilePath\":\"" + B64(pdf) + "\",\"PIN\":\"" + TestTokenMaker.DefaultPin +
                     "\",\"TrustID\":\"" + stamp["TrustID"] + "\",\"Container\":\"" + TestTokenMaker.RsaContainer +
-                    "\",\"stampInfo\":[{\"StampID\":\"" + stamp["StampID"] + "\",\"PageIdx\":1,\"LX\":0.1,\"LY\":0.1,\"RX\":0.3,\"RY\":0.3}]}");
-                Assert.Equal(0, (int)signed["code"]);
+                    "\",\"stampInfo\":[{\"StampID\":\"" + stamp["StampID"] + "\",\"PageIdx\":1,\"LX\":0.1,\"LY\":0.1,\"RX\":0.3,\"RY\":0.3}]}";
+                Assert.Equal(0, (int)Get("StampFile", stampFile)["code"]);
 
                 JToken verified = Assert.Single(Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}", true)["verify_list"]);
                 Assert.True((bool)verified["IsValid"]);
                 Assert.True((bool)verified["VerifyHash"]);
                 Assert.Equal("Test RSA Signer", (string)verified["SignCertificateName"]);
+
+                // signed again, then another file verified: /AutoRemoveStamp takes back the file's own last signature
+                byte[] once = File.ReadAllBytes(pdf);
+                File.WriteAllBytes(pdf + ".pdf", once);
+                Assert.Equal(0, (int)Get("StampFile", stampFile)["code"]);
+                Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf + ".pdf") + "\"}");
+                Get("AutoRemoveStamp", "{\"FilePath\":\"" + B64(pdf) + "\",\"PIN\":\"" + TestTokenMaker.DefaultPin + "\"}");
+                Assert.Equal(once, File.ReadAllBytes(pdf));
             }
             finally
             {

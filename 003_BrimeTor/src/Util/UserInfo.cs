@@ -32,7 +32,7 @@ namespace BrimeTor.Util
         public static TokenInfo CurrentTokenInfo;
         public static OBVAVANStamp CurrentStamp;
         public static List<OBVAVANStamp> stamplist;
-        public static List<string> ListTrustID = null;
+        public static List<string> ListTrustID = new List<string>();
         public static int RotaDegree = 0;
         public static Cursor BookViewCursor = null;
         public static string busId;

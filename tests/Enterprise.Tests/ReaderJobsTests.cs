@@ -586,8 +586,9 @@ namespace Enterprise.Tests
             Assert.Equal(2, Verify(signed).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
         }
 
-        /// <summary>ComApi.BatchUpload posts each listed file (multipart, field fileData) to the upload path; a file
-        /// the server answers "true" for counts as uploaded, a missing file as failed, so the batch is partial.</summary>
+        /// <summary>ComApi.BatchUpload posts each listed file (multipart, field fileData, named by the extension and
+        /// the file's name) to the upload path; a file the server answers "true" for counts as uploaded, a missing
+        /// file as failed, so the batch is partial.</summary>
         [Fact]
         public void ComApiBatchUploadPostsEachFile()
         {
@@ -620,6 +621,7 @@ namespace Enterprise.Tests
                 var result = Newtonsoft.Json.Linq.JObject.Parse(new ComApi().BatchUpload(json));
                 Assert.Equal(-1, (int)result["Code"]);
                 Assert.Equal(new[] { 0, -1 }, result["UploadFileList"].Select(f => (int)f["Result"]).ToArray());
+                Assert.Equal("signed_doc.pdf", (string)result["UploadFileList"][0]["FilePath"]); // saved under its name, not its path
                 string posted = Encoding.GetEncoding("ISO-8859-1").GetString(Assert.Single(received));
                 Assert.Contains("name=\"fileData\"", posted);
                 Assert.Contains(Encoding.GetEncoding("ISO-8859-1").GetString(pdf), posted);

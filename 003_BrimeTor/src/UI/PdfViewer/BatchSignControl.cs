@@ -616,7 +616,7 @@ namespace BrimeTor.UI.PdfViewer
                     try
                     {
                         SelectedName = input.UploadFileList[i];
-                        System.Text.RegularExpressions.Regex rx = new System.Text.RegularExpressions.Regex("^(.+\\\\)*(?<filename>(.+)\\.(.+))$");
+                        System.Text.RegularExpressions.Regex rx = new System.Text.RegularExpressions.Regex("^(.+[/\\\\])*(?<filename>(.+)\\.(.+))$");
                         System.Text.RegularExpressions.Match match = rx.Match(SelectedName);
                         string returnfilename = match.Result("${filename}");
                         pdfname = extension + returnfilename;

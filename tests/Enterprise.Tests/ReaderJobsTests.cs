@@ -525,6 +525,19 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AddQRCodePutsTheCodeAtTheGivenShareOfThePage()
+        {
+            string pdf = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("jobs"), "qr.pdf", "QR");
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Control.AddQRCode(pdf, "hello", new List<int> { 1 }, 0.5f, 0.5f, 1.5f, 2));
+            }
+            // the image is drawn as "w 0 0 h x y cm": x and y half of the A4 page (595 x 842)
+            string content = Encoding.ASCII.GetString(new PdfReader(pdf).GetPageContent(1));
+            Assert.Matches(@" 297\.5 421 cm /", content);
+        }
+
+        [Fact]
         public void ComApiGivesTheTokensCertificateItsSignatureOverDataAndItsStamps()
         {
             X509Certificate2 cert = UseToken();

@@ -1860,7 +1860,7 @@ namespace BrimeTor.UI
                     return -4;
                 }
                 var tempFile = AppPreferences.TempFolder + DateTime.Now.Ticks + ".pdf";
-                int res = iTextSharpUtil.AddQRCode(filePath, tempFile, qrCodeImage, listPage, X, Y, "left-up");
+                int res = iTextSharpUtil.AddQRCode(filePath, tempFile, qrCodeImage, listPage, X, Y, "左上角");
                 if (res == 0)
                 {
                     File.Copy(tempFile, filePath, true);

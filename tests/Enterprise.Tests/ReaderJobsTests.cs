@@ -140,7 +140,6 @@ namespace Enterprise.Tests
         public void Dispose()
         {
             TokenReader.LoginOut();
-            TokenReader.CertIndex = 0;
             StampReader.ClearStampList();
             UserInfo.SetUserCert(null);
         }

@@ -48,7 +48,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>Points the settings at a software token folder, as a run with CertType OBVAVAN does, and forgets
-        /// the last key and its stamps.</summary>
+        /// the last key, its chosen certificate and its stamps.</summary>
         public static void UseToken(string tokenFolder)
         {
             AppPrefs p = AppPreferences.Instance;
@@ -57,6 +57,7 @@ namespace Enterprise.Tests
             p.StampType = "UofIIC证书";
             p.IsTsa = false;
             TokenReader.LoginOut();
+            TokenReader.CertIndex = 0;
             StampReader.ClearStampList();
         }
     }

@@ -414,21 +414,39 @@ namespace Enterprise.Tests
         public void SignOnEveryPageAndAsAPagingSealGivesValidSignatures()
         {
             X509Certificate2 cert = UseToken();
-            string perPage = MakePdf(), paging = MakePdf("paging.pdf");
+            string perPage = MakePdf(), paging = MakePdf("paging.pdf"), onePage = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("jobs"), "one.pdf", "one");
             using (var host = new Host())
             {
                 Assert.True(host.Control.SignFileWithPosition_X(perPage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 2));
                 Assert.True(host.Control.SignFileWithPosition_X(paging, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3));
+                Assert.False(host.Control.SignFileWithPosition_X(onePage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3)); // no pages to slice over
             }
             Assert.Equal(3, Verify(perPage).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
             List<VerifySignObject> seal = Verify(paging);
             Assert.NotEmpty(seal);
             Assert.All(seal, v => Assert.True(v.IsValid));
+            Assert.Empty(new PdfReader(paging).AcroFields.GetBlankSignatureNames()); // every slice signed by the seal
+        }
+
+        [Fact]
+        public void SelectCertChoosesTheCertificateTheLoginSignsWith()
+        {
+            UseToken();
+            var sm2 = new X509Certificate2(File.ReadAllBytes(Path.Combine(Token.Value, TestTokenMaker.Sm2Container + ".cer")));
+            using (var host = new Host())
+            {
+                string[] names = host.Control.GetCertList(false).Split(new[] { "\r\n" }, StringSplitOptions.None);
+                host.Control.SelectCert(names[1]);
+                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                Assert.Equal(sm2.Thumbprint, TokenReader.GetX509Certificate2().Thumbprint);
+                Assert.Contains(TestTokenMaker.SealNamePrefix + TestTokenMaker.Sm2Container, host.Control.GetStampInfo());
+            }
         }
 
         /// <summary>
         /// The reader's own signing: with single-stamp mode chosen (the stamp mode control) and the token's stamp
-        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file.
+        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file, which
+        /// IsSigned then tells until another document is opened.
         /// </summary>
         [Fact]
         public void ClickOnAPageSignsTheStampThere()
@@ -438,6 +456,7 @@ namespace Enterprise.Tests
             using (var host = new Host())
             {
                 Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.False(host.Control.IsSigned());
                 Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
                 UserInfo.SignMode = UserInfo.SignModeEnum.SignOnce;
                 StampPDU stamp = host.AppendTokenStamp();
@@ -449,6 +468,9 @@ namespace Enterprise.Tests
                 host.Until(() => PdfViewControl.Instance.IsVerifyFinish);
                 host.Open(c => 0);
                 Assert.Equal(2, stamp.AtPage);
+                Assert.True(host.Control.IsSigned());
+                Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
+                Assert.False(host.Control.IsSigned()); // another document opened
             }
             VerifySignObject signature = Assert.Single(Verify(pdf));
             Assert.True(signature.IsValid);
@@ -483,16 +505,22 @@ namespace Enterprise.Tests
         public void RemoveStampTakesBackTheLastSignature()
         {
             UseToken();
-            string pdf = MakePdf();
+            string pdf = MakePdf(), other = MakePdf("other.pdf");
             string saved = Path.Combine(Path.GetDirectoryName(pdf), "removed.pdf");
             using (var host = new Host())
             {
-                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 1, 100, 100));
-                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 2, 200, 200));
+                foreach (string file in new[] { pdf, pdf, other, other, other })
+                {
+                    Assert.True(host.Control.SignFileWithPosition(file, TestTokenMaker.DefaultPin, 1, 100, 100));
+                }
                 Assert.Equal(2, host.Control.GetSignatureCountFromFile(pdf));
+                // a file the viewer has not opened, with nothing open and then with another document open
+                Assert.Equal(0, host.Control.RemoveStamp(other, TestTokenMaker.DefaultPin, saved));
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.Equal(0, host.Control.RemoveStamp(other, TestTokenMaker.DefaultPin, saved));
+                Assert.True(Assert.Single(Verify(other)).IsValid);
 
                 // the viewer verifies the signed file, then the page asks to take back its last signature
-                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
                 Assert.Equal(-3, host.Control.RemoveStamp(pdf, "000000", saved));
                 Assert.Equal(0, host.Control.RemoveStamp(pdf, TestTokenMaker.DefaultPin, saved));
                 Assert.Equal(1, host.Control.GetSignatureCountFromFile(pdf));
@@ -522,6 +550,19 @@ namespace Enterprise.Tests
             VerifySignObject signature = Assert.Single(Verify(pdf));
             Assert.True(signature.IsValid);
             Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
+        }
+
+        [Fact]
+        public void AddQRCodePutsTheCodeAtTheGivenShareOfThePage()
+        {
+            string pdf = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("jobs"), "qr.pdf", "QR");
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Control.AddQRCode(pdf, "hello", new List<int> { 1 }, 0.5f, 0.5f, 1.5f, 2));
+            }
+            // the image is drawn as "w 0 0 h x y cm": x and y half of the A4 page (595 x 842)
+            string content = Encoding.ASCII.GetString(new PdfReader(pdf).GetPageContent(1));
+            Assert.Matches(@" 297\.5 421 cm /", content);
         }
 
         [Fact]
@@ -586,8 +627,9 @@ namespace Enterprise.Tests
             Assert.Equal(2, Verify(signed).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
         }
 
-        /// <summary>ComApi.BatchUpload posts each listed file (multipart, field fileData) to the upload path; a file
-        /// the server answers "true" for counts as uploaded, a missing file as failed, so the batch is partial.</summary>
+        /// <summary>ComApi.BatchUpload posts each listed file (multipart, field fileData, named by the extension and
+        /// the file's name) to the upload path; a file the server answers "true" for counts as uploaded, a missing
+        /// file as failed, so the batch is partial.</summary>
         [Fact]
         public void ComApiBatchUploadPostsEachFile()
         {
@@ -620,6 +662,7 @@ namespace Enterprise.Tests
                 var result = Newtonsoft.Json.Linq.JObject.Parse(new ComApi().BatchUpload(json));
                 Assert.Equal(-1, (int)result["Code"]);
                 Assert.Equal(new[] { 0, -1 }, result["UploadFileList"].Select(f => (int)f["Result"]).ToArray());
+                Assert.Equal("signed_doc.pdf", (string)result["UploadFileList"][0]["FilePath"]); // saved under its name, not its path
                 string posted = Encoding.GetEncoding("ISO-8859-1").GetString(Assert.Single(received));
                 Assert.Contains("name=\"fileData\"", posted);
                 Assert.Contains(Encoding.GetEncoding("ISO-8859-1").GetString(pdf), posted);

@@ -64,7 +64,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>Puts a software token in place, sets the settings as a run with CertType OBVAVAN does, and forgets
-        /// the last key and its stamps.</summary>
+        /// the last key, its chosen certificate and its stamps.</summary>
         public static void UseToken(string tokenFolder)
         {
             AppPrefs p = AppPreferences.Instance;
@@ -73,6 +73,7 @@ namespace Enterprise.Tests
             p.StampType = "UofIIC证书";
             p.IsTsa = false;
             TokenReader.LoginOut();
+            TokenReader.CertIndex = 0;
             StampReader.ClearStampList();
         }
     }

@@ -258,7 +258,7 @@ namespace OBVAVAN.Util
                         p.outputStream.WriteLine(resData);
                         break;
                     case "/VerifySign":
-                        resData = PdfSigner.GetVersion();
+                        resData = MsgReader.VerifySign(jsonData);
                         p.writeSuccess();
                         p.outputStream.WriteLine(resData);
                         break;

@@ -84,6 +84,7 @@ namespace OBVAVAN.Util
                     p.outputStream.WriteLine(resData);
                     break;
                 case "/getVerifyInfo":
+                    jsonDataS += Convert.ToBase64String(Encoding.UTF8.GetBytes(jsonData));
                     resData = MsgReader.GetVerifyInfo(jsonDataS);
                     p.writeSuccess();
                     p.outputStream.WriteLine(resData);
@@ -106,6 +107,7 @@ namespace OBVAVAN.Util
                     p.outputStream.WriteLine(resData);
                     break;
                 case "/openFileEx":
+                    jsonDataS += Convert.ToBase64String(Encoding.UTF8.GetBytes(jsonData));
                     resData = MsgReader.OpenFileEx(jsonDataS);
                     p.writeSuccess();
                     p.outputStream.WriteLine(resData);

@@ -1746,7 +1746,7 @@ namespace BrimeTor.Util
                     File.Copy(tempFile,filePath,true);
                     FileConvertUtil.DeleteFile(tempFile);
                 }
-                return 0;
+                return nResult;
             }
             catch(IOException eo)
             {

@@ -265,8 +265,7 @@ namespace OBVAVAN.Util
                         p.outputStream.WriteLine(resData);
                         break;
                     case "/CreateStamp":
-                        string imageStr = MsgReader.CreateStamp(jsonData);
-                        resData = PdfSigner.GetSealID(imageStr);
+                        resData = MsgReader.CreateStamp(jsonData);
                         p.writeSuccess();
                         p.outputStream.WriteLine(resData);
                         break;

@@ -996,12 +996,12 @@ namespace OBVAVAN.Util
 
             foreach (byte b in digestBytes)
             {
-                MD5Str.Append(b.ToString("X2"));
+                MD5Str.Append(b.ToString("x2"));
             }
             var strID = MD5Str.ToString();
             if (bSave)
             {
-                List<OBVAVANStamp> list = GetStampList("TempStamp",true);
+                List<OBVAVANStamp> list = GetStampList("用户自定义",true);
                 OBVAVANStamp tempStamp = null;
                 foreach(var stamp in list)
                 {
@@ -1011,13 +1011,13 @@ namespace OBVAVAN.Util
                     }
                 }
                 
-                if(tempStamp == null) tempStamp = StampReader.GetStampByText(text, FontSize, FontFamily, colorStr,"DiskMode");
+                if(tempStamp == null) tempStamp = StampReader.GetStampByText(text, FontSize, FontFamily, colorStr,"SaveMode");
                 var jsonString = tempStamp == null ? "" : tempStamp.ID;
                 return jsonString;
             }
             else
             {
-                List<OBVAVANStamp> list = GetStampList("ExternStamp", true);
+                List<OBVAVANStamp> list = GetStampList("文字制章", true);
                 OBVAVANStamp tempStamp = null;
                 foreach (var stamp in list)
                 {
@@ -1027,7 +1027,7 @@ namespace OBVAVAN.Util
                     }
                 }
 
-                if (tempStamp == null) tempStamp = StampReader.GetStampByText(text, FontSize, FontFamily, colorStr, "RamMode");
+                if (tempStamp == null) tempStamp = StampReader.GetStampByText(text, FontSize, FontFamily, colorStr, "TempMode");
                 var jsonString = tempStamp == null ? "" : tempStamp.ID;
                 return jsonString;
             }

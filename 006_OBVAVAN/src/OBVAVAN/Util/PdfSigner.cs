@@ -1743,7 +1743,7 @@ namespace OBVAVAN.Util
             {
                 BrimeTor.Token.StampReader.InitCloudKeyStamp(certId, userId, passwd);
 
-                var list = BrimeTor.Token.StampReader.GetStamps("CloudKeyStamp", false);
+                var list = BrimeTor.Token.StampReader.GetStamps("云端印章", false);
 
                 if (list.Count > 0) {
                     PdfSigner.SetUserCertType("CloudCert");

@@ -18,6 +18,8 @@ namespace BrimeTor.Util
             JsonSerializerSettings activityLogSettings = new JsonSerializerSettings
             {
                 NullValueHandling = NullValueHandling.Ignore,
+                // BouncyCastle 2's objects (a time-stamp token) have members that throw (BigInteger.IntValueExact past an int) or loop: left out
+                Error = (sender, e) => e.ErrorContext.Handled = e.CurrentObject?.GetType().Namespace.StartsWith("Org.BouncyCastle") == true,
                 Converters = { new X509CertificateJsonConverter() }
             };
 

@@ -480,11 +480,11 @@ public class iTextSharpUtil
         {
             try
             {
-                // Each value holds one or more field names joined by "<ExtS>". Only the first name
-                // is looked up in the PDF, and every name gets an object with that field's
-                // revision and verification result. For example, "A<ExtS>B" yields two objects,
-                // both carrying A's revision.
-                string[] delimiter = { "<ExtS>" };
+                // Each value holds one or more field names joined by "$" (StampReader writes "$A$B$").
+                // Only the first name is looked up in the PDF, and every name gets an object with
+                // that field's revision and verification result. For example, "$A$B$" yields two
+                // objects, both carrying A's revision.
+                string[] delimiter = { "$" };
                 string[] signNames = kp.Value.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
                 string sigName = signNames[0];
                 int revision = af.GetRevision(sigName);

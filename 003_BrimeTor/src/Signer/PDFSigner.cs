@@ -2494,7 +2494,7 @@ namespace BrimeTor.Signer
                 pdfReader = null;
                 PdfReader newReader = null;
                 newReader = CreatePDFReader(sPath, "");
-                bool ret = Sign_Internal(newReader, pin, ms, "", DocumentPDU.PDF_SIGN_FIELD_SIGN_LOCATION);
+                bool ret = Sign_Internal(newReader, pin, ms, signatureNames[0], DocumentPDU.PDF_SIGN_FIELD_SIGN_LOCATION);
                 return ret;
             }
             catch (LocalException e2)

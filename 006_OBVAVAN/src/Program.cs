@@ -14,6 +14,8 @@ namespace TrustStampService
         [STAThread]
         static void Main(string[] args)
         {
+            // Started again by /Restart (MsgReader.StartSerivce) with the seconds to wait while the old process lets go of the port
+            if (args.Length > 0) SimpleHttp.MsgReader.Sleep(int.Parse(args[0]));
             // Settings are shared with the tray: installed as <dir>/StampService/TrustStampService.exe they live under <dir>
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             BrimeTor.Program.InitSettings(Path.GetFileName(Path.GetDirectoryName(dir)) == "StampService" ? Path.GetFullPath(dir + "../") : dir);

@@ -4,6 +4,8 @@ using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using BrimeTor.MyException;
@@ -23,7 +25,7 @@ namespace Enterprise.Tests
     /// listen) on a free loopback port, with the HTTPS certificate made by 006_OBVAVAN/make-localhost-pfx.sh.
     /// Requests go over raw sockets, plain or TLS, as GET /route?jsonData:base64 or POST with a JSON body.
     /// </summary>
-    public class TrustStampServiceTests : IClassFixture<TrustStampServiceTests.Running>
+    public class TrustStampServiceTests : IClassFixture<TrustStampServiceTests.Running>, IClassFixture<StandInServersFixture>
     {
         /// <summary>MyHttpsServer with a way to end its listen loop and free the port.</summary>
         class Service : MyHttpsServer
@@ -134,6 +136,8 @@ namespace Enterprise.Tests
             JObject read = Get("getFileData", "{\"filePath\":\"" + (string)opened["data"] + "\",\"readSize\":" + (pdf.Length + 100) + "}", true);
             Assert.Equal(pdf, Convert.FromBase64String((string)read["fileInfo"]["fileData"]));
             Assert.Equal(0, (int)read["fileInfo"]["readPos"]);
+            // POST with the JSON as body
+            Assert.Equal(0, (int)JObject.Parse(Ask(false, "POST", "/openFileEx", "{\"Type\":\"Local\",\"Url\":\"" + MakePdf() + "\"}"))["code"]);
         }
 
         [Fact]
@@ -148,6 +152,23 @@ namespace Enterprise.Tests
             JObject res = Get("AddWaterMask", "{\"FilePath\":\"" + pdf + "\",\"Text\":\"CONFIDENTIAL 机密\",\"FontSize\":30,\"RotaDegree\":45,\"Opacity\":0.3,\"AllPage\":true}");
             Assert.Equal(0, (int)res["ResCode"]);
             Assert.True(new PdfReader(File.ReadAllBytes(pdf)).GetPageContent(1).Length > before);
+            Assert.NotEqual(0, (int)Get("AddWaterMask", "{\"FilePath\":\"" + pdf + ".missing\",\"Text\":\"X\"}")["ResCode"]);
+        }
+
+        [Fact]
+        public void LoginCloudKeyListsTheCloudKeysSeal()
+        {
+            try
+            {
+                // the stand-in cloud key service checks the token's PIN as the password
+                JToken stamp = Assert.Single(Get("LoginCloudKey", "{\"certID\":\"" + TestTokenMaker.RsaContainer + "\",\"userID\":\"u\",\"passwd\":\"" + TestTokenMaker.DefaultPin + "\"}")["Stamp_list"]);
+                Assert.Equal(TestTokenMaker.SealNamePrefix + TestTokenMaker.RsaContainer, (string)stamp["StampName"]);
+            }
+            finally
+            {
+                PdfSigner.SetSealType("");
+                PdfSigner.SetUserCertType(null);
+            }
         }
 
         [Fact]
@@ -172,16 +193,30 @@ namespace Enterprise.Tests
                 JToken stamp = Assert.Single(JObject.Parse(Ask(true, "POST", "/getStampList", list + TestTokenMaker.DefaultPin + "\"}"))["Stamp_list"]);
                 Assert.Equal(TestTokenMaker.SealNamePrefix + TestTokenMaker.RsaContainer, (string)stamp["StampName"]);
 
+                // one signature at two positions
                 string pdf = MakePdf();
-                JObject signed = Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + "\",\"PIN\":\"" + TestTokenMaker.DefaultPin +
-                    "\",\"TrustID\":\"" + stamp["TrustID"] + "\",\"Container\":\"" + TestTokenMaker.RsaContainer +
-                    "\",\"stampInfo\":[{\"StampID\":\"" + stamp["StampID"] + "\",\"PageIdx\":1,\"LX\":0.1,\"LY\":0.1,\"RX\":0.3,\"RY\":0.3}]}");
+                string sign = "\",\"PIN\":\"" + TestTokenMaker.DefaultPin + "\",\"TrustID\":\"" + stamp["TrustID"] + "\",\"Container\":\"" + TestTokenMaker.RsaContainer + "\",\"stampInfo\":[{\"PageIdx\":1,\"LX\":0.1,\"LY\":0.1,\"RX\":0.3,\"RY\":0.3,\"StampID\":\"";
+                JObject signed = Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + sign + stamp["StampID"] + "\"},{\"PageIdx\":1,\"LX\":0.5,\"LY\":0.5,\"RX\":0.7,\"RY\":0.7,\"StampID\":\"" + stamp["StampID"] + "\"}]}");
                 Assert.Equal(0, (int)signed["code"]);
+                Assert.DoesNotContain("", new PdfReader(File.ReadAllBytes(pdf)).AcroFields.GetSignatureNames());
 
-                JToken verified = Assert.Single(Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}", true)["verify_list"]);
-                Assert.True((bool)verified["IsValid"]);
-                Assert.True((bool)verified["VerifyHash"]);
-                Assert.Equal("Test RSA Signer", (string)verified["SignCertificateName"]);
+                JToken[] verified = Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}", true)["verify_list"].ToArray();
+                Assert.Equal(2, verified.Length);
+                Assert.All(verified, v => Assert.True((bool)v["IsValid"] && (bool)v["VerifyHash"]));
+                Assert.Equal("Test RSA Signer", (string)verified[0]["SignCertificateName"]);
+                Assert.Equal(2, JObject.Parse(Ask(false, "POST", "/getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}"))["verify_list"].Count());
+                string signer = (string)Get("VerifySign", "{\"FilePath\":\"" + B64(pdf) + "\",\"SignatureName\":\"" + verified[1]["FieldName"] + "\"}")["data"]["RawData"];
+                Assert.Contains("Test RSA Signer", new X509Certificate2(Convert.FromBase64String(signer)).Subject);
+
+                // a text stamp made by the service, signed with a time stamp
+                Assert.Equal(-1, (int)Get("CreateStamp", "{\"sealText\":\"x\",\"fontColor\":\"(300,0,0)\"}")["ResCode"]);
+                string textStamp = (string)Get("CreateStamp", "{\"sealText\":\"文字章\",\"fontSize\":\"20\",\"fontColor\":\"(255,0,0)\"}")["data"];
+                p.IsTsa = true;
+                pdf = MakePdf();
+                Assert.Equal(0, (int)Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + sign + textStamp + "\"}]}")["code"]);
+                JToken timeStamped = Assert.Single(Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}")["verify_list"]);
+                Assert.True((bool)timeStamped["IsValid"]);
+                Assert.NotNull(timeStamped["TimeStamp"]["TimeStampInfo"]["GenTime"]);
             }
             finally
             {

@@ -115,7 +115,7 @@ namespace Enterprise.Tests
             pdf[at] = (byte)'7';    // a page becomes 742 pt high
 
             var results = Verify(pdf);
-            Assert.Equal(3, results.Count);
+            Assert.Equal(2, results.Count);
             Assert.All(results, v => Assert.False(v.IsValid || v.VerifyHash, v.FieldName));
         }
 

@@ -269,13 +269,13 @@ namespace Enterprise.Tests
             return 0;
         }
 
-        /// <summary>Ctrl+K opens the settings dialog; a time-stamp server typed there and confirmed with OK becomes the
-        /// setting and is saved to data/AppPrefs.xml.</summary>
+        /// <summary>Ctrl+K opens the settings dialog; a time-stamp server and a font size typed there and confirmed with OK
+        /// become the settings (the font as the stamp text reads it back) and are saved to data/AppPrefs.xml.</summary>
         [Fact]
         public void SettingsDialogSavesTheChangedSettings()
         {
             string file = Path.Combine(TestEnvironment.Root, "data", "AppPrefs.xml");
-            string before = AppPreferences.Instance.TsaURL;
+            string before = AppPreferences.Instance.TsaURL, fontBefore = AppPreferences.Instance.FontInfo;
             const string changed = "http://127.0.0.1:8180/tsa-from-dialog";
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
@@ -283,6 +283,7 @@ namespace Enterprise.Tests
                 foreach (AppPreferencesSetupDialog dialog in Application.OpenForms.OfType<AppPreferencesSetupDialog>().ToList())
                 {
                     Field<TextBox>(dialog, "tsaURLTextBox").Text = changed;
+                    Field<ComboBox>(dialog, "fontSizeComboBox").Text = "14";
                     Field<Button>(dialog, "okButton").PerformClick();
                 }
             };
@@ -297,11 +298,13 @@ namespace Enterprise.Tests
                 }
                 Assert.Equal(changed, AppPreferences.Instance.TsaURL);
                 Assert.Contains("<TsaURL>" + changed + "</TsaURL>", File.ReadAllText(file));
+                Assert.Equal("14", StampReader.DecodeFontInfo(AppPreferences.Instance.FontInfo)[1]);
             }
             finally
             {
                 user.Stop();
                 AppPreferences.Instance.TsaURL = before;
+                AppPreferences.Instance.FontInfo = fontBefore;
             }
         }
 

@@ -543,7 +543,7 @@ namespace BrimeTor.UI.Dialog
 
         }
         /// <summary>
-        /// Joins the parts with "_", e.g. {"宋体", "10", "Regular"} gives "宋体_10_Regular". Any
+        /// Joins the parts with "|", e.g. {"宋体", "10", "Regular"} gives "宋体|10|Regular". Any
         /// exception is logged and an empty string is returned.
         /// </summary>
         string CodeFontInfo(String[] a)
@@ -556,7 +556,7 @@ namespace BrimeTor.UI.Dialog
                     b.Append(a[i]);
                     if (i != a.Length - 1)
                     {
-                        b.Append("_");
+                        b.Append("|");
                     }
                 }
                 string s = b.ToString();

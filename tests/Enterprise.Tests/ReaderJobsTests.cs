@@ -237,8 +237,8 @@ namespace Enterprise.Tests
             }
         }
 
-        /// <summary>PrintFileEx prints every page of the open document on the named printer: the CUPS virtual printer
-        /// "PDF" (cups-pdf, set up by .ci/run) writes the job as a PDF into ~/PDF.</summary>
+        /// <summary>PrintFileEx prints every page of the open document on the named printer, each at its size on the sheet:
+        /// the CUPS virtual printer "PDF" (cups-pdf, set up by .ci/run) writes the job as a PDF into ~/PDF.</summary>
         [Fact]
         public void PrintFileExPrintsEveryPage()
         {
@@ -252,6 +252,11 @@ namespace Enterprise.Tests
                 host.Control.PrintFileEx("PDF");
                 host.Until(() => PrintedPages(output, start) == 3);
                 Assert.Equal(3, PrintedPages(output, start));
+                // The page is drawn at its size on the sheet, shrunk by the print scale (96%), not 2.2 times larger.
+                using (var printed = UglyToad.PdfPig.PdfDocument.Open(Directory.GetFiles(output, "*.pdf").First(f => File.GetLastWriteTime(f) >= start)))
+                {
+                    Assert.InRange(printed.GetPage(1).GetImages().First().Bounds.Width, 500, printed.GetPage(1).Width);
+                }
             }
         }
 

@@ -64,7 +64,7 @@ namespace BrimeTor.UI.PdfViewer
            // dpi, so the page prints twice as large.
            float DPI2 =(float)(DPI/value);
             bitmap.SetResolution(DPI2, DPI2);
-            g.DrawImage(bitmap, new Point(0, 0));
+            g.DrawImage(bitmap, new RectangleF(0, 0, bitmap.Width * 100 / DPI2, bitmap.Height * 100 / DPI2));
             pageno++;
 
            

@@ -222,6 +222,10 @@ namespace Enterprise.Tests
 
                 Assert.True(host.Control.SetZoomLevel(1.5f));
                 Assert.Equal(1.5f, PdfViewControl.Instance.Current_ZoomLevel);
+                PdfViewControl.Instance.GotoPrePage(); // the toolbar's previous page
+                Assert.Equal(2, host.Control.GetCurrentPage());
+                Assert.Equal(10, BookView.Instance[1].Top); // the view moved to it, drawn at the new zoom
+                Assert.Equal((int)Math.Round(BookView.Instance[1].PDU.PageHeight * 1.5f), BookView.Instance[1].Height);
                 Assert.True(host.Control.SetZoomLevel(9f));
                 Assert.Equal(3.0f, PdfViewControl.Instance.Current_ZoomLevel);
 

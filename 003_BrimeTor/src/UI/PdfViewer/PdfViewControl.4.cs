@@ -373,7 +373,9 @@ namespace BrimeTor.UI.PdfViewer
 				{
 					BookScrollBar.Instance.ScrollPageHander(Current_PageNum);
 				}
-				BookView.Instance[Current_PageNum - 1].Focus();
+				int pageNum = Current_PageNum;
+				BookView.Instance.ZoomPageViews();
+				BookScrollBar.Instance.ScrollPageHander(Current_PageNum = pageNum);
 				BookContainer.Instance.Focus();
 			}
 			catch (Exception ex)

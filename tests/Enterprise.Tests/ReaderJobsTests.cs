@@ -251,6 +251,10 @@ namespace Enterprise.Tests
 
                 Assert.True(host.Control.SetZoomLevel(1.5f));
                 Assert.Equal(1.5f, PdfViewControl.Instance.Current_ZoomLevel);
+                PdfViewControl.Instance.GotoPrePage(); // the toolbar's previous page
+                Assert.Equal(2, host.Control.GetCurrentPage());
+                Assert.Equal(10, BookView.Instance[1].Top); // the view moved to it, drawn at the new zoom
+                Assert.Equal((int)Math.Round(BookView.Instance[1].PDU.PageHeight * 1.5f), BookView.Instance[1].Height);
                 Assert.True(host.Control.SetZoomLevel(9f));
                 Assert.Equal(3.0f, PdfViewControl.Instance.Current_ZoomLevel);
 
@@ -266,8 +270,8 @@ namespace Enterprise.Tests
             }
         }
 
-        /// <summary>PrintFileEx prints every page of the open document on the named printer: the CUPS virtual printer
-        /// "PDF" (cups-pdf, set up by .ci/run) writes the job as a PDF into ~/PDF.</summary>
+        /// <summary>PrintFileEx prints every page of the open document on the named printer, each at its size on the sheet:
+        /// the CUPS virtual printer "PDF" (cups-pdf, set up by .ci/run) writes the job as a PDF into ~/PDF.</summary>
         [Fact]
         public void PrintFileExPrintsEveryPage()
         {
@@ -281,6 +285,11 @@ namespace Enterprise.Tests
                 host.Control.PrintFileEx("PDF");
                 host.Until(() => PrintedPages(output, start) == 3);
                 Assert.Equal(3, PrintedPages(output, start));
+                // The page is drawn at its size on the sheet, shrunk by the print scale (96%), not 2.2 times larger.
+                using (var printed = UglyToad.PdfPig.PdfDocument.Open(Directory.GetFiles(output, "*.pdf").First(f => File.GetLastWriteTime(f) >= start)))
+                {
+                    Assert.InRange(printed.GetPage(1).GetImages().First().Bounds.Width, 500, printed.GetPage(1).Width);
+                }
             }
         }
 
@@ -298,13 +307,13 @@ namespace Enterprise.Tests
             return 0;
         }
 
-        /// <summary>Ctrl+K opens the settings dialog; a time-stamp server typed there and confirmed with OK becomes the
-        /// setting and is saved to data/AppPrefs.xml.</summary>
+        /// <summary>Ctrl+K opens the settings dialog; a time-stamp server and a font size typed there and confirmed with OK
+        /// become the settings (the font as the stamp text reads it back) and are saved to data/AppPrefs.xml.</summary>
         [Fact]
         public void SettingsDialogSavesTheChangedSettings()
         {
             string file = Path.Combine(TestEnvironment.Root, "data", "AppPrefs.xml");
-            string before = AppPreferences.Instance.TsaURL;
+            string before = AppPreferences.Instance.TsaURL, fontBefore = AppPreferences.Instance.FontInfo;
             const string changed = "http://127.0.0.1:8180/tsa-from-dialog";
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
@@ -312,6 +321,7 @@ namespace Enterprise.Tests
                 foreach (AppPreferencesSetupDialog dialog in Application.OpenForms.OfType<AppPreferencesSetupDialog>().ToList())
                 {
                     Field<TextBox>(dialog, "tsaURLTextBox").Text = changed;
+                    Field<ComboBox>(dialog, "fontSizeComboBox").Text = "14";
                     Field<Button>(dialog, "okButton").PerformClick();
                 }
             };
@@ -326,11 +336,13 @@ namespace Enterprise.Tests
                 }
                 Assert.Equal(changed, AppPreferences.Instance.TsaURL);
                 Assert.Contains("<TsaURL>" + changed + "</TsaURL>", File.ReadAllText(file));
+                Assert.Equal("14", StampReader.DecodeFontInfo(AppPreferences.Instance.FontInfo)[1]);
             }
             finally
             {
                 user.Stop();
                 AppPreferences.Instance.TsaURL = before;
+                AppPreferences.Instance.FontInfo = fontBefore;
             }
         }
 

@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using BrimeTor.Token;
 using BrimeTor.UI;
+using BrimeTor.UI.CustomControl;
 using BrimeTor.UI.Dialog;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.Util;
@@ -38,7 +39,9 @@ namespace Enterprise.Tests
         {
             readonly Form form = new Form { ClientSize = new Size(1000, 720) };
             readonly Timer guard = new Timer { Interval = 200 };
-            readonly List<string> boxes = new List<string>();
+            public readonly List<string> Boxes = new List<string>();
+            /// <summary>The PINs the user types into the key's login (StampLogin), one each time it shows.</summary>
+            public readonly Queue<string> Pins = new Queue<string>();
             public readonly NewForm Control = new NewForm { Dock = DockStyle.Fill };
 
             public Host()
@@ -46,9 +49,15 @@ namespace Enterprise.Tests
                 form.Controls.Add(Control);
                 guard.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
+                    Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o != form && o.Modal);
+                    if (f is StampLogin && Pins.Count > 0)
                     {
-                        boxes.Add(f.GetType().Name + ": " + f.Text);
+                        Field<TextBox>(f, "txtPin").Text = Pins.Dequeue();
+                        f.BeginInvoke((Action)Field<Button>(f, "buttonOK").PerformClick); // after this tick: a box it opens needs the timer
+                    }
+                    else if (f != null)
+                    {
+                        Boxes.Add(f.GetType().Name + ": " + f.Text + f.GetType().GetField("msgbox_text", Private)?.GetValue(f));
                         f.Close();
                     }
                 };
@@ -98,7 +107,7 @@ namespace Enterprise.Tests
                 Control.CloseFile();
                 guard.Stop();
                 form.Dispose();
-                Assert.Empty(boxes);
+                Assert.Empty(Boxes);
             }
         }
 
@@ -398,8 +407,8 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The reader's own signing: with single-stamp mode chosen (the stamp mode control) and the token's stamp
-        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file.
+        /// The reader's own signing: the stamp button, with no key logged in, asks the PIN (StampLogin) and picks the
+        /// token's stamp; a left click on page 2 places the stamp there and PageView's worker signs the open file.
         /// </summary>
         [Fact]
         public void ClickOnAPageSignsTheStampThere()
@@ -409,9 +418,12 @@ namespace Enterprise.Tests
             using (var host = new Host())
             {
                 Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
-                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
-                UserInfo.SignMode = UserInfo.SignModeEnum.SignOnce;
-                StampPDU stamp = host.AppendTokenStamp();
+                // the stamp button: no key logged in yet, so the key's login asks the PIN, then the first stamp is picked
+                host.Pins.Enqueue(TestTokenMaker.DefaultPin);
+                PictureBox button = Field<PictureBox>(AllControls(host.Control).OfType<StampModeControl>().First(), "picTuxing");
+                typeof(Control).GetMethod("OnClick", Private).Invoke(button, new object[] { EventArgs.Empty });
+                Assert.Empty(host.Pins);
+                StampPDU stamp = BookContainer.DocumentPDU.StampPDU;
 
                 PageView page = BookView.Instance[1];
                 var click = Message.Create(page.Handle, 0x0201, IntPtr.Zero, new IntPtr((300 << 16) | 200)); // WM_LBUTTONDOWN at (200, 300)
@@ -424,6 +436,24 @@ namespace Enterprise.Tests
             VerifySignObject signature = Assert.Single(Verify(pdf));
             Assert.True(signature.IsValid);
             Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
+        }
+
+        /// <summary>The key's login before stamping: a wrong PIN is refused with the PIN error and the dialog stays;
+        /// the right one answers OK and makes the key's certificate the user's.</summary>
+        [Fact]
+        public void StampLoginRefusesAWrongPinAndLogsInWithTheRight()
+        {
+            X509Certificate2 cert = UseToken();
+            using (var host = new Host())
+            using (var login = new StampLogin())
+            {
+                host.Pins.Enqueue("000000");
+                host.Pins.Enqueue(TestTokenMaker.DefaultPin);
+                Assert.Equal(DialogResult.OK, login.ShowDialog());
+                Assert.EndsWith(ResMgr.GetString("pin_error"), Assert.Single(host.Boxes));
+                host.Boxes.Clear();
+            }
+            Assert.Equal(cert.Thumbprint, UserInfo.cert.Thumbprint);
         }
 
         /// <summary>
@@ -532,7 +562,7 @@ namespace Enterprise.Tests
                     if (f is PinForm)
                     {
                         Field<TextBox>(f, "txtPin").Text = TestTokenMaker.DefaultPin;
-                        Field<Button>(f, "buttonOK").PerformClick();
+                        f.BeginInvoke((Action)Field<Button>(f, "buttonOK").PerformClick); // after this tick: a box it opens needs the timer
                     }
                     else if (f is BatchSignControl && Field<Control>(f, "dropStamp").Text != "")
                     {

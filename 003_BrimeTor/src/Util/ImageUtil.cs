@@ -15,6 +15,11 @@ public class ImageUtil
 {
     public static Image byteArrayToImage(byte[] data)
     {
+        // No data, no image: StampBox.PDU asks this for a signature box, whose PDU has no picture.
+        if (data == null)
+        {
+            return null;
+        }
         // GDI+ keeps reading from the stream for the life of the image, so it stays open.
         MemoryStream ms = new MemoryStream(data);
         return Image.FromStream(ms);

@@ -775,6 +775,22 @@ namespace BrimeTor.UI.PdfViewer
         }
 
         /// <summary>
+        /// The transparent box shows the page under it. Mono's own painting of a transparent
+        /// background through the parents leaves the box undrawn over a page, so the page's image
+        /// (drawn centred) is drawn here.
+        /// </summary>
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            PictureBox page = this.Parent as PictureBox;
+            if (page == null || page.Image == null)
+            {
+                base.OnPaintBackground(e);
+                return;
+            }
+            e.Graphics.DrawImageUnscaled(page.Image, (page.Width - page.Image.Width) / 2 - Left, (page.Height - page.Image.Height) / 2 - Top);
+        }
+
+        /// <summary>
         /// OnPaint
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)

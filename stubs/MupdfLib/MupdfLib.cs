@@ -388,14 +388,14 @@ namespace BrimeTor.Util
         }
 
         /// <summary>
-        /// PDFium gives BGRA on a transparent background, with the annotations (the seals) drawn as
-        /// MuPDF draws them: each pixel is laid over white and its bytes are put in R, G, B order.
+        /// PDFium gives BGRA on a transparent background: each pixel is laid over white and its
+        /// bytes are put in R, G, B order.
         /// </summary>
         private static byte[] Pixels(IPageReader page, out int width, out int height)
         {
             width = page.GetPageWidth();
             height = page.GetPageHeight();
-            byte[] pixels = page.GetImage(RenderFlags.RenderAnnotations);
+            byte[] pixels = page.GetImage();
             for (int i = 0; i + 3 < pixels.Length; i += 4)
             {
                 int alpha = pixels[i + 3];

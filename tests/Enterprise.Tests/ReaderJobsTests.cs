@@ -505,6 +505,29 @@ namespace Enterprise.Tests
             Assert.True(Assert.Single(Verify(pdf)).IsValid);
         }
 
+        /// <summary>The signature list's row menu: a right click on the last signature's row opens it (it did not come up
+        /// under Mono) and its delete item takes the signature out of the file.</summary>
+        [Fact]
+        public void SignatureListMenuDeletesTheLastSignature()
+        {
+            UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 1, 100, 100));
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                TreeView list = Field<TreeView>(VerifySign.Instance, "tvVerify");
+                ContextMenuStrip menu = list.Nodes[0].ContextMenuStrip;
+                Assert.False(menu.Visible); // one shown before any click stays beneath the window
+                Point row = list.PointToScreen(list.Nodes[0].Bounds.Location + new Size(5, 5));
+                var rightClick = Message.Create(list.Handle, 0x007B, list.Handle, new IntPtr((row.Y << 16) | row.X)); // WM_CONTEXTMENU
+                typeof(TreeView).GetMethod("WndProc", Private).Invoke(list, new object[] { rightClick });
+                Assert.True(menu.Visible);
+                host.Open(c => { menu.Items[0].PerformClick(); return 0; });
+            }
+            Assert.Empty(Verify(pdf));
+        }
+
         [Fact]
         public void StampMadeFromTextSignsByPosition()
         {

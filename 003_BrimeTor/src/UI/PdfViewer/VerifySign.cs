@@ -91,7 +91,6 @@ namespace BrimeTor.UI.PdfViewer
             this.contextMenuStrip1.Items.Add(this.toolStripDelSignature);
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(125, 70);
-            this.contextMenuStrip1.Visible = true;
             this.contextMenuStrip1.ResumeLayout(false);
 
             // The static instance and the parent panel are set in the constructor, so the last

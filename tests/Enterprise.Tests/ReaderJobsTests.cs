@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using BrimeTor.Token;
 using BrimeTor.UI;
+using BrimeTor.UI.CustomControl;
 using BrimeTor.UI.Dialog;
 using BrimeTor.UI.PdfViewer;
 using BrimeTor.Util;
@@ -38,7 +39,9 @@ namespace Enterprise.Tests
         {
             readonly Form form = new Form { ClientSize = new Size(1000, 720) };
             readonly Timer guard = new Timer { Interval = 200 };
-            public readonly List<string> boxes = new List<string>();
+            public readonly List<string> Boxes = new List<string>();
+            /// <summary>The PINs the user types into the key's login (StampLogin), one each time it shows.</summary>
+            public readonly Queue<string> Pins = new Queue<string>();
             public readonly NewForm Control = new NewForm { Dock = DockStyle.Fill };
 
             public Host()
@@ -46,9 +49,15 @@ namespace Enterprise.Tests
                 form.Controls.Add(Control);
                 guard.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList())
+                    Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o != form && o.Modal);
+                    if (f is StampLogin && Pins.Count > 0)
                     {
-                        boxes.Add(f.GetType().Name + ": " + f.Text + " " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f));
+                        Field<TextBox>(f, "txtPin").Text = Pins.Dequeue();
+                        f.BeginInvoke((Action)Field<Button>(f, "buttonOK").PerformClick); // after this tick: a box it opens needs the timer
+                    }
+                    else if (f != null)
+                    {
+                        Boxes.Add(f.GetType().Name + ": " + f.Text + f.GetType().GetField("msgbox_text", Private)?.GetValue(f));
                         f.Close();
                     }
                 };
@@ -98,7 +107,7 @@ namespace Enterprise.Tests
                 Control.CloseFile();
                 guard.Stop();
                 form.Dispose();
-                Assert.Empty(boxes);
+                Assert.Empty(Boxes);
             }
         }
 
@@ -224,9 +233,9 @@ namespace Enterprise.Tests
                     Assert.Contains(Encoding.GetEncoding("ISO-8859-1").GetString(data), posted);
 
                     host.Control.UploadFile("http://127.0.0.1:1/", "up.pdf");
-                    host.Until(() => host.boxes.Count > 0);
-                    Assert.Contains("Connection refused", Assert.Single(host.boxes));
-                    host.boxes.Clear();
+                    host.Until(() => host.Boxes.Count > 0);
+                    Assert.Contains("Connection refused", Assert.Single(host.Boxes));
+                    host.Boxes.Clear();
                 }
             }
             finally
@@ -456,9 +465,9 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The reader's own signing: with single-stamp mode chosen (the stamp mode control) and the token's stamp
-        /// picked, a left click on page 2 places the stamp there and PageView's worker signs the open file, which
-        /// IsSigned then tells until another document is opened.
+        /// The reader's own signing: the stamp button, with no key logged in, asks the PIN (StampLogin) and picks the
+        /// token's stamp; a left click on page 2 places the stamp there and PageView's worker signs the open file,
+        /// which IsSigned then tells until another document is opened.
         /// </summary>
         [Fact]
         public void ClickOnAPageSignsTheStampThere()
@@ -469,9 +478,12 @@ namespace Enterprise.Tests
             {
                 Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
                 Assert.False(host.Control.IsSigned());
-                Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
-                UserInfo.SignMode = UserInfo.SignModeEnum.SignOnce;
-                StampPDU stamp = host.AppendTokenStamp();
+                // the stamp button: no key logged in yet, so the key's login asks the PIN, then the first stamp is picked
+                host.Pins.Enqueue(TestTokenMaker.DefaultPin);
+                PictureBox button = Field<PictureBox>(AllControls(host.Control).OfType<StampModeControl>().First(), "picTuxing");
+                typeof(Control).GetMethod("OnClick", Private).Invoke(button, new object[] { EventArgs.Empty });
+                Assert.Empty(host.Pins);
+                StampPDU stamp = BookContainer.DocumentPDU.StampPDU;
 
                 PageView page = BookView.Instance[1];
                 var click = Message.Create(page.Handle, 0x0201, IntPtr.Zero, new IntPtr((300 << 16) | 200)); // WM_LBUTTONDOWN at (200, 300)
@@ -481,12 +493,33 @@ namespace Enterprise.Tests
                 host.Open(c => 0);
                 Assert.Equal(2, stamp.AtPage);
                 Assert.True(host.Control.IsSigned());
+                // the signed page has its signature's box, which opens the details
+                StampBox box = Assert.Single(page.Controls.OfType<StampBox>());
+                Assert.Equal(Assert.Single(Verify(pdf)).FieldName, box.GetSigntureName());
                 Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
                 Assert.False(host.Control.IsSigned()); // another document opened
             }
             VerifySignObject signature = Assert.Single(Verify(pdf));
             Assert.True(signature.IsValid);
             Assert.Equal(cert.Thumbprint, signature.GetSignCert().Thumbprint);
+        }
+
+        /// <summary>The key's login before stamping: a wrong PIN is refused with the PIN error and the dialog stays;
+        /// the right one answers OK and makes the key's certificate the user's.</summary>
+        [Fact]
+        public void StampLoginRefusesAWrongPinAndLogsInWithTheRight()
+        {
+            X509Certificate2 cert = UseToken();
+            using (var host = new Host())
+            using (var login = new StampLogin())
+            {
+                host.Pins.Enqueue("000000");
+                host.Pins.Enqueue(TestTokenMaker.DefaultPin);
+                Assert.Equal(DialogResult.OK, login.ShowDialog());
+                Assert.EndsWith(ResMgr.GetString("pin_error"), Assert.Single(host.Boxes));
+                host.Boxes.Clear();
+            }
+            Assert.Equal(cert.Thumbprint, UserInfo.cert.Thumbprint);
         }
 
         /// <summary>
@@ -539,6 +572,29 @@ namespace Enterprise.Tests
             }
             Assert.Equal(File.ReadAllBytes(pdf), File.ReadAllBytes(saved));
             Assert.True(Assert.Single(Verify(pdf)).IsValid);
+        }
+
+        /// <summary>The signature list's row menu: a right click on the last signature's row opens it (it did not come up
+        /// under Mono) and its delete item takes the signature out of the file.</summary>
+        [Fact]
+        public void SignatureListMenuDeletesTheLastSignature()
+        {
+            UseToken();
+            string pdf = MakePdf();
+            using (var host = new Host())
+            {
+                Assert.True(host.Control.SignFileWithPosition(pdf, TestTokenMaker.DefaultPin, 1, 100, 100));
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                TreeView list = Field<TreeView>(VerifySign.Instance, "tvVerify");
+                ContextMenuStrip menu = list.Nodes[0].ContextMenuStrip;
+                Assert.False(menu.Visible); // one shown before any click stays beneath the window
+                Point row = list.PointToScreen(list.Nodes[0].Bounds.Location + new Size(5, 5));
+                var rightClick = Message.Create(list.Handle, 0x007B, list.Handle, new IntPtr((row.Y << 16) | row.X)); // WM_CONTEXTMENU
+                typeof(TreeView).GetMethod("WndProc", Private).Invoke(list, new object[] { rightClick });
+                Assert.True(menu.Visible);
+                host.Open(c => { menu.Items[0].PerformClick(); return 0; });
+            }
+            Assert.Empty(Verify(pdf));
         }
 
         [Fact]
@@ -614,7 +670,7 @@ namespace Enterprise.Tests
                     if (f is PinForm)
                     {
                         Field<TextBox>(f, "txtPin").Text = TestTokenMaker.DefaultPin;
-                        Field<Button>(f, "buttonOK").PerformClick();
+                        f.BeginInvoke((Action)Field<Button>(f, "buttonOK").PerformClick); // after this tick: a box it opens needs the timer
                     }
                     else if (f is BatchSignControl && Field<Control>(f, "dropStamp").Text != "")
                     {

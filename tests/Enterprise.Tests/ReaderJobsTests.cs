@@ -192,23 +192,8 @@ namespace Enterprise.Tests
             _ = TestEnvironment.Root;
             byte[] data = File.ReadAllBytes(MakePdf());
             var received = new List<byte[]>();
-            var listener = new System.Net.HttpListener();
             string url = "http://127.0.0.1:" + (22000 + new Random().Next(2000)) + "/";
-            listener.Prefixes.Add(url);
-            listener.Start();
-            System.Threading.Tasks.Task.Run(() =>
-            {
-                while (listener.IsListening)
-                {
-                    System.Net.HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; }
-                    var body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    lock (received) received.Add(body.ToArray());
-                    context.Response.OutputStream.Write(data, 0, data.Length);
-                    context.Response.Close();
-                }
-            });
+            var listener = Receiver(url, data, received);
             try
             {
                 using (new StandInServersFixture())
@@ -706,24 +691,8 @@ namespace Enterprise.Tests
             string file = Path.Combine(TestEnvironment.NewFolder("upload"), "doc.pdf");
             File.WriteAllBytes(file, pdf);
             var received = new List<byte[]>();
-            var listener = new System.Net.HttpListener();
             string url = "http://127.0.0.1:" + (20000 + new Random().Next(2000)) + "/upload/";
-            listener.Prefixes.Add(url);
-            listener.Start();
-            System.Threading.Tasks.Task.Run(() =>
-            {
-                while (listener.IsListening)
-                {
-                    System.Net.HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; }
-                    var body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    lock (received) received.Add(body.ToArray());
-                    byte[] answer = Encoding.UTF8.GetBytes("\"true\"");
-                    context.Response.OutputStream.Write(answer, 0, answer.Length);
-                    context.Response.Close();
-                }
-            });
+            var listener = Receiver(url, Encoding.UTF8.GetBytes("\"true\""), received);
             try
             {
                 string json = JsonHelper.SerializeObject(new { UploadPath = url, Extension = "signed_", UploadFileList = new[] { file, file + ".missing" } });
@@ -763,6 +732,28 @@ namespace Enterprise.Tests
                 TreeView tree = AllControls(chain).OfType<TreeView>().First();
                 Assert.NotEqual(0, tree.Nodes.Count);
             }
+        }
+
+        /// <summary>A receiver on url that keeps each request's body and answers each with answer.</summary>
+        static System.Net.HttpListener Receiver(string url, byte[] answer, List<byte[]> received)
+        {
+            var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; }
+                    var body = new MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    lock (received) received.Add(body.ToArray());
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            });
+            return listener;
         }
 
         static IEnumerable<Control> AllControls(Control parent) =>

@@ -1,9 +1,9 @@
 // Stand-in for MupdfLib, the native MuPDF wrapper the renderer (PDFRenderer, PdfParseHelper,
 // AuthenticatePassWordUtil, TrustWebPdfUtil, PageView) called; the wrapper DLL is not in the repo.
 // It holds one open document at a time, as the wrapper did, and hands the work to Docnet.Core 2.6.0
-// (PDFium): page count and sizes, page images at a dpi, password check, text for the copy tool.
-// Docnet has no outline API, so PrintOutlineToXml reads the bookmarks through PDFium's own
-// FPDFBookmark_* exports of the same "pdfium" library. Under Mono "pdfium" needs a dllmap to the
+// (PDFium): page count and sizes, password check, text for the copy tool. Docnet has no outline
+// API, so PrintOutlineToXml reads the bookmarks through PDFium's own FPDFBookmark_* exports of the
+// same "pdfium" library, and Pixels draws the page images with their annotations through them too. Under Mono "pdfium" needs a dllmap to the
 // pdfium.so of the machine's architecture, for Docnet.Core.dll and for this assembly.
 using System;
 using System.Collections.Generic;
@@ -24,6 +24,9 @@ namespace BrimeTor.Util
     {
         // PDFium's FPDF_ERR_PASSWORD: the document is encrypted and the password is missing or wrong.
         private const uint ERR_PASSWORD = 4;
+        // PDFium's FPDF_ANNOT render flag and FPDFBitmap_BGRA format.
+        private const int FPDF_ANNOT = 1;
+        private const int FPDFBitmap_BGRA = 4;
 
         private static readonly object sync = new object();
 
@@ -223,7 +226,7 @@ namespace BrimeTor.Util
                 using (IPageReader page = reader.GetPageReader(pageNumber - 1))
                 {
                     int width, height;
-                    byte[] rgbx = Pixels(page, out width, out height);
+                    byte[] rgbx = Pixels(page, data, null, pageNumber - 1, out width, out height);
                     using (Bitmap bitmap = ToBitmap(rgbx, width, height))
                     {
                         bitmap.Save(pngPath, System.Drawing.Imaging.ImageFormat.Png);
@@ -383,19 +386,40 @@ namespace BrimeTor.Util
         {
             using (IPageReader page = ScaledReader(dpi / 72.0).GetPageReader(pageIndex))
             {
-                return Pixels(page, out width, out height);
+                return Pixels(page, docBytes, docPassword, pageIndex, out width, out height);
             }
         }
 
         /// <summary>
-        /// PDFium gives BGRA on a transparent background: each pixel is laid over white and its
-        /// bytes are put in R, G, B order.
+        /// PDFium draws the page (0-based) of the data with its annotations and its form fields (a
+        /// signature's seal is its field's appearance), as MuPDF draws them, in BGRA on a transparent
+        /// background: each pixel is laid over white and its bytes are put in R, G, B order. Docnet's
+        /// RenderFlags.RenderAnnotations hands PDFium a managed FPDF_FORMFILLINFO, whose address PDFium
+        /// keeps; once Mono's GC has moved it, closing the document calls through the stale copy
+        /// (SIGSEGV in FPDF_ExitFormFillEnvironment). So the page is drawn here, the info pinned.
         /// </summary>
-        private static byte[] Pixels(IPageReader page, out int width, out int height)
+        private static byte[] Pixels(IPageReader page, byte[] data, string password, int pageIndex, out int width, out int height)
         {
             width = page.GetPageWidth();
             height = page.GetPageHeight();
-            byte[] pixels = page.GetImage();
+            byte[] pixels = new byte[width * height * 4];
+            int[] formInfo = new int[64]; // FPDF_FORMFILLINFO version 1, no callbacks
+            formInfo[0] = 1;
+            GCHandle[] pins = { GCHandle.Alloc(data, GCHandleType.Pinned), GCHandle.Alloc(pixels, GCHandleType.Pinned), GCHandle.Alloc(formInfo, GCHandleType.Pinned) };
+            IntPtr doc = FPDF_LoadMemDocument(pins[0].AddrOfPinnedObject(), data.Length, password);
+            IntPtr form = FPDFDOC_InitFormFillEnvironment(doc, pins[2].AddrOfPinnedObject());
+            IntPtr pdfPage = FPDF_LoadPage(doc, pageIndex);
+            IntPtr bitmap = FPDFBitmap_CreateEx(width, height, FPDFBitmap_BGRA, pins[1].AddrOfPinnedObject(), width * 4);
+            FPDF_RenderPageBitmap(bitmap, pdfPage, 0, 0, width, height, 0, FPDF_ANNOT);
+            FPDF_FFLDraw(form, bitmap, pdfPage, 0, 0, width, height, 0, FPDF_ANNOT);
+            FPDFBitmap_Destroy(bitmap);
+            FPDF_ClosePage(pdfPage);
+            FPDFDOC_ExitFormFillEnvironment(form);
+            FPDF_CloseDocument(doc);
+            foreach (GCHandle pin in pins)
+            {
+                pin.Free();
+            }
             for (int i = 0; i + 3 < pixels.Length; i += 4)
             {
                 int alpha = pixels[i + 3];
@@ -481,6 +505,30 @@ namespace BrimeTor.Util
 
         [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
         private static extern uint FPDF_GetLastError();
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr FPDFDOC_InitFormFillEnvironment(IntPtr doc, IntPtr formInfo);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void FPDFDOC_ExitFormFillEnvironment(IntPtr form);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr FPDF_LoadPage(IntPtr doc, int pageIndex);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void FPDF_ClosePage(IntPtr page);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr FPDFBitmap_CreateEx(int width, int height, int format, IntPtr firstScan, int stride);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void FPDFBitmap_Destroy(IntPtr bitmap);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void FPDF_RenderPageBitmap(IntPtr bitmap, IntPtr page, int x, int y, int width, int height, int rotate, int flags);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
+        private static extern void FPDF_FFLDraw(IntPtr form, IntPtr bitmap, IntPtr page, int x, int y, int width, int height, int rotate, int flags);
 
         [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl)]
         private static extern IntPtr FPDFBookmark_GetFirstChild(IntPtr doc, IntPtr bookmark);

@@ -493,9 +493,15 @@ namespace Enterprise.Tests
                 host.Open(c => 0);
                 Assert.Equal(2, stamp.AtPage);
                 Assert.True(host.Control.IsSigned());
-                // the signed page has its signature's box, which opens the details
+                // the signed page shows the seal in its signature's box, which opens the details
                 StampBox box = Assert.Single(page.Controls.OfType<StampBox>());
                 Assert.Equal(Assert.Single(Verify(pdf)).FieldName, box.GetSigntureName());
+                using (var shown = new Bitmap(box.Width, box.Height))
+                {
+                    box.DrawToBitmap(shown, new System.Drawing.Rectangle(0, 0, box.Width, box.Height));
+                    Assert.Contains(Enumerable.Range(0, box.Width * box.Height).Select(i => shown.GetPixel(i % box.Width, i / box.Width)),
+                        c => c.R > 200 && c.G < 100 && c.B < 100); // the seal's red
+                }
                 Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
                 Assert.False(host.Control.IsSigned()); // another document opened
             }

@@ -264,6 +264,10 @@ namespace Enterprise.Tests
                 Assert.Equal(2, host.Control.GetCurrentPage());
                 Assert.Equal(10, BookView.Instance[1].Top); // the view moved to it, drawn at the new zoom
                 Assert.Equal((int)Math.Round(BookView.Instance[1].PDU.PageHeight * 1.5f), BookView.Instance[1].Height);
+                // and shown on the screen, not left blank grey (at 1.5 the page image is as large as the page)
+                Func<int> shown = () => { using (var b = new Bitmap(1, 1)) { using (Graphics g = Graphics.FromImage(b)) g.CopyFromScreen(BookView.Instance[1].PointToScreen(new Point(20, 20)), Point.Empty, b.Size); return b.GetPixel(0, 0).ToArgb(); } };
+                host.Until(() => shown() == Color.White.ToArgb());
+                Assert.Equal(Color.White.ToArgb(), shown());
                 Assert.True(host.Control.SetZoomLevel(9f));
                 Assert.Equal(3.0f, PdfViewControl.Instance.Current_ZoomLevel);
 

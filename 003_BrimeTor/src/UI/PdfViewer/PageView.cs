@@ -1712,6 +1712,17 @@ namespace BrimeTor.UI.PdfViewer
         }
 
         /// <summary>
+        /// Under Mono a page image as large as the page is drawn into the double buffer only when its
+        /// Graphics is flushed, which Mono does after copying the buffer to the window, so the page
+        /// stayed blank. Flushing here puts the image into the buffer before that copy.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs pe)
+        {
+            base.OnPaint(pe);
+            pe.Graphics.Flush();
+        }
+
+        /// <summary>
         /// 针对原有的WndProc的拓展
         /// </summary>
         /// <param name="m"></param>

@@ -487,9 +487,13 @@ namespace Enterprise.Tests
                 Assert.Equal(Assert.Single(Verify(pdf)).FieldName, box.GetSigntureName());
                 using (var shown = new Bitmap(box.Width, box.Height))
                 {
-                    box.DrawToBitmap(shown, new System.Drawing.Rectangle(0, 0, box.Width, box.Height));
-                    Assert.Contains(Enumerable.Range(0, box.Width * box.Height).Select(i => shown.GetPixel(i % box.Width, i / box.Width)),
-                        c => c.R > 200 && c.G < 100 && c.B < 100); // the seal's red
+                    Func<bool> red = () =>
+                    {
+                        using (Graphics g = Graphics.FromImage(shown)) g.CopyFromScreen(box.PointToScreen(Point.Empty), Point.Empty, box.Size);
+                        return Enumerable.Range(0, box.Width * box.Height).Select(i => shown.GetPixel(i % box.Width, i / box.Width)).Any(c => c.R > 200 && c.G < 100 && c.B < 100);
+                    };
+                    host.Until(red);
+                    Assert.True(red()); // the seal's red, on the screen
                 }
                 Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
                 Assert.False(host.Control.IsSigned()); // another document opened

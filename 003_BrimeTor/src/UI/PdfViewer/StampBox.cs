@@ -777,7 +777,8 @@ namespace BrimeTor.UI.PdfViewer
         /// <summary>
         /// The transparent box shows the page under it. Mono's own painting of a transparent
         /// background through the parents leaves the box undrawn over a page, so the page's image
-        /// (drawn centred) is drawn here.
+        /// (drawn centred) is drawn here, and flushed, as PageView.OnPaint does (cairo holds a large
+        /// image back until the flush, and the box stayed black after a zoom).
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs e)
         {
@@ -788,6 +789,7 @@ namespace BrimeTor.UI.PdfViewer
                 return;
             }
             e.Graphics.DrawImageUnscaled(page.Image, (page.Width - page.Image.Width) / 2 - Left, (page.Height - page.Image.Height) / 2 - Top);
+            e.Graphics.Flush();
         }
 
         /// <summary>

@@ -424,13 +424,18 @@ namespace Enterprise.Tests
         public void SignOnEveryPageAndAsAPagingSealGivesValidSignatures()
         {
             X509Certificate2 cert = UseToken();
-            string perPage = MakePdf(), paging = MakePdf("paging.pdf"), onePage = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("jobs"), "one.pdf", "one");
+            string perPage = MakePdf(), paging = MakePdf("paging.pdf"), located = MakePdf("located.pdf"), onePage = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("jobs"), "one.pdf", "one");
             using (var host = new Host())
             {
                 Assert.True(host.Control.SignFileWithPosition_X(perPage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 2));
                 Assert.True(host.Control.SignFileWithPosition_X(paging, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3));
                 Assert.False(host.Control.SignFileWithPosition_X(onePage, TestTokenMaker.DefaultPin, 1, 100, 100, 0, 3)); // no pages to slice over
+                Assert.True(host.Control.SignFileWithPosition_X(located, TestTokenMaker.DefaultPin, 1, 70, 80, 0, 4));
             }
+            VerifySignObject location = Assert.Single(Verify(located));
+            Assert.True(location.IsValid);
+            float[] place = new PdfReader(located).AcroFields.GetFieldPositions(location.FieldName);
+            Assert.Equal(new[] { 1f, 70f, PageSize.A4.Height - 80 }, new[] { place[0], place[1], place[4] }); // top-left corner at (70, 80)
             Assert.Equal(3, Verify(perPage).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
             List<VerifySignObject> seal = Verify(paging);
             Assert.NotEmpty(seal);

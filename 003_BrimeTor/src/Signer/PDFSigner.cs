@@ -3355,6 +3355,7 @@ namespace BrimeTor.Signer
                 }
                 else if (stampType == 4)
                 {
+                    BookContainer.DocumentPDU.ListStampPDU.Add(pdu);
                     ret = SignLocationStamp(reader, pin, ms);
                     BookContainer.DocumentPDU.ListStampPDU.Clear();
                 }

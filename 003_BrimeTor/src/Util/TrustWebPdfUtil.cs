@@ -483,7 +483,7 @@ namespace BrimeTor.Util
                 foreach (var item in listSignInfo)
                 {
                     float heigh = Math.Abs(item.pos.ly - item.pos.ry);
-                    item.pos.ly = pageHeight - item.pos.ly;
+                    item.pos.ly = pageHeight - item.pos.ry;
                     item.pos.ry = item.pos.ly + heigh;
                 }
             }
@@ -500,21 +500,23 @@ namespace BrimeTor.Util
         {
             try
             {
-                var si = listSignInfo[0];
-                float h = Math.Abs(si.pos.ly - si.pos.ry);
-                float w = Math.Abs(si.pos.lx - si.pos.rx);
-                if (w > 1 && h > 1)
+                foreach (var si in listSignInfo)
                 {
-                    return;
-                }               
-                float lx = width * si.pos.lx;
-                float ly = height * si.pos.ly;
-                float rx = width * si.pos.rx;
-                float ry = height * si.pos.ry;
-                si.pos.lx = lx;
-                si.pos.ly = ly;
-                si.pos.rx = rx;
-                si.pos.ry = ry;
+                    float h = Math.Abs(si.pos.ly - si.pos.ry);
+                    float w = Math.Abs(si.pos.lx - si.pos.rx);
+                    if (w > 1 && h > 1)
+                    {
+                        continue;
+                    }               
+                    float lx = width * si.pos.lx;
+                    float ly = height * si.pos.ly;
+                    float rx = width * si.pos.rx;
+                    float ry = height * si.pos.ry;
+                    si.pos.lx = lx;
+                    si.pos.ly = ly;
+                    si.pos.rx = rx;
+                    si.pos.ry = ry;
+                }
             }
             catch
             {

@@ -589,9 +589,8 @@ namespace BrimeTor.Token
                     string text1 = StringUtil.OBVAVANStampToString(stamp);
                     string result = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text1));
 
-                    // The ".png" file holds Base64 of the serialized stamp, not image data. The
-                    // certificate-ID subfolder must already exist, or the write throws and null is
-                    // returned.
+                    // The ".png" file holds Base64 of the serialized stamp, not image data.
+                    System.IO.Directory.CreateDirectory(savePath + certOnlyID);
                     System.IO.File.WriteAllText(pngName, result);
 
                     stamp.Source = "用户自定义"; //印章来源

@@ -198,7 +198,11 @@ namespace Enterprise.Tests
                 string sign = "\",\"PIN\":\"" + TestTokenMaker.DefaultPin + "\",\"TrustID\":\"" + stamp["TrustID"] + "\",\"Container\":\"" + TestTokenMaker.RsaContainer + "\",\"stampInfo\":[{\"PageIdx\":1,\"LX\":0.1,\"LY\":0.1,\"RX\":0.3,\"RY\":0.3,\"StampID\":\"";
                 JObject signed = Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + sign + stamp["StampID"] + "\"},{\"PageIdx\":1,\"LX\":0.5,\"LY\":0.5,\"RX\":0.7,\"RY\":0.7,\"StampID\":\"" + stamp["StampID"] + "\"}]}");
                 Assert.Equal(0, (int)signed["code"]);
-                Assert.DoesNotContain("", new PdfReader(File.ReadAllBytes(pdf)).AcroFields.GetSignatureNames());
+                AcroFields fields = new PdfReader(File.ReadAllBytes(pdf)).AcroFields;
+                Assert.DoesNotContain("", fields.GetSignatureNames());
+                // the fractions of the page with its bottom-left corner as origin, each position in points: page, /Rect
+                Assert.Equal(new[] { "1 297.5 421 416.5 589.4", "1 59.5 84.2 178.5 252.6" }, fields.GetSignatureNames()
+                    .Select(n => string.Join(" ", fields.GetFieldPositions(n).Take(5).Select(v => Math.Round(v, 1)))).OrderBy(r => r));
 
                 JToken[] verified = Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}", true)["verify_list"].ToArray();
                 Assert.Equal(2, verified.Length);
@@ -211,6 +215,12 @@ namespace Enterprise.Tests
                 // a text stamp made by the service, signed with a time stamp
                 Assert.Equal(-1, (int)Get("CreateStamp", "{\"sealText\":\"x\",\"fontColor\":\"(300,0,0)\"}")["ResCode"]);
                 string textStamp = (string)Get("CreateStamp", "{\"sealText\":\"文字章\",\"fontSize\":\"20\",\"fontColor\":\"(255,0,0)\"}")["data"];
+                // saved under data/stamp, then signed with
+                string savedStamp = (string)Get("CreateStamp", "{\"sealText\":\"存章\",\"fontColor\":\"(255,0,0)\",\"bSave\":true}")["data"];
+                Assert.Single(Directory.GetFiles(AppPreferences.StampFolder, savedStamp + ".png", SearchOption.AllDirectories));
+                pdf = MakePdf();
+                Assert.Equal(0, (int)Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + sign + savedStamp + "\"}]}")["code"]);
+                Assert.True((bool)Assert.Single(Get("getVerifyInfo", "{\"filePath\":\"" + B64(pdf) + "\"}")["verify_list"])["IsValid"]);
                 p.IsTsa = true;
                 pdf = MakePdf();
                 Assert.Equal(0, (int)Get("StampFile", "{\"FilePath\":\"" + B64(pdf) + sign + textStamp + "\"}]}")["code"]);

@@ -472,6 +472,7 @@ namespace Enterprise.Tests
             {
                 Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
                 Assert.False(host.Control.IsSigned());
+                Assert.True(host.Control.SetZoomLevel(1.4f)); // a seal whose width on the screen is no multiple of 8 still makes a cursor
                 // the stamp button: no key logged in yet, so the key's login asks the PIN, then the first stamp is picked
                 host.Pins.Enqueue(TestTokenMaker.DefaultPin);
                 PictureBox button = Field<PictureBox>(AllControls(host.Control).OfType<StampModeControl>().First(), "picTuxing");

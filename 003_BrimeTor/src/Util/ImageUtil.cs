@@ -190,16 +190,26 @@ public class ImageUtil
     }
 
     /// <summary>
-    /// A .cur file (one 32-bit image, at most 256 x 256) for the bitmap.
+    /// A .cur file (one 32-bit image) for the bitmap. Mono's X11 driver makes a cursor only when its width is a
+    /// multiple of 8, and reads a size of 256 as 0: the bitmap is drawn in the middle of the next such size,
+    /// shrunk to fit 248 x 248 when larger, so its centre stays the hot spot.
     /// </summary>
     private static byte[] BuildCursorFile(Bitmap source)
     {
-        int w = Math.Min(256, source.Width);
-        int h = Math.Min(256, source.Height);
-        using (Bitmap bmp = (Bitmap)CloneImage(source, w, h))
+        float scale = Math.Min(1f, 248f / Math.Max(source.Width, source.Height));
+        int sw = Math.Max(1, (int)(source.Width * scale));
+        int sh = Math.Max(1, (int)(source.Height * scale));
+        int w = (sw + 7) / 8 * 8;
+        int h = (sh + 7) / 8 * 8;
+        using (Bitmap bmp = new Bitmap(w, h, PixelFormat.Format32bppArgb))
+        using (Image seal = CloneImage(source, sw, sh))
         using (MemoryStream ms = new MemoryStream())
         using (BinaryWriter bw = new BinaryWriter(ms))
         {
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.DrawImage(seal, (w - sw) / 2, (h - sh) / 2, sw, sh);
+            }
             int maskStride = ((w + 31) / 32) * 4;
             int imageSize = 40 + w * h * 4 + maskStride * h;
             // ICONDIR
@@ -207,8 +217,8 @@ public class ImageUtil
             bw.Write((short)2);
             bw.Write((short)1);
             // ICONDIRENTRY
-            bw.Write((byte)(w == 256 ? 0 : w));
-            bw.Write((byte)(h == 256 ? 0 : h));
+            bw.Write((byte)w);
+            bw.Write((byte)h);
             bw.Write((byte)0);
             bw.Write((byte)0);
             bw.Write((short)(w / 2));

@@ -202,13 +202,12 @@ public class ImageUtil
         int w = (sw + 7) / 8 * 8;
         int h = (sh + 7) / 8 * 8;
         using (Bitmap bmp = new Bitmap(w, h, PixelFormat.Format32bppArgb))
-        using (Image seal = CloneImage(source, sw, sh))
         using (MemoryStream ms = new MemoryStream())
         using (BinaryWriter bw = new BinaryWriter(ms))
         {
             using (Graphics g = Graphics.FromImage(bmp))
             {
-                g.DrawImage(seal, (w - sw) / 2, (h - sh) / 2, sw, sh);
+                g.DrawImage(source, (w - sw) / 2, (h - sh) / 2, sw, sh);
             }
             int maskStride = ((w + 31) / 32) * 4;
             int imageSize = 40 + w * h * 4 + maskStride * h;

@@ -34,9 +34,6 @@ namespace BrimeTor.UI.CustomControl
         }
 
         /// <summary>
-        /// 设置显示的印章；图片按印章的旋转角度（90 度的倍数）转好再显示
-        /// </summary>
-        /// <summary>
         /// The stamp's picture turned by its RotaDegree (a multiple of 90); null when it has none.
         /// </summary>
         internal static Image TurnedImage(OBVAVANStamp stamp)
@@ -61,6 +58,9 @@ namespace BrimeTor.UI.CustomControl
             return img;
         }
 
+        /// <summary>
+        /// 设置显示的印章；图片按印章的旋转角度（90 度的倍数）转好再显示
+        /// </summary>
         public void SetStampData(OBVAVANStamp stamp)
         {
             this.stamp = stamp;

@@ -375,6 +375,7 @@ namespace QUANETIX.BT.App.forms2
                 WaitHelper.Close();
                 UIMessageDialog.ShowErrorDialog(this, ex.Message, UIStyle.Red);
                 LogManager.Instance.Info(ex?.ToString());
+                _mainFrm?.timerBackup?.Start();
             }
             finally
             {

@@ -280,7 +280,7 @@ namespace BrimeTor.Signer
             if (bPkcs7)
             {
                 // 放入CSP签名结果“摘要签名数据”，获取Pkcs7签名结果数据，包含原文的
-                sgnPKCS1.SetExternalDigest(rsaEncryptHash, null, "SHA-1");
+                sgnPKCS1.SetExternalDigest(rsaEncryptHash, null, "RSA");
                 byte[] encPKCS7 = sgnPKCS1.GetEncodedPKCS7(hash, timeStart, tsClient, null,ocsp, CryptoStandard.CMS);
                 return encPKCS7;
             }

@@ -98,7 +98,7 @@ namespace BrimeTor.Signer
             RSACryptoServiceProvider rsaCp = new RSACryptoServiceProvider();
             rsaCp.FromXmlString(xmlPrivateKey);
 
-            byte[] data = Encoding.ASCII.GetBytes(orgData);
+            byte[] data = Encoding.UTF8.GetBytes(orgData);
             byte[] rtnValue = rsaCp.SignData(data, "SHA1");
 
             string encryString = Convert.ToBase64String(rtnValue);

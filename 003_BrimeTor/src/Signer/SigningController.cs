@@ -308,6 +308,11 @@ namespace BrimeTor.Signer
             {
                 LocalException le = new LocalException(2006);
                 ExceptionBox.Show(ErrorLevel.ERROR, le);
+                vesSigner.DestroyComponent();
+                if (Failure != null)
+                {
+                    Failure();
+                }
             }
             catch (Exception err)
             {

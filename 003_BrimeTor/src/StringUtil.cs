@@ -297,8 +297,8 @@ int fr = Convert.ToByte(ss[0]);
 int fg = Convert.ToByte(ss[1]);
 int fb = Convert.ToByte(ss[2]);
 // alpha is a fraction from 0 to 1. For example, "0.5" gives 127.5, and Convert.ToInt32 rounds this
-// to even, so 128. Parsing uses the current culture.
-float alphaf = (float) Convert.ToDouble(alpha) * 255f;
+// to even, so 128. Parsing uses the invariant culture.
+float alphaf = (float) Convert.ToDouble(alpha, CultureInfo.InvariantCulture) * 255f;
 int a = Convert.ToInt32(alphaf);
 return Color.FromArgb(a, fr, fg, fb);
 }

@@ -124,7 +124,7 @@ namespace BrimeTor.Token
 
             // Groups[1] is the CN value. If the subject does not match, it is an empty string and
             // the stamp is drawn without a name.
-            Match matchstr = Regex.Match(cert.Subject, @"CN=(.+?)(,OU=.+){0,1},O=(.+?),[E|S|ST]");
+            Match matchstr = Regex.Match(cert.Subject, @"(?:^|,)\s*CN=([^,]+)");
             string user = matchstr.Groups[1].Value;
 
             var len = (Encoding.Default.GetByteCount(user));
@@ -1639,6 +1639,7 @@ namespace BrimeTor.Token
                 {
                     iTextSharp.text.Rectangle postion = blankPositionlist[i].position;
                     int pagenum = blankPositionlist[i].page;
+                    postion = BrimeTor.Signer.PDFSigner.ConvertCoordinate(reader, pagenum, postion);
 
                     string boxid = Guid.NewGuid().ToString();//唯一的ID
                     BookView.Instance[pagenum - 1].SetBoxInfo((int)postion.Left, (int)postion.Top, (int)postion.Width, (int)postion.Height, signatureName, boxid, watermaskinfo);
@@ -1828,7 +1829,7 @@ namespace BrimeTor.Token
                 string savePath = AppPreferences.StampFolder;
                 List<string> stampImagesFileName = new List<string>();
                 DirectoryInfo folder = new DirectoryInfo(savePath);
-                FileInfo[] imagesfiles = folder.GetFiles();
+                FileInfo[] imagesfiles = folder.GetFiles("*", SearchOption.AllDirectories);
 
                 foreach (FileInfo file in imagesfiles)
                 {
@@ -2787,16 +2788,16 @@ namespace BrimeTor.Token
         {
             try
             {
-                // This rebuilds the shared local list as the union of every source. Anything
-                // loaded there earlier is replaced, and when IDs are duplicated, the first match
-                // in this order wins.
-                stampListOfLocal.Clear();
-                stampListOfLocal.AddRange(stampListOfPersonalToken);
-                stampListOfLocal.AddRange(stampListOfCloud);
-                stampListOfLocal.AddRange(stampListOfCustom);
-                stampListOfLocal.AddRange(stampListOfCertification);
-                stampListOfLocal.AddRange(stampListOffEnterpriseStamp);
-                OBVAVANStamp stamp = stampListOfLocal.Find(s => s.ID == key);
+                // This searches the union of every source, followed by the shared local list. When
+                // IDs are duplicated, the first match in this order wins.
+                List<OBVAVANStamp> allStamps = new List<OBVAVANStamp>();
+                allStamps.AddRange(stampListOfPersonalToken);
+                allStamps.AddRange(stampListOfCloud);
+                allStamps.AddRange(stampListOfCustom);
+                allStamps.AddRange(stampListOfCertification);
+                allStamps.AddRange(stampListOffEnterpriseStamp);
+                allStamps.AddRange(stampListOfLocal);
+                OBVAVANStamp stamp = allStamps.Find(s => s.ID == key);
                 return stamp;
             }
             catch

@@ -176,7 +176,7 @@ namespace BrimeTor.Token.TelsaNix
                  */
                 var s2 = (Asn1Sequence)asn1Sequence[1];
                 var o = s2[0] as DerObjectIdentifier;
-                var signatureAlgorithm = new Org.BouncyCastle.Asn1.X509.AlgorithmIdentifier(o);
+                var signatureAlgorithm = Org.BouncyCastle.Asn1.X509.AlgorithmIdentifier.GetInstance(s2);
 
                 //BIT STRING   
                 var signature = (DerBitString)asn1Sequence[2];

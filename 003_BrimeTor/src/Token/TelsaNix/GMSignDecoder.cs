@@ -364,7 +364,7 @@ namespace BrimeTor.Token.TelsaNix
                 {
                     checkeSealType = "gm_encode";
                 }
-                OBVAVANStamp eSeal = new OBVAVANStamp(tmpString, m_sealStartTime, m_sealEndTime, imageLoc, imageBytes, sealHeight, sealHeight, sealName, imageType, checkeSealType, sealData);
+                OBVAVANStamp eSeal = new OBVAVANStamp(tmpString, m_sealStartTime, m_sealEndTime, imageLoc, imageBytes, sealWidth, sealHeight, sealName, imageType, checkeSealType, sealData);
                 eSeal.Source = stampType;
                 eSeal.VersionType = "GMSign";
                 eSeal.CheckSeSeal = r;

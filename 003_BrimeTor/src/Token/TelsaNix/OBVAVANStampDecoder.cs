@@ -24,8 +24,9 @@ namespace BrimeTor.Token.TelsaNix
         public void Read(byte[] data)
         {
             // The text format is tried first. The ASN.1 decoders run only when it yields nothing.
+            int before = lts.Count;
             Decode(data);
-            if (lts.Count == 0)
+            if (lts.Count == before)
             {
                 Decode_AllType(data);
             }
@@ -53,13 +54,14 @@ namespace BrimeTor.Token.TelsaNix
         /// <returns></returns>
         public OBVAVANStamp ReadGMSeal(byte[] data)
         {
+            int before = lts.Count;
             DecodeGMStamp(data);
             OBVAVANStamp result = null;
-            if (lts.Count > 0)
+            if (lts.Count > before)
             {
-                result = lts[0];
+                result = lts[before];
             }
-            lts.Clear();
+            lts.RemoveRange(before, lts.Count - before);
             return result;
         }
 
@@ -70,13 +72,14 @@ namespace BrimeTor.Token.TelsaNix
         /// <returns></returns>
         public OBVAVANStamp ReadGBSeal(byte[] data)
         {
+            int before = lts.Count;
             DecodeGBStamp(data);
             OBVAVANStamp result = null;
-            if (lts.Count > 0)
+            if (lts.Count > before)
             {
-                result = lts[0];
+                result = lts[before];
             }
-            lts.Clear();
+            lts.RemoveRange(before, lts.Count - before);
             return result;
         }
 

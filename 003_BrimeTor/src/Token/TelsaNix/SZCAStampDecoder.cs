@@ -111,9 +111,9 @@ namespace BrimeTor.Token.TelsaNix
                 XSStampDecoder dec = new XSStampDecoder();
                 dec.Read(sealBytes);
 
-                // This replaces the list instead of appending to it, so after Read_XS the list
-                // holds the stamps of the last item that reached this line.
-                stampList = dec.GetStampList();
+                // This appends to the list, so after Read_XS the list holds the stamps of
+                // every item that reached this line.
+                stampList.AddRange(dec.GetStampList());
 
             }
             catch

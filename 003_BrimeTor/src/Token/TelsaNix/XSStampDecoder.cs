@@ -78,10 +78,9 @@ namespace BrimeTor.Token.TelsaNix
                         float widthmm = (float)((img.Width) * 25.4 / dpiX);
                         float heightmm = (float)((img.Height) * 25.4 / dpiX);
 
-                        // sourceList holds at most three entries. A later index throws and is
-                        // logged. An unmatched tag yields an empty string, not null, so the
-                        // fallback name is not used for it.
-                        string Source = sourceList[index] == null ? "印章" + index.ToString() : sourceList[index];
+                        // A source entry is used only when it exists and is non-empty; otherwise
+                        // the name falls back to "印章" plus the index.
+                        string Source = index < sourceList.Count && !string.IsNullOrEmpty(sourceList[index]) ? sourceList[index] : "印章" + index.ToString();
 
                         string hashValue = "当前图片";
 

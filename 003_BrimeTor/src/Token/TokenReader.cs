@@ -614,9 +614,8 @@ namespace BrimeTor.Token {
 					return null;
 				}
 				// On the success path the hash object is destroyed only after HashFinal has filled
-				// resultData. A failure here still returns null, even though the hash was
-				// computed.
-				ret=NativeTokenReader.SES_DestroyHashObj();
+				// resultData.
+				CertificateUtil.ESeal_DestoryHashObj();
 				if (ret != (int)ErrCode.ERR_OK)
 				{
 					return null;
@@ -3290,9 +3289,9 @@ namespace BrimeTor.Token {
                 }
                 int index = 0;
                 string[] strsPlit = { "#" };
-                // The whole 2 KB buffer is decoded, not just containerNameLen bytes. Trailing
-                // padding ends up in the last split piece.
-                string containerNameStr = Encoding.Default.GetString(containerNameData);
+                // Only the containerNameLen bytes reported by the native call are decoded, and
+                // trailing zero padding is removed.
+                string containerNameStr = Encoding.Default.GetString(containerNames).TrimEnd('\0');
                 string[] tmpList = containerNameStr.Split(strsPlit, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < certCount; i++)
                 {

@@ -61,6 +61,7 @@ namespace BrimeTor.UI.CustomControl
 
         public void SetStampData(List<OBVAVANStamp> listStamp)
         {
+            index = 0;
             Try(listStamp);
             listData = listStamp;
         }
@@ -80,6 +81,7 @@ namespace BrimeTor.UI.CustomControl
             // The view always starts at the first stamp, so there is nothing before it to step
             // back to.
             pictureBox_previous.Visible = false;
+            pictureBox_next.Visible = true;
 
             StampBoxControl stampBox;
             foreach (var stamp in listStamp)
@@ -101,17 +103,22 @@ namespace BrimeTor.UI.CustomControl
 
             if (listStamp.Count > 0)
             {
-                // This can be null if building the first box failed. The next lines would then
-                // throw, and nothing here catches it.
+                // This can be null if building the first box failed. The preview is then left
+                // as it is.
                 var box = GetStampBox(listStamp[0].ID);
                 label_stampName.Text = listStamp[0].Name;
+                if (box == null)
+                {
+                    return;
+                }
                 // All displayed boxes share this name, so ContainsKey and RemoveByKey find
                 // whichever box is showing.
                 box.Name = "preViewControl";
-                if (!panel_preview.Controls.ContainsKey(box.Name))
+                if (panel_preview.Controls.ContainsKey(box.Name))
                 {
-                    panel_preview.Controls.Add(box);
+                    panel_preview.Controls.RemoveByKey(box.Name);
                 }
+                panel_preview.Controls.Add(box);
                 box.Location = new Point(35, 10);
 
                 // This assumes MyStampControl.Instance was set before this runs.

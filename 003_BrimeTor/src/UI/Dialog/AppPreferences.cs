@@ -500,7 +500,7 @@ namespace BrimeTor.UI.Dialog
             StampFolder = CommonApplicationDir + e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr
                 .e8Z2cyNK3(44932);
             SourceFolder =
-                programFilesFolder + e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(44950);
+                Environment.GetFolderPath(programFilesFolder) + e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(44950);
             CrlFolder = CommonApplicationDir + e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr
                 .e8Z2cyNK3(44974);
             AppDataFolder =

@@ -1252,7 +1252,7 @@ namespace BrimeTor.UI.Dialog
             // 
             // resetButton
             // 
-            this.resetButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.resetButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this.resetButton.Location = new System.Drawing.Point(13, 10);
             this.resetButton.Name = "resetButton";
             this.resetButton.Size = new System.Drawing.Size(75, 23);

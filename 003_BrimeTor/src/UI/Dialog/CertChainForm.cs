@@ -251,9 +251,9 @@ namespace BrimeTor.UI.Dialog
                 certList.Add(this.issuerCert);
                 certList.Add(this.caCert);
 
-                // Only the SHA1-with-RSA and MD5-with-RSA OIDs are checked as RSA. Every other
+                // Signature OIDs under the PKCS#1 RSA arc are checked as RSA. Every other
                 // signature OID of the user certificate goes through the SM2 verifier.
-                if (algorithmType.Equals("1.2.840.113549.1.1.5") || algorithmType.Equals("1.2.840.113549.1.1.4"))
+                if (algorithmType.StartsWith("1.2.840.113549.1.1.", StringComparison.Ordinal))
                 {
                     return CertificateUtil.VerifyCertChain_RSA(certList);
                 }
@@ -331,6 +331,12 @@ namespace BrimeTor.UI.Dialog
                     // leading format byte. For example, a 65-byte uncompressed point gives (65 -
                     // 1) * 8 = 512.
                     int i = (certPublicKeyString.Length - 1) * 8;
+                    sbPK.Append(i);
+                }
+                else if (cert.PublicKey.Oid.Value.Equals("1.2.840.10045.2.1"))
+                {
+                    // For other elliptic-curve keys the size is one coordinate of the encoded point.
+                    int i = (certPublicKeyString.Length - 1) * 4;
                     sbPK.Append(i);
                 }
                 else

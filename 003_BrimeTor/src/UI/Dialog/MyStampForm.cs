@@ -196,6 +196,9 @@ namespace BrimeTor.UI.Dialog {
                 float height = this.CurrentStamp.Height;
                 this.CurrentStamp.Width = height;
                 this.CurrentStamp.Height = width;
+                this.txtWidth.Text = this.CurrentStamp.Width.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
+                this.txtHeight.Text = this.CurrentStamp.Height.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
+                this.oldRatio = this.CurrentStamp.Width / this.CurrentStamp.Height;
                 // Transparency is applied to the rotated copy before it is saved back. Each
                 // rotation therefore re-applies it to bytes that may already have had it applied.
                 if (AppPreferences.Instance.UseAlphaStamp) {
@@ -605,10 +608,11 @@ namespace BrimeTor.UI.Dialog {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnDefaultSize_Click(object sender, System.EventArgs e) {
             // The focused-box check in the TextChanged handlers means these assignments do not
-            // rescale each other, and ModifySize is not called. The stamp itself keeps its size
-            // until a box is edited.
+            // rescale each other, so the stamp size and ratio are updated here directly.
             this.txtWidth.Text = this.CurrentStamp.DefaultWidth.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
             this.txtHeight.Text = this.CurrentStamp.DefaultHeight.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
+            this.ModifySize(this.CurrentStamp);
+            this.oldRatio = this.CurrentStamp.Width / this.CurrentStamp.Height;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ShowManySealOnly() {

@@ -79,8 +79,8 @@ namespace BrimeTor.UI.Dialog
 				}
 				else
 				{
-					// Retry leaves the dialog open so the user can enter the password again.
-					this.DialogResult = DialogResult.Retry;
+					// None leaves the dialog open so the user can enter the password again.
+					this.DialogResult = DialogResult.None;
 				}
 			}
 			catch (LocalException ex)

@@ -81,7 +81,7 @@ namespace BrimeTor.UI.Dialog
             // the token certificate and the inputs that could change it are locked.
             if (AppPreferences.Instance.QRCodeText == "-1")
             {
-                ThreadUtil.BeginThread(new DoWorkEventHandler(this.DoWork), null, null);
+                this.DoWork(this, new DoWorkEventArgs(null));
             }
         }
 
@@ -337,7 +337,7 @@ namespace BrimeTor.UI.Dialog
             ComboBox comboBox = (ComboBox)sender;
             // If parsing fails, TryParse sets size to 0. With the fixed list of numeric items it
             // always succeeds.
-            float.TryParse(comboBox.Text, out this.size);
+            float.TryParse(comboBox.SelectedItem.ToString(), out this.size);
             this.UpdateImage();
         }
 

@@ -112,6 +112,9 @@ namespace BrimeTor.UI.Dialog
 				// list control is not added in that case.
 				if (list.Count == 0)
 				{
+					TabData.Controls.Add(pinForm);
+					pinForm.SetStampType(stampType);
+					pinForm.Location = new Point(100, 100);
 					ShowNoToken(stampType);
 					
 					return;

@@ -407,18 +407,20 @@ namespace BrimeTor.UI.Dialog
         {
             try
             {
-                // Only the displayed picture is rotated. Width and height are swapped on the stamp
-                // to match.
+                // The displayed picture and the stored image are rotated. Width and height are
+                // swapped on the stamp to match.
                 this.pbImage.Image.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone); //修改图形的图像矩阵
 
                 float w = m_CurrentStamp.Width;
                 float h = m_CurrentStamp.Height;
                 m_CurrentStamp.Width = h;
                 m_CurrentStamp.Height = w;
+                RefreshStamp(m_CurrentStamp);
 
-                // The stored bytes are rebuilt from the stamp's current image. Transparency is
+                // The stored bytes are rebuilt from the stamp's current image, rotated. Transparency is
                 // applied only when the preference is on.
                 Image img = ImageUtil.byteArrayToImage(m_CurrentStamp.ImageBinary);
+                img.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
                 // Change transparent
                 if (AppPreferences.Instance.UseAlphaStamp)
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using BrimeTor.Token;
 
@@ -124,12 +125,13 @@ namespace BrimeTor.UI.Dialog
         {
             // The shared StampIndex on the document is advanced before it is read, so the move
             // persists beyond this dialog.
-            PdfViewer.BookContainer.DocumentPDU.StampIndex = PdfViewer.BookContainer.DocumentPDU.StampIndex + 1;
+            PdfViewer.BookContainer.DocumentPDU.StampIndex = (PdfViewer.BookContainer.DocumentPDU.StampIndex + 1) % PdfViewer.BookContainer.DocumentPDU.ListStampPDU.Count();
             var index = PdfViewer.BookContainer.DocumentPDU.StampIndex;
             PdfViewer.StampPDU stampPDU = PdfViewer.BookContainer.DocumentPDU.ListStampPDU[index];
             _StampPDU = stampPDU;
-            // Init is re-run to refresh every field from the newly selected stamp. X and Y are
-            // reused if IsMM is set.
+            // Init is re-run to refresh every field from the newly selected stamp. IsMM is
+            // cleared so the new stamp's own coordinates are shown.
+            IsMM = false;
             Init();
         }
 

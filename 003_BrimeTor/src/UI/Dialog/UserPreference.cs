@@ -117,6 +117,7 @@ namespace BrimeTor.UI.Dialog
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

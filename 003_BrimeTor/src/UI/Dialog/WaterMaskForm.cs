@@ -144,11 +144,8 @@ namespace BrimeTor.UI.Dialog
 
                 if (this.rbtnCurrent.Checked)
                 {
-                    // The "Current Page" option adds every page from 1 to pageCount.
-                    for (int i = 1; i <= pageCount; i++)
-                    {
-                        listPage.Add(i);
-                    }
+                    // The "Current Page" option adds only the page shown in the viewer.
+                    listPage.Add(curPage);
                 }
                 else if (this.rbtnRange.Checked)
                 {

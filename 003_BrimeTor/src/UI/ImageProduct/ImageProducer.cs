@@ -278,10 +278,11 @@ namespace BrimeTor.UI.ImageProduct
 
             while (true)
             {
-                // Reset then wait: a signal set between the previous drain and this Reset is lost,
-                // and those requests wait for the next push.
+                // Reset then wait only when the queue is empty and no stop was asked, so requests
+                // pushed, or a Stop sent, between the previous drain and this Reset are still handled.
                 ReqQueue.RequestEvent.Reset();
-                ReqQueue.RequestEvent.WaitOne();
+                if (ReqQueue.Count == 0 && tc.Running)
+                    ReqQueue.RequestEvent.WaitOne();
 
                 if (!tc.Running) 
                     return;

@@ -487,8 +487,11 @@ namespace BrimeTor.UI.ImageProduct
                 // in Close.
                 if (!m_fileName.Equals(Filename))
                 {
-                    Thread.Sleep(100);
-                    MupdfLib.FreePdfFile();
+                    lock (locker)
+                    {
+                        Thread.Sleep(100);
+                        MupdfLib.FreePdfFile();
+                    }
                 }
 
                 Bitmap bitmap = null;
@@ -499,7 +502,7 @@ namespace BrimeTor.UI.ImageProduct
                 // out-of-range page returns null, not an exception.
                 if (PageNumber >= 0 && PageNumber < PageCount)
                 {
-                    bitmap = GetImageFromFitz(PageNumber, DPI);
+                    bitmap = GetImageFromFitz(PageNumber, DPI, 1);
                 }
                 return bitmap;
             }
@@ -531,7 +534,7 @@ namespace BrimeTor.UI.ImageProduct
                 // SetPdfCount sets it; until then every page returns null.
                 if (PageNumber >= 0 && PageNumber < pageCount)
                 {
-                    bitmap = GetImageFromFitz(PageNumber, DPI);
+                    bitmap = GetImageFromFitz(PageNumber, DPI, 1);
                 }
             }
             catch (Exception er)

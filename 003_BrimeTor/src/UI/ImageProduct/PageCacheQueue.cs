@@ -96,15 +96,18 @@ namespace BrimeTor.UI.ImageProduct
 
         /// <summary>
         /// Returns a cached image only when the DPI matches; otherwise it renders synchronously on
-        /// the calling thread without caching. This lookup does not take the lock.
+        /// the calling thread without caching. This lookup takes the lock.
         /// </summary>
         public System.Drawing.Image GetImage(int pagenum,int dpi)
         {
             System.Drawing.Image ret = null;
 
             PdfImage item = null;
-            if (m_queue.ContainsKey(pagenum))
-            { item = m_queue[pagenum]; }
+            lock (m_queue)
+            {
+                if (m_queue.ContainsKey(pagenum))
+                { item = m_queue[pagenum]; }
+            }
             if (item != null && item.DPI == dpi)
             {
                 System.Diagnostics.Trace.WriteLine("Hit Image Page");
@@ -120,7 +123,10 @@ namespace BrimeTor.UI.ImageProduct
 
         private void clear()
         {
-            m_queue.Clear();
+            lock (m_queue)
+            {
+                m_queue.Clear();
+            }
         }
 
         /// <summary>
@@ -133,7 +139,7 @@ namespace BrimeTor.UI.ImageProduct
 
             lock (m_queue)
             {
-                while (!flag)
+                while (!flag && m_queue.Count > 0)
                 {
                     foreach (int k in m_queue.Keys)
                     {

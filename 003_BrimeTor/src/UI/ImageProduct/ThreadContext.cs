@@ -18,16 +18,16 @@ namespace BrimeTor.UI.ImageProduct
         public ThreadMode Mode;
         private Thread thread;
         /// <summary>
-        /// Static, so every instance shares one exit signal; concurrent Abort calls may wake on
-        /// another thread's exit.
+        /// Per-instance exit signal, so Abort waits only on this instance's worker.
         /// </summary>
-        private static ManualResetEvent pushExited = new ManualResetEvent(false);
+        private ManualResetEvent pushExited = new ManualResetEvent(false);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SpawnTask()
         {
             // Running is also set inside the thread. Setting it here too means it reads true as
             // soon as SpawnTask returns.
+            pushExited.Reset();
             thread = new Thread(threadProc);
             thread.Start(this);
             Running = true;
@@ -36,10 +36,8 @@ namespace BrimeTor.UI.ImageProduct
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Abort()
         {
-            // Reset comes before clearing Running so that a Set from the worker's current pass is
-            // not lost. WaitOne returns only when a Pause-mode worker sets the event; other modes
-            // never do.
-            pushExited.Reset();
+            // The event is reset when the worker is spawned, so a Set from a finished pass is
+            // kept. The worker sets it after a Pause-mode pass and whenever its loop ends.
             Running = false;
             pushExited.WaitOne();
         }
@@ -69,6 +67,8 @@ namespace BrimeTor.UI.ImageProduct
                     Running = false;
                 }
             } while (Running);
+
+            pushExited.Set();
         }
     }
 }

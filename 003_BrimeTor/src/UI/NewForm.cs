@@ -1802,7 +1802,7 @@ namespace BrimeTor.UI
                 {
                     OpenFile(filePath);
                 }
-                return 0;
+                return flag;
             }
             catch (IOException ex)
             {

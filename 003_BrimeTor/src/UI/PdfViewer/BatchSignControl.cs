@@ -652,8 +652,11 @@ namespace BrimeTor.UI.PdfViewer
             BrimeTor.Util.HttpClient client = new BrimeTor.Util.HttpClient(url);
             try
             {
-                BinaryReader reader = new BinaryReader(new FileStream(filePath, FileMode.Open, FileAccess.Read));
-                Byte[] datas = reader.ReadBytes((int)reader.BaseStream.Length);                
+                Byte[] datas;
+                using (BinaryReader reader = new BinaryReader(new FileStream(filePath, FileMode.Open, FileAccess.Read)))
+                {
+                    datas = reader.ReadBytes((int)reader.BaseStream.Length);
+                }
 
                 client.PostingData.Add("SavePath", fileName);
                 client.AttachFile(datas,fileName,"fileData");

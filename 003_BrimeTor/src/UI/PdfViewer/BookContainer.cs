@@ -299,6 +299,7 @@ namespace BrimeTor.UI.PdfViewer
                     else if (iNewValueY > BookScrollBar.Instance.Maximum)
                         iNewValueY = BookScrollBar.Instance.Maximum;
 
+                    BookScrollBar.Instance.MyScrollHandle(iOldValueY, iNewValueY);
                     iOldY = passx;
                 }
                 if (iOldX != passy && passy != 0)

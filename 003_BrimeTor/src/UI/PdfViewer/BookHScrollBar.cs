@@ -119,7 +119,7 @@ namespace BrimeTor.UI.PdfViewer
             // Abs gives half the width difference either way round; for container 800 and view
             // 1200 this is 200.
             int centerPos = Math.Abs(BookContainer.Instance.Width - BookView.Instance.Width) / 2;           
-            MyScrollHandle(0, centerPos);
+            MyScrollHandle(-BookView.Instance.Left, centerPos);
 
         }
     }

@@ -111,6 +111,7 @@ namespace BrimeTor.UI.PdfViewer
         /// <returns></returns>
         public void StartImgThread()
         {
+            this.isStopImgThread = false;
             this.initImgThread = new Thread(this.DequeueImgThread);
             this.initImgThread.IsBackground = true;
             this.initImgThread.Start();
@@ -121,7 +122,10 @@ namespace BrimeTor.UI.PdfViewer
         /// <returns></returns>
         public void StopImgThread()
         {
-            this.pageViewQue.Clear();
+            lock (this.pageViewQue)
+            {
+                this.pageViewQue.Clear();
+            }
             this.isStopImgThread = true;
         }
         /// <summary>
@@ -132,9 +136,16 @@ namespace BrimeTor.UI.PdfViewer
         {
             while (!this.isStopImgThread)
             {
-                if (this.pageViewQue.Count > 0)
+                PageView pageView = null;
+                lock (this.pageViewQue)
                 {
-                    PageView pageView = this.pageViewQue.Dequeue();
+                    if (this.pageViewQue.Count > 0)
+                    {
+                        pageView = this.pageViewQue.Dequeue();
+                    }
+                }
+                if (pageView != null)
+                {
                     pageView.PageViewNewImg();
                 }
                 else
@@ -149,7 +160,10 @@ namespace BrimeTor.UI.PdfViewer
         /// <returns></returns>
         public void AddImage(PageView pv)
         {
-            this.pageViewQue.Enqueue(pv);
+            lock (this.pageViewQue)
+            {
+                this.pageViewQue.Enqueue(pv);
+            }
         }
         /// <summary>
         /// 视图改变处理方法

@@ -76,8 +76,8 @@ namespace BrimeTor.UI.PdfViewer
 
         private void SetPrintFromPageAndTo()
         {
-            // A ToPage of 0 means no range was chosen, so the whole document is printed.
-            if (GlobalPrintDoc.PrinterSettings.ToPage == 0)
+            // Unless a page range is the chosen selection and ToPage is set, the whole document is printed.
+            if (GlobalPrintDoc.PrinterSettings.PrintRange != PrintRange.SomePages || GlobalPrintDoc.PrinterSettings.ToPage == 0)
             {
                 pageno = 1;
                 to = PDFRenderer.GetPdfCount();

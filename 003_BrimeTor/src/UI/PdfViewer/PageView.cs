@@ -1135,9 +1135,9 @@ namespace BrimeTor.UI.PdfViewer
                 List<StampBox> lstBox = new List<StampBox>();
                 foreach (StampBox box in listStampBox)
                 {
-                    // Only signature-seal boxes are dropped from the list. Boxes of other types
-                    // stay in it.
-                    if (box.BoxType != Consts.StampBox_SignSeal)
+                    // Signature-seal boxes and boxes disposed above are dropped from the list.
+                    // Other boxes stay in it.
+                    if (box.BoxType != Consts.StampBox_SignSeal && !box.IsDisposed)
 
                         lstBox.Add(box);
                 }
@@ -1366,7 +1366,7 @@ namespace BrimeTor.UI.PdfViewer
         }
         private StampBox findStampBox(string name)
         {
-            StampBox stampBox = this.listOtherBox.Find(box => box.Name == name);
+            StampBox stampBox = this.listOtherBox.Find(box => box.Name == name || box.BoxType == name);
             if (stampBox == null)
             {
                 return null;
@@ -1687,9 +1687,16 @@ namespace BrimeTor.UI.PdfViewer
             }
             copyRect = new Rectangle(lastPt.X, lastPt.Y, 0, 0);
             this.Image.Dispose();
-            // The page is re-rendered from the file at the current DPI to drop earlier highlight
-            // drawing.
-            this.Image = PdfParseHelper.GetPageFromPDF(PdfViewControl.Instance.M_OriginalFileName, PDU.AtPage, PageCurrentDPI, PdfViewControl.Instance.M_Password, 1);
+            // The page is re-rendered from the document at the current DPI to drop earlier
+            // highlight drawing.
+            if (PdfViewControl.Instance.BufferMode)
+            {
+                this.Image = PdfParseHelper.GetPageFromPDF(PdfViewControl.Instance.DocData, PdfViewControl.Instance.DocDataGuid, PDU.AtPage, PageCurrentDPI, PdfViewControl.Instance.M_Password);
+            }
+            else
+            {
+                this.Image = PdfParseHelper.GetPageFromPDF(PdfViewControl.Instance.M_OriginalFileName, PDU.AtPage, PageCurrentDPI, PdfViewControl.Instance.M_Password, 1);
+            }
 
         }
 
@@ -2050,7 +2057,7 @@ namespace BrimeTor.UI.PdfViewer
                 #region 【1】准备签章前的准备动作
                 
                 this.backgroundWorker.ReportProgress(20);
-                MainForm.BookViewCursor = PdfViewControl.Instance.Cursor;
+                RunOnUi(delegate { MainForm.BookViewCursor = PdfViewControl.Instance.Cursor; });
                 PdfViewControl.SignPage = this.curPage;//保存签名时所在的页数
                 #endregion
 
@@ -2061,9 +2068,9 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     userOpearte = Consts.OperateType_Sign;
                     this.backgroundWorker.ReportProgress(_progressMin);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     bSigned = PDFSigner.SignStamp(SignAPI.SignOnce);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     this.backgroundWorker.ReportProgress(_progressMax);
                 }
                 //多次签名
@@ -2071,12 +2078,15 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     userOpearte = Consts.OperateType_Sign;
                     this.backgroundWorker.ReportProgress(_progressMin);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     StampPDU tmpPdu = BookContainer.DocumentPDU.StampPDU;
                     // In repeated-signing mode the document's stamp list holds only the current
                     // stamp, so each pass signs one position.
-                    BookContainer.DocumentPDU.ListStampPDU.Clear();
-                    BookContainer.DocumentPDU.ListStampPDU.Add(tmpPdu);
+                    RunOnUi(delegate
+                    {
+                        BookContainer.DocumentPDU.ListStampPDU.Clear();
+                        BookContainer.DocumentPDU.ListStampPDU.Add(tmpPdu);
+                    });
                     bSigned = PDFSigner.SignStamp(SignAPI.SignOnce);
                     this.backgroundWorker.ReportProgress(_progressMax);
                 }
@@ -2085,9 +2095,9 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     userOpearte = Consts.OperateType_SignFormal;
                     this.backgroundWorker.ReportProgress(_progressMin);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     bSigned = PDFSigner.SignStamp(SignAPI.SignPage);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     this.backgroundWorker.ReportProgress(_progressMax);
                 }
                 //一次签完所有的位置
@@ -2095,9 +2105,9 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     userOpearte = Consts.OperateType_SignFormal;
                     this.backgroundWorker.ReportProgress(_progressMin);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     bSigned = PDFSigner.SignStamp(SignAPI.SignFormal);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     this.backgroundWorker.ReportProgress(_progressMax);
                 }
                 //在指定位置进行签署
@@ -2105,12 +2115,12 @@ namespace BrimeTor.UI.PdfViewer
                 {
                     userOpearte = Consts.OperateType_SignFormal;
                     this.backgroundWorker.ReportProgress(_progressMin);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     bSigned = PDFSigner.SignStamp(SignAPI.SignLocation);
-                    PdfViewControl.Instance.Cursor = Cursors.Arrow;
+                    RunOnUi(delegate { PdfViewControl.Instance.Cursor = Cursors.Arrow; });
                     this.backgroundWorker.ReportProgress(_progressMax);
                 }
-                BookContainer.Instance.Focus();
+                RunOnUi(delegate { BookContainer.Instance.Focus(); });
 
                 #endregion
 
@@ -2156,6 +2166,18 @@ namespace BrimeTor.UI.PdfViewer
             if (BrimeTor.Util.UserInfo.IsUploadLog())
             {
                 BrimeTor.Util.UpdateLogUtil.UploadLogInf(userOpearte, oper_result);//日志接口记录
+            }
+        }
+
+        private void RunOnUi(MethodInvoker action)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(action);
+            }
+            else
+            {
+                action();
             }
         }
 

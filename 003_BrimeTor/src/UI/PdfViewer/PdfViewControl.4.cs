@@ -684,11 +684,16 @@ namespace BrimeTor.UI.PdfViewer
 			{
 				return;
 			}
-			// This loop ends only because RemoveStampBox removes the stamp from ListStampPDU; each
-			// pass takes the current first entry.
+			// This loop ends because RemoveStampBox removes a placed stamp from ListStampPDU and a
+			// stamp not yet placed is removed directly; each pass takes the current first entry.
 			while (BookContainer.DocumentPDU.ListStampPDU.Count != 0)
 			{
 				StampPDU stamp = BookContainer.DocumentPDU.ListStampPDU[0];
+				if (stamp.AtPage < 1)
+				{
+					BookContainer.DocumentPDU.ListStampPDU.RemoveAt(0);
+					continue;
+				}
 				BookView.Instance[stamp.AtPage - 1].RemoveStampBox(stamp);
 			}
 			BookContainer.Instance.Focus();

@@ -584,7 +584,7 @@ namespace BrimeTor.UI.PdfViewer
 
             // Double quotes are stripped from the printer name so it stays one quoted argument. A
             // null name becomes an empty quoted argument.
-            pro.StartInfo.Arguments = @"/t " + PdfExePath + " \"" + (PrinterName ?? string.Empty).Replace("\"", string.Empty) + "\" ";
+            pro.StartInfo.Arguments = @"/t " + "\"" + mOriginalFileName + "\"" + " \"" + (PrinterName ?? string.Empty).Replace("\"", string.Empty) + "\" ";
 
             pro.StartInfo.Verb = "Print";
 

@@ -292,6 +292,11 @@ namespace BrimeTor.UI.PdfViewer
             {
                 components.Dispose();
             }
+            if (disposing && (timer1 != null))
+            {
+                timer1.Enabled = false;
+                timer1.Dispose();
+            }
             base.Dispose(disposing);
         }
         #endregion

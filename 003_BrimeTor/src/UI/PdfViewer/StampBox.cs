@@ -205,7 +205,12 @@ namespace BrimeTor.UI.PdfViewer
             // 
             this.contextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.dele_sign_item,
+            this.cancel_sign_item,
+            this.stamp_one_item,
+            this.stamp_all_item,
             this.stamp_location_item,
+            this.stamp_page_rotate90,
+            this.stamp_page_rotate270,
             this.del_item});
             this.contextMenu.Name = "cm";
             this.contextMenu.Size = new System.Drawing.Size(125, 70);
@@ -1173,9 +1178,9 @@ namespace BrimeTor.UI.PdfViewer
             }
 
 
-            // This overwrites SignDate with the current UTC time before the dialog is shown. The
-            // dialog therefore never shows a date read from the signature.
-            verifyResult.SignDate = (DateTime.UtcNow);
+            // This sets SignDate to the signing time read from the signature before the dialog
+            // is shown.
+            verifyResult.SignDate = (pk.SignDate);
             content = sb.ToString();
             X509Certificate2 cert = new X509Certificate2(pk.SigningCertificate.GetEncoded());
             VerifyDetailForm vdForm = new VerifyDetailForm(cert);

@@ -113,12 +113,13 @@ namespace BrimeTor.UI.PdfViewer
         {
             try
             {
-                // On failure m_TI keeps its earlier value, and ResetControls still runs with that
-                // token or with null.
+                // On failure m_TI and m_Stamp are cleared, and ResetControls then runs with null.
                 m_TI = TokenReader.GetToken();
             }
             catch (LocalException e)
             {
+                m_TI = null;
+                m_Stamp = null;
                 PdfViewControl.Instance.LabStamperName.Text = "";
                 ExceptionBox.Show(ErrorLevel.ERROR, e);
             }

@@ -287,7 +287,14 @@ namespace BrimeTor.UI.PdfViewer
 				// percentage shows.
 				string s = m_Title;
 				s += "(" + m_Ticker.ToString() + "%)";
-				this.lab_Title.Text = s;
+				if (this.lab_Title.InvokeRequired)
+				{
+					this.lab_Title.BeginInvoke(new MethodInvoker(delegate { this.lab_Title.Text = s; }));
+				}
+				else
+				{
+					this.lab_Title.Text = s;
+				}
 			}
 			catch { }
 		}

@@ -369,8 +369,7 @@ namespace BrimeTor.UI
                 {
                     return false;
                 }
-                string usages = keyUsage.KeyUsages.ToString();
-                if (usages.Contains("1"))
+                if ((keyUsage.KeyUsages & X509KeyUsageFlags.DigitalSignature) != 0)
                 {
                     return true;
                 }

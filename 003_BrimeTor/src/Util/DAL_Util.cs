@@ -148,7 +148,7 @@ namespace BrimeTor.Util
 						// The buffer is reused, so it is cleared before every occurrence; the
 						// converted list is a new object each time.
 						pagePositionList.Clear();
-						pagePositionList.AddRange(GetKeyPositionList(keyPositions[j],index, pageSize, rotation));
+						pagePositionList.AddRange(GetKeyPositionList(keyPositions[j], -1, pageSize, rotation));
 						listPos = convertToSignaturePosList(pagePositionList);
 						resultList.Add(listPos);
 					}
@@ -162,6 +162,10 @@ namespace BrimeTor.Util
 		private static List<float[]> getPositionList(ContentPosition posResult, string keyword)
 		{
 			List<float[]> keyPositions = new List<float[]>();
+			if (keyword.Length == 0)
+			{
+				return keyPositions;
+			}
 
 			// 起始下标的循环
 			for (int idxKeyPos = 0; idxKeyPos < posResult.getContentBuilder().ToString().Length; idxKeyPos++)
@@ -185,6 +189,10 @@ namespace BrimeTor.Util
 		{
 			List<List<float[]>> resultList = new List<List<float[]>>();
 			List<float[]> idxList = new List<float[]>();
+			if (keyword.Length == 0)
+			{
+				return resultList;
+			}
 			// 起始下标的循环
 			for (int idxKeyPos = 0; idxKeyPos < posResult.getContentBuilder().ToString().Length; idxKeyPos++)
 			{
@@ -372,12 +380,12 @@ namespace BrimeTor.Util
 								{
 									// Pieces are paired only when their y values are exactly
 									// equal, meaning they sit on the same line.
-									if (listPos[m][1] == listPos2[n][1])
+									if (listPos[m][2] == listPos2[n][2])
 									{
 										pos = new float[3];
 										pos[0] = i;
-										pos[1] = listPos[m][0];
-										pos[2] = listPos[m][1];
+										pos[1] = listPos[m][1];
+										pos[2] = listPos[m][2];
 										return pos;
 									}
 								}

@@ -396,9 +396,9 @@ namespace BrimeTor.Util
             StringBuilder cookieBuilder = new StringBuilder((int)initialSize);
             StringBuilder sb = new StringBuilder();
             string cki = "";
-            // The same buffer and size are reused, so a successful call keeps returning the same
-            // cookies and the loop only stops once a call fails.
-            while (InternetGetCookieEx(url, null, cookieBuilder, ref initialSize, 8192, IntPtr.Zero))
+            // A single call fills the buffer; repeating it with the same buffer and size would
+            // keep returning the same cookies.
+            if (InternetGetCookieEx(url, null, cookieBuilder, ref initialSize, 8192, IntPtr.Zero))
             {
                 cki = cookieBuilder.ToString();
                 sb.Append(cki);

@@ -229,9 +229,8 @@ namespace BrimeTor.Util
         /// <returns></returns>
         public static bool IsSupportedFormat(string fileUrl)
         {
-            // The extension test is case-insensitive here, while Convert2PDF compares extensions
-            // exactly. An upper-case ".DOC" passes this check but then falls through to the
-            // default converter.
+            // The extension test is case-insensitive here, as is the extension match in
+            // Convert2PDF.
             if (fileUrl.EndsWith(".pdf", StringComparison.CurrentCultureIgnoreCase)
                 || fileUrl.EndsWith(".doc", StringComparison.CurrentCultureIgnoreCase)
                 || fileUrl.EndsWith(".docx", StringComparison.CurrentCultureIgnoreCase)
@@ -289,7 +288,7 @@ namespace BrimeTor.Util
             {
                 int status = CSCPrintClass.GetPrinterStatus("Microsoft XPS Document Writer");
 
-                MessageBox.Show(status.ToString());
+                Trace.WriteLine(status.ToString());
 
                 // Any status other than 0 from the printer check ends the attempt with false.
                 if (status != 0)
@@ -622,7 +621,7 @@ namespace BrimeTor.Util
 
         #region  将OFFICE文档转换为PDF
         /// <summary>
-        /// Chooses a converter from the exact, case-sensitive extension. Any other extension keeps
+        /// Chooses a converter from the extension in any letter case. Any other extension keeps
         /// the default FILE_DOC and goes to Word.
         /// </summary>
         public static bool Convert2PDF(string sourcePath, string targetPath)
@@ -632,7 +631,7 @@ namespace BrimeTor.Util
             // mapping changes; each of them tries the backup method first.
             EFileType fileType = EFileType.FILE_DOC;
             FileInfo file = new FileInfo(sourcePath);
-            string extension = file.Extension;
+            string extension = file.Extension.ToLower();
             if (extension == ".doc" || extension == ".docx")
             {
                 fileType = EFileType.FILE_DOC;

@@ -868,6 +868,9 @@ namespace BrimeTor.Util
                 {
                     List<SignaturePos> list1 = locationList2[i];
 
+                    dictLines.Clear();
+                    rppLastIndexList.Clear();
+
                     for (int q = 0; q < list1.Count; q++)
                     {
                         SignaturePos pos = list1[q];

@@ -19,6 +19,9 @@ namespace BrimeTor.Util
         [DllImport("kernel32.dll")]
         public extern static int SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
 
+        [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize")]
+        private extern static int SetProcessWorkingSetSizePtr(IntPtr process, IntPtr minSize, IntPtr maxSize);
+
         /// <summary>
         /// Clears the memory.
         /// </summary>
@@ -39,7 +42,7 @@ namespace BrimeTor.Util
             {
                 // Passing -1 for both sizes asks Windows to trim the working set as far as it can,
                 // moving pages out of memory.
-                SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, -1, -1);
+                SetProcessWorkingSetSizePtr(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
             }
             
             SystemLogger.Log(SystemLogger.LogLevel.INFO, "Flush Memory!");

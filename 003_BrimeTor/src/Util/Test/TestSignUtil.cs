@@ -842,14 +842,13 @@ dfs=";
                 {
                     AcroFields form = stamper.AcroFields;
 
-                    form.RemoveField(sigName);
-
                     // The bytes written out come from the extracted revision stream, not from the
                     // stamper's output stream os.
                     using (Stream os2 = form.ExtractRevision(sigName))
                     {
                         byte[] baData = new byte[os2.Length];
                         os2.Read(baData, 0, baData.Length);
+                        form.RemoveField(sigName);
 
                         // The stamper and reader are closed before writing the file. The using
                         // block then disposes the stamper a second time.
@@ -1585,8 +1584,8 @@ dfs=";
 
             string csrFile = @"D:\user\测试头\pkcs10.csr";
             string keyFile = @"D:\user\测试头\pkcs10.key";
-            File.WriteAllBytes(csrFile, priKey);
-            File.WriteAllBytes(keyFile, pkcs10CSR);
+            File.WriteAllBytes(csrFile, pkcs10CSR);
+            File.WriteAllBytes(keyFile, priKey);
         }
 
         public struct sealInfo

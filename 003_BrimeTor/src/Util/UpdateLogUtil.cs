@@ -121,27 +121,37 @@ namespace BrimeTor.Util
 
         static void BackgroundWorker_RunWorkerCompleted_LoadRecord(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            // The loaded copy is dropped so the next CheckCert reloads from the file, not from
-            // memory.
-            logDataLocal.Clear();
-            if (recordLogs.Count > 0)  // 存在上传失败的日志记录
+            lock (obj)
             {
-                RecordLocalFromList();
-                recordLogs.Clear();
-            }
-            else                        // 日志记录全部上传成功
-            {
-                if (File.Exists(recordLogFilePath))
+                // Records appended to the file during the pass follow the loaded ones and are kept.
+                int loadedCount = logDataLocal.Count;
+                List<LogDataInfo> current = GetRecordLog();
+                for (int i = loadedCount; i < current.Count; i++)
                 {
-                    File.Delete(recordLogFilePath);
+                    recordLogs.Add(current[i]);
+                }
+                // The loaded copy is dropped so the next CheckCert reloads from the file, not from
+                // memory.
+                logDataLocal.Clear();
+                if (recordLogs.Count > 0)  // 存在上传失败的日志记录
+                {
+                    RecordLocalFromList();
+                    recordLogs.Clear();
+                }
+                else                        // 日志记录全部上传成功
+                {
+                    if (File.Exists(recordLogFilePath))
+                    {
+                        File.Delete(recordLogFilePath);
+                    }
                 }
             }
         }
 
         static void RecordLocalFromList()
         {
-            // FileMode.Create truncates the file, so afterwards it holds only the records that
-            // failed this pass.
+            // FileMode.Create truncates the file, so afterwards it holds only the records in
+            // recordLogs.
             FileStream fs = new FileStream(recordLogFilePath, FileMode.Create, FileAccess.Write);
             StreamWriter sw = new StreamWriter(fs);
             try

@@ -305,8 +305,11 @@ namespace BrimeTor.Util
         /// <returns></returns>
         private static XmlDocument QuerySoapWebService(string URL, string MethodName, Hashtable Pars, string nameSpace)
         {
-            // Stored even when empty, so a failed WSDL fetch is not retried for this URL.
-            hashtable[URL] = nameSpace;
+            // Stored only when not empty, so a failed WSDL fetch is retried on the next call for this URL.
+            if (nameSpace.Length > 0)
+            {
+                hashtable[URL] = nameSpace;
+            }
             HttpWebRequest myRequest = (HttpWebRequest)WebRequest.Create(URL);
             myRequest.Method = "POST";
             myRequest.ContentType = "text/xml; charset=utf-8";

@@ -265,7 +265,7 @@ namespace BrimeTor.Verifier
             {
                 GBSignDecoder _gbSignDecoder = new GBSignDecoder();
                 _gbSignDecoder.Decode_GBSign(sesSignature);
-                _gbSignDecoder.GetSignCert();
+                signCert = _gbSignDecoder.GetSignCert();
                 signDate = _gbSignDecoder.GetSignTime();
 
                 bool b1 = PDFSigner.CheckSignDate(signCert, signDate);

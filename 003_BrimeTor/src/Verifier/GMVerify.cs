@@ -193,7 +193,7 @@ namespace BrimeTor.Verifier
                 X509Certificate2 signCert = oGMSignDecoder.GetSignCert();
                 m_signDate = oGMSignDecoder.GetSignTime();
 
-                bool dateRes = PDFSigner.CheckSignDate(m_signCert, m_signDate);
+                bool dateRes = PDFSigner.CheckSignDate(signCert, m_signDate);
 
                 if (!dateRes)
                 {//签章时间异常

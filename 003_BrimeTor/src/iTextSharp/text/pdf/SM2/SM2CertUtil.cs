@@ -30,7 +30,7 @@ namespace iTextSharp.text.pdf.SM2
             {
                 return false;
             }
-            handlers.Clear();
+            List<SM2DigestAHandler> handlers = new List<SM2DigestAHandler>();
             try
             {
                 byte[] pkBytes = getRawPub(certificate);

@@ -825,9 +825,11 @@ public class iTextSharpUtil
                             if (IsContain(realName, FileNames))
                             {
                                 Trace.WriteLine("realName:" + realName);
-                                // Removing an item shifts the later entries in the array left by
-                                // one.
+                                // Removing an item and its name shifts the later entries in the
+                                // array left by two.
                                 array.Remove(i);
+                                array.Remove(i - 1);
+                                i -= 2;
                             }
                         }
                     }
@@ -896,6 +898,8 @@ public class iTextSharpUtil
                             {
                                 Trace.WriteLine("realName:" + realName);
                                 array.Remove(i);
+                                array.Remove(i - 1);
+                                i -= 2;
                             }
                         }
                     }
@@ -1605,7 +1609,8 @@ public class iTextSharpUtil
                     content.SetColorFill(fontColor);
                     content.SetGState(state);
 
-                    if (style != "tile")
+                    // Points of unequal counts, as the whole-page styles pass them, are tiled.
+                    if (style != "tile" && X.Length == Y.Length)
                     {
                         // set text matrix and show text
                         // 设置水印文字及坐标等 
@@ -1923,13 +1928,13 @@ public class iTextSharpUtil
                         tmpX = X * w;
                         break;
                     case ("右上角"):
-                        tmpY = Y;
+                        tmpY = pagesize.Height - (Y + image.Height);
                         // Right edge minus image width minus X. For example, 595 - (100 + 10) =
                         // 485.
                         tmpX = pagesize.Width - (image.Width + X);
                         break;
                     case ("右下角"):
-                        tmpY = pagesize.Height - (Y + image.Height);
+                        tmpY = Y;
                         tmpX = pagesize.Width - (image.Width + X);
                         break;
                     case ("左下角"):
@@ -2249,9 +2254,8 @@ public class iTextSharpUtil
                         return null;
                     }
                 }
-                // When cookies are enabled, the file is downloaded twice and the second result is
-                // kept.
-                if (!DownLoadFile.HttpDownloadFile(out fileBytes, httpFile))
+                // Without cookies, the file is downloaded directly.
+                else if (!DownLoadFile.HttpDownloadFile(out fileBytes, httpFile))
                 {
                     return null;
                 }
@@ -2327,11 +2331,12 @@ public class iTextSharpUtil
             PdfContentByte cb = writer.DirectContent;
             for (; fromPage <= toPage; fromPage++)
             {
+                document.SetPageSize(reader.GetPageSize(fromPage));
                 document.NewPage();
 
                 PdfImportedPage page1 = writer.GetImportedPage(reader, fromPage);
 
-                // Each page is placed at the origin on a new page of the Document's default size.
+                // Each page is placed at the origin on a new page of the source page's size.
                 cb.AddTemplate(page1, 0, 0);
             }
 
@@ -2771,6 +2776,10 @@ public class iTextSharpUtil
             ctl.openForSigning(ms.ToArray(), passwd);
         }
         pdu.Stamp = stamps[stamps.Count - 1];
+        if (pdu.Stamp.TrustID != PdfViewControl.CurrentTokenInfo.TrustID)
+        {
+            throw new LocalException(3007);//签章信息和令牌不持有人不统一！
+        }
         ms = new MemoryStream();
         ctl.performSigning(pdu, ms, pin);
         byte[] pdfData = ms.ToArray();
@@ -2812,6 +2821,10 @@ public class iTextSharpUtil
             ctl.openForSigning(ms.ToArray(), passwd);
         }
         pdu.Stamp = stamps[stamps.Count - 1];
+        if (pdu.Stamp.TrustID != PdfViewControl.CurrentTokenInfo.TrustID)
+        {
+            throw new LocalException(3007);//签章信息和令牌不持有人不统一！
+        }
         ms = new MemoryStream();
         ctl.performSigning(pdu, ms, pin);
     }
@@ -2844,6 +2857,10 @@ public class iTextSharpUtil
             ctl.openForSigning(ms.ToArray(), passwd);
         }
         pdu.Stamp = stamps[stamps.Count - 1];
+        if (pdu.Stamp.TrustID != PdfViewControl.CurrentTokenInfo.TrustID)
+        {
+            throw new LocalException(3007);//签章信息和令牌不持有人不统一！
+        }
         ms = new MemoryStream();
         ctl.performSigning(pdu, ms, pin);
         outData = ms.ToArray();

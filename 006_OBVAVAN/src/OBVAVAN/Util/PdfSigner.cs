@@ -90,11 +90,22 @@ namespace OBVAVAN.Util
       
         public static Mutex GetMutex(string filePath)
         {          
-            if (mapMutex.ContainsKey(filePath) == false)
+            string strHashValue;
+            try
+            {
+                byte[] bb = BrimeTor.Util.Cryptography.HashUtil.ComputeHash("SHA1", filePath);
+                strHashValue = StringUtil.ByteToStringUnicode(bb);
+            }
+            catch (Exception ex)
+            {
+                SystemLogger.Log("GetMutex", ex);
+                return null;
+            }
+            if (mapMutex.ContainsKey(strHashValue) == false)
             {
                 return null;
             }
-            return mapMutex[filePath];
+            return mapMutex[strHashValue];
         }
         public static void Init()
         {

@@ -338,7 +338,7 @@ namespace SimpleHttp
                 List<SignInfo> listSign = new List<SignInfo>();
                 
                 String strSealType = PdfSigner.SealType;
-                bool isCheckTrustID = !(strSealType =="Scantamp" || strSealType == "CloudKeyStamp");
+                bool isCheckTrustID = !(strSealType =="ScanStamp" || strSealType == "CloudKeyStamp");
                 if (isCheckTrustID)
                 {
                     if (!PdfSigner.CheckTrustID(trustID)) //修复扫一扫线上代签无pin码问题
@@ -796,7 +796,6 @@ namespace SimpleHttp
 
                 string strReturn = PdfSigner.RemoveStamp(strTempUpload, password, signatureName);
                 bool bOK = string.IsNullOrEmpty(strReturn) ? false : true;
-                bOK = true;
                 string strRet = "";
                 if (bOK)
                 {
@@ -1070,6 +1069,11 @@ namespace SimpleHttp
                     m_FileSize = fi.Length;
 
                     byte[] byteData = null;
+                    if (fileReader != null && !string.Equals(((FileStream)fileReader.BaseStream).Name, Path.GetFullPath(filePath), StringComparison.OrdinalIgnoreCase))
+                    {
+                        fileReader.Close();
+                        fileReader = null;
+                    }
                     if (fileReader == null)
                     {
                         FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);

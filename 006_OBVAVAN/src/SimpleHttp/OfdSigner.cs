@@ -163,7 +163,7 @@ namespace SimpleHttp
 
                 var result = BrimeTor.Util.HttpClient.PostHttp(url, jsonData, "text/html;charset=UTF-8");
 
-                // As in the sign commit, only parsing is checked, not the returned code.
+                // Only parsing is checked, not the returned code.
                 JObject json = (JObject)JsonConvert.DeserializeObject(result);
 
                 return true;
@@ -223,8 +223,7 @@ namespace SimpleHttp
 
                 JObject json = (JObject)JsonConvert.DeserializeObject(result);
                 // Only resCode "0" yields a hash; any other code, or a missing key, leaves the
-                // empty string, and that reaches PostSignData, which then posts a sign request
-                // built from an empty hash.
+                // empty string, and PostSignData returns false for an empty hash.
                 if (json["resCode"].ToString() == "0")
                 {
                     fileHash = json["hash"].ToString();
@@ -276,6 +275,9 @@ namespace SimpleHttp
                 string postUrl = "signCommit";
                 string url = localUrl + postUrl;
 
+                if (string.IsNullOrEmpty(fileHash))
+                    return false;
+
                 byte[] hashToSign = Convert.FromBase64String(fileHash);
                 byte[] toSignBytes = null;
                 string toSignString = "";
@@ -312,9 +314,9 @@ namespace SimpleHttp
 
                 JObject json = (JObject)JsonConvert.DeserializeObject(result);
 
-                // The response is parsed only to make a non-JSON reply throw; its contents are not
-                // checked, so any JSON reply counts as success.
-                return true;
+                // A non-JSON reply or a missing result code throws; only resCode "0" counts as
+                // success.
+                return json["resCode"].ToString() == "0";
             }
             catch (Exception exp)
             {

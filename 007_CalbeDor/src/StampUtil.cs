@@ -71,6 +71,8 @@ namespace CalbeDor
                     if (!(fileName != DataDefine.AllStamp && ListFileName[i] != fileName))
                     {
                         string sealData = ListSealData[i];
+                        if (string.IsNullOrEmpty(sealData))
+                            continue;
                         byte[] byteAseal = Convert.FromBase64String(sealData);
                         OBVAVANStamp stamp = obvavanDecoder.ReadAsn1Seal(byteAseal);
                         if (stamp != null)
@@ -106,6 +108,7 @@ namespace CalbeDor
             {
                 string pszCont = CertificateUtil.GetContianerByCert(cert);
                 byte[] asn1Data = ReadDataFromKey(pszCont, ref muType);
+                _LocalStampList.Clear();
                 ReadOBVAVANStamp(asn1Data);
 
                 if (_LocalStampList != null)
@@ -204,6 +207,10 @@ namespace CalbeDor
                             bool bBase64 = HelperUtil.IsBase64String(fDData);
                             string fileSealData = bBase64 ? fDData : Convert.ToBase64String(fileData);
                             ListSealData.Add(fileSealData);
+                        }
+                        else
+                        {
+                            ListSealData.Add(string.Empty);
                         }
 
                     }
@@ -554,12 +561,20 @@ namespace CalbeDor
                     return null;
                 }
                 byte[] byte_seal_asn1 = File.ReadAllBytes(filePath);
-                ReadOBVAVANStamp(byte_seal_asn1);
-
-                if (_LocalStampList.Count > 0)
+                List<OBVAVANStamp> savedList = new List<OBVAVANStamp>(_LocalStampList);
+                try
                 {
-                    stamp = _LocalStampList[0];
-                    stamp.MuType = 0;
+                    ReadOBVAVANStamp(byte_seal_asn1);
+
+                    if (_LocalStampList.Count > 0)
+                    {
+                        stamp = _LocalStampList[0];
+                        stamp.MuType = 0;
+                    }
+                }
+                finally
+                {
+                    _LocalStampList = savedList;
                 }
             }
             catch

@@ -158,7 +158,11 @@ namespace TrayService
                     {
                         // The new mode goes in front of what is stored: an existing "A" becomes
                         // "DigitalStamp|A". Without an extra mode, ExtraStamp is left untouched.
-                        extraStamp = extraStamp + "|" + m_AppPref.ExtraStamp;
+                        string restStamp = string.Join("|", m_AppPref.ExtraStamp.Split('|').Where(s => s != extraStamp).ToArray());
+                        if (!string.IsNullOrEmpty(restStamp))
+                        {
+                            extraStamp = extraStamp + "|" + restStamp;
+                        }
                     }
                     m_AppPref.ExtraStamp = extraStamp;
                 }

@@ -24,7 +24,7 @@ namespace TrayService
         private PinControl m_PinForm = new PinControl();
 
         /// <summary>
-        /// Only Quit sets this. While it is false, FormClosing cancels the close and hides the
+        /// Only Quit sets this. While it is false, FormClosing cancels a user close and hides the
         /// window to the tray instead.
         /// </summary>
         private bool m_bClose;
@@ -455,8 +455,8 @@ namespace TrayService
 
         private void NotifyForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Any close that did not come from Quit becomes minimize-to-tray.
-            if (!m_bClose)
+            // A user close that did not come from Quit becomes minimize-to-tray.
+            if (!m_bClose && e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
                 WindowState = FormWindowState.Minimized;

@@ -37,7 +37,7 @@ namespace TrayService
                 char[] splitStr = new char[] { '@', '@' };
                 var stampSplit = stampConfig.Split(splitStr, StringSplitOptions.RemoveEmptyEntries);
                 var fontSplit = fontConfig.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-                var tsaSplit = tsaConfig.Split(splitStr, StringSplitOptions.RemoveEmptyEntries);
+                var tsaSplit = tsaConfig.Split(new string[] { "@@" }, StringSplitOptions.None);
 
                 // cobAlphaVal is a DropDownList whose opaque item is "1.0". btnOk_Click also
                 // compares against "1.0" to decide forcePNG.

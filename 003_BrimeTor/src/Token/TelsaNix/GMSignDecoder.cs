@@ -516,8 +516,7 @@ namespace BrimeTor.Token.TelsaNix
         {
             try
             {
-                // The certificate is rebuilt from its three parts, with the algorithm identifier
-                // made from the OID alone and any parameters dropped. Any parse or cast failure
+                // The certificate is rebuilt from its three parts. Any parse or cast failure
                 // returns null instead of throwing, so callers that call GetEncoded on the result
                 // raise a NullReferenceException for a bad certificate.
                 Asn1Sequence asn1 = Asn1Sequence.GetInstance(octetsByte);
@@ -525,8 +524,7 @@ namespace BrimeTor.Token.TelsaNix
                 TbsCertificateStructure tbsCert = TbsCertificateStructure.GetInstance(seq);
 
                 Asn1Sequence aidSeq = (Asn1Sequence)asn1[1];
-                DerObjectIdentifier aid = aidSeq[0] as DerObjectIdentifier;
-                AlgorithmIdentifier sigAlgId = new AlgorithmIdentifier(aid);
+                AlgorithmIdentifier sigAlgId = AlgorithmIdentifier.GetInstance(aidSeq);
 
                 DerBitString sig = (DerBitString)asn1[2];
 

@@ -652,7 +652,7 @@ namespace BrimeTor.UI.Dialog
         /// </summary>
         void AmpComboBox_SelectionChangeCommitted(object a, EventArgs b)
         {
-            string s = AmpComboBox.Text;
+            string s = AmpComboBox.SelectedItem.ToString();
             if (s == ("丸印"))
             {
                 SetPrintTextVisible(true);

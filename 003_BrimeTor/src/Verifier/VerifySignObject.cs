@@ -453,14 +453,18 @@ namespace BrimeTor.Verifier
                 SubjectName = cert.Subject;
                 Thumbprint = cert.Thumbprint;
                 // For RSA, the size is estimated from the encoded key length. Example: 257 encoded
-                // bytes give (257 - 1) × 8 = 2048. Other key types use the key's own reported
-                // size.
+                // bytes give (257 - 1) × 8 = 2048. An EC key gives one coordinate of its encoded
+                // point; other key types use the key's own reported size.
                 if (cert.PublicKey.Oid.Value.Equals("1.2.840.113549.1.1.1"))//rsa
                 {
                    byte[] keyVal=  cert.PublicKey.EncodedKeyValue.RawData;
                   float len= keyVal.Length;
                     len = (len - 1) * 8;
                     keySize = len+ "位";
+                }
+                else if (cert.PublicKey.Oid.Value.Equals("1.2.840.10045.2.1"))//ec
+                {
+                    keySize = (cert.PublicKey.EncodedKeyValue.RawData.Length - 1) * 4 + "位";
                 }
                 else
                 {

@@ -700,6 +700,44 @@ namespace Enterprise.Tests
             Assert.Equal(2, Verify(signed).Count(v => v.IsValid && v.GetSignCert().Thumbprint == cert.Thumbprint));
         }
 
+        /// <summary>A mistyped PIN in BatchESign's PIN box keeps the box open (after the token's message) for the right one,
+        /// and the batch then signs.</summary>
+        [Fact]
+        public void ComApiBatchSignAsksAgainAfterAWrongPin()
+        {
+            UseToken();
+            string pdf = MakePdf("batch-retry.pdf");
+            var pins = new Queue<string>(new[] { "000000", TestTokenMaker.DefaultPin });
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
+                Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"); // the token's wrong-PIN message
+                PinForm pinForm = forms.OfType<PinForm>().FirstOrDefault();
+                BatchSignControl batch = forms.OfType<BatchSignControl>().FirstOrDefault();
+                if (box != null)
+                    box.Close();
+                else if (pinForm != null && pins.Count > 0)
+                {
+                    Field<TextBox>(pinForm, "txtPin").Text = pins.Dequeue();
+                    pinForm.BeginInvoke((Action)Field<Button>(pinForm, "buttonOK").PerformClick);
+                }
+                else if (pinForm == null && batch != null && Field<Control>(batch, "dropStamp").Text != "")
+                    Field<Button>(batch, "btnOK").PerformClick();
+            };
+            string json = JsonHelper.SerializeObject(new { Mode = 0, useTsa = false, InputFileList = new[] { new { InputFilePath = pdf, Password = "",
+                ListLocation = new[] { new { PageIdx = 1, x = 100, y = 100 } } } } });
+            user.Start();
+            try
+            {
+                Assert.Equal(0, (int)Newtonsoft.Json.Linq.JObject.Parse(new ComApi().BatchESign(json))["Code"]);
+            }
+            finally
+            {
+                user.Stop();
+            }
+        }
+
         /// <summary>ComApi.BatchUpload posts each listed file (multipart, field fileData, named by the extension and
         /// the file's name) to the upload path; a file the server answers "true" for counts as uploaded, a missing
         /// file as failed, so the batch is partial.</summary>

@@ -541,6 +541,9 @@ namespace Enterprise.Tests
             {
                 Assert.Equal(0, host.Open(c => PdfViewControl.Instance.OpenBuffer2(File.ReadAllBytes(pdf), pdf, 1, "") ? 0 : -1));
                 Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                host.AppendTokenStamp(); // picked, not yet placed: the toolbar's delete takes it back
+                Assert.True(PdfViewControl.Instance.DeleteStamp());
+                Assert.Empty(BookContainer.DocumentPDU.ListStampPDU);
                 host.AppendTokenStamp().AtPage = 1; // placed on page 1, as a click there does
                 host.Open(c => { PdfViewControl.Instance.SignStamp(); return 0; }); // the signed buffer is reopened
                 Assert.Equal(1, host.Control.GetSignatureCount());

@@ -136,6 +136,11 @@ namespace Enterprise.Tests
             JObject read = Get("getFileData", "{\"filePath\":\"" + (string)opened["data"] + "\",\"readSize\":" + (pdf.Length + 100) + "}", true);
             Assert.Equal(pdf, Convert.FromBase64String((string)read["fileInfo"]["fileData"]));
             Assert.Equal(0, (int)read["fileInfo"]["readPos"]);
+            // a file read in part, then another file: the other file's bytes
+            Get("getFileData", "{\"filePath\":\"" + B64(MakePdf()) + "\",\"readSize\":10}");
+            string other = TestEnvironment.OnePagePdf(TestEnvironment.NewFolder("service"), "b.pdf", "other");
+            read = Get("getFileData", "{\"filePath\":\"" + B64(other) + "\",\"readSize\":" + (pdf.Length + 100) + "}");
+            Assert.Equal(File.ReadAllBytes(other), Convert.FromBase64String((string)read["fileInfo"]["fileData"]));
             // POST with the JSON as body
             Assert.Equal(0, (int)JObject.Parse(Ask(false, "POST", "/openFileEx", "{\"Type\":\"Local\",\"Url\":\"" + MakePdf() + "\"}"))["code"]);
         }

@@ -39,6 +39,9 @@ namespace Enterprise.Tests
                 AppPrefs back = AppPreferences.Instance;
                 Assert.Equal((true, 0.5f, "LocalStamp", "34|80", "SimSun|12|1", "http://127.0.0.1:8180/tsa", true, "CSPCert", "DigitalStamp|CloudStamp"),
                     (back.UseAlphaStamp, back.AlphaStamp, back.StampType, back.UserType, back.FontInfo, back.TsaURL, back.IsTsa, back.CertType, back.ExtraStamp));
+                // saved again: DigitalStamp stays once
+                Assert.True(AssistUtil.SaveConfigInfo(true, "0.5", "DigitalLocalStamp", "34|80", "SimSun|12|1", "http://127.0.0.1:8180/tsa", true, "CSPCert"));
+                Assert.Equal("DigitalStamp|CloudStamp", AppPreferences.LoadAppPreferences().ExtraStamp);
 
                 // An opacity that is not a number is refused and the file keeps what it had.
                 Assert.True(AssistUtil.ReLoadConfig());

@@ -727,7 +727,7 @@ namespace OBVAVAN.Util
         public static string QRCodePreview(string text, string level, string scale)
         {
             var errorLevel = Convert.ToInt32(level);
-            var fScale = (float)Convert.ToDouble(scale);
+            var fScale = (float)Convert.ToDouble(scale, System.Globalization.CultureInfo.InvariantCulture);
             var res = TrustWebPdfUtil.CreateQRCodePreview(text, errorLevel, fScale);
             return res;
         }
@@ -763,7 +763,7 @@ namespace OBVAVAN.Util
                 var colorVal = System.Drawing.Color.FromArgb(255,
                                    red, green, blue);
 
-                var alphaVal = (float)Convert.ToDouble(alpha);
+                var alphaVal = (float)Convert.ToDouble(alpha, System.Globalization.CultureInfo.InvariantCulture);
 
 
                 var size = Convert.ToInt32(FontSize);

@@ -158,6 +158,12 @@ namespace Enterprise.Tests
             Assert.Equal(0, (int)res["ResCode"]);
             Assert.True(new PdfReader(File.ReadAllBytes(pdf)).GetPageContent(1).Length > before);
             Assert.NotEqual(0, (int)Get("AddWaterMask", "{\"FilePath\":\"" + pdf + ".missing\",\"Text\":\"X\"}")["ResCode"]);
+            // The watermark dialog's whole-page style: five columns by six rows of text.
+            string tiled = MakePdf();
+            Func<string, int> shows = f => Encoding.ASCII.GetString(new PdfReader(f).GetPageContent(1)).Split(new[] { "Tj" }, StringSplitOptions.None).Length;
+            Assert.Equal(0, iTextSharpUtil.AddWaterMask(tiled, tiled + ".out", "X", new[] { 0.1f, 0.3f, 0.5f, 0.7f, 0.9f }, new[] { 0.1f, 0.26f, 0.42f, 0.58f, 0.74f, 0.9f },
+                45, 30, System.Drawing.Color.Black, 0.35f, new System.Collections.Generic.List<int> { 1 }, false, "page"));
+            Assert.Equal(shows(tiled) + 30, shows(tiled + ".out"));
         }
 
         [Fact]

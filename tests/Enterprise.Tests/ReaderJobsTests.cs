@@ -371,6 +371,7 @@ namespace Enterprise.Tests
                 byte[] before = File.ReadAllBytes(pdf);
                 Assert.Equal(-1, host.Control.SignByKeyWord(pdf, "000000", 0, Keyword));
                 Assert.Equal(-6, host.Control.SignByKeyWord(pdf, TestTokenMaker.DefaultPin, 0, "无此关键字"));
+                Assert.Equal(-6, host.Control.SignByKeyWord(pdf, TestTokenMaker.DefaultPin, 0, ""));
                 Assert.Equal(before, File.ReadAllBytes(pdf));
 
                 Assert.Equal(0, host.Control.SignByKeyWord(pdf, TestTokenMaker.DefaultPin, 0, Keyword));

@@ -642,6 +642,32 @@ namespace Enterprise.Tests
             Assert.Matches(@" 297\.5 421 cm /", content);
         }
 
+        /// <summary>The watermark dialog with its "Current Page" choice marks the page the viewer shows and no other.</summary>
+        [Fact]
+        public void WaterMaskDialogMarksOnlyTheCurrentPage()
+        {
+            string fonts = TestEnvironment.NewFolder("fontsdb"), dir = Path.GetDirectoryName(typeof(ReaderJobsTests).Assembly.Location);
+            while (!File.Exists(Path.Combine(dir, "Enterprise.sln"))) dir = Path.GetDirectoryName(dir);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("bash", $"\"{dir}/stubs/fontsdb/make-fontsdb.sh\" \"{fonts}\"") { UseShellExecute = false }).WaitForExit();
+            File.Copy(Path.Combine(fonts, "fontsdb.dll"), AppPreferences.ProgramFileDir + "fontsdb.dll", true);
+            string pdf = MakePdf();
+            Func<int, int> length = page => { var r = new PdfReader(File.ReadAllBytes(pdf)); int n = r.GetPageContent(page).Length; r.Close(); return n; };
+            int[] before = { length(1), length(2), length(3) };
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Open(c => c.OpenFile(pdf)));
+                Assert.True(host.Control.GotoPage(2));
+                using (var dialog = new WaterMaskForm())
+                {
+                    Field<TextBox>(dialog, "tbColor").Text = "CONFIDENTIAL";
+                    typeof(WaterMaskForm).GetMethod("btnSeal_OnClick", Private).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                }
+            }
+            Assert.Equal(before[0], length(1));
+            Assert.True(length(2) > before[1]);
+            Assert.Equal(before[2], length(3));
+        }
+
         [Fact]
         public void ComApiGivesTheTokensCertificateItsSignatureOverDataAndItsStamps()
         {

@@ -642,6 +642,26 @@ namespace Enterprise.Tests
             Assert.Matches(@" 297\.5 421 cm /", content);
         }
 
+        /// <summary>Turning the stamp picked in the stamp list turns its picture with its size, and the size fields
+        /// show the turned size, which placing the stamp (OK) takes over.</summary>
+        [Fact]
+        public void StampListTurnsTheStampsPictureWithItsSize()
+        {
+            _ = TestEnvironment.Root;
+            var stamp = new OBVAVANStamp("turn", "seal", 40f, 20f, ImageUtil.ImageToBytes(new Bitmap(80, 40)), DateTime.Now, DateTime.Now);
+            using (var list = new StampListControl())
+            {
+                list.SetStampData(new List<OBVAVANStamp> { stamp }, "");
+                typeof(StampListControl).GetMethod("btnModifyXY_Click", Private).Invoke(list, new object[] { null, EventArgs.Empty });
+                typeof(StampListControl).GetMethod("ModifyStampInfo", Private).Invoke(list, new object[] { stamp });
+            }
+            Assert.Equal((20f, 40f), (stamp.Width, stamp.Height));
+            using (var image = new Bitmap(new MemoryStream(stamp.ImageBinary)))
+            {
+                Assert.Equal((40, 80), (image.Width, image.Height));
+            }
+        }
+
         /// <summary>The watermark dialog with its "Current Page" choice marks the page the viewer shows and no other.</summary>
         [Fact]
         public void WaterMaskDialogMarksOnlyTheCurrentPage()

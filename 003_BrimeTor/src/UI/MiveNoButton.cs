@@ -84,16 +84,14 @@ namespace BrimeTor.UI
             this.lblPageCount.Text = StringHelper.GetString(31546) + current_PageCount.ToString();
             // With no pages, the page box shows 0 so it does not keep a number from an earlier
             // document.
-            bool flag = current_PageCount == 0;
-            if (flag)
+            if (current_PageCount == 0)
             {
                 this.txtPageNum.Text = 0.ToString();
             }
             string text = current_PageCount.ToString();
             // The shift happens only while the button still sits within 36 px of the label. This
             // keeps repeated calls from moving it further each time.
-            bool flag2 = text.Length > 3 && this.btnNextPage.Location.X - this.lblPageCount.Location.X < 36;
-            if (flag2)
+            if (text.Length > 3 && this.btnNextPage.Location.X - this.lblPageCount.Location.X < 36)
             {
                 // Adds 8 px per digit beyond three; for example, 12345 pages gives 5 - 3 = 2 extra
                 // digits, so the button moves 16 px right.
@@ -107,14 +105,13 @@ namespace BrimeTor.UI
         /// </summary>
         public void UpdateBtnLocation()
         {
-            int num = 1;
-            int num2 = 3;
-            int num3 = 3;
+            int offsetX = 1;
+            int top = 3;
+            int left = 3;
             List<Control> list = new List<Control>();
             foreach (Control control in this.panelToolbar.Controls)
             {
-                bool visible = control.Visible;
-                if (visible)
+                if (control.Visible)
                 {
                     list.Add(control);
                 }
@@ -124,93 +121,83 @@ namespace BrimeTor.UI
             list.Sort((Control a, Control b) => a.TabIndex.CompareTo(b.TabIndex));
             foreach (Control control2 in list)
             {
-                bool visible2 = control2.Visible;
-                if (visible2)
+                if (control2.Visible)
                 {
                     string name = control2.Name;
-                    bool flag = name.Equals(this.btnOpen.Name) || name.Equals(this.btnSaveAs.Name) || name.Equals(this.btnStamp.Name);
-                    if (flag)
+                    if (name.Equals(this.btnOpen.Name) || name.Equals(this.btnSaveAs.Name) || name.Equals(this.btnStamp.Name))
                     {
-                        num2 = 3;
-                        // The X position is num3 + num. Starting from 1 and 3, the first control
+                        top = 3;
+                        // The X position is left + offsetX. Starting from 1 and 3, the first control
                         // lands at X = 4, and each big button then advances the cursor by 60.
-                        control2.Location = new System.Drawing.Point(num3 + num, num2);
-                        num += 60;
+                        control2.Location = new System.Drawing.Point(left + offsetX, top);
+                        offsetX += 60;
                     }
                     else
                     {
-                        bool flag2 = name.Equals(this.btnArrow.Name) || name.Equals(this.btnHand.Name) || name.Equals(this.btnPrint.Name);
-                        if (flag2)
+                        if (name.Equals(this.btnArrow.Name) || name.Equals(this.btnHand.Name) || name.Equals(this.btnPrint.Name))
                         {
-                            num2 = 3;
-                            control2.Location = new System.Drawing.Point(num3 + num, num2);
-                            num += 60;
+                            top = 3;
+                            control2.Location = new System.Drawing.Point(left + offsetX, top);
+                            offsetX += 60;
                         }
                         else
                         {
-                            bool flag3 = name.Equals(this.btnPrevPage.Name) || name.Equals(this.btnNextPage.Name);
-                            if (flag3)
+                            if (name.Equals(this.btnPrevPage.Name) || name.Equals(this.btnNextPage.Name))
                             {
-                                num2 = 18;
-                                control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                num += 33;
+                                top = 18;
+                                control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                offsetX += 33;
                             }
                             else
                             {
-                                bool flag4 = name.Equals(this.txtPageNum.Name);
-                                if (flag4)
+                                if (name.Equals(this.txtPageNum.Name))
                                 {
-                                    num2 = 18;
-                                    control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                    num += 55;
+                                    top = 18;
+                                    control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                    offsetX += 55;
                                 }
                                 else
                                 {
-                                    bool flag5 = name.Equals(this.lblPageCount.Name);
-                                    if (flag5)
+                                    if (name.Equals(this.lblPageCount.Name))
                                     {
-                                        num2 = 22;
-                                        control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                        num += 55;
+                                        top = 22;
+                                        control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                        offsetX += 55;
                                     }
                                     else
                                     {
-                                        bool flag6 = name.Equals(this.btnZoomIn.Name) || name.Equals(this.btnZoomOut.Name);
-                                        if (flag6)
+                                        if (name.Equals(this.btnZoomIn.Name) || name.Equals(this.btnZoomOut.Name))
                                         {
-                                            num2 = 18;
-                                            control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                            num += 35;
+                                            top = 18;
+                                            control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                            offsetX += 35;
                                         }
                                         else
                                         {
-                                            bool flag7 = name.Equals(this.cmbZoom.Name);
-                                            if (flag7)
+                                            if (name.Equals(this.cmbZoom.Name))
                                             {
-                                                num2 = 18;
-                                                control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                                num += 60;
+                                                top = 18;
+                                                control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                                offsetX += 60;
                                             }
                                             else
                                             {
-                                                bool flag8 = control2.Name.Equals(this.btnRotateLeft.Name);
-                                                if (flag8)
+                                                if (control2.Name.Equals(this.btnRotateLeft.Name))
                                                 {
                                                     // The rotate buttons share a column: left sits at Y
                                                     // = 4 and right at Y = 32. Each one still advances
                                                     // the cursor by 100.
-                                                    num2 = 4;
-                                                    control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                                    num += 100;
+                                                    top = 4;
+                                                    control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                                    offsetX += 100;
                                                 }
                                                 else
                                                 {
-                                                    bool flag9 = control2.Name.Equals(this.btnRotateRight.Name);
-                                                    if (flag9)
+                                                    if (control2.Name.Equals(this.btnRotateRight.Name))
                                                     {
-                                                        num2 = 32;
-                                                        control2.Location = new System.Drawing.Point(num3 + num, num2);
-                                                        num += 100;
+                                                        top = 32;
+                                                        control2.Location = new System.Drawing.Point(left + offsetX, top);
+                                                        offsetX += 100;
                                                     }
                                                 }
                                             }
@@ -232,8 +219,7 @@ namespace BrimeTor.UI
         public void UpdateBtnPos()
         {
             System.Drawing.Point location = default(System.Drawing.Point);
-            bool visible = this.btnOpen.Visible;
-            if (visible)
+            if (this.btnOpen.Visible)
             {
                 location.X = 3;
                 location.Y = 3;
@@ -241,29 +227,25 @@ namespace BrimeTor.UI
                 // The advance here uses the fixed big-button width of 51 instead of Size.Width.
                 location.X += 51;
             }
-            bool visible2 = this.btnSaveAs.Visible;
-            if (visible2)
+            if (this.btnSaveAs.Visible)
             {
                 location.X += 15;
                 this.btnSaveAs.Location = location;
                 location.X += 51;
             }
-            bool visible3 = this.btnArrow.Visible;
-            if (visible3)
+            if (this.btnArrow.Visible)
             {
                 location.X += 15;
                 this.btnArrow.Location = location;
                 location.X += 51;
             }
-            bool visible4 = this.btnHand.Visible;
-            if (visible4)
+            if (this.btnHand.Visible)
             {
                 location.X += 15;
                 this.btnHand.Location = location;
                 location.X += 51;
             }
-            bool visible5 = this.btnPrint.Visible;
-            if (visible5)
+            if (this.btnPrint.Visible)
             {
                 location.X += 15;
                 this.btnPrint.Location = location;
@@ -272,8 +254,7 @@ namespace BrimeTor.UI
             // The page group is placed only when all four of its controls are visible.
             // SetButttonVisible(6, ...) toggles them together, which keeps this condition
             // consistent.
-            bool flag = this.btnPrevPage.Visible && this.txtPageNum.Visible && this.lblPageCount.Visible && this.btnNextPage.Visible;
-            if (flag)
+            if (this.btnPrevPage.Visible && this.txtPageNum.Visible && this.lblPageCount.Visible && this.btnNextPage.Visible)
             {
                 System.Drawing.Point location2 = default(System.Drawing.Point);
                 System.Drawing.Point location3 = default(System.Drawing.Point);
@@ -307,8 +288,7 @@ namespace BrimeTor.UI
                 // Carry the end of the group forward so the next group starts after it.
                 location.X = location2.X;
             }
-            bool flag2 = this.btnZoomOut.Visible && this.cmbZoom.Visible && this.btnZoomIn.Visible;
-            if (flag2)
+            if (this.btnZoomOut.Visible && this.cmbZoom.Visible && this.btnZoomIn.Visible)
             {
                 System.Drawing.Point location4 = default(System.Drawing.Point);
                 System.Drawing.Point location5 = default(System.Drawing.Point);
@@ -335,8 +315,7 @@ namespace BrimeTor.UI
             }
             // Both rotate buttons get the same X and keep their own Y, so they stack vertically.
             // The cursor advances only by the right button's width.
-            bool flag3 = this.btnRotateLeft.Visible && this.btnRotateRight.Visible;
-            if (flag3)
+            if (this.btnRotateLeft.Visible && this.btnRotateRight.Visible)
             {
                 System.Drawing.Point location6 = default(System.Drawing.Point);
                 System.Drawing.Point location7 = default(System.Drawing.Point);
@@ -354,8 +333,7 @@ namespace BrimeTor.UI
                 location.X = location6.X;
             }
             // The stamp button is always placed last, after any groups that are visible.
-            bool visible6 = this.btnStamp.Visible;
-            if (visible6)
+            if (this.btnStamp.Visible)
             {
                 location.X += 15;
                 this.btnStamp.Location = location;
@@ -369,8 +347,7 @@ namespace BrimeTor.UI
         /// </summary>
         public void SetButttonVisible(int index, bool visible)
         {
-            int num = index;
-            switch (num)
+            switch (index)
             {
                 case 1:
                     this.btnOpen.Visible = visible;
@@ -431,8 +408,7 @@ namespace BrimeTor.UI
         {
             // An empty original file name means no document is open, so the user gets a message
             // instead of the save dialog.
-            bool flag = PdfViewControl.Instance.M_OriginalFileName == string.Empty;
-            if (flag)
+            if (PdfViewControl.Instance.M_OriginalFileName == string.Empty)
             {
                 MessageBox.Show(StringHelper.GetString(30326));
             }
@@ -444,8 +420,7 @@ namespace BrimeTor.UI
 
         private void btnPrint_Click(object sender, EventArgs e)
         {
-            bool flag = PdfViewControl.Instance.M_OriginalFileName == string.Empty;
-            if (flag)
+            if (PdfViewControl.Instance.M_OriginalFileName == string.Empty)
             {
                 MessageBox.Show(StringHelper.GetString(30326));
             }
@@ -491,8 +466,7 @@ namespace BrimeTor.UI
         {
             // Stamping needs an open document. This check uses Equals, so a null file name would
             // throw here rather than show the message.
-            bool flag = PdfViewControl.Instance.M_OriginalFileName.Equals(string.Empty);
-            if (flag)
+            if (PdfViewControl.Instance.M_OriginalFileName.Equals(string.Empty))
             {
                 MessageBox.Show(StringHelper.GetString(30348));
             }
@@ -520,8 +494,7 @@ namespace BrimeTor.UI
         private void txtPageNum_KeyDown(object sender, KeyEventArgs e)
         {
             // The typed page number is applied only when Enter is pressed.
-            bool flag = e.KeyCode == Keys.Return;
-            if (flag)
+            if (e.KeyCode == Keys.Return)
             {
                 try
                 {
@@ -538,8 +511,7 @@ namespace BrimeTor.UI
 
         private void btnRotateLeft_Click(object sender, EventArgs e)
         {
-            bool flag = PdfViewControl.Instance.M_OriginalFileName.Equals("");
-            if (!flag)
+            if (!PdfViewControl.Instance.M_OriginalFileName.Equals(""))
             {
                 // C# % keeps the sign of the left operand, so turning left from 0 gives -90. The
                 // stored degree therefore ranges from -270 to 270 rather than 0 to 359.
@@ -550,8 +522,7 @@ namespace BrimeTor.UI
 
         private void btnRotateRight_Click(object sender, EventArgs e)
         {
-            bool flag = PdfViewControl.Instance.M_OriginalFileName.Equals("");
-            if (!flag)
+            if (!PdfViewControl.Instance.M_OriginalFileName.Equals(""))
             {
                 // Turning right from 270 gives 360 % 360 = 0.
                 MainForm.RotaDegree = (MainForm.RotaDegree + 90) % 360;
@@ -578,8 +549,7 @@ namespace BrimeTor.UI
         protected override void Dispose(bool disposing)
         {
             // The designer container may be null when no components were added to it.
-            bool flag = disposing && this.components != null;
-            if (flag)
+            if (disposing && this.components != null)
             {
                 this.components.Dispose();
             }

@@ -57,38 +57,38 @@ namespace BrimeTor.UI.PdfViewer
         {
             try
             {
-                int num = 10;
-                long num2 = 0L;
+                int pageTop = 10;
+                long restHeight = 0L;
                 for (int i = pageNum; i <= BookView.Instance.Count; i++)
                 {
                     var page = BookView.Instance[i - 1];
-                    num2 = num2 + page.Height + DocumentPDU.PageSpace;
+                    restHeight = restHeight + page.Height + DocumentPDU.PageSpace;
                 }
-                if (num2 < BookContainer.Instance.Height)
-                    num = (int)(BookContainer.Instance.Height - num2);
-                BookView.Instance[pageNum - 1].PageY = num;
-                long num3 = 0L;
+                if (restHeight < BookContainer.Instance.Height)
+                    pageTop = (int)(BookContainer.Instance.Height - restHeight);
+                BookView.Instance[pageNum - 1].PageY = pageTop;
+                long stacked = 0L;
                 for (int i = pageNum - 1; i >= 1; i--)
                 {
                     var page = BookView.Instance[i - 1];
                     var pDU = page.PDU;
                     int height = page.Height;
-                    num3 = num3 + height + DocumentPDU.PageSpace;
-                    page.PageY = num - num3;
+                    stacked = stacked + height + DocumentPDU.PageSpace;
+                    page.PageY = pageTop - stacked;
                 }
                 // The scroll value is clamped so it never goes past Maximum minus the visible
                 // height.
-                if (num3 > Maximum - BookContainer.Instance.Height)
-                    num3 = Maximum - BookContainer.Instance.Height;
-                Value = (int)num3;
-                num3 = BookView.Instance[pageNum - 1].Height + DocumentPDU.PageSpace;
+                if (stacked > Maximum - BookContainer.Instance.Height)
+                    stacked = Maximum - BookContainer.Instance.Height;
+                Value = (int)stacked;
+                stacked = BookView.Instance[pageNum - 1].Height + DocumentPDU.PageSpace;
                 for (int i = pageNum + 1; i <= BookView.Instance.Count; i++)
                 {
                     var page = BookView.Instance[i - 1];
                     var pDU = page.PDU;
                     int height = page.Height;
-                    page.PageY = num + num3;
-                    num3 = num3 + height + DocumentPDU.PageSpace;
+                    page.PageY = pageTop + stacked;
+                    stacked = stacked + height + DocumentPDU.PageSpace;
                 }
             }
             catch (Exception e)
@@ -106,26 +106,26 @@ namespace BrimeTor.UI.PdfViewer
             if (BookView.Instance.Count == 0)
                 return;
             Maximum = Maximum < BookContainer.Instance.Height ? BookContainer.Instance.Height : Maximum;
-            int num = Maximum - BookContainer.Instance.Height;
-            if (newVal > num)
-                newVal = num;
-            int num2 = newVal - oldVal;
+            int maxValue = Maximum - BookContainer.Instance.Height;
+            if (newVal > maxValue)
+                newVal = maxValue;
+            int delta = newVal - oldVal;
             try
             {
                 for (int i = 0; i < BookView.Instance.Count; i++)
                 {
                     var page = BookView.Instance[i];
                     var pDU = page.PDU;
-                    page.PageY -= num2;
+                    page.PageY -= delta;
                     long pageY = page.PageY;
-                    long num3 = pageY + page.Height;
+                    long pageBottom = pageY + page.Height;
                     int height = BookContainer.Instance.Height;
                     // Pages within 1000px above or below the viewport stay visible, including any
                     // page that spans the whole band. Pages outside the band are hidden to limit
                     // drawing.
-                    int num4 = -1000;
-                    int num5 = 1000 + height;
-                    if (pageY >= num4 && pageY <= num5 || num3 >= num4 && num3 <= num5 || (pageY <= num4 && num3 >= num5))
+                    int bandTop = -1000;
+                    int bandBottom = 1000 + height;
+                    if (pageY >= bandTop && pageY <= bandBottom || pageBottom >= bandTop && pageBottom <= bandBottom || (pageY <= bandTop && pageBottom >= bandBottom))
                     {
                         page.Visible = true;
                         page.Top = (int)page.PageY;
@@ -147,29 +147,29 @@ namespace BrimeTor.UI.PdfViewer
             try
             {
                 scrollCountdown--;
-                int num = e.NewValue - e.OldValue;
+                int delta = e.NewValue - e.OldValue;
                 // A zero delta, or reaching the fifth event, flushes the accumulated total at
                 // once, so the final position is not lost.
-                if (scrollCountdown != 0 && num != 0)
+                if (scrollCountdown != 0 && delta != 0)
                 {
-                    pendingDelta += num;
+                    pendingDelta += delta;
                     return;
                 }
 
-                num += pendingDelta;
+                delta += pendingDelta;
                 pendingDelta = 0;
                 scrollCountdown = 5;
                 for (int i = 0; i < BookView.Instance.Count; i++)
                 {
                     var page = BookView.Instance[i];
                     var pDU = page.PDU;
-                    page.PageY -= num;
+                    page.PageY -= delta;
                     long pageY = page.PageY;
-                    long num2 = pageY + page.Height;
+                    long pageBottom = pageY + page.Height;
                     int height = BookContainer.Instance.Height;
-                    int num3 = -1000;
-                    int num4 = 1000 + height;
-                    if (pageY >= num3 && pageY <= num4 || num2 >= num3 && num2 <= num4 || pageY <= num3 && num2 >= num4)
+                    int bandTop = -1000;
+                    int bandBottom = 1000 + height;
+                    if (pageY >= bandTop && pageY <= bandBottom || pageBottom >= bandTop && pageBottom <= bandBottom || pageY <= bandTop && pageBottom >= bandBottom)
                     {
                         page.Visible = true;
                         page.Top = (int)page.PageY;
@@ -189,44 +189,44 @@ namespace BrimeTor.UI.PdfViewer
             try
             {
                 int value = Value;
-                int num = Maximum;
+                int oldMaximum = Maximum;
                 Minimum = 0;
-                int num2 = 0;
+                int totalHeight = 0;
                 for (int i = 0; i < BookView.Instance.Count; i++)
                 {
                     int height = BookView.Instance[i].Height;
-                    num2 += height + DocumentPDU.PageSpace;
+                    totalHeight += height + DocumentPDU.PageSpace;
                 }
 
                 // With no pages, the view's own height stands in, which keeps Maximum above zero.
-                if (num2 == 0)
-                    num2 = BookView.Instance.Height;
-                Maximum = num2;
+                if (totalHeight == 0)
+                    totalHeight = BookView.Instance.Height;
+                Maximum = totalHeight;
                 if (BookContainer.Instance != null)
                 {
-                    if (num2 < BookContainer.Instance.Height)
+                    if (totalHeight < BookContainer.Instance.Height)
                         Maximum = BookContainer.Instance.Height;
                 }
 
-                int num3 = Maximum;
+                int newMaximum = Maximum;
                 // The old position is rescaled in proportion to the new total height. For example,
                 // Value 500 with Maximum going from 1000 to 2000 gives 1000. An old Maximum of 0
                 // would make this ratio infinite or NaN.
-                double num4 = (double)num3 / (double)num;
-                int num5 = (int)(value * num4);
-                if (num5 > Maximum - Instance.Height)
-                    num5 = Maximum - Instance.Height;
-                Value = num5;
+                double ratio = (double)newMaximum / (double)oldMaximum;
+                int newValue = (int)(value * ratio);
+                if (newValue > Maximum - Instance.Height)
+                    newValue = Maximum - Instance.Height;
+                Value = newValue;
                 LargeChange = Maximum;
                 if (BookContainer.Instance != null)
                     LargeChange = BookContainer.Instance.Height;
                 int heightPerPage = BookView.Instance.Height;
                 if (BookView.Instance.Count > 0)
-                    heightPerPage = num2 / 100;
+                    heightPerPage = totalHeight / 100;
                 SmallChange = heightPerPage;
                 // Passing 0 as the old value shifts every page by the full new offset, which
                 // assumes the pages' PageY currently sit at the unscrolled layout.
-                ScrollTo(0, num5);
+                ScrollTo(0, newValue);
             }
             catch (Exception e)
             {

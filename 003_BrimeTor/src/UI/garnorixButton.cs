@@ -190,15 +190,13 @@ namespace BrimeTor.UI
 
                 // Watermark first, then QR code, then signing. Signing must come last, because any
                 // change written after a PDF signature breaks that signature.
-                bool flag = AddWaterMark(bytes, ref newBytes);
-                if (flag)
+                if (AddWaterMark(bytes, ref newBytes))
                 {
                     // Each step works on the previous step's output. A step that returns false
                     // leaves bytes unchanged, so later steps still run on the last good version.
                     bytes = newBytes;
                 }
-                flag = SavePreview(bytes, ref newBytes);
-                if (flag)
+                if (SavePreview(bytes, ref newBytes))
                 {
                     bytes = newBytes;
                 }

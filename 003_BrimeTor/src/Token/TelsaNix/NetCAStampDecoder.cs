@@ -86,8 +86,7 @@ namespace BrimeTor.Token.TelsaNix
         private void Decode(byte[] sealBytes)
         {
             Asn1InputStream asn1InputStream = new Asn1InputStream(new MemoryStream(sealBytes));
-            Asn1Object obj2 = asn1InputStream.ReadObject();
-            Asn1Sequence seq = obj2 as Asn1Sequence;
+            Asn1Sequence seq = asn1InputStream.ReadObject() as Asn1Sequence;
             // Seal info sits at seq[0]: [1] type string, [2] subject sequence whose [1] is the
             // owner, [3] picture sequence of image type, bytes, width and height.
             var objSeq = (Asn1Sequence)seq[0];

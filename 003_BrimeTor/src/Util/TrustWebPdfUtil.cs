@@ -1485,7 +1485,7 @@ namespace BrimeTor.Util
             }
             catch (Exception ex)
             {
-                SystemLogger.Log("yil8hpvK4m : ", ex);
+                SystemLogger.Log("GetPageLocation : ", ex);
                 return null;
             }
         }

@@ -108,9 +108,9 @@ namespace BrimeTor.UI.Dialog {
             {
                 // Shrinks the form by 50 pixels from its designed height on every call, so SetUp
                 // must run only once per instance.
-                int num = base.Size.Width;
-                int num2 = base.Size.Height;
-                base.Size = new System.Drawing.Size(num, num2 - 50);
+                int width = base.Size.Width;
+                int height = base.Size.Height;
+                base.Size = new System.Drawing.Size(width, height - 50);
             }
             this.ShowTab(this.btnSignOnce.Name);
             // Picks the third entry as the default number of pages a split seal is shared across.
@@ -142,8 +142,8 @@ namespace BrimeTor.UI.Dialog {
                 this.StampType = stampType;
             }
             // Always shows the first seal when a new list arrives.
-            int num = 0;
-            this.ShowCurrentStamp(ref num);
+            int index = 0;
+            this.ShowCurrentStamp(ref index);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowCurrentStamp(ref int index) {
@@ -164,10 +164,10 @@ namespace BrimeTor.UI.Dialog {
                 // Width-to-height ratio used by the two size boxes to keep the aspect. For
                 // example, 40 by 20 gives 2, so typing a width of 30 sets the height to 15.
                 this.oldRatio = this.CurrentStamp.Width / this.CurrentStamp.Height;
-                int num = index + 1;
+                int position = index + 1;
                 // Position label such as "2" + separator + "5", 1-based for display.
-                string text = num + e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(31546) + this.List_Stamp.Count.ToString();
-                this.labSealNum.Text = text;
+                string label = position + e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(31546) + this.List_Stamp.Count.ToString();
+                this.labSealNum.Text = label;
                 this.UpdateLableVersion();
             } catch (System.Exception ex) {
                 SystemLogger.Log(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49836), ex);
@@ -178,17 +178,17 @@ namespace BrimeTor.UI.Dialog {
             // A fresh copy is decoded from the stored bytes. It is rotated alongside the preview
             // so the stored image and the preview stay in step.
             System.Drawing.Image image = null;
-            int num = 0;
+            int degree = 0;
             try {
                 image = ImageUtil.byteArrayToImage(this.CurrentStamp.ImageBinary);
                 if (szClockType.Equals(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(43174))) {
                     this.sealIMG.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
                     image.RotateFlip(RotateFlipType.Rotate90FlipNone);
-                    num = 90;
+                    degree = 90;
                 } else {
                     this.sealIMG.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
                     image.RotateFlip(RotateFlipType.Rotate270FlipNone);
-                    num = 270;
+                    degree = 270;
                 }
                 // A quarter turn swaps the seal's width and height, so a 40 by 20 seal becomes 20
                 // by 40.
@@ -207,7 +207,7 @@ namespace BrimeTor.UI.Dialog {
                 }
                 this.CurrentStamp.ImageBinary = ImageUtil.ImageToBytes(image);
                 // Records only the last turn direction (90 or 270), not a running total.
-                this.CurrentStamp.RotaDegree = num;
+                this.CurrentStamp.RotaDegree = degree;
                 this.sealIMG.Refresh();
             } catch (System.Exception ex) {
                 SystemLogger.Log(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49870), ex);
@@ -236,27 +236,26 @@ namespace BrimeTor.UI.Dialog {
             try {
                 // Left edge and top of the right-hand option column. The panels are stacked below
                 // this top at fixed offsets that depend on the mode.
-                int num = 430;
-                int num2 = 100;
-                string text = ButtonName;
-                if (text != null) {
-                    if (text == e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49898)) {
+                int left = 430;
+                int top = 100;
+                if (ButtonName != null) {
+                    if (ButtonName == e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49898)) {
                         this.tabonStampNumPage.Visible = false;
                         this.tabonSpliteVolume.Visible = false;
-                        this.panelSize.Location = new System.Drawing.Point(num, num2);
-                        this.panelRotate.Location = new System.Drawing.Point(num, num2 + 110);
-                    } else if (text == e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49920)) {
+                        this.panelSize.Location = new System.Drawing.Point(left, top);
+                        this.panelRotate.Location = new System.Drawing.Point(left, top + 110);
+                    } else if (ButtonName == e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49920)) {
                         this.tabonStampNumPage.Visible = true;
                         this.tabonSpliteVolume.Visible = false;
-                        this.panelSize.Location = new System.Drawing.Point(num, num2);
-                        this.panelRotate.Location = new System.Drawing.Point(num, num2 + 70);
-                        this.tabonStampNumPage.Location = new System.Drawing.Point(num, num2 + 150);
-                    } else if (text == e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49946)) {
+                        this.panelSize.Location = new System.Drawing.Point(left, top);
+                        this.panelRotate.Location = new System.Drawing.Point(left, top + 70);
+                        this.tabonStampNumPage.Location = new System.Drawing.Point(left, top + 150);
+                    } else if (ButtonName == e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49946)) {
                         this.tabonStampNumPage.Visible = false;
                         this.tabonSpliteVolume.Visible = true;
-                        this.panelSize.Location = new System.Drawing.Point(num, num2);
-                        this.panelRotate.Location = new System.Drawing.Point(num, num2 + 70);
-                        this.tabonSpliteVolume.Location = new System.Drawing.Point(num, num2 + 150);
+                        this.panelSize.Location = new System.Drawing.Point(left, top);
+                        this.panelRotate.Location = new System.Drawing.Point(left, top + 70);
+                        this.tabonSpliteVolume.Location = new System.Drawing.Point(left, top + 150);
                     }
                 }
                 // The button panel gets the same position in every mode.
@@ -269,30 +268,29 @@ namespace BrimeTor.UI.Dialog {
         private bool ValidStamp() {
             try {
                 // Page count used as the upper bound for every requested page.
-                int num = PdfViewControl.Instance.Current_PageCount;
+                int lastPage = PdfViewControl.Instance.Current_PageCount;
                 if (UserInfo.SignMode == UserInfo.SignModeEnum.SignPageSeal) {
-                    string text = this.cbShareSealNum.SelectedItem.ToString();
-                    int num2 = System.Convert.ToInt32(text);
+                    string shareCount = this.cbShareSealNum.SelectedItem.ToString();
+                    int pagesPerSeal = System.Convert.ToInt32(shareCount);
                     // Page-seal mode needs at least two pages to spread one seal across. The
                     // chosen count is stored statically on PDFSigner.
-                    if (num2 < 2) {
+                    if (pagesPerSeal < 2) {
                         throw new LocalException(-1, e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49992));
                     }
-                    PDFSigner.PAGES_OF_A_STAMP = num2;
+                    PDFSigner.PAGES_OF_A_STAMP = pagesPerSeal;
                 } else if (UserInfo.SignMode == UserInfo.SignModeEnum.SignMany) {
                     List<int> list = new List<int>();
                     if (this.rbAllPage.Checked) {
-                        int num3 = 1;
                         int pageCount = PdfViewControl.Instance.Current_PageCount;
-                        for (int i = num3; i <= pageCount; i = i + 1) {
+                        for (int i = 1; i <= pageCount; i = i + 1) {
                             list.Add(i);
                         }
                     } else if (this.rbSpecifiedPage.Checked) {
                         int begin;
                         int end;
-                        bool flag = int.TryParse(this.txt_begin.Text, out begin);
-                        bool flag2 = int.TryParse(this.txt_end.Text, out end);
-                        if (!flag || !flag2) {
+                        bool beginParsed = int.TryParse(this.txt_begin.Text, out begin);
+                        bool endParsed = int.TryParse(this.txt_end.Text, out end);
+                        if (!beginParsed || !endParsed) {
                             throw new LocalException(-1, e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50016));
                         }
                         // If begin is greater than end, the list stays empty and is rejected below
@@ -301,14 +299,14 @@ namespace BrimeTor.UI.Dialog {
                             list.Add(j);
                         }
                     } else if (this.rbSplitedVolume.Checked) {
-                        string text2 = this.txt_spec.Text;
+                        string spec = this.txt_spec.Text;
                         // One of two leading marker characters is stripped before the page numbers
                         // are parsed. btnSign_Click reads the same marker to decide which action
                         // to run.
-                        if (text2.StartsWith(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50036)) || text2.StartsWith(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50042))) {
-                            text2 = text2.Substring(1);
+                        if (spec.StartsWith(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50036)) || spec.StartsWith(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50042))) {
+                            spec = spec.Substring(1);
                         }
-                        list = StringUtil.GetNumFromString(text2);
+                        list = StringUtil.GetNumFromString(spec);
                     }
                     if (list.Count == 0) {
                         throw new LocalException(-1, e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50016));
@@ -316,16 +314,15 @@ namespace BrimeTor.UI.Dialog {
                     List<int> list2 = new List<int>();
                     int k = 0;
                     while (k < list.Count) {
-                        int num3 = list[k];
+                        int page = list[k];
                         // Every page must be within 1..page count. A single bad entry rejects the
                         // whole list, and no partial list is stored.
-                        if (num3 <= num && num3 > 0) {
-                            list2.Add(num3);
+                        if (page <= lastPage && page > 0) {
+                            list2.Add(page);
                         } else {
                             throw new LocalException(-1, e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50048));
                         }
-                        int num4 = k + 1;
-                        k = num4;
+                        k = k + 1;
                     }
                     // The validated page list is stored statically on PDFSigner, where the
                     // placement and removal methods read it.
@@ -344,22 +341,22 @@ namespace BrimeTor.UI.Dialog {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ModifySize(OBVAVANStamp stamp) {
             try {
-                float num = float.Parse(this.txtWidth.Text);
-                float num2 = float.Parse(this.txtHeight.Text);
-                stamp.Width = num;
-                stamp.Height = num2;
+                float width = float.Parse(this.txtWidth.Text);
+                float height = float.Parse(this.txtHeight.Text);
+                stamp.Width = width;
+                stamp.Height = height;
             } catch {
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateLableVersion() {
-            int num = this.panel16.Size.Width;
-            int num2 = this.labSealName.Size.Width;
+            int panelWidth = this.panel16.Size.Width;
+            int labelWidth = this.labSealName.Size.Width;
             // Centres the name label in its panel. For a 342-pixel panel and a 105-pixel label, x
             // = (342 - 105) / 2 = 118.
-            int num3 = (num - num2) / 2;
+            int x = (panelWidth - labelWidth) / 2;
             int y = this.labSealName.Location.Y;
-            this.labSealName.Location = new System.Drawing.Point(num3, y);
+            this.labSealName.Location = new System.Drawing.Point(x, y);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowNoStamp(string StampType) {
@@ -372,9 +369,9 @@ namespace BrimeTor.UI.Dialog {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CurrentStamp_In_Every1Page() {
             try {
-                foreach (int num in PDFSigner.listPage) {
+                foreach (int pageNum in PDFSigner.listPage) {
                     // Page numbers are 1-based, and BookView is indexed from 0.
-                    PageView pageView = BookView.Instance[num - 1];
+                    PageView pageView = BookView.Instance[pageNum - 1];
                     if (pageView != null) {
                         // Millimetres to PDF points at 72 per inch. For example, 40 mm * 72 / 25.4
                         // ≈ 113.4 pt.
@@ -402,8 +399,8 @@ namespace BrimeTor.UI.Dialog {
         private void SpecifiedPage_Remove() {
             PageView pageView;
             try {
-                foreach (int num in PDFSigner.listPage) {
-                    pageView = BookView.Instance[num - 1];
+                foreach (int pageNum in PDFSigner.listPage) {
+                    pageView = BookView.Instance[pageNum - 1];
                     if (pageView != null) {
                         pageView.RemoveStampBox(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(50126));
                     }
@@ -440,9 +437,9 @@ namespace BrimeTor.UI.Dialog {
             } catch (LocalException ex) {
                 ExceptionBox.Show(ErrorLevel.WARNING, ex);
             } catch {
-                string text = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(40938);
-                string text2 = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(40960);
-                ExceptionBox.Show(ErrorLevel.WARNING, new LocalException(1001, text, text2, text2));
+                string issue = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(40938);
+                string reason = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(40960);
+                ExceptionBox.Show(ErrorLevel.WARNING, new LocalException(1001, issue, reason, reason));
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -474,23 +471,23 @@ namespace BrimeTor.UI.Dialog {
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetCurrentStampSize(OBVAVANStamp stamp) {
-            int num = PdfViewControl.Instance.Current_PageNum;
-            PageView pageView = BookView.Instance[num - 1];
+            int pageNum = PdfViewControl.Instance.Current_PageNum;
+            PageView pageView = BookView.Instance[pageNum - 1];
             if (pageView == null) {
                 return;
             }
             float current_ZoomLevel = PdfViewControl.Instance.Current_ZoomLevel;
             // Page view width in pixels plus 0.1. The seal is shrunk only when its zoomed width
             // reaches or exceeds this.
-            float num2 = pageView.Size.Width + 0.1f;
+            float pageWidth = pageView.Size.Width + 0.1f;
             // Seal width in points times zoom, compared in screen units with the page view.
-            float num3 = (float)(stamp.Width * 72f / 25.4 * current_ZoomLevel);
-            if (num2 <= num3) {
+            float stampWidth = (float)(stamp.Width * 72f / 25.4 * current_ZoomLevel);
+            if (pageWidth <= stampWidth) {
                 // Both sides are scaled by the same factor, so the aspect is kept. For example,
                 // page 600 and seal 680 give 0.882.
-                float num4 = num2 / num3;
-                stamp.Width *= num4;
-                stamp.Height *= num4;
+                float scale = pageWidth / stampWidth;
+                stamp.Width *= scale;
+                stamp.Height *= scale;
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -545,13 +542,13 @@ namespace BrimeTor.UI.Dialog {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void txtWidth_TextChanged(object sender, System.EventArgs e) {
             try {
-                float num = float.Parse(this.txtWidth.Text);
-                float num2 = num / this.oldRatio;
+                float width = float.Parse(this.txtWidth.Text);
+                float height = width / this.oldRatio;
                 // Only the box the user is typing in pushes a value to the other one. Without this
                 // check, the programmatic update would fire the other handler and the two would
                 // keep rewriting each other.
                 if (this.txtWidth.Focused) {
-                    this.txtHeight.Text = num2.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
+                    this.txtHeight.Text = height.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
                     // Writes both parsed box values into the current stamp.
                     this.ModifySize(this.CurrentStamp);
                 }
@@ -561,11 +558,11 @@ namespace BrimeTor.UI.Dialog {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void txtHeight_TextChanged(object sender, System.EventArgs e) {
             try {
-                float num = float.Parse(this.txtHeight.Text);
+                float height = float.Parse(this.txtHeight.Text);
                 // The inverse of the width handler: width = height * ratio.
-                float num2 = num * this.oldRatio;
+                float width = height * this.oldRatio;
                 if (this.txtHeight.Focused) {
-                    this.txtWidth.Text = num2.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
+                    this.txtWidth.Text = width.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
                     this.ModifySize(this.CurrentStamp);
                 }
             } catch {
@@ -673,19 +670,19 @@ namespace BrimeTor.UI.Dialog {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnRefreshBarCodeSeal() {
             try {
-                string text = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(23934);
+                string action = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(23934);
                 string pIN = BrimeTor.Token.TokenReader.PIN;
                 string str = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(23860);
                 var postdata = new {
-                    Action = text,
+                    Action = action,
                     PIN = pIN
                 };
-                string text2 = JsonHelper.SerializeObject(postdata);
+                string json = JsonHelper.SerializeObject(postdata);
                 // The request body is JSON, then UTF-8, then Base64, and the result is appended to
                 // a fixed prefix.
-                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text2);
-                text2 = System.Convert.ToBase64String(bytes);
-                string postvalue = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(7196) + text2;
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json);
+                json = System.Convert.ToBase64String(bytes);
+                string postvalue = e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(7196) + json;
                 string http = HttpClient.GetHttp(str, postvalue, e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(7286));
                 List<StampData> list = new List<StampData>();
                 // A template for the anonymous type the reply is deserialised into. Its values are

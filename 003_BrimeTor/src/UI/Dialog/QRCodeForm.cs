@@ -135,64 +135,64 @@ namespace BrimeTor.UI.Dialog
                 }
                 else if (this.rbForPageRange.Checked)
                 {
-                    int num2;
-                    int num3;
-                    bool flag = int.TryParse(this.tbInputRange1.Text, out num2);
-                    bool flag2 = int.TryParse(this.tbInputRange2.Text, out num3);
-                    if (!flag || !flag2)
+                    int begin;
+                    int end;
+                    bool beginParsed = int.TryParse(this.tbInputRange1.Text, out begin);
+                    bool endParsed = int.TryParse(this.tbInputRange2.Text, out end);
+                    if (!beginParsed || !endParsed)
                     {
                         throw new LocalException(-1, "添加印章页码范围不正确，请修改。");
                     }
                     // The range is inclusive on both ends. If start is greater than end the list
                     // stays empty, and the empty check below rejects it.
-                    for (int i = num2; i <= num3; i++)
+                    for (int i = begin; i <= end; i++)
                     {
                         list.Add(i);
                     }
                 }
                 else if (this.rbForManual.Checked)
                 {
-                    int num5;
+                    int number;
                     // Manual syntax is a comma list of single pages and inclusive ranges. For
                     // example, "1,3,5-8" yields 1,3,5,6,7,8. Tokens that are not numbers are
                     // skipped without error, and duplicates are kept.
                     string[] strArray = this.tbInputManual.Text.Split(new char[] { ',' });
                     for (int j = 0; j < strArray.Length; j++)
                     {
-                        num5 = 0;
-                        bool flag3 = false;
+                        number = 0;
+                        bool parsed = false;
                         string str = strArray[j];
                         if (str.Contains("-"))
                         {
-                            int num8 = 0;
-                            int num9 = 0;
+                            int rangeStart = 0;
+                            int rangeEnd = 0;
                             string[] strArray2 = str.Split(new char[] { '-' });
-                            flag3 = int.TryParse(strArray2[0], out num5);
-                            if (flag3)
+                            parsed = int.TryParse(strArray2[0], out number);
+                            if (parsed)
                             {
-                                num8 = num5;
+                                rangeStart = number;
                             }
                             // If a token is only "5", Split gives one element and indexing [1]
                             // throws. The catch below then turns that into a false return.
-                            flag3 = int.TryParse(strArray2[1], out num5);
-                            if (flag3)
+                            parsed = int.TryParse(strArray2[1], out number);
+                            if (parsed)
                             {
-                                num9 = num5;
+                                rangeEnd = number;
                             }
                             // Bounds that fail to parse stay 0, so "-4" runs 0..4. Page 0 is then
                             // rejected by the bounds check below. A reversed pair such as "8-5"
                             // adds nothing.
-                            for (int k = num8; k <= num9; k++)
+                            for (int k = rangeStart; k <= rangeEnd; k++)
                             {
                                 list.Add(k);
                             }
                         }
                         else
                         {
-                            flag3 = int.TryParse(str, out num5);
-                            if (flag3)
+                            parsed = int.TryParse(str, out number);
+                            if (parsed)
                             {
-                                list.Add(num5);
+                                list.Add(number);
                             }
                         }
                     }
@@ -405,12 +405,12 @@ namespace BrimeTor.UI.Dialog
                         else
                         {
                             UserInfo.SignMode = UserInfo.SignModeEnum.SignOnce;
-                            float num2 = PdfViewControl.Instance.Current_ZoomLevel;
+                            float zoom = PdfViewControl.Instance.Current_ZoomLevel;
                             // The stamp is scaled by the viewer's current zoom so the cursor and
                             // stamp match the on-screen page. For example, a 200 px image at zoom
                             // 1.5 becomes 300 px. The cast truncates toward zero.
-                            int width = (int)(this.theBitmap.Width * num2);
-                            int height = (int)(this.theBitmap.Height * num2);
+                            int width = (int)(this.theBitmap.Width * zoom);
+                            int height = (int)(this.theBitmap.Height * zoom);
                             Bitmap img = (Bitmap)ImageUtil.CloneImage(this.theBitmap, width, height);
                             // Plain mode reuses one StampBox on the viewer and only replaces its
                             // image. It uses the unscaled bitmap.

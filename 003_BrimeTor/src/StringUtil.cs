@@ -250,8 +250,7 @@ foreach (string str in text.Split(new char[] { ',' }))
         }
         else
         {
-            int num = Convert.ToInt32(str);
-            list.Add(num);
+            list.Add(Convert.ToInt32(str));
         }
     }
     catch
@@ -464,8 +463,8 @@ List<T> list = new List<T>();
 foreach (string stri2 in strs)
 {
     // Every value is parsed as float and then unboxed to T, so T must be float or the cast throws.
-    object obj2 = Convert.ToSingle(stri2);
-    T slist = (T) obj2;
+    object boxed = Convert.ToSingle(stri2);
+    T slist = (T) boxed;
     list.Add(slist);
 }
 return list.ToArray();

@@ -1171,8 +1171,7 @@ namespace BrimeTor.Token {
 		{
 			int retryNum = 0;			
 			X509Certificate2 cert = GetX509Certificate2(CertIndex);
-			bool flag = CheckIn(cert, pin, ref retryNum);
-			return flag;
+			return CheckIn(cert, pin, ref retryNum);
 		}
 		/// <summary>
 		/// UKEY type checks the PIN through the CSP of the provider that holds the certificate.
@@ -1246,8 +1245,7 @@ namespace BrimeTor.Token {
             int nRetry = 0;
             int nRet = NativeTokenReader.checkUserPin_saf(Pin, Pin.Length, pin, pin.Length, out nRetry);
             retryNum = nRetry;
-            bool flag = nRet == 0;
-            return flag;
+            return nRet == 0;
         }
 		/// <summary>
 		/// Unlike CheckIn, this sets only the PIN cache; the user certificate is not changed.
@@ -3125,8 +3123,7 @@ namespace BrimeTor.Token {
 		public static bool IsUKeyInit()
 		{
 			int nRet = NativeTokenReader.IsUKeyInit();
-			bool flag = nRet == 0;
-			return flag;
+			return nRet == 0;
 		}
 
 		public static bool IsCertExist()

@@ -52,8 +52,7 @@ namespace BrimeTor.Token.TelsaNix
             try
             {
                 Asn1InputStream asn1InputStream = new Asn1InputStream(new MemoryStream(sealBytes));
-                Asn1Object obj2 = asn1InputStream.ReadObject();
-                Asn1Sequence seq = obj2 as Asn1Sequence;
+                Asn1Sequence seq = asn1InputStream.ReadObject() as Asn1Sequence;
                 var objSeq = seq[0] as Asn1Sequence;
                 //获取印章属性
                 DerIA5String strType = objSeq[1] as DerIA5String;

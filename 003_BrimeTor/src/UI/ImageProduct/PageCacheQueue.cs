@@ -135,11 +135,11 @@ namespace BrimeTor.UI.ImageProduct
         /// </summary>
         private void removeFartherPage()
         {
-            bool flag = false;
+            bool done = false;
 
             lock (m_queue)
             {
-                while (!flag && m_queue.Count > 0)
+                while (!done && m_queue.Count > 0)
                 {
                     foreach (int k in m_queue.Keys)
                     {
@@ -155,7 +155,7 @@ namespace BrimeTor.UI.ImageProduct
                             System.Diagnostics.Trace.WriteLine("Remove Cache Page:" + k + " " );
                             break;
                         }
-                        flag = true;
+                        done = true;
                     }
                 }
                 lock (RequestEvent)

@@ -1,4 +1,4 @@
-// Plain stand-in for NativePDFRenderer (005_BrimeTor, a C++/CLI wrapper over MuPDF 1.x that C# cannot
+// Plain stand-in for NativePDFRenderer (BrimeTor/src/UI/ImageProduct, a C++/CLI wrapper over MuPDF 1.x that C# cannot
 // compile; it stays out of the build). Its callers (ImageProducer.GetImageFromPDF, PDFRenderer's
 // private MuPDF path, AuthenticatePassWordUtil.initPassWordValue(byte[], ...)) are never reached:
 // the viewer renders through MupdfLib. Here no MuPDF is linked, so every open or create call gives

@@ -1,5 +1,5 @@
 // Stand-in for the USB key behind BrimeTor.Util.NativeTokenReader: the native half of that partial
-// class (the 13 _xxx natives the 005 part wraps and the 37 statics TokenReader, StampReader and
+// class (the 13 _xxx natives BrimeTor/src/Util/NativeTokenReader.cs wraps and the 37 statics TokenReader, StampReader and
 // GGStampDecoder call), which drove the vendor's key driver. Here it is a software token kept in a
 // folder, "SoftToken" under the program's folder (AppPreferences.ProgramFileDir):
 //   <container>.p12   PKCS#12 with the container's private key and certificate chain; its password is the PIN
@@ -516,7 +516,7 @@ namespace BrimeTor.Util
 
         #endregion
 
-        #region the 13 natives the 005 part wraps
+        #region the 13 natives NativeTokenReader.cs wraps
 
         private static int _setSignMethod(int method)
         {

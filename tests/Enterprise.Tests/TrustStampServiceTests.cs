@@ -22,7 +22,7 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// TrustStampService's routes through MyHttpsServer, started as Program.Main starts it (PdfSigner.Init, then
-    /// listen) on a free loopback port, with the HTTPS certificate made by 006_OBVAVAN/make-localhost-pfx.sh.
+    /// listen) on a free loopback port, with the HTTPS certificate made by OBVAVAN/make-localhost-pfx.sh.
     /// Requests go over raw sockets, plain or TLS, as GET /route?jsonData:base64 or POST with a JSON body.
     /// </summary>
     public class TrustStampServiceTests : IClassFixture<TrustStampServiceTests.Running>, IClassFixture<StandInServersFixture>
@@ -43,7 +43,7 @@ namespace Enterprise.Tests
             public Running()
             {
                 _ = TestEnvironment.Root;
-                Script("006_OBVAVAN/make-localhost-pfx.sh", AppPreferences.CertFolder);
+                Script("OBVAVAN/make-localhost-pfx.sh", AppPreferences.CertFolder);
                 PdfSigner.Init();
                 var probe = new TcpListener(IPAddress.Loopback, 0);
                 probe.Start();

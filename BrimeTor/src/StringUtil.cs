@@ -21,7 +21,7 @@ for (int i = 0; i < charbuffers.Length; i++)
     buffer = System.Text.Encoding.Unicode.GetBytes(charbuffers[i].ToString());
     // Encoding.Unicode is little-endian, so the high byte buffer[1] goes out before the low byte
     // buffer[0]. For 'A' the bytes are 41 00 and the order written is 00 then 41.
-    sb.Append(string.Format(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(91936), (object) buffer[1], (object) buffer[0]));
+    sb.Append(string.Format(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(91936), buffer[1], buffer[0]));
 }
 return (sb.ToString());
 }
@@ -401,7 +401,7 @@ public static string GetKeyFromFile(string filePath, iTextSharp.text.pdf.PdfRead
 {
 int totalCount = reader.NumberOfPages;
 // The same path and page count always produce the same key.
-string result = string.Format(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(92192), (object) filePath, (object) totalCount.ToString());
+string result = string.Format(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(92192), filePath, totalCount.ToString());
 result = StringToBase64String(result);
 return result;
 }

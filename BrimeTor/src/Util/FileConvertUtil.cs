@@ -377,8 +377,8 @@ namespace BrimeTor.Util
             // reaches the caller as an exception instead of returning false.
             Microsoft.Office.Interop.Word.ApplicationClass application = new Microsoft.Office.Interop.Word.ApplicationClass();
             Microsoft.Office.Interop.Word.Document document = null;
-            object source = (object)sourcePath;
-            object target = (object)targetPath;
+            object source = sourcePath;
+            object target = targetPath;
             try
             {
                 document = application.Documents.Open(ref source, ref missing,
@@ -386,7 +386,7 @@ namespace BrimeTor.Util
                     ref missing, ref missing, ref missing, ref missing, ref missing,
                     ref missing, ref missing, ref missing, ref missing);
 
-                object format = (object)Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatPDF;
+                object format = Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatPDF;
                 if (document != null)
                     document.SaveAs(ref target, ref format, ref missing, ref missing,
                         ref missing, ref missing, ref missing, ref missing,

@@ -321,9 +321,7 @@ namespace BrimeTor.Util
             try
             {
                 // The lock keeps appends from concurrent callers from interleaving in the file.
-                object olock = (object)obj;
-
-                lock (olock)
+                lock (obj)
                 {
                     var logRecord = new
                     {

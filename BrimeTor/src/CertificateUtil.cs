@@ -878,7 +878,7 @@ public class CertificateUtil
                 {
                     tmpId = crtinfo.UserID;
                     name = crtinfo.UserName;
-                    if (userId.Equals(tmpId) || certId.Equals(name))
+                    if ((userId.Equals(tmpId) || certId.Equals(name)) && IsSignedBy(cert, crtinfo.cert))
                     {
                         listCertInfo.Add(crtinfo);
                         bRoot = crtinfo.IsRoot;
@@ -1016,12 +1016,28 @@ public class CertificateUtil
             {
                 tmpCertID = item.UserID;
                 tmpIssuer = item.UserName;
-                if (certId.Equals(tmpCertID) || tmpIssuer.Equals(issuer))
+                // A matching ID or name only picks the candidate; it must also have signed cert.
+                if ((certId.Equals(tmpCertID) || tmpIssuer.Equals(issuer)) && IsSignedBy(cert, item.cert))
                 {
                     return true;
                 }
             }
             return false;
+        }
+        catch
+        {
+            return false;
+        }
+    }
+
+    /// <summary>Whether issuer's public key verifies the signature on cert.</summary>
+    private static bool IsSignedBy(X509Certificate2 cert, X509Certificate2 issuer)
+    {
+        try
+        {
+            X509CertificateParser parser = new X509CertificateParser();
+            parser.ReadCertificate(cert.RawData).Verify(parser.ReadCertificate(issuer.RawData).GetPublicKey());
+            return true;
         }
         catch
         {
@@ -1282,7 +1298,9 @@ public class CertificateUtil
 
             X509Certificate2 userCert = certs[0];
             bool retVal = chain.Build(userCert);//检查证书是否正确
-            return retVal;
+            // An unknown CA is allowed because the root comes from the trust list, not the system
+            // store; the chain must then end at that root and not stop short of it.
+            return retVal && chain.ChainElements[chain.ChainElements.Count - 1].Certificate.Equals(certs[certs.Count - 1]);
         }
         catch
         {
@@ -1368,6 +1386,12 @@ public class CertificateUtil
             {
                 tmp = certChain[i];
                 list.Add(tmp.cert);
+            }
+            // The certificate itself heads a chain that was found; with none found, the list
+            // stays empty and the check fails.
+            if (list.Count > 0)
+            {
+                list.Insert(0, cert);
             }
             bool ret = VerifyCertChain_SM2(list);
             return ret;

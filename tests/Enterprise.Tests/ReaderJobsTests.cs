@@ -840,6 +840,61 @@ namespace Enterprise.Tests
                 TreeView tree = AllControls(chain).OfType<TreeView>().First();
                 Assert.NotEqual(0, tree.Nodes.Count);
             }
+            Assert.Equal("2048位", new VerifySignObject.CertificateVo(cert).keySize);
+        }
+
+        /// <summary>The trust list trusts a certificate that one of its CAs signed and not one that only carries the CA's
+        /// name; the certificate dialog's chain checks and the verifier's chain list follow it.</summary>
+        [Fact]
+        public void TrustListTrustsOnlyWhatItsCertificatesSigned()
+        {
+            UseToken();
+            Func<string, X509Certificate2> cer = path => new X509Certificate2(File.ReadAllBytes(path));
+            string ca = Path.Combine(Path.GetDirectoryName(Token.Value), "ca");
+            X509Certificate2 rsaCa = cer(Path.Combine(ca, "TestCA_RSA.cer")), sm2Ca = cer(Path.Combine(ca, "TestCA_SM2.cer"));
+            X509Certificate2 rsa = cer(Path.Combine(Token.Value, TestTokenMaker.RsaContainer + ".cer"));
+            X509Certificate2 sm2 = cer(Path.Combine(Token.Value, TestTokenMaker.Sm2Container + ".cer"));
+            var before = new List<CertInfo>(CertificateUtil.ListCertInfo);
+            try
+            {
+                CertificateUtil.ListCertInfo.Clear();
+                CertificateUtil.ListCertInfo.Add(new CertInfo(true, true, rsaCa));
+                CertificateUtil.ListCertInfo.Add(new CertInfo(true, true, sm2Ca));
+                Assert.True(CertificateUtil.IsTrustCert(rsa));
+                Assert.False(CertificateUtil.IsTrustCert(Forge(rsa, "SHA256WITHRSA")));
+                Assert.True(CertificateUtil.VerifyCertChain_SM2(sm2));
+                Assert.False(CertificateUtil.VerifyCertChain_SM2(Forge(sm2, "SM3WITHSM2")));
+                Assert.True(CertificateUtil.VerifyCertChain_RSA(new List<X509Certificate2> { rsa, rsaCa, rsaCa }));
+                Assert.False(CertificateUtil.VerifyCertChain_RSA(new List<X509Certificate2> { rsa, sm2Ca, sm2Ca }));
+                // the list holds the root alone: the chain shown is the root and the certificate
+                Assert.Equal(2, new VerifySignObject.CertChainDO(rsa).listCertChain.Count);
+            }
+            finally
+            {
+                CertificateUtil.ListCertInfo.Clear();
+                CertificateUtil.ListCertInfo.AddRange(before);
+            }
+        }
+
+        /// <summary>A certificate with real's subject, issuer and key identifiers, signed by a key of its own.</summary>
+        static X509Certificate2 Forge(X509Certificate2 real, string algorithm)
+        {
+            var parsed = new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(real.RawData);
+            var random = new Org.BouncyCastle.Security.SecureRandom();
+            Org.BouncyCastle.Crypto.IAsymmetricCipherKeyPairGenerator keys = Org.BouncyCastle.Security.GeneratorUtilities.GetKeyPairGenerator(algorithm.EndsWith("RSA") ? "RSA" : "EC");
+            keys.Init(algorithm.EndsWith("RSA") ? new Org.BouncyCastle.Crypto.KeyGenerationParameters(random, 2048)
+                : new Org.BouncyCastle.Crypto.Parameters.ECKeyGenerationParameters(Org.BouncyCastle.Asn1.GM.GMObjectIdentifiers.sm2p256v1, random));
+            Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair key = keys.GenerateKeyPair();
+            var g = new Org.BouncyCastle.X509.X509V3CertificateGenerator();
+            g.SetSerialNumber(parsed.SerialNumber);
+            g.SetSubjectDN(parsed.SubjectDN);
+            g.SetIssuerDN(parsed.IssuerDN);
+            g.SetNotBefore(parsed.NotBefore);
+            g.SetNotAfter(parsed.NotAfter);
+            g.SetPublicKey(key.Public);
+            foreach (var oid in parsed.GetNonCriticalExtensionOids())
+                g.CopyAndAddExtension(new Org.BouncyCastle.Asn1.DerObjectIdentifier(oid), false, parsed);
+            return new X509Certificate2(g.Generate(new Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory(algorithm, key.Private, random)).GetEncoded());
         }
 
         /// <summary>A receiver on url that keeps each request's body and answers each with answer.</summary>

@@ -385,12 +385,18 @@ namespace BrimeTor.Verifier
                     else
                         ca = c.cert;
                 }
-                // Both root and CA are wrapped even if the chain lacked one, and CertificateVo
-                // reads from its argument straight away.
-                CertificateVo rootVo = new CertificateVo(root);
-                CertificateVo caVo = new CertificateVo(ca);
-                listCertChain.Add(rootVo);
-                listCertChain.Add(caVo);
+                // Only the root and CA that the chain holds are wrapped, as in the ID-based
+                // constructor below.
+                if (root != null)
+                {
+                    CertificateVo rootVo = new CertificateVo(root);
+                    listCertChain.Add(rootVo);
+                }
+                if (ca != null)
+                {
+                    CertificateVo caVo = new CertificateVo(ca);
+                    listCertChain.Add(caVo);
+                }
                 listCertChain.Add(vo);
 
 
@@ -452,14 +458,11 @@ namespace BrimeTor.Verifier
                 CertName = CertificateUtil.GetCertUser(cert);
                 SubjectName = cert.Subject;
                 Thumbprint = cert.Thumbprint;
-                // For RSA, the size is estimated from the encoded key length. Example: 257 encoded
-                // bytes give (257 - 1) × 8 = 2048. An EC key gives one coordinate of its encoded
-                // point; other key types use the key's own reported size.
+                // For RSA, the size is the modulus length in bits, e.g. 2048. An EC key gives one
+                // coordinate of its encoded point; other key types use the key's own reported size.
                 if (cert.PublicKey.Oid.Value.Equals("1.2.840.113549.1.1.1"))//rsa
                 {
-                   byte[] keyVal=  cert.PublicKey.EncodedKeyValue.RawData;
-                  float len= keyVal.Length;
-                    len = (len - 1) * 8;
+                  float len= cert.PublicKey.Key.KeySize;
                     keySize = len+ "位";
                 }
                 else if (cert.PublicKey.Oid.Value.Equals("1.2.840.10045.2.1"))//ec

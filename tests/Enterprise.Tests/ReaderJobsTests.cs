@@ -841,6 +841,16 @@ namespace Enterprise.Tests
                 Assert.NotEqual(0, tree.Nodes.Count);
             }
             Assert.Equal("2048位", new VerifySignObject.CertificateVo(cert).keySize);
+            string mode = AppPreferences.Instance.VerifyMode;
+            AppPreferences.Instance.VerifyMode = "AATL"; // trusted chains only: the token's CA is in no trust list
+            try
+            {
+                Assert.Equal("证书链不可信。", Assert.Single(Verify(pdf)).Reason);
+            }
+            finally
+            {
+                AppPreferences.Instance.VerifyMode = mode;
+            }
         }
 
         /// <summary>The trust list trusts a certificate that one of its CAs signed and not one that only carries the CA's

@@ -212,6 +212,11 @@ namespace BrimeTor.Verifier
 						}
 					}
 					this.pkcs7VerifyResult = pk7.Verify(data, ref hashFlag, ref signFlag);
+					this.verifyHash = hashFlag;
+					if (!this.pkcs7VerifyResult && this.verifyHash)
+					{
+						this.pkcs7VerifyResult = pk7.VerifySign_b64();
+					}
 					if (this.pkcs7VerifyResult)
 					{
 						if (!permissions.FillInAllowed)
@@ -220,11 +225,6 @@ namespace BrimeTor.Verifier
 							int tr = fields.TotalRevisions;
 							pkcs7VerifyResult = ss >= tr;
 						}
-					}
-					this.verifyHash = hashFlag;
-					if (!this.pkcs7VerifyResult && this.verifyHash)
-					{
-						this.pkcs7VerifyResult = pk7.VerifySign_b64();
 					}
 					if (AppPreferences.Instance.VerifyMode.Contains("Test") && !this.pkcs7VerifyResult && IsXSStamp())
 					{
@@ -247,7 +247,7 @@ namespace BrimeTor.Verifier
 			{
 				verifyResultString = isTrust ? "签章验证成功。" : "签章验证成功, 但所检验证书是不可信的。";
 			}
-			else
+			else if (verifyResultString == null)
 			{
 				verifyResultString = signFlag ? "验章失败，签章信息已被修改。" : "验章失败，文档已被修改。";
 			}

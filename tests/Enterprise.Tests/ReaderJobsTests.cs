@@ -660,6 +660,15 @@ namespace Enterprise.Tests
             {
                 Assert.Equal((40, 80), (image.Width, image.Height));
             }
+            // the size fields of the stamp's settings take an edit after they got their "mm" on leaving them
+            using (var setup = new StampSetupControl(true))
+            {
+                setup.RefreshStampInfo(stamp);
+                Field<TextBox>(setup, "tx_stampWidth").Text = "20mm";
+                Field<TextBox>(setup, "tx_stampWidth").Text = "30mm";
+                Field<TextBox>(setup, "tx_stampheight").Text = "50mm";
+            }
+            Assert.Equal((30f, 50f), (stamp.Width, stamp.Height));
         }
 
         /// <summary>The watermark dialog with its "Current Page" choice marks the page the viewer shows and no other.</summary>

@@ -183,8 +183,8 @@ namespace BrimeTor.UI.CustomControl {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void StampWidth_LostFocus(object sender, EventArgs e) {
-			// Appending "mm" fires TextChanged, where "100mm" fails Int32.Parse and is swallowed,
-			// so the stamp keeps the last numeric height and the size combo is left as it was.
+			// Appending "mm" fires TextChanged, where "100mm" is read as 100 again, so the stamp
+			// keeps the height typed and a later edit such as "120mm" is taken.
 			if (!tx_stampheight.Text.Contains("mm")) {
 				tx_stampheight.Text = tx_stampheight.Text + "mm";
 			}
@@ -366,9 +366,10 @@ namespace BrimeTor.UI.CustomControl {
 			TextBox tb = (TextBox)sender;
 			try {
 				if (!string.IsNullOrEmpty(tb.Text)) {
-					// Only whole numbers update the stamp; any other text is ignored by the empty
-					// catch and leaves the width unchanged.
-					int width = Int32.Parse(tb.Text);
+					// Only whole numbers, with or without the "mm" the box gets when it loses
+					// focus, update the stamp; any other text is ignored by the empty catch and
+					// leaves the width unchanged.
+					int width = Int32.Parse(tb.Text.Replace("mm", ""));
 					this.stamp.Width = width;
 					//修改尺寸选择框为自定义尺寸
 					cb_Size.Text = "自定义尺寸";
@@ -381,7 +382,7 @@ namespace BrimeTor.UI.CustomControl {
 			TextBox tb = (TextBox)sender;
 			try {
 				if (!string.IsNullOrEmpty(tb.Text)) {
-					int height = Int32.Parse(tb.Text);
+					int height = Int32.Parse(tb.Text.Replace("mm", ""));
 					this.stamp.Height = height;
 					//修改尺寸选择框为自定义尺寸
 					cb_Size.Text = "自定义尺寸";

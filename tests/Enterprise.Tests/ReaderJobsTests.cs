@@ -542,6 +542,11 @@ namespace Enterprise.Tests
             {
                 Assert.Equal(0, host.Open(c => PdfViewControl.Instance.OpenBuffer2(File.ReadAllBytes(pdf), pdf, 1, "") ? 0 : -1));
                 Assert.True(host.Control.UKeyLogin(TestTokenMaker.DefaultPin));
+                // a click in the stamp list that leaves no stamp selected picks none
+                var list = new ListBox();
+                list.Items.Add(StampReader.GetStamps(AppPreferences.Instance.StampType, true)[0]);
+                typeof(PdfViewControl).GetMethod("stampList_MouseClick", Private).Invoke(PdfViewControl.Instance, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 5, 200, 0) });
+                Assert.Null(PdfViewControl.CurrentStamp);
                 host.AppendTokenStamp(); // picked, not yet placed: the toolbar's delete takes it back
                 Assert.True(PdfViewControl.Instance.DeleteStamp());
                 Assert.Empty(BookContainer.DocumentPDU.ListStampPDU);

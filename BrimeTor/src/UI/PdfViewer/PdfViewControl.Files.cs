@@ -322,12 +322,12 @@ namespace BrimeTor.UI.PdfViewer
         {
             ListBox _list = (ListBox)sender;
             // Clicking an empty list does nothing. A click that selects no item leaves
-            // SelectedItem null, so CurrentStamp becomes null and the null check below skips
-            // AppendStamp.
+            // SelectedItem null, so CurrentStamp becomes null, the box is cleared and the null
+            // check below skips AppendStamp.
             if (_list.Items.Count <= 0)
                 return;
             CurrentStamp = ((OBVAVANStamp)_list.SelectedItem);
-            customComboBox1.Text = CurrentStamp.Name;
+            customComboBox1.Text = CurrentStamp?.Name;
             customComboBox1.HideDropDown();
             if (CurrentTokenInfo != null && CurrentStamp != null)
             {

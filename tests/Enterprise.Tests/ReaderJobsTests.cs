@@ -855,6 +855,7 @@ namespace Enterprise.Tests
                 Assert.NotEqual(0, tree.Nodes.Count);
             }
             Assert.Equal("2048位", new VerifySignObject.CertificateVo(cert).keySize);
+            Assert.Contains(signature.FieldName, TrustWebPdfUtil.OpenFileByID(pdf, ".pdf", "")); // a local file, not a download
             string mode = AppPreferences.Instance.VerifyMode;
             AppPreferences.Instance.VerifyMode = "AATL"; // trusted chains only: the token's CA is in no trust list
             try

@@ -774,6 +774,10 @@ namespace BrimeTor.Util
                     }
 
                 }
+                else
+                {
+                    temp = file;
+                }
                 return GetSignatureInfo(temp, "", true, true);
             }
             catch (Exception ex)

@@ -384,6 +384,9 @@ namespace BrimeTor.UI.ImageProduct
                     NativePDFRenderer.FreePage(doc, page);
                 }
 
+                NativePDFRenderer.CloseDocument(doc);
+                NativePDFRenderer.CloseStream(buf);
+                NativePDFRenderer.FreeContext(ctx);
                 return bitmap;
             }
             catch (LocalException ex)
@@ -423,6 +426,9 @@ namespace BrimeTor.UI.ImageProduct
                     bitmap = Render(ctx, doc, page, r, DPI);
                     NativePDFRenderer.FreePage(doc, page);
                 }
+                NativePDFRenderer.CloseDocument(doc);
+                NativePDFRenderer.CloseStream(buf);
+                NativePDFRenderer.FreeContext(ctx);
                 return bitmap;
             }
             catch (LocalException ex)                

@@ -361,6 +361,46 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>Saving as a zip over an existing zip and then cancelling the PIN box leaves that zip as it was.</summary>
+        [Fact]
+        public void ZipSaveCancelledAtThePinKeepsTheExistingZip()
+        {
+            _ = TestEnvironment.Root;
+            string zip = Path.Combine(TestEnvironment.NewFolder("zip"), "old.zip");
+            File.WriteAllText(zip, "an earlier zip");
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Modal);
+                List<Control> controls = f == null ? new List<Control>() : AllControls(f).ToList();
+                Button yes = f?.GetType().Name != "MessageBoxForm" ? null : controls.OfType<Button>().First(b => b.Text == "OK");
+                if (f is PinForm)
+                    f.Close(); // the user cancels the PIN
+                else if (yes != null)
+                    yes.PerformClick(); // replace the existing file: yes
+                else if (f != null && f.Text == "请选择文件")
+                {
+                    controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = zip; // the file name
+                    f.BeginInvoke((Action)controls.OfType<Button>().First(b => b.Text == "Save").PerformClick); // after this tick: the box it opens needs the timer
+                }
+            };
+            using (var host = new Host())
+            {
+                Assert.Equal(0, host.Open(c => c.OpenFile(MakePdf())));
+                Field<Timer>(host, "guard").Stop();
+                user.Start();
+                try
+                {
+                    PdfViewControl.Instance.SelectAndSaveAsZipFile();
+                }
+                finally
+                {
+                    user.Stop();
+                }
+            }
+            Assert.Equal("an earlier zip", File.ReadAllText(zip));
+        }
+
         [Fact]
         public void SignByKeyWordSignsEveryHitAndTheViewerFindsTheSignaturesValid()
         {

@@ -734,19 +734,19 @@ namespace BrimeTor.UI.PdfViewer
                         return;
                     }
 
-                    // Errors from deleting an old target are ignored here. If the file is still
-                    // there, SaveAsZipFile reports the failure.
-                    if (System.IO.File.Exists(dialog.FileName))
-                    {
-                        try { System.IO.File.Delete(dialog.FileName); }
-                        catch { }
-                    }
-
                     // The zip is only written after the PIN dialog returns OK. Cancelling leaves
-                    // the earlier delete in effect.
+                    // an existing target as it was.
                     PinForm form = new PinForm("验证PIN码进行压缩文件生成");
                     if (form.ShowDialog() == DialogResult.OK)
                     {
+                        // Errors from deleting an old target are ignored here. If the file is still
+                        // there, SaveAsZipFile reports the failure.
+                        if (System.IO.File.Exists(dialog.FileName))
+                        {
+                            try { System.IO.File.Delete(dialog.FileName); }
+                            catch { }
+                        }
+
                         TipsBox2.Instance.ShowTipCenter("请选择压缩保存路径，生成压缩包。");
 
                         bool bResult = ZipHelper.SaveAsZipFile(dialog.FileName, mOriginalFileName);

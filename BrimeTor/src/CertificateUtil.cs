@@ -989,7 +989,7 @@ public class CertificateUtil
                 byte[] rootData = Convert.FromBase64String(item.OrgCA);
                 X509Certificate2 tmpCert = new X509Certificate2(rootData);
                 certID = GetCertUserID(tmpCert);
-                if (certId.Equals(certID))
+                if (certId.Equals(certID) && IsSignedBy(cert, tmpCert))
                 {
                     return true;
                 }

@@ -926,9 +926,9 @@ namespace Enterprise.Tests
                 CertificateUtil.ListCertInfo.Add(new CertInfo(true, true, rsaCa));
                 CertificateUtil.ListCertInfo.Add(new CertInfo(true, true, sm2Ca));
                 Assert.True(CertificateUtil.IsTrustCert(rsa));
-                Assert.False(CertificateUtil.IsTrustCert(Forge(rsa, "SHA256WITHRSA")));
+                Assert.False(CertificateUtil.IsTrustCert(Forge(rsa, rsaCa, "SHA256WITHRSA")));
                 Assert.True(CertificateUtil.VerifyCertChain_SM2(sm2));
-                Assert.False(CertificateUtil.VerifyCertChain_SM2(Forge(sm2, "SM3WITHSM2")));
+                Assert.False(CertificateUtil.VerifyCertChain_SM2(Forge(sm2, sm2Ca, "SM3WITHSM2")));
                 Assert.True(CertificateUtil.VerifyCertChain_RSA(new List<X509Certificate2> { rsa, rsaCa, rsaCa }));
                 Assert.False(CertificateUtil.VerifyCertChain_RSA(new List<X509Certificate2> { rsa, sm2Ca, sm2Ca }));
                 // the list holds the root alone: the chain shown is the root and the certificate
@@ -941,25 +941,15 @@ namespace Enterprise.Tests
             }
         }
 
-        /// <summary>A certificate with real's subject, issuer and key identifiers, signed by a key of its own.</summary>
-        static X509Certificate2 Forge(X509Certificate2 real, string algorithm)
+        /// <summary>A certificate with real's subject and ca as its issuer (names and key identifier), signed by a key of
+        /// its own instead of ca's.</summary>
+        static X509Certificate2 Forge(X509Certificate2 real, X509Certificate2 ca, string algorithm)
         {
-            var parsed = new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(real.RawData);
-            var random = new Org.BouncyCastle.Security.SecureRandom();
-            Org.BouncyCastle.Crypto.IAsymmetricCipherKeyPairGenerator keys = Org.BouncyCastle.Security.GeneratorUtilities.GetKeyPairGenerator(algorithm.EndsWith("RSA") ? "RSA" : "EC");
-            keys.Init(algorithm.EndsWith("RSA") ? new Org.BouncyCastle.Crypto.KeyGenerationParameters(random, 2048)
-                : new Org.BouncyCastle.Crypto.Parameters.ECKeyGenerationParameters(Org.BouncyCastle.Asn1.GM.GMObjectIdentifiers.sm2p256v1, random));
-            Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair key = keys.GenerateKeyPair();
-            var g = new Org.BouncyCastle.X509.X509V3CertificateGenerator();
-            g.SetSerialNumber(parsed.SerialNumber);
-            g.SetSubjectDN(parsed.SubjectDN);
-            g.SetIssuerDN(parsed.IssuerDN);
-            g.SetNotBefore(parsed.NotBefore);
-            g.SetNotAfter(parsed.NotAfter);
-            g.SetPublicKey(key.Public);
-            foreach (var oid in parsed.GetNonCriticalExtensionOids())
-                g.CopyAndAddExtension(new Org.BouncyCastle.Asn1.DerObjectIdentifier(oid), false, parsed);
-            return new X509Certificate2(g.Generate(new Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory(algorithm, key.Private, random)).GetEncoded());
+            var parser = new Org.BouncyCastle.X509.X509CertificateParser();
+            var parsed = parser.ReadCertificate(real.RawData);
+            Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair key = algorithm.EndsWith("RSA") ? TestTokenMaker.RsaKey() : TestTokenMaker.Sm2Key();
+            return new X509Certificate2(TestTokenMaker.Issue(parsed.SubjectDN.ToString(), key.Public, parser.ReadCertificate(ca.RawData), key.Private,
+                algorithm, parsed.NotBefore, parsed.NotAfter, false).GetEncoded());
         }
 
         /// <summary>A receiver on url that keeps each request's body and answers each with answer.</summary>

@@ -93,21 +93,21 @@ namespace Enterprise.Tests.TestData
             return tokenDir;
         }
 
-        private static AsymmetricCipherKeyPair RsaKey()
+        internal static AsymmetricCipherKeyPair RsaKey()
         {
             RsaKeyPairGenerator g = new RsaKeyPairGenerator();
             g.Init(new KeyGenerationParameters(Random, 2048));
             return g.GenerateKeyPair();
         }
 
-        private static AsymmetricCipherKeyPair Sm2Key()
+        internal static AsymmetricCipherKeyPair Sm2Key()
         {
             ECKeyPairGenerator g = new ECKeyPairGenerator();
             g.Init(new ECKeyGenerationParameters(GMObjectIdentifiers.sm2p256v1, Random));
             return g.GenerateKeyPair();
         }
 
-        private static X509Certificate Issue(string subject, AsymmetricKeyParameter pub, X509Certificate issuer, AsymmetricKeyParameter issuerKey,
+        internal static X509Certificate Issue(string subject, AsymmetricKeyParameter pub, X509Certificate issuer, AsymmetricKeyParameter issuerKey,
             string alg, DateTime from, DateTime to, bool ca)
         {
             X509V3CertificateGenerator g = new X509V3CertificateGenerator();

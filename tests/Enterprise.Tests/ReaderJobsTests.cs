@@ -714,6 +714,30 @@ namespace Enterprise.Tests
                 Field<TextBox>(setup, "tx_stampheight").Text = "50mm";
             }
             Assert.Equal((30f, 50f), (stamp.Width, stamp.Height));
+            // with the seals' transparency on, turning a seal twice leaves it as transparent as one turn does
+            var opaque = new Bitmap(8, 4);
+            using (var g = Graphics.FromImage(opaque)) g.Clear(Color.Red);
+            stamp = new OBVAVANStamp("alpha", "seal", 40f, 20f, ImageUtil.ImageToBytes(opaque), DateTime.Now, DateTime.Now);
+            var prefs = AppPreferences.Instance;
+            var saved = (prefs.UseAlphaStamp, prefs.AlphaStamp);
+            (prefs.UseAlphaStamp, prefs.AlphaStamp) = (true, 0.5f);
+            try
+            {
+                using (var list = new StampListControl())
+                {
+                    list.SetStampData(new List<OBVAVANStamp> { stamp }, "");
+                    for (int turn = 0; turn < 2; turn++)
+                        typeof(StampListControl).GetMethod("btnModifyXY_Click", Private).Invoke(list, new object[] { null, EventArgs.Empty });
+                }
+            }
+            finally
+            {
+                (prefs.UseAlphaStamp, prefs.AlphaStamp) = saved;
+            }
+            using (var image = new Bitmap(new MemoryStream(stamp.ImageBinary)))
+            {
+                Assert.InRange(image.GetPixel(1, 1).A, 120, 135);
+            }
         }
 
         /// <summary>The watermark dialog with its "Current Page" choice marks the page the viewer shows and no other.</summary>

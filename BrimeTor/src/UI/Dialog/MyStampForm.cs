@@ -199,11 +199,12 @@ namespace BrimeTor.UI.Dialog {
                 this.txtWidth.Text = this.CurrentStamp.Width.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
                 this.txtHeight.Text = this.CurrentStamp.Height.ToString(e5d1OZESgxkHKTAiuF.eqqrt5LE3cVaS2s6Kr.e8Z2cyNK3(49826));
                 this.oldRatio = this.CurrentStamp.Width / this.CurrentStamp.Height;
-                // Transparency is applied to the rotated copy before it is saved back. Each
-                // rotation therefore re-applies it to bytes that may already have had it applied.
-                if (AppPreferences.Instance.UseAlphaStamp) {
+                // Transparency is applied to the rotated copy before it is saved back, unless the
+                // stored bytes already carry that alpha (StampReader records it in Alpha).
+                if (AppPreferences.Instance.UseAlphaStamp && this.CurrentStamp.Alpha != AppPreferences.Instance.AlphaStamp) {
                     float alphaStamp = AppPreferences.Instance.AlphaStamp;
                     image = ImageUtil.TransparentImage(image, alphaStamp);
+                    this.CurrentStamp.Alpha = alphaStamp;
                 }
                 this.CurrentStamp.ImageBinary = ImageUtil.ImageToBytes(image);
                 // Records only the last turn direction (90 or 270), not a running total.

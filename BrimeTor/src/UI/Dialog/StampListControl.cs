@@ -418,14 +418,15 @@ namespace BrimeTor.UI.Dialog
                 RefreshStamp(m_CurrentStamp);
 
                 // The stored bytes are rebuilt from the stamp's current image, rotated. Transparency is
-                // applied only when the preference is on.
+                // applied only when the preference is on and the bytes don't carry that alpha yet.
                 Image img = ImageUtil.byteArrayToImage(m_CurrentStamp.ImageBinary);
                 img.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
                 // Change transparent
-                if (AppPreferences.Instance.UseAlphaStamp)
+                if (AppPreferences.Instance.UseAlphaStamp && m_CurrentStamp.Alpha != AppPreferences.Instance.AlphaStamp)
                 {
                     float alpha = AppPreferences.Instance.AlphaStamp;
                     img = ImageUtil.TransparentImage(img, alpha);
+                    m_CurrentStamp.Alpha = alpha;
                 }
 
                 this.m_CurrentStamp.ImageBinary = ImageUtil.ImageToBytes(img);

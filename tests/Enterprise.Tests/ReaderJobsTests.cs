@@ -179,6 +179,12 @@ namespace Enterprise.Tests
 
                 Assert.Equal(0, host.Open(c => c.OpenFileByType(MakePdf("typed.pdf"), ".pdf")));
                 Assert.Equal(3, host.Control.GetFilePages());
+
+                // a file dropped on the viewer that is gone by then opens nothing and leaves nothing there (DragDrop's open)
+                string missing = Path.Combine(TestEnvironment.NewFolder("missing"), "none.pdf");
+                PdfViewControl.Instance.DirectOpenFile(missing);
+                Assert.False(File.Exists(missing));
+                host.Boxes.Clear();
             }
         }
 

@@ -268,10 +268,10 @@ namespace BrimeTor.UI.PdfViewer
             }
             try
             {
-                // OpenOrCreate with ReadWrite succeeds only when no other process holds the file
-                // in a conflicting share mode. If the path does not exist, this call creates an
-                // empty file there.
-                System.IO.FileStream r = new System.IO.FileStream(filename, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
+                // Opening for reading (others may read too) succeeds only when no other process
+                // holds the file open for writing or exclusively. A read-only file passes; a
+                // missing one fails and is not created.
+                System.IO.FileStream r = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 r.Close();
                 return false;
             }

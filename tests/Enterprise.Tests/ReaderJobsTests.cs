@@ -213,6 +213,11 @@ namespace Enterprise.Tests
                         host.Until(() => host.Control.GetFilePages() == 3);
                         Assert.Equal(3, host.Control.GetFilePages());
                     }
+                    // a download the service could not save (no such folder) is reported, not opened
+                    host.Control.OpenAndSaveFile(url + "doc.pdf", Path.Combine(TestEnvironment.NewFolder("down"), "2021", "doc.pdf"));
+                    host.Until(() => host.Boxes.Count > 0);
+                    Assert.Contains("文件打开失败", Assert.Single(host.Boxes));
+                    host.Boxes.Clear();
                     received.Clear();
                     string uploaded = null;
                     host.Control.AfterUploadFile += r => uploaded = r;

@@ -32,7 +32,7 @@ namespace StandInServers
                         HttpResponseMessage r = client.PostAsync((string)v["url"], form).Result;
                         if (!r.IsSuccessStatusCode)
                         {
-                            // The reason only: the client takes any reply holding "1" (a status code) for success.
+                            // The reason phrase is the error the viewer shows.
                             throw new WebException(r.ReasonPhrase);
                         }
                     }

@@ -522,15 +522,14 @@ namespace BrimeTor.UI.PdfViewer
                 var ll = new { filePath = p1, url = p2, fileName = p3 };
 
                 // The three values are sent as JSON, then UTF-8, then Base64 in the "value" query
-                // parameter. Base64 may contain '+', '/' and '=', and these are appended without
-                // URL encoding.
+                // parameter, URL-encoded since Base64 may contain '+', '/' and '='.
                 string str1 = BrimeTor.Util.JsonHelper.SerializeObject(ll);
                 byte[] bb = System.Text.Encoding.UTF8.GetBytes(str1);
                 str1 = Convert.ToBase64String(bb);
 
 
 
-                string url2 = $"?value=" + str1;
+                string url2 = $"?value=" + Uri.EscapeDataString(str1);
 
                 string file_str = BrimeTor.Util.HttpClient.GetHttp(pdf_down_url,url2);
 
@@ -564,7 +563,7 @@ namespace BrimeTor.UI.PdfViewer
                     SystemLogger.Log("Upload successfully !!!");
                     NewForm.Instance.OnAfterUploadFile(result);
                 }
-                else if (result.Contains("1"))
+                else if (result.Equals("1"))
                 {
                     MessageBox.Show("文件上传成功");
                 }
@@ -645,13 +644,12 @@ namespace BrimeTor.UI.PdfViewer
                 string str1 = BrimeTor.Util.JsonHelper.SerializeObject(ll);
                 byte[] bb = System.Text.Encoding.UTF8.GetBytes(str1);
                 str1 = Convert.ToBase64String(bb);
-                string url2 = $"?value=" + str1;
+                string url2 = $"?value=" + Uri.EscapeDataString(str1);
 
                 url = BrimeTor.Util.HttpClient.GetHttp(down_url, url2);
 
-                // Any reply that contains "1" is taken as success, and filePath is then opened as
-                // if it had been written there.
-                if (url.Contains("1"))
+                // The reply "1" is success, and filePath is then opened.
+                if (url.Equals("1"))
                 {
                     e.Result = filePath;
                 }

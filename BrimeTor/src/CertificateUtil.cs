@@ -668,7 +668,7 @@ public class CertificateUtil
             while (itr.MoveNext())
             {
                 Type tmp = itr.Current.GetType();
-                if (tmp.Name.Equals("X509ExtensionCollection"))
+                if (tmp.Name.Equals("X509Extension"))
                 {
                     ext = itr.Current;
                     if (ext.Oid.Value.Equals("1.2.156.10260.4.1.1"))

@@ -240,7 +240,14 @@ public class CertificateUtil
             {
                 var p7bdata = File.ReadAllBytes(file);
                 var p7bCms = new SignedCms();
-                p7bCms.Decode(p7bdata);
+                try
+                {
+                    p7bCms.Decode(p7bdata);
+                }
+                catch
+                {
+                    continue; // not a chain file, such as the configuration file
+                }
 
                 var coll = p7bCms.Certificates;
                 foreach (X509Certificate2 item in coll)

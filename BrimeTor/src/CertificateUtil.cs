@@ -1107,7 +1107,7 @@ public class CertificateUtil
         {
             CertChain certChain = new CertChain();
             CertChainInfo certChainInfo = new CertChainInfo();
-            string file = @"\个人一级-2011版.p7b";
+            string file = AppPreferences.CertFolder + @"\个人一级-2011版.p7b";
             List<X509Certificate2> listCert = GetCertFromP7b(file);
             foreach (X509Certificate2 cert in listCert)
             {
@@ -1126,7 +1126,7 @@ public class CertificateUtil
             }
             certChain.listCertChain.Add(certChainInfo);
 
-            file = @"\企业二级-2011版.p7b";
+            file = AppPreferences.CertFolder + @"\企业二级-2011版.p7b";
             CertChainInfo certChainInfo2 = new CertChainInfo();
             listCert = GetCertFromP7b(file);
             foreach (X509Certificate2 cert in listCert)
@@ -1146,12 +1146,12 @@ public class CertificateUtil
             }
             certChain.listCertChain.Add(certChainInfo2);
 
-            file = @"\企业一级-2011版.p7b";
+            file = AppPreferences.CertFolder + @"\企业一级-2011版.p7b";
             CertChainInfo certChainInfo3 = new CertChainInfo();
             listCert = GetCertFromP7b(file);
             X509Certificate2 rootCert2 = listCert[0];
 
-            file = @"\企业二级-2011版2.p7b";
+            file = AppPreferences.CertFolder + @"\企业二级-2011版2.p7b";
             listCert = GetCertFromP7b(file);
             listCert.Add(rootCert2);
 

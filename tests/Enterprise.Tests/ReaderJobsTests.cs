@@ -930,6 +930,16 @@ namespace Enterprise.Tests
                 Assert.NotEqual(0, tree.Nodes.Count);
             }
             Assert.Equal("2048位", new VerifySignObject.CertificateVo(cert).keySize);
+            // a stamp's details name a signer whose certificate has no common name by its organisation
+            var key = TestTokenMaker.RsaKey();
+            var orgOnly = TestTokenMaker.Issue("O=Org Seal", key.Public, null, key.Private, "SHA256WITHRSA", DateTime.Today, DateTime.Today.AddDays(1), true);
+            var signer = new iTextSharp.text.pdf.security.PdfPKCS7(key.Private, new[] { orgOnly }, "SHA256", false);
+            byte[] digest = new byte[32];
+            byte[] attributes = signer.getAuthenticatedAttributeBytes(digest, DateTime.Now, null, null, iTextSharp.text.pdf.security.CryptoStandard.CMS);
+            signer.Update(attributes, 0, attributes.Length);
+            var stampSignature = new iTextSharp.text.pdf.security.PdfPKCS7(signer.GetEncodedPKCS7(digest, DateTime.Now, null, null, null, iTextSharp.text.pdf.security.CryptoStandard.CMS), PdfName.ADBE_PKCS7_DETACHED);
+            var details = typeof(VerifySignObject).Assembly.GetType("BrimeTor.Verifier.PKCS7Verifier").GetMethod("GetVerifyObjByPkcs7"); // StampBox's details
+            Assert.Equal("Org Seal", ((VerifySignObject)details.Invoke(null, new object[] { stampSignature })).SignCertificateName);
             Assert.Contains(signature.FieldName, TrustWebPdfUtil.OpenFileByID(pdf, ".pdf", "")); // a local file, not a download
             string mode = AppPreferences.Instance.VerifyMode;
             AppPreferences.Instance.VerifyMode = "AATL"; // trusted chains only: the token's CA is in no trust list

@@ -112,9 +112,16 @@ namespace BrimeTor.Verifier
 			}
 
 			PdfPKCS7 pk7 = this.fields.VerifyPKCS7(fldName);
+			if (pk7 == null)
+			{
+				verifyResultString = "无法验证，签章信息已被修改。";
+				return false;
+			}
 			this.signDate = pk7.SignDate;
 			Dictionary<string, string> subject = GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN);
-			this.signCertificateName = subject[PdfPKCS7.Signerutilities_CN];
+			this.signCertificateName = subject.ContainsKey(PdfPKCS7.Signerutilities_CN) ? subject[PdfPKCS7.Signerutilities_CN]
+				: subject.ContainsKey(PdfPKCS7.Signerutilities_O) ? subject[PdfPKCS7.Signerutilities_O]
+				: subject.ContainsKey(PdfPKCS7.Signerutilities_SERIALNUMBER) ? subject[PdfPKCS7.Signerutilities_SERIALNUMBER] : "User";
 			this.reason = pk7.Reason;
 			this.location = pk7.Location;
 			this.pkcs7VerifyResult = pk7.Verify();
@@ -289,7 +296,9 @@ namespace BrimeTor.Verifier
 			DateTime signDate = pk7.SignDate;
 			Dictionary<string, string> subject = GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN);
 
-			String signCertificateName = subject[PdfPKCS7.Signerutilities_CN];
+			String signCertificateName = subject.ContainsKey(PdfPKCS7.Signerutilities_CN) ? subject[PdfPKCS7.Signerutilities_CN]
+				: subject.ContainsKey(PdfPKCS7.Signerutilities_O) ? subject[PdfPKCS7.Signerutilities_O]
+				: subject.ContainsKey(PdfPKCS7.Signerutilities_SERIALNUMBER) ? subject[PdfPKCS7.Signerutilities_SERIALNUMBER] : "User";
 			String reason = pk7.Reason;
 			String location = pk7.Location;
 

@@ -284,6 +284,30 @@ namespace Enterprise.Tests
             Assert.NotEmpty(stamp.ImageBinary);
         }
 
+        /// <summary>With LoginCheck 2 the signing log goes to the seal service, and only what it refuses is kept on disk.</summary>
+        [Fact]
+        public void SigningLogIsTakenByTheSealService()
+        {
+            AppPrefs p = AppPreferences.Instance;
+            int check = p.LoginCheck;
+            p.LoginCheck = 2;
+            string kept = AppPreferences.CommonApplicationDir + @"\RecordLog.txt";
+            try
+            {
+                UpdateLogUtil.CheckCert(fx.RsaCert);
+                File.Delete(kept);
+                UserInfo.SetUserCert(fx.RsaCert);
+                UserInfo.FilePath = Path.Combine(fx.DataDir, "R&D <plan>.pdf");
+                UpdateLogUtil.UploadLogInf(UpdateLogUtil.Ondelsealanddel, "third & party");
+                Assert.False(File.Exists(kept));
+            }
+            finally
+            {
+                p.LoginCheck = check;
+                UserInfo.bUploadLog = false;
+            }
+        }
+
         [Fact]
         public void GetUserCertListAnswersTheTokensCertificates()
         {

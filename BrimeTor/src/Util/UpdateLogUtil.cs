@@ -242,7 +242,7 @@ namespace BrimeTor.Util
                       @"<SealName>" + sealName + @"</SealName>" +        // 印章名称
                       @"<SealID>" + sealID + @"</SealID>" +        // 7.22 印章ID，如果是平台印章 ID 是印章ID，否则已证书ID替代
                       @"<CertID>" + certID + @"</CertID>" +        // 证书ID（的唯一ID，由名称+颁发者生成）
-                      @"<FileName>" + fileName + @"</FileName>" +
+                      @"<FileName>" + System.Security.SecurityElement.Escape(fileName) + @"</FileName>" +
                       @"<StampAddress>" + stampAddress + @"</StampAddress>" + // 盖章地址 // 8.30把Add写成了Address，造成长得不一致，add改为Address
                       // 新增印章宽高  7.22 update 添加功能标识（默认盖章、客户端印章）
                       @"<SealWidth>" + sealWidth + @"</SealWidth>" +   // 印章宽度
@@ -256,7 +256,7 @@ namespace BrimeTor.Util
                       @"<SignVal>" + sigValue + @"</SignVal>" +
                       @"<FileBeforeHash>" + fileBfHash + @"</FileBeforeHash>" +
                       @"<FileAfterHash>" + fileAfHash + @"</FileAfterHash>" +
-                      @"<ExtData>" + extraData + @"</ExtData>" +
+                      @"<ExtData>" + System.Security.SecurityElement.Escape(extraData) + @"</ExtData>" +
                       @"</Data>";
 
                 RSASigner signer = new RSASigner();  // 日志签名

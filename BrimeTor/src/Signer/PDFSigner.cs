@@ -663,7 +663,7 @@ namespace BrimeTor.Signer
             else
             {
                 dic1.Put(PdfName.SUBFILTER, PdfName.ADBE_PKCS7_DETACHED);
-                int k = 8192 + m_background.OriginalData.Length+128; 
+                int k = 8192 + (m_background == null ? 0 : m_background.OriginalData.Length) + 128; 
                 exc.Add(iTextSharp.text.pdf.PdfName.CONTENTS, k * 2 + 2);
             }
             sap.PreClose(exc);
@@ -823,8 +823,8 @@ namespace BrimeTor.Signer
             }
             else
             {
-                certificationBytes = m_background.OriginalData;
-                int k = 8192 + m_background.OriginalData.Length + 128;
+                certificationBytes = m_background?.OriginalData;
+                int k = 8192 + (m_background == null ? 0 : m_background.OriginalData.Length) + 128;
                 paddedSig = new byte[k]; 
             }
 

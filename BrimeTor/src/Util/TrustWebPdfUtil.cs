@@ -413,7 +413,7 @@ namespace BrimeTor.Util
                 }
                 DeleteFile(tempFile);
 
-                return OutFileName;
+                return isSigned ? OutFileName : null;
             }
             #region 错误信息为用户界面提供
             catch (LocalException ex)

@@ -2237,7 +2237,7 @@ namespace BrimeTor.Util
             {
                 if (!SearchProcessIsRun("StampTrustServices"))
                 { 
-                    return RestartService("StampTrustServices", "SetTime");
+                    return RestartService("StampTrustServices.exe", "SetTime");
                 }
                 var ipUrl = AppPreferences.IpUrl + "/TrustWebWCF/reStartStampApp/";
                 HttpClient.GetHttp(ipUrl, "", TrustWebLang.StrClearTip);
@@ -2260,7 +2260,7 @@ namespace BrimeTor.Util
             {
                 if (!SearchProcessIsRun("StampTrustServices"))
                 {
-                    return RestartService("StampTrustServices", "SetTime");
+                    return RestartService("StampTrustServices.exe", "SetTime");
                 }
                 return true;
             }

@@ -118,10 +118,7 @@ namespace BrimeTor.Verifier
 				return false;
 			}
 			this.signDate = pk7.SignDate;
-			Dictionary<string, string> subject = GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN);
-			this.signCertificateName = subject.ContainsKey(PdfPKCS7.Signerutilities_CN) ? subject[PdfPKCS7.Signerutilities_CN]
-				: subject.ContainsKey(PdfPKCS7.Signerutilities_O) ? subject[PdfPKCS7.Signerutilities_O]
-				: subject.ContainsKey(PdfPKCS7.Signerutilities_SERIALNUMBER) ? subject[PdfPKCS7.Signerutilities_SERIALNUMBER] : "User";
+			this.signCertificateName = GetSignerName(GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN));
 			this.reason = pk7.Reason;
 			this.location = pk7.Location;
 			this.pkcs7VerifyResult = pk7.Verify();
@@ -149,20 +146,7 @@ namespace BrimeTor.Verifier
 			sealFormat = "";
 
 			this.signDate = pk7.SignDate;
-			Dictionary<string, string> hsubject = GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN);
-			if (hsubject.ContainsKey(PdfPKCS7.Signerutilities_CN))
-			{
-				signCertificateName = hsubject[PdfPKCS7.Signerutilities_CN];
-			}
-			else if (hsubject.ContainsKey(PdfPKCS7.Signerutilities_O))
-			{
-				signCertificateName = hsubject[PdfPKCS7.Signerutilities_O];
-			}
-			else if (hsubject.ContainsKey(PdfPKCS7.Signerutilities_SERIALNUMBER))
-			{
-				signCertificateName = hsubject[PdfPKCS7.Signerutilities_SERIALNUMBER];
-			}
-			else signCertificateName = "User";
+			signCertificateName = GetSignerName(GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN));
 
 			this.reason = pk7.Reason;
 			this.location = pk7.Location;
@@ -294,11 +278,7 @@ namespace BrimeTor.Verifier
 		public static VerifySignObject GetVerifyObjByPkcs7(PdfPKCS7 pk7)
 		{
 			DateTime signDate = pk7.SignDate;
-			Dictionary<string, string> subject = GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN);
-
-			String signCertificateName = subject.ContainsKey(PdfPKCS7.Signerutilities_CN) ? subject[PdfPKCS7.Signerutilities_CN]
-				: subject.ContainsKey(PdfPKCS7.Signerutilities_O) ? subject[PdfPKCS7.Signerutilities_O]
-				: subject.ContainsKey(PdfPKCS7.Signerutilities_SERIALNUMBER) ? subject[PdfPKCS7.Signerutilities_SERIALNUMBER] : "User";
+			String signCertificateName = GetSignerName(GetSubjectDNFromSubject(pk7.SigningCertificate.SubjectDN));
 			String reason = pk7.Reason;
 			String location = pk7.Location;
 
@@ -358,6 +338,26 @@ namespace BrimeTor.Verifier
 				}
 			}
 			return -1; //Not found   
+		}
+
+		/// <summary>
+		/// The signer's name from its subject: the CN, else the O, else the serial number, else "User".
+		/// </summary>
+		private static string GetSignerName(Dictionary<string, string> subject)
+		{
+			if (subject.ContainsKey(PdfPKCS7.Signerutilities_CN))
+			{
+				return subject[PdfPKCS7.Signerutilities_CN];
+			}
+			else if (subject.ContainsKey(PdfPKCS7.Signerutilities_O))
+			{
+				return subject[PdfPKCS7.Signerutilities_O];
+			}
+			else if (subject.ContainsKey(PdfPKCS7.Signerutilities_SERIALNUMBER))
+			{
+				return subject[PdfPKCS7.Signerutilities_SERIALNUMBER];
+			}
+			else return "User";
 		}
 
 		public static Dictionary<String, String> GetSubjectDNFromSubject(X509Name val)

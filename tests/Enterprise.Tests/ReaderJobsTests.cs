@@ -980,13 +980,8 @@ namespace Enterprise.Tests
                 Assert.Equal(2, new VerifySignObject.CertChainDO(rsa).listCertChain.Count);
                 // a certificate carrying a trust ID (extension 1.2.156.10260.4.1.1) is known by it
                 var key = TestTokenMaker.RsaKey();
-                var g = new Org.BouncyCastle.X509.X509V3CertificateGenerator();
-                g.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.One);
-                g.SetSubjectDN(new Org.BouncyCastle.Asn1.X509.X509Name("CN=Trust ID"));
-                g.SetIssuerDN(new Org.BouncyCastle.Asn1.X509.X509Name("CN=Trust ID"));
-                g.SetNotBefore(DateTime.Today);
-                g.SetNotAfter(DateTime.Today.AddDays(1));
-                g.SetPublicKey(key.Public);
+                var g = new Org.BouncyCastle.X509.X509V3CertificateGenerator(
+                    TestTokenMaker.Issue("CN=Trust ID", key.Public, null, key.Private, "SHA256WITHRSA", DateTime.Today, DateTime.Today.AddDays(1), true));
                 g.AddExtension("1.2.156.10260.4.1.1", false, new Org.BouncyCastle.Asn1.DerOctetString(Encoding.ASCII.GetBytes("TRUSTID00000000001")));
                 var withId = g.Generate(new Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory("SHA256WITHRSA", key.Private));
                 Assert.Equal("TRUSTID00000000001", CertificateUtil.GetCertOnlyID(new X509Certificate2(withId.GetEncoded())));

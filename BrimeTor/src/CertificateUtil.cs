@@ -784,6 +784,7 @@ public class CertificateUtil
         try
         {
             CertChain certChain = LoadTrustCertChain2();
+            if (certChain == null) return GetCertChainFromSys(cert);
             string lastCertID = GetCertIssuerID(cert);
 
             string certID = "";

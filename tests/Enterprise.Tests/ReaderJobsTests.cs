@@ -965,6 +965,9 @@ namespace Enterprise.Tests
             X509Certificate2 rsa = cer(Path.Combine(Token.Value, TestTokenMaker.RsaContainer + ".cer"));
             X509Certificate2 sm2 = cer(Path.Combine(Token.Value, TestTokenMaker.Sm2Container + ".cer"));
             var before = new List<CertInfo>(CertificateUtil.ListCertInfo);
+            string configPath = CertificateUtil.ConfigPath;
+            var stores = new[] { new X509Store(StoreName.CertificateAuthority, StoreLocation.CurrentUser), new X509Store(StoreName.Root, StoreLocation.CurrentUser) };
+            foreach (X509Store store in stores) store.Open(OpenFlags.ReadWrite);
             try
             {
                 CertificateUtil.ListCertInfo.Clear();
@@ -985,11 +988,17 @@ namespace Enterprise.Tests
                 g.AddExtension("1.2.156.10260.4.1.1", false, new Org.BouncyCastle.Asn1.DerOctetString(Encoding.ASCII.GetBytes("TRUSTID00000000001")));
                 var withId = g.Generate(new Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory("SHA256WITHRSA", key.Private));
                 Assert.Equal("TRUSTID00000000001", CertificateUtil.GetCertOnlyID(new X509Certificate2(withId.GetEncoded())));
+                // without the trust configuration file the chain is taken from the user's CA and root stores
+                CertificateUtil.ConfigPath = Path.Combine(TestEnvironment.NewFolder("noconfig"), "missing.xml");
+                foreach (X509Store store in stores) store.Add(rsaCa);
+                Assert.NotNull(CertificateUtil.GetCertChain2(rsa));
             }
             finally
             {
                 CertificateUtil.ListCertInfo.Clear();
                 CertificateUtil.ListCertInfo.AddRange(before);
+                CertificateUtil.ConfigPath = configPath;
+                foreach (X509Store store in stores) store.Remove(rsaCa);
             }
         }
 
